@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DiaryCloseButton : InterfaceButton
+{
+    public override void Action()
+    {
+        Data.diaryModule.Hide();
+    }
+}

@@ -1,0 +1,473 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class InterfaceManager : MonoBehaviour
+{
+	[Serializable]
+	public class InterfaceState
+	{
+		public GameObject _interface;
+
+		public bool state;
+
+		public string name;
+	}
+
+	public enum Option
+	{
+		Panel,
+		MultiButton
+	}
+
+	public enum Direction
+	{
+		Left,
+		Right,
+		Top,
+		Bottom
+	}
+
+	public enum PanelState
+	{
+		Hide,
+		Show,
+		ToHide,
+		ToShow
+	}
+
+	public enum PanelBehavior
+	{
+		Free,
+		Locked,
+		AlwaysLocked
+	}
+
+	public enum PlayerSwitchKind
+	{
+		Klick,
+		Slide
+	}
+
+	public bool isActive;
+
+	public bool english;
+
+	public Option optionState;
+
+	public PanelState panelState;
+
+	public PanelBehavior panelBehavior;
+
+	public float screenPercentToShow;
+
+	public float screenPercentToHide;
+
+	public float screenPercentToShowInv;
+
+	public float screenPercentToHideInv;
+
+	public Direction direction;
+
+	public Direction directionInv;
+
+	public GameObject panel;
+
+	public GameObject multiButton;
+
+	public LockInterfaceButton lockedButton;
+
+	public LockInterfaceButton unlockedButton;
+
+	public PlayerSwitchKind switchKind;
+
+	public GameObject[] playerDisplays;
+
+	public Vector3 playerDisplayStart;
+
+	public Vector3 playerDisplayOffset;
+
+	public bool initialized;
+
+	public bool holdActive;
+
+	public GameObject pausePanel;
+
+	public InterfaceState[] permanentAdditionalInterfaceObjects;
+
+	public Dictionary<string, InterfaceState> temporaryAdditionalInterfaceObjects = new Dictionary<string, InterfaceState>();
+
+	private void Awake()
+	{
+		Data.interfaceManager = this;
+		if (lockedButton != null)
+		{
+			lockedButton.interfaceManager = this;
+		}
+		if (unlockedButton != null)
+		{
+			unlockedButton.interfaceManager = this;
+		}
+		if (pausePanel != null)
+		{
+			pausePanel.SetActive(false);
+		}
+	}
+
+	public void ExternClickSoBlock()
+	{
+		Data.inputManager.BlockClickOnce();
+	}
+
+	private void Start()
+	{
+		HidePanel();
+		HideAll();
+		initialized = true;
+	}
+
+	private void Update()
+	{
+		if (Input.GetKeyUp(KeyCode.A))
+		{
+			Options.ChangeControl(Options.Controls.Touch);
+		}
+		if (!isActive || Options.DirectControl)
+		{
+			return;
+		}
+		if (Data.overallGameState == Data.GameState.Inventar)
+		{
+			switch (directionInv)
+			{
+			case Direction.Top:
+				if (Input.mousePosition.y / (float)Screen.height < screenPercentToHideInv)
+				{
+					if (Data.Inventar.GetComponent<CombinedInventory>().state != CombinedInventory.State.Drag)
+					{
+						Data.Inventar.GetComponent<CombinedInventory>().Close();
+						Data.ChangeOverallGameState(Data.Inventar.GetComponent<CombinedInventory>().lastGameState);
+					}
+					else
+					{
+						Data.Inventar.GetComponent<CombinedInventory>().TakeObjectOut(back: false);
+						Data.ChangeOverallGameState(Data.Inventar.GetComponent<CombinedInventory>().lastGameState);
+					}
+				}
+				break;
+			}
+		}
+		if (panelState == PanelState.Hide && Data.dynInteractManager.hitObject == null)
+		{
+			switch (direction)
+			{
+			case Direction.Top:
+				if (Input.mousePosition.y / (float)Screen.height > screenPercentToShow && (((bool)Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos))
+				{
+					ShowPanel();
+				}
+				break;
+			case Direction.Bottom:
+				if (Input.mousePosition.y / (float)Screen.height < screenPercentToShow && (((bool)Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos))
+				{
+					ShowPanel();
+				}
+				break;
+			}
+		}
+		else
+		{
+			if (!(Data.dynInteractManager.hitObject == null))
+			{
+				return;
+			}
+			switch (direction)
+			{
+			case Direction.Top:
+				if (Input.mousePosition.y / (float)Screen.height < screenPercentToHide)
+				{
+					HidePanel();
+				}
+				break;
+			case Direction.Bottom:
+				if (Input.mousePosition.y / (float)Screen.height > screenPercentToHide)
+				{
+					HidePanel();
+				}
+				break;
+			}
+		}
+	}
+
+	public void ShowPanel()
+	{
+		panel.SetActive(value: true);
+		panelState = PanelState.Show;
+		switch (panelBehavior)
+		{
+		case PanelBehavior.AlwaysLocked:
+			lockedButton.gameObject.SetActive(value: false);
+			unlockedButton.gameObject.SetActive(value: false);
+			break;
+		case PanelBehavior.Free:
+			lockedButton.gameObject.SetActive(value: false);
+			unlockedButton.gameObject.SetActive(value: true);
+			break;
+		case PanelBehavior.Locked:
+			lockedButton.gameObject.SetActive(value: true);
+			unlockedButton.gameObject.SetActive(value: false);
+			break;
+		}
+	}
+
+	public void HidePanel()
+	{
+		HidePanel(force: false);
+	}
+
+	public void HidePanel(bool force)
+	{
+		if (panelBehavior == PanelBehavior.Free || force)
+		{
+			Data.UI_MouseOver = false;
+			panel.SetActive(value: false);
+			panelState = PanelState.Hide;
+		}
+	}
+
+	public void LockPanel()
+	{
+		panelBehavior = PanelBehavior.Locked;
+		if (((bool)Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos)
+		{
+			ShowPanel();
+		}
+	}
+
+	public void UnlockPanel()
+	{
+		panelBehavior = PanelBehavior.Free;
+		if (((bool)Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos)
+		{
+			ShowPanel();
+		}
+	}
+
+	public void Activate()
+	{
+		holdActive = false;
+		isActive = true;
+		if (panelBehavior == PanelBehavior.AlwaysLocked || panelBehavior == PanelBehavior.Locked)
+		{
+			if (Data.Inventar.GetComponent<CombinedInventory>().state != CombinedInventory.State.Selection && (((bool)Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos))
+			{
+				ShowPanel();
+			}
+		}
+	}
+
+	public void Deactivate()
+	{
+		isActive = false;
+		HidePanel(force: true);
+	}
+
+	public void HideAll()
+	{
+		print("HideAll");
+		Deactivate();
+		InterfaceState[] array = permanentAdditionalInterfaceObjects;
+		for (int i = 0; i < array.Length; i++)
+		{
+			array[i]._interface.SetActive(value: false);
+		}
+		using (Dictionary<string, InterfaceState>.ValueCollection.Enumerator enumerator2 = temporaryAdditionalInterfaceObjects.Values.GetEnumerator())
+		{
+			while (enumerator2.MoveNext())
+			{
+				enumerator2.Current._interface.SetActive(value: false);
+			}
+		}
+		GameObject[] array2 = playerDisplays;
+		for (int i = 0; i < array2.Length; i++)
+		{
+			array2[i].SetActive(value: false);
+		}
+		DeletePlayerSwitchTooltip();
+	}
+
+	public void ResumeAll()
+	{
+		Activate();
+		InterfaceState[] array = permanentAdditionalInterfaceObjects;
+		for (int i = 0; i < array.Length; i++)
+		{
+			InterfaceState interfaceState = array[i];
+			if (interfaceState.state)
+			{
+				interfaceState._interface.SetActive(value: true);
+				print("!!!" + interfaceState._interface.name);
+			}
+			else
+			{
+				interfaceState._interface.SetActive(value: false);
+			}
+		}
+		using (Dictionary<string, InterfaceState>.ValueCollection.Enumerator enumerator2 = temporaryAdditionalInterfaceObjects.Values.GetEnumerator())
+		{
+			while (enumerator2.MoveNext())
+			{
+				InterfaceState current = enumerator2.Current;
+				print(current.name);
+				AdditionalInterface component = current._interface.GetComponent<AdditionalInterface>();
+				if (current.state && (component.dependancy == AdditionalInterface.InputDependent.None || (component.dependancy == AdditionalInterface.InputDependent.Direct && Options.DirectControl) || (component.dependancy == AdditionalInterface.InputDependent.Indirect && !Options.DirectControl)))
+				{
+					current._interface.SetActive(value: true);
+				}
+				else
+				{
+					current._interface.SetActive(value: false);
+				}
+			}
+		}
+		print("Check");
+		if (!Data.MGS.choosableBetweenPlayers)
+		{
+			return;
+		}
+		int num = 0;
+		if (switchKind == PlayerSwitchKind.Slide)
+		{
+			playerDisplays[Data.MGS.playerIndex].transform.position = playerDisplayStart;
+			playerDisplays[Data.MGS.playerIndex].SetActive(value: true);
+			playerDisplays[Data.MGS.playerIndex].GetComponent<PlayerSwitchButton>().action = PlayerSwitchButton.Action.OpenOthers;
+			num = 1;
+		}
+		for (int j = 0; j < Data.MGS.PlayableCharacters.Length; j++)
+		{
+			if (j != Data.MGS.playerIndex && Data.MGS.PlayableCharacters[j].chooseable)
+			{
+				playerDisplays[j].transform.position = playerDisplayStart + playerDisplayOffset * num;
+				playerDisplays[j].GetComponent<PlayerSwitchButton>().action = PlayerSwitchButton.Action.Switch;
+				if (switchKind == PlayerSwitchKind.Klick)
+				{
+					playerDisplays[j].SetActive(value: true);
+				}
+				num++;
+			}
+		}
+	}
+
+	public void ShowPlayerSwitchButtons()
+	{
+		Data.ChangeGameState(Data.GameState.Diary);
+		for (int i = 0; i < Data.MGS.PlayableCharacters.Length; i++)
+		{
+			if (Data.MGS.PlayableCharacters[i].chooseable)
+			{
+				playerDisplays[i].SetActive(value: true);
+			}
+		}
+	}
+
+	public void HidePlayerSwitchButtons()
+	{
+		Data.ChangeOverallGameState(Data.overallGameState);
+		for (int i = 0; i < Data.MGS.PlayableCharacters.Length; i++)
+		{
+			if (i != Data.MGS.playerIndex && Data.MGS.PlayableCharacters[i].chooseable)
+			{
+				playerDisplays[i].SetActive(value: false);
+			}
+		}
+	}
+
+	public void SetPermanentAdditionalInterface(int index, bool state)
+	{
+		permanentAdditionalInterfaceObjects[index].state = state;
+		permanentAdditionalInterfaceObjects[index]._interface.SetActive(state);
+	}
+
+	public void AddTemporaryAdditionalInterface(string name, GameObject iFace, bool startState)
+	{
+		InterfaceState value = new InterfaceState
+		{
+			_interface = iFace,
+			state = startState,
+			name = name
+		};
+		if (!temporaryAdditionalInterfaceObjects.ContainsKey(name))
+		{
+			temporaryAdditionalInterfaceObjects.Add(name, value);
+		}
+		SetTemporaryAdditionalInterface(name, startState);
+	}
+
+	public void SetTemporaryAdditionalInterface(string name, bool state)
+	{
+		temporaryAdditionalInterfaceObjects[name].state = state;
+		temporaryAdditionalInterfaceObjects[name]._interface.SetActive(state);
+	}
+
+	public void DeleteTemporaryAdditionalInterface(string name)
+	{
+		temporaryAdditionalInterfaceObjects[name]._interface.SetActive(value: false);
+		temporaryAdditionalInterfaceObjects.Remove(name);
+	}
+
+	public void DeleteOnSceneSwitch()
+	{
+		List<string> list = new List<string>();
+		using (Dictionary<string, InterfaceState>.ValueCollection.Enumerator enumerator = temporaryAdditionalInterfaceObjects.Values.GetEnumerator())
+		{
+			while (enumerator.MoveNext())
+			{
+				InterfaceState current = enumerator.Current;
+				if (!current._interface.GetComponent<NoDestroy>())
+				{
+					list.Add(current.name);
+				}
+			}
+		}
+		foreach (string item in list)
+		{
+			DeleteTemporaryAdditionalInterface(item);
+		}
+	}
+
+	public void ShowPause()
+	{
+		if (pausePanel != null)
+		{
+			pausePanel.SetActive(value: true);
+		}
+	}
+
+	public void HidePause()
+	{
+		if (pausePanel != null)
+		{
+			pausePanel.SetActive(value: false);
+		}
+	}
+
+	public void SetPlayerSwitchTooltip(Vector3 pos)
+	{
+		if (!english)
+		{
+			Data.tooltipManager.CreateTooltip("PlayerSwitch", "Charakter wechseln", pos + new Vector3(0f, 0.05f, 0f));
+		}
+		else
+		{
+			Data.tooltipManager.CreateTooltip("PlayerSwitch", "Switch Character", pos + new Vector3(0f, 0.05f, 0f));
+		}
+	}
+
+	public void DeletePlayerSwitchTooltip()
+	{
+		if (Data.tooltipManager != null)
+		{
+			Data.tooltipManager.DestroyTooltip("PlayerSwitch");
+		}
+	}
+}

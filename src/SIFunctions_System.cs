@@ -1,0 +1,213 @@
+using UnityEngine;
+using System.Collections;
+
+
+using System;
+using System.IO;
+using System.Text;
+
+public class SIFunctions_System : SIFunctions
+{
+    private WWW www;
+
+
+    public override bool SetOrder(string para)
+    {
+        string[] tempString = para.Split("("[0]);
+        switch (tempString[0])
+        {
+            case "system":
+                SystemAction(tempString[1]);
+                return true;
+            case "print":
+                MyPrint(tempString[1]);
+                return true;
+            case "rating":
+                Rating(tempString[1]);
+                return true;
+            default:
+                return false;
+        }
+
+    }
+
+    #region Systemaktion
+    void SystemAction(string para)
+    {
+
+        para = para.Substring(0, para.Length - 1);
+        string[] tempString = para.Split(","[0]);
+        switch (tempString[0])
+        {
+            case "clearPlayerPrefs":
+                PlayerPrefs.DeleteAll();
+                PlayerPrefs.Save();                
+                return;
+            case "deleteSaveGames":
+                SaveGameManager.DeleteAllSaveGames();
+                return;
+
+            case "downloadScreenplay":
+                print("StartDownload");
+                www = new WWW(Data.gameData.screenplayPath);
+                StartCoroutine(Load(1));
+                return;
+            case "downloadLoca":
+                www = new WWW(Data.gameData.locaPath);
+                StartCoroutine(Load(2));
+                return;
+            default:
+                return;
+        }
+    }
+
+    public IEnumerator Load(int i)
+    {
+        print("LOAD");
+        switch (i)
+        {
+            case 1:
+                yield return StartCoroutine("LoadScreenPlay");
+                break;
+            case 2:
+                yield return StartCoroutine("LoadLoca");
+                break;
+
+        }
+    }
+    public IEnumerator LoadScreenPlay()
+    {
+
+        yield return www;
+        string tempString = string.Empty;
+        if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+        {
+            tempString = Application.persistentDataPath + "/";
+        }
+        else
+        {
+            tempString = Application.dataPath.Substring(0, Application.dataPath.Length - 5);
+            tempString = tempString.Substring(0, tempString.LastIndexOf('/')) + "/Documents/ExternResources/";
+        }
+
+        string temp = Encoding.Unicode.GetString(www.bytes);
+        if (!Directory.Exists(tempString))
+        {
+            Directory.CreateDirectory(tempString);
+        }
+        File.WriteAllText(tempString + "screenplay.txt", temp);
+        string[] texts = temp.Split("\n"[0]);
+        string[] tempColumn = texts[0].Split(","[0]);
+        string[] tempArray = texts[0].Split(","[0]);
+        Data.screenplayOrder = new int[tempArray.Length];
+        for (int j = 0; j < tempArray.Length; j++)
+        {
+            if (tempArray[j].Trim() != string.Empty)
+            {
+                Data.screenplayOrder[j] = int.Parse(tempArray[j].Trim());
+            }
+            else
+            {
+                Data.screenplayOrder[j] = j;
+            }
+        }
+        string[,] tempString2 = new string[texts.Length - 1, 16];
+        for (int j = 1; j < texts.Length; j++)
+        {
+            string[] tempArray2 = texts[j].Split("\t"[0]);
+            for (int k = 0; k < tempArray2.Length; k++)
+            {
+                tempString2[j - 1, k] = tempArray2[k];
+            }
+            Data.aObj[j - 1, 11] = tempString2[j - 1, 11];
+            Data.aObj[j - 1, 13] = tempString2[j - 1, 13];
+        }
+        System.Array.Copy(tempString2, Data.aObjReset, tempString2.Length);
+    }
+
+    public IEnumerator LoadLoca()
+    {
+        yield return www;
+        string tempString = string.Empty;
+        if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
+        {
+            tempString = Application.persistentDataPath + "/";
+        }
+        else
+        {
+            tempString = Application.dataPath.Substring(0, Application.dataPath.Length - 5);
+            tempString = tempString.Substring(0, tempString.LastIndexOf('/')) + "/Documents/ExternResources/";
+        }
+        string temp = Encoding.Unicode.GetString(www.bytes);
+        if (!Directory.Exists(tempString))
+        {
+            Directory.CreateDirectory(tempString);
+        }
+
+        File.WriteAllText(tempString + "loca_ge.txt", temp);
+        string[] texts = temp.Split("\n"[0]);
+        Data.aText = texts;
+    }
+
+    #region SystemCalls
+    public void MyPrint(string para)
+    {
+        para = para.Substring(0, para.Length - 1);
+        string[] tempString = para.Split(","[0]);
+
+        int test = -1;
+        if (int.TryParse(para, out test))
+        {
+            print("VariablenAusgabe: " + Data.aObj[test, 1] + " = " + Data.aObj[test, 3]);
+        }
+        else
+        {
+            print("TestAusgabe: " + para);
+        }
+    }
+
+    public void Rating(string para)
+    {
+        para = para.Substring(0, para.Length - 1);
+        string[] tempString = para.Split(","[0]);
+
+        if (PlayerPrefs.GetInt("rating", 0) == 1)
+        {
+            return;
+        }
+        if (LocalizationOptionsManager.GetAliasOfActiveContent("text") == "ge")
+        {
+            NativeFunctionsManager.ShowAlert("Bewerten", "Bitte bewerten Sie Lost Horizon 2 im App Store!", RatingAnswer, new string[] { "Bewerten", "Nein, Danke.", "Später erinnern." });
+        }
+        else
+        {
+            NativeFunctionsManager.ShowAlert("Rating", "Please rate Lost Horizon 2 in the App Store!", RatingAnswer, new string[] { "Rate", "No, thanks.", "Remind me later." });
+        }
+    }
+
+    public void RatingAnswer(string answer)
+    {
+        RatingAnswer(int.Parse(answer), false);
+    }
+
+    public void RatingAnswer(int answer, bool intern, bool test = false)
+    {
+
+        switch (answer)
+        {
+            case 0:
+                PlayerPrefs.SetInt("rating", 1);
+                SaveGameManager.AutoSave();
+                NativeFunctionsManager.OpenShopShowApp("YOUR_APP_STORE_ID");
+                break;
+            case 1:
+                PlayerPrefs.SetInt("rating", 1);
+                break;
+            case 2:
+                break;
+        }
+    }
+
+    #endregion
+    #endregion
+}

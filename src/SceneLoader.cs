@@ -1,0 +1,602 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+// This component is for loading a level.
+[AddComponentMenu("Main/Scene Loader")]
+public class SceneLoader : MonoBehaviour
+{
+    private bool levelWasLoaded = false;
+    public GameObject loadingScreen;
+    public bool gameWasLoaded, playerWasSwitched;
+    private Data.GameState nextGameState;
+    private int o;
+    private SceneInfos sceneInfos;
+
+    private string nextWayPoint = string.Empty, nextWayPointTarget = string.Empty;
+    private string currentSceneName = string.Empty;
+
+
+    private void Awake()
+    {
+        Data.sceneLoader = this;
+    }
+
+    private void Start()
+    {
+        if (loadingScreen)
+        {
+            loadingScreen.SetActive(false);
+        }
+    }
+
+    public void LoadScene(string para, bool loaded)
+    {
+        LoadScene(para, loaded, false);
+    }
+
+    public void LoadScene(string forceName, string para, bool loaded)
+    {
+        LoadScene(forceName, para, loaded, false);
+    }
+    public void LoadScene(string para, bool loaded, bool playerSwitched)
+    {
+        LoadScene(string.Empty, para, loaded, playerSwitched);
+    }
+
+    public void LoadScene(string forceName, string para, bool loaded, bool playerSwitched)
+    {
+        print("GameState vor weshsel " + Data.gameState);
+        print(forceName);
+        Data.sync = false;
+
+        gameWasLoaded = loaded;
+        playerWasSwitched = playerSwitched;
+        string[] tempString = null;
+        tempString = para.Split(","[0]);
+
+        if (tempString.Length > 1)
+        {
+            nextWayPoint = tempString[1];
+        }
+        else
+        {
+            nextWayPoint = string.Empty;
+        }
+        if (tempString.Length > 2)
+        {
+            nextWayPointTarget = tempString[2];
+        }
+        else
+        {
+            nextWayPointTarget = string.Empty;
+        }
+        print(tempString[0]);
+        int i = int.Parse(tempString[0]);
+        Data.aObj[Data.MGS.currentSceneScreenplay, 3] = Data.aObj[i, 1];
+        string j = Data.aObj[i, 2];
+        if (j == string.Empty)
+        {
+            throw new System.Exception("Der Szene wurde keine Unity_Szene zugewiesen! Trage den namen im Online-Tool ein.");
+        }
+        if (forceName != string.Empty)
+        {
+            j = forceName;
+        }
+        nextGameState = Data.gameState;
+        print("GameState vor weshsel " + Data.gameState);
+        if (Data.overallGameState != Data.GameState.MainMenu && loadingScreen)
+        {
+            Data.loadScreenManager.Show();
+        }
+        Data.ChangeGameState(Data.GameState.Loading);
+        CameraManager.StoreCamHandler();
+        Data.currentSceneIndex = i;
+        levelWasLoaded = true;
+        Data.SoundM.ClearSounds();
+        Data.ResetInput();
+        ScriptInterpreter.interpreterWorkAnimation = true;
+        ScriptInterpreter.interpreterWorkSpeech = true;
+        CameraManager.DestroyUnusedCamSettings();
+        CameraManager.SetMasterCam(false);
+        Data.dynInteractManager.UnloadSceneObjects();
+        Data.TM.HideVeryHard();
+        if (loaded)
+        {
+            Destroy(Data.Player);
+        }
+
+        print(j);
+
+        ScriptInterpreter.ClearTemporaryLibrarys();
+        Data.SoundM.StoreSoundObject();
+        Data.assetBundleHandler.ClearAllBundles();
+        SceneManager.LoadSceneAsync(j);
+    }
+
+    void OnLevelWasLoaded()
+    {
+        if (levelWasLoaded)
+        {
+            if (Data.loadOptions)
+            {
+                Data.loadOptions = false;
+                Options.LoadOptions();
+            }
+            ScriptInterpreter.Reset();
+            CameraManager.DestroyCamSettingSwitchToNormal();
+            LocalizationOptionsManager.ClearTemporaryObjects();
+            if ((bool)Data.materialManager)
+            {
+                Data.materialManager.isActive = false;
+            }
+
+            Data.speakerTable = new System.Collections.Hashtable();
+            Data.Waypoints = new System.Collections.Hashtable();
+            CameraManager.OptionsGotChanged();
+
+            GameObject sceneInformations = GameObject.Find("_SCENEINFOS");
+            if (sceneInformations != null)
+            {
+                sceneInfos = sceneInformations.GetComponent<SceneInfos>();
+            }
+            else
+            {
+                sceneInfos = null;
+            }
+
+            GameObject[] temp = GameObject.FindGameObjectsWithTag("WayPoint");
+            foreach (GameObject tmp in temp)
+            {
+                Data.Waypoints.Add(tmp.name, tmp);
+                tmp.GetComponent<Renderer>().enabled = false;
+            }
+            if ((!gameWasLoaded) && (!playerWasSwitched) && nextWayPoint == string.Empty && sceneInfos && sceneInfos.defaultWayPoint)
+            {
+                nextWayPoint = sceneInfos.defaultWayPoint.name;
+            }
+            if (sceneInfos)
+            {
+                if (sceneInfos.shadowSetting == SceneInfos.ShadowSetting.Override)
+                {
+                    QualitySettingsManager.SetShadowDistance(sceneInfos.shadowDistance);
+                }
+                else
+                {
+                    QualitySettingsManager.SetDefaultShadowDistance();
+                }
+            }
+
+            else
+            {
+                QualitySettingsManager.SetDefault();
+            }
+            if (nextGameState == Data.GameState.Loading)
+            {
+                print("Loading");
+                if (Data.Player)
+                {
+                    Destroy(Data.Player);
+                }
+            }
+            else if (nextGameState == Data.GameState.MainMenu)
+            {
+                print("MainMenu");
+                if (Data.Player)
+                {
+                    Destroy(Data.Player);
+                }
+                Data.SoundM.ChangeListener(SoundManager.Objects.ScriptObject);
+                CameraManager.FindCams();
+                SaveGameManager.ResetActiveSaveInfo();
+            }
+            else
+            {
+                print("SpielSzene");
+                // HIER ERSTELLEN
+
+                if (Data.MGS.switchPlayer)
+                {
+                    print("SwitchPlayer");
+                    Destroy(Data.Player);
+                    Data.MGS.switchPlayer = false;
+                }
+
+                if (Data.Player == null)
+                {
+                    print("INSTANTIATE PLAYER");
+                    GameObject NewSpawn = Instantiate(Data.MGS.ActivePlayerPrefab);
+                    Data.Player = NewSpawn;
+                    Data.objectSelectionScript.BlockSelection();
+                    Data.Player.name = Data.MGS.ActivePlayerPrefab.name;
+
+
+                    Data.Player.GetComponent<CharacterSetup>().SetStateOfPlayableCharacter(true);
+
+                    Data.SoundM.ChangeListener(SoundManager.Objects.Player);
+
+                    if(Data.MGS.PlayableCharacters[Data.MGS.playerIndex].components == null)
+                    {
+                        Data.MGS.PlayableCharacters[Data.MGS.playerIndex].components = Data.Player.GetComponent<CharacterSetup>().GetComponentsToSaveBool(true);
+                    }
+                    Data.MGS.SetPlayerWalkMeshes();
+                    if (!Data.MGS.choosableBetweenPlayers)
+                    {
+                        Data.MGS.OnlyActivePlayerChoosable();
+                    }
+
+                }
+                Data.MGS.InitializeFlashlight();
+                CameraManager.SetMasterCam();
+                CameraManager.FindCams();
+
+                if ((!gameWasLoaded) && (!playerWasSwitched))
+                {
+                    ScriptInterpreter.SetToWaypoint("player," + nextWayPoint + ")");
+                }
+                else
+                {
+                    Data.Player.transform.position = Data.MGS.PlayableCharacters[Data.MGS.playerIndex].position;
+                    Data.Player.transform.eulerAngles = new Vector3(0, Data.MGS.PlayableCharacters[Data.MGS.playerIndex].eulerY, 0);
+                    Data.Player.GetComponent<CharacterSetup>().LoadComponents(Data.MGS.PlayableCharacters[Data.MGS.playerIndex].components);
+
+                }
+            }
+
+            if (sceneInfos && Data.Player)
+            {
+                if (sceneInfos.walkSetting != default(SceneInfos.WalkSetting))
+                {
+                    switch (sceneInfos.walkSetting)
+                    {
+                        case SceneInfos.WalkSetting.NormalDynamic:
+                            Data.Player.GetComponent<CharacterBehavior>().ForceWalkStyle(CharacterBehaviorEnums.WalkStyle.None);
+                            break;
+                        case SceneInfos.WalkSetting.Walk:
+                            Data.Player.GetComponent<CharacterBehavior>().ForceWalkStyle(CharacterBehaviorEnums.WalkStyle.Walk);
+                            break;
+                        case SceneInfos.WalkSetting.Sneak:
+                            Data.Player.GetComponent<CharacterBehavior>().ForceWalkStyle(CharacterBehaviorEnums.WalkStyle.Sneak);
+                            break;
+                        case SceneInfos.WalkSetting.Run:
+                            Data.Player.GetComponent<CharacterBehavior>().ForceWalkStyle(CharacterBehaviorEnums.WalkStyle.Run);
+                            break;
+                        case SceneInfos.WalkSetting.SneakRun:
+                            Data.Player.GetComponent<CharacterBehavior>().ForceWalkStyle(CharacterBehaviorEnums.WalkStyle.SneakRun);
+                            break;
+                    }
+                }
+                if (sceneInfos.runDistanceSetting == SceneInfos.RunDistance.Override)
+                {
+                    ScriptInterpreter.CharacterSettings("runDistance,player," + sceneInfos.runDistance + ")");
+                }
+            }
+
+            System.Collections.ArrayList tempList = new System.Collections.ArrayList();
+
+            int g = Data.aObj.Length / 15;
+            Data.objectSelectionScript.LoadSceneObjects();
+
+            for (int f = int.Parse(Data.aObj[Data.currentSceneIndex, 15]); f < g; f++)
+            {
+                int h = Data.screenplayOrder[f];
+
+                string ml = Data.aObj[h, 1];
+                bool move = true;
+
+                bool dynamic = int.Parse(Data.aObj[h, 10]) == 3;
+
+                string tempMLName = ml;
+
+
+                while (move)
+                {
+                    print(ml);
+                    GameObject aktObj = GameObject.Find(ml.Trim());
+
+                    //OBJEKY SUCHEN
+
+
+                    if (aktObj == null && Data.sceneInfos && Data.sceneInfos.speakerTable)
+                    {
+                        aktObj = Data.sceneInfos.speakerTable.GetObject(ml);
+                    }
+
+                    if (aktObj != null)
+                    {
+                        bool staticObjectLoad = true;
+
+                        if (int.Parse(Data.aObj[h, 0]) == 10)
+                        {
+                            Data.objectSelectionScript.ObjectCandidates.Remove(aktObj);
+                            if (int.Parse(Data.aObj[h, 5]) == Data.MGS.playerIndex)
+                            {
+                                Destroy(aktObj);
+                                staticObjectLoad = false;
+                                Data.Player.gameObject.name = h.ToString();
+                            }
+                        }
+
+                        if (staticObjectLoad)
+                        {
+                            Data.objectSelectionScript.CheckSceneObject(aktObj);
+
+                            tempList.Add(aktObj);
+                            print(Data.aObj[h, 1]);
+                            if (!aktObj.GetComponent<Collider>())
+                            {
+                                aktObj.AddComponent<BoxCollider>();
+                            }
+                            if (!aktObj.GetComponent<Renderer>())
+                            {
+                                aktObj.AddComponent<MeshRenderer>();
+                            }
+                            if (Data.aObj[h, 3] == "true")
+                            {
+                                aktObj.SetActive(true);
+                                if (aktObj.gameObject.GetComponent<Collider>())
+                                {
+                                    aktObj.gameObject.GetComponent<Collider>().enabled = true;
+                                }
+                                else
+                                {
+                                    aktObj.gameObject.GetComponent<Collider2D>().enabled = true;
+                                }
+                                aktObj.gameObject.GetComponent<Renderer>().enabled = true;
+                            }
+                            else if (Data.aObj[h, 3] == "false")
+                            {
+                                if (aktObj.gameObject.GetComponent<Collider>())
+                                {
+                                    aktObj.gameObject.GetComponent<Collider>().enabled = false;
+                                }
+                                else
+                                {
+                                    aktObj.gameObject.GetComponent<Collider2D>().enabled = false;
+                                }
+                                aktObj.gameObject.GetComponent<Renderer>().enabled = false;
+                                aktObj.SetActive(false);
+                            }
+                            else if (Data.aObj[h, 3] == "show")
+                            {
+                                aktObj.SetActive(true);
+                                if (aktObj.gameObject.GetComponent<Collider>())
+                                {
+                                    aktObj.gameObject.GetComponent<Collider>().enabled = false;
+                                }
+                                else
+                                {
+                                    aktObj.gameObject.GetComponent<Collider2D>().enabled = false;
+                                }
+                                aktObj.gameObject.GetComponent<Renderer>().enabled = true;
+                            }
+                            else if (Data.aObj[h, 3] == "hide")
+                            {
+                                aktObj.SetActive(true);
+                                if (aktObj.gameObject.GetComponent<Collider>())
+                                {
+                                    aktObj.gameObject.GetComponent<Collider>().enabled = true;
+                                }
+                                else
+                                {
+                                    aktObj.gameObject.GetComponent<Collider2D>().enabled = true;
+                                }
+                                aktObj.gameObject.GetComponent<Renderer>().enabled = false;
+                            }
+                            if (aktObj.activeSelf)
+                            {
+                                if (Data.aObj[h, 12] != null && Data.aObj[h, 12] != string.Empty)
+                                {
+                                    print(h);
+                                    if (Data.aObj[h, 12] != string.Empty)
+                                    {
+                                        string[] pos = Data.aObj[h, 12].Split("$"[0]);
+
+                                        // [0] = Animation, [1] = waypoint
+                                        if (pos[0] == "dio")
+                                        {
+                                            aktObj.GetComponent<DynamicInteraction_ScriptObject>().SetValue(float.Parse(pos[1]));
+                                        }
+                                        else
+                                        {
+                                            if (pos[1] != string.Empty)
+                                            {
+                                                ScriptInterpreter.SetToWaypoint(aktObj, (GameObject)Data.Waypoints[pos[1]]);
+                                            }
+                                            print(pos[0]);
+                                            if (pos[0] != string.Empty)
+                                            {
+                                                string[] ani = pos[0].Split(":"[0]);
+                                                if (ani[1] == "1")
+                                                {
+                                                    aktObj.GetComponent<Animation>()[ani[0]].wrapMode = WrapMode.Loop;
+                                                    aktObj.GetComponent<Animation>().Play(ani[0]);
+                                                }
+                                                else
+                                                {
+                                                    aktObj.GetComponent<Animation>().Play(ani[0]);
+                                                    aktObj.GetComponent<Animation>()[ani[0]].normalizedTime = 1f;
+                                                }
+                                            }
+                                        }
+
+                                    }
+                                }
+                            }
+                            aktObj.gameObject.name = h.ToString();
+
+                            if (!dynamic)
+                            {
+                                move = false;
+                            }
+                        }
+
+                        if (!dynamic)
+                        {
+                            move = false;
+                        }
+                    }
+                    else
+                    {
+                        move = false;
+
+                    }
+                }
+
+                if ((h != Data.currentSceneIndex && int.Parse(Data.aObj[h, 0]) == 0) || f == g - 3)
+                {
+                    f = g + 1;
+                }
+
+            }
+
+            //GLOBALE OBJEKTE
+
+
+            print("GLOBAL");
+            for (int u = Data.MGS.globalScene + 1; u < g; u++)
+            {
+                string ml = Data.aObj[u, 1];
+                GameObject aktObj = GameObject.Find(ml);
+                if ((u != Data.currentSceneIndex) && int.Parse(Data.aObj[u, 0]) == 0)
+                {
+                    u = g + 1;
+                    break;
+                }
+
+                if (aktObj != null)
+                {
+                    tempList.Add(aktObj);
+
+                    if (!aktObj.GetComponent<Collider>())
+                    {
+                        aktObj.AddComponent<BoxCollider>();
+                    }
+                    if (!aktObj.GetComponent<Renderer>())
+                    {
+                        aktObj.AddComponent<MeshRenderer>();
+                    }
+                    if (Data.aObj[u, 3] == "true")
+                    {
+                        aktObj.SetActive(true);
+                        aktObj.gameObject.GetComponent<Collider>().enabled = true;
+                        aktObj.gameObject.GetComponent<Renderer>().enabled = true;
+                    }
+                    else if (Data.aObj[u, 3] == "false")
+                    {
+                        aktObj.gameObject.GetComponent<Collider>().enabled = false;
+                        aktObj.gameObject.GetComponent<Renderer>().enabled = false;
+                        aktObj.SetActive(false);
+                    }
+                    else if (Data.aObj[u, 3] == "show")
+                    {
+                        aktObj.SetActive(true);
+                        aktObj.gameObject.GetComponent<Collider>().enabled = false;
+                        aktObj.gameObject.GetComponent<Renderer>().enabled = true;
+                    }
+                    else if (Data.aObj[u, 3] == "hide")
+                    {
+                        aktObj.SetActive(true);
+                        aktObj.gameObject.GetComponent<Collider>().enabled = true;
+                        aktObj.gameObject.GetComponent<Renderer>().enabled = false;
+                    }
+                    aktObj.gameObject.name = u.ToString();
+                }
+            }
+
+            Data.aSceneObj = new System.Collections.Hashtable();
+            int id = -1;
+            string tempName = string.Empty;
+
+            for (int u = 0; u < tempList.Count; u++)
+            {
+                if (tempName != ((GameObject)tempList[u]).name)
+                {
+                    tempName = ((GameObject)tempList[u]).name;
+                    id = -1;
+                }
+                else
+                {
+                    id++;
+                }
+                if (id == -1)
+                {
+                    Data.aSceneObj.Add(tempName, (GameObject)tempList[u]);
+                }
+                else
+                {
+                    Data.aSceneObj.Add(tempName + "_" + id.ToString(), (GameObject)tempList[u]);
+                }
+            }
+
+            if (loadingScreen)
+            {
+                Data.loadScreenManager.Hide();
+            }
+
+            Data.ChangeGameState(Data.overallGameState);
+            levelWasLoaded = false;
+
+            if (sceneInfos && sceneInfos.defaultCamSetting)
+            {
+                CameraManager.SwitchCamSetting(sceneInfos.defaultCamSetting.name);
+            }
+            if (sceneInfos && sceneInfos.defaultCameraHandler)
+            {
+                CameraManager.SwitchCam(sceneInfos.defaultCameraHandler);
+            }
+            Data.SoundM.StopAllAtmos();
+
+            print("GESPEICHERTE CAM!? : " + CameraManager.nextExplicitCam);
+            if (gameWasLoaded)
+            {
+                if (CameraManager.nextExplicitCam != string.Empty)
+                {
+                    print("GetExplicitCam");
+                    CameraManager.SwitchToSavedFixCam();
+                    CameraManager.nextExplicitCam = string.Empty;
+                }
+            }
+            if ((bool) Data.materialManager) {
+                Data.materialManager.WaitToActivate(1f);
+            }
+            Data.speechManager.SetSystem(SpeechManager.SpeechSystem.BoneRotation);
+            ScriptInterpreter.interpreterWork = true;
+            Data.inputManager.DeBlockClick();
+            if (sceneInfos && sceneInfos.kindOfScene == SceneInfos.KindOfScene.CloseUp_2D)
+            {
+                ScriptInterpreter.CloseUp();
+            }
+
+            ScriptInterpreter.SetAction(Data.currentSceneIndex);
+            if (gameWasLoaded && SaveGameManager.savePointIndex != -1)
+            {
+                ScriptInterpreter.SetAction(SaveGameManager.savePointIndex);
+            }
+
+            if (Data.Player && nextWayPointTarget != string.Empty)
+            {
+                ScriptInterpreter.GoTo("player," + nextWayPointTarget + ",walk,true)");
+            }
+            Data.UI_MouseOver = false;
+
+            Data.timerModule.RestartTimer(true);
+
+            Data.blend.EndBlendOnScreenLoad();
+            Data.sync = true;
+        }
+    }
+
+    private IEnumerator MyLoadLevel(float delay)
+    {
+        yield return new WaitForSeconds(delay);
+    }
+
+    IEnumerator MyLevel(string name)
+    {
+        AsyncOperation async = SceneManager.LoadSceneAsync(name);
+        yield return async;
+        Debug.Log("Loading complete");
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class SpecialSelectionObject : MonoBehaviour 
+{
+	public GameObject[] otherObjects;
+	
+	void Start () 
+	{
+	
+	}
+	
+	void Update () 
+	{
+	
+	}
+}
