@@ -1,0 +1,1 @@
+namespace UnityEngine { } namespace UnityEngine.UI { } namespace UnityEngine.AI { } namespace UnityEngine.SceneManagement { } namespace UnityEngine.EventSystems { } namespace RenderHeads.Media.AVProVideo { } namespace MMT { }
