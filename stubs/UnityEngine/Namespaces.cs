@@ -1,1 +1,0 @@
-namespace UnityEngine { } namespace UnityEngine.UI { } namespace UnityEngine.AI { } namespace UnityEngine.SceneManagement { } namespace UnityEngine.EventSystems { } namespace RenderHeads.Media.AVProVideo { } namespace MMT { }
