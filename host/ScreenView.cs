@@ -1,0 +1,100 @@
+// The renderer's part: `screen` prints what the player would see: the game state and the scene, the active
+// camera, each active GUIText / GUITexture with its text or picture and its place, what OnGUI drew in the
+// last frame, the player and the interactive objects with their screen points, and the sounds and videos
+// that play.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using StandIn;
+using UnityEngine;
+
+namespace Host
+{
+    public static class ScreenView
+    {
+        static string N(float f) { return f.ToString("0.##", CultureInfo.InvariantCulture); }
+        static string P(Vector3 v) { return "(" + N(v.x) + ", " + N(v.y) + ")"; }
+
+        // the camera that shows the scene: Camera.main, else the first enabled camera
+        public static Camera ActiveCamera()
+        {
+            Camera main = Camera.main;
+            if (main != null) return main;
+            foreach (GameObject go in PlayerLoop.AllGameObjects())
+            {
+                Camera c = go.activeInHierarchy ? go.GetComponent<Camera>() : null;
+                if (c != null && c.enabled) return c;
+            }
+            return null;
+        }
+
+        public static Vector3? PointOf(GameObject go)
+        {
+            GUIElement e = go.GetComponent<GUIElement>();
+            if (e != null) { Rect r = e.GetScreenRect(); return new Vector3(r.center.x, r.center.y, 0f); }
+            Camera cam = ActiveCamera();
+            if (cam == null) return null;
+            Collider c = go.GetComponent<Collider>();
+            Vector3 p = cam.WorldToScreenPoint(c != null ? c.bounds.center : go.transform.position);
+            return p.z > 0 ? p : (Vector3?)null;
+        }
+
+        // a scene object's screenplay name, for objects that SceneLoader renamed to their row
+        public static string Label(GameObject go)
+        {
+            if (Data.aObj != null && int.TryParse(go.name, out int row) && row >= 0 && row < Data.aObj.GetLength(0)) return Data.aObj[row, 1];
+            return go.name;
+        }
+
+        public static void Print()
+        {
+            Console.WriteLine("=== screen (frame " + PlayerLoop.FrameCount + ", " + N(PlayerLoop.GameTime) + " s)");
+            if (Data.gameStateManager != null)
+                Console.WriteLine("state: " + Data.gameState + " (overall " + Data.overallGameState + ")");
+            Console.WriteLine("scene: " + SceneLoading.ActiveScene + (Data.aObj != null ? " (row " + Data.currentSceneIndex + ")" : ""));
+            Camera cam = ActiveCamera();
+            Console.WriteLine("camera: " + (cam != null ? cam.name : "none"));
+            foreach (GameObject go in PlayerLoop.AllGameObjects())
+            {
+                if (!go.activeInHierarchy) continue;
+                GUIText t = go.GetComponent<GUIText>();
+                if (t != null && t.enabled && t.text.Trim().Length > 0)
+                    Console.WriteLine("text " + go.name + ": \"" + t.text.Replace("\n", "\\n") + "\" at " + P(t.GetScreenRect().center));
+                GUITexture g = go.GetComponent<GUITexture>();
+                if (g != null && g.enabled && g.texture != null && g.color.a > 0f)
+                    Console.WriteLine("picture " + go.name + ": " + g.texture.name + " at " + P(g.GetScreenRect().center));
+            }
+            foreach (var d in GUI.drawn) Console.WriteLine("gui " + d.kind + ": \"" + d.text + "\" at " + P(d.rect.center));
+            if (Data.Player) Console.WriteLine("player " + Data.Player.name + " at " + V(Data.Player.transform.position) + Walking(Data.Player));
+            if (Data.aSceneObj != null && cam != null)
+            {
+                List<string> keys = new List<string>();
+                foreach (DictionaryEntry e in Data.aSceneObj) keys.Add((string)e.Key);
+                keys.Sort(string.CompareOrdinal);
+                foreach (string key in keys)
+                {
+                    GameObject go = Data.aSceneObj[key] as GameObject;
+                    if (!go || !go.activeInHierarchy) continue;
+                    Renderer r = go.GetComponent<Renderer>();
+                    Vector3? p = PointOf(go);
+                    Console.WriteLine("object " + key + " " + Label(go) + (r != null && !r.enabled ? " (hidden)" : "") + (p != null ? " at " + P(p.Value) : ""));
+                }
+            }
+            foreach (GameObject go in PlayerLoop.AllGameObjects())
+            {
+                AudioSource s = go.GetComponent<AudioSource>();
+                if (s != null && s.isPlaying && s.clip != null)
+                    Console.WriteLine("sound " + s.clip.name + " on " + go.name + (s.loop ? " (loop)" : "") + " volume " + N(s.volume));
+            }
+        }
+
+        static string V(Vector3 v) { return "(" + N(v.x) + ", " + N(v.y) + ", " + N(v.z) + ")"; }
+
+        static string Walking(GameObject player)
+        {
+            UnityEngine.AI.NavMeshAgent agent = player.GetComponent<UnityEngine.AI.NavMeshAgent>();
+            return agent != null && agent.velocity.sqrMagnitude > 0.0001f ? " walking" : "";
+        }
+    }
+}
