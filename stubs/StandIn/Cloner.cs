@@ -9,6 +9,10 @@ using Object = UnityEngine.Object;
 
 namespace StandIn
 {
+    // an engine component whose state refers into its hierarchy in a way the field copy can't follow
+    // (listeners wired to the prefab's components): it points them at the clones, as Unity does
+    interface ICloned { void Cloned(Dictionary<Object, Object> map); }
+
     static class Cloner
     {
         const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
@@ -34,6 +38,7 @@ namespace StandIn
                 CopyEngineState(from, pair.Value);
                 Serializer.CopyFields(from, pair.Value, map);
                 if (from is Behaviour b) ((Behaviour)pair.Value).enabledValue = b.enabledValue;
+                if (pair.Value is ICloned c) c.Cloned(map);
             }
             Transform t = clone.transform;
             if (parent != null) t.SetParent(parent, false);

@@ -12,6 +12,10 @@ namespace StandIn
     // an engine component that moves on by itself each frame, after Update (sounds, animations, agents)
     interface ITick { void Tick(); }
 
+    // an engine behaviour that Unity tells when it starts or stops being live (enabled and active), as
+    // MonoBehaviours get OnEnable / OnDisable (a sound that plays on awake, an agent that drops its path)
+    interface ILive { void LiveChanged(bool live); }
+
     public static class PlayerLoop
     {
         public const float FrameStep = 0.02f;
@@ -55,6 +59,7 @@ namespace StandIn
 
         static void Wake(Component c)
         {
+            UpdateLive(c);
             if (!(c is MonoBehaviour mb) || mb.awoken) return;
             mb.awoken = true;
             Messages.Send(mb, "Awake");
@@ -78,6 +83,7 @@ namespace StandIn
                     b.onEnableCalled = false;
                     Messages.Send(b, "OnDisable");
                 }
+            foreach (Component c in go.transform.AllInChildren(typeof(ILive), true)) UpdateLive(c);
             foreach (Component c in all)
             {
                 MonoBehaviour mb = (MonoBehaviour)c;
@@ -89,9 +95,19 @@ namespace StandIn
 
         internal static void EnabledChanged(Behaviour b)
         {
+            UpdateLive(b);
             if (!(b is MonoBehaviour mb) || !mb.awoken || !mb.gameObject.activeInHierarchy) return;
             if (mb.enabledValue && !mb.onEnableCalled) { mb.onEnableCalled = true; Messages.Send(mb, "OnEnable"); }
             else if (!mb.enabledValue && mb.onEnableCalled) { mb.onEnableCalled = false; Messages.Send(mb, "OnDisable"); }
+        }
+
+        static void UpdateLive(Component c)
+        {
+            if (!(c is ILive l) || c.destroyed) return;
+            bool live = Live((Behaviour)c);
+            if (live == c.onEnableCalled) return;
+            c.onEnableCalled = live;
+            l.LiveChanged(live);
         }
 
         internal static void ScheduleDestroy(Object target, float delay)

@@ -66,10 +66,27 @@ namespace UnityEngine
 
         public Component AddComponent(Type componentType)
         {
-            if (typeof(Transform).IsAssignableFrom(componentType)) return null;
+            if (typeof(Transform).IsAssignableFrom(componentType))
+                return componentType == typeof(Transform) || componentType.IsInstanceOfType(transformValue) ? null : ReplaceTransform(componentType);
             Component c = AddComponentInternal(componentType);
             PlayerLoop.ComponentAdded(c);
             return c;
+        }
+
+        // adding a RectTransform turns the Transform into one, in place in the hierarchy, as in Unity
+        Transform ReplaceTransform(Type type)
+        {
+            Transform old = transformValue, t = (Transform)AddComponentInternal(type);
+            components.Remove(t);
+            components[components.IndexOf(old)] = t;
+            t.localPosition = old.localPosition;
+            t.localRotation = old.localRotation;
+            t.localScale = old.localScale;
+            t.parentValue = old.parentValue;
+            if (old.parentValue != null) old.parentValue.children[old.parentValue.children.IndexOf(old)] = t;
+            foreach (Transform child in old.children) { child.parentValue = t; t.children.Add(child); }
+            old.destroyed = true;
+            return transformValue = t;
         }
 
         internal Component AddComponentInternal(Type type)

@@ -36,6 +36,7 @@ namespace UnityEngine
         // set by the host: the player's data folder and its Resources
         public static string dataPath { get; set; } = "Game_Data";
         public static string persistentDataPath { get; set; } = ".";
+        public static string streamingAssetsPath { get; set; } = "StreamingAssets";
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static readonly List<string> openedURLs = new List<string>();
 
