@@ -40,7 +40,18 @@ namespace StandIn
         static bool IsSerializableClass(Type t)
         {
             return !t.IsAbstract && !t.IsInterface && !t.IsGenericType && t.IsDefined(typeof(SerializableAttribute), false)
-                && !typeof(Delegate).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly && (t.IsValueType || t.GetConstructor(Type.EmptyTypes) != null);
+                && !typeof(Delegate).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly;
+        }
+
+        // a new instance of a serializable class, through its parameterless constructor where it has one,
+        // else without a constructor, as Unity's serializer makes them
+        public static object New(Type t)
+        {
+            if (t.IsValueType || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                return Activator.CreateInstance(t, true);
+            object o = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+            FillDefaults(o);
+            return o;
         }
 
         public static void FillDefaults(object target) { FillDefaults(target, 0); }
@@ -57,7 +68,7 @@ namespace StandIn
                     if (t == typeof(string)) value = "";
                     else if (t.IsArray) value = Array.CreateInstance(t.GetElementType(), 0);
                     else if (t.IsGenericType) value = Activator.CreateInstance(t);
-                    else if (!t.IsValueType && IsSerializableClass(t)) value = Activator.CreateInstance(t);
+                    else if (!t.IsValueType && IsSerializableClass(t)) value = New(t);
                     if (value != null) f.SetValue(target, value);
                 }
                 if (value != null && IsSerializableClass(t)) FillDefaults(value, depth + 1);
@@ -92,7 +103,7 @@ namespace StandIn
             }
             if (!t.IsValueType && IsSerializableClass(t))
             {
-                object copy = Activator.CreateInstance(t);
+                object copy = New(t);
                 foreach (FieldInfo f in SerializedFields(t)) f.SetValue(copy, CopyValue(f.GetValue(value), map, depth + 1));
                 return copy;
             }

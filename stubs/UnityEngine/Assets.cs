@@ -149,7 +149,7 @@ namespace UnityEngine
                 if (index < 0)
                 {
                     if (last) { f.SetValue(current, Parse(value, f.FieldType)); return; }
-                    object next = f.GetValue(current) ?? Activator.CreateInstance(f.FieldType);
+                    object next = f.GetValue(current) ?? Serializer.New(f.FieldType);
                     f.SetValue(current, next);
                     current = next;
                     continue;
@@ -174,7 +174,7 @@ namespace UnityEngine
                     while (list.Count <= index) list.Add(element.IsValueType ? Activator.CreateInstance(element) : null);
                 }
                 if (last) { list[index] = Parse(value, element); return; }
-                object item = list[index] ?? Activator.CreateInstance(element);
+                object item = list[index] ?? Serializer.New(element);
                 list[index] = item;
                 current = item;
             }
