@@ -145,7 +145,7 @@ public class DragDropInventory : MonoBehaviour {
         ChangeState(State.Closed);
 		Data.objectSelectionScript.DeHighlightObjects();
 		panel3D.SetActive(false);
-        if (lastGameState != Data.GameState.Screenplay && switchGameState)
+        if (lastGameState != Data.GameState.Loading && switchGameState)
         {
             Data.ChangeOverallGameState(lastGameState);   
         }
@@ -381,7 +381,7 @@ public class DragDropInventory : MonoBehaviour {
 		if(state == State.Drag){
 			Hide();
 			ChangeState(State.DragInScene);
-            if (lastGameState != Data.GameState.Screenplay)
+            if (lastGameState != Data.GameState.Loading)
             {
                 Data.ChangeOverallGameState(lastGameState);
             }

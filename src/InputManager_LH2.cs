@@ -74,7 +74,7 @@ public class InputManager_LH2 : InputManager
 
                 if (inputInterpreter.switchControl == InputInterpreter.ButtonAction.up)
                 {
-                    if (Options.GameControl == Options.Controls.KeyboardNGamepad)
+                    if (Options.GameControl == Options.Controls.Keyboard)
                     {
                         Options.ChangeControl(Options.Controls.GamePad);
                         Options.ChangeControlType(Options.ControlTypes.Direct);
@@ -101,12 +101,12 @@ public class InputManager_LH2 : InputManager
                     Data.menuSystem.AbortInput();
                 }
 
-                if (inputInterpreter.activeDirection != InputInterpreter.Direction.middle)
+                if (inputInterpreter.activeDirection != InputInterpreter.Direction.nothing)
                 {
                     Data.menuSystem.InputDirection(inputInterpreter.activeDirection);
                 }
 
-                if (inputInterpreter.activeDirection == InputInterpreter.Direction.middle)
+                if (inputInterpreter.activeDirection == InputInterpreter.Direction.nothing)
                 {
                     Data.menuSystem.ResetDelay();
                 }
@@ -162,12 +162,12 @@ public class InputManager_LH2 : InputManager
                     Data.menuSystem.ActionInput();
                 }
 
-                if (inputInterpreter.activeDirection != InputInterpreter.Direction.middle)
+                if (inputInterpreter.activeDirection != InputInterpreter.Direction.nothing)
                 {
                     Data.menuSystem.InputDirection(inputInterpreter.activeDirection);
                 }
 
-                if (inputInterpreter.activeDirection == InputInterpreter.Direction.middle && Data.menuSystem)
+                if (inputInterpreter.activeDirection == InputInterpreter.Direction.nothing && Data.menuSystem)
                 {
                     Data.menuSystem.ResetDelay();
                 }
@@ -294,7 +294,7 @@ public class InputManager_LH2 : InputManager
 
                 if (inputInterpreter.switchControl == InputInterpreter.ButtonAction.up)
                 {
-                    if (Options.GameControl == Options.Controls.KeyboardNGamepad)
+                    if (Options.GameControl == Options.Controls.Keyboard)
                     {
                         Options.ChangeControl(Options.Controls.GamePad);
                         Options.ChangeControlType(Options.ControlTypes.Direct);
@@ -368,7 +368,7 @@ public class InputManager_LH2 : InputManager
 
                 if (inputInterpreter.switchControl == InputInterpreter.ButtonAction.up)
                 {
-                    if (Options.GameControl == Options.Controls.KeyboardNGamepad)
+                    if (Options.GameControl == Options.Controls.Keyboard)
                     {
                         Options.ChangeControl(Options.Controls.GamePad);
                         Options.ChangeControlType(Options.ControlTypes.Direct);
@@ -407,7 +407,7 @@ public class InputManager_LH2 : InputManager
                 #endregion
 
                 #region Movement
-                if (inputInterpreter.activeDirection != InputInterpreter.Direction.middle || inputInterpreter.activeDirectionSpec != InputInterpreter.Direction.middle)
+                if (inputInterpreter.activeDirection != InputInterpreter.Direction.nothing || inputInterpreter.activeDirectionSpec != InputInterpreter.DirectionSpecial.nothing)
                 {
                     if (inputInterpreter.runButton == InputInterpreter.ButtonAction.down)
                     {
@@ -901,12 +901,12 @@ public class InputManager_LH2 : InputManager
                     }
                 }
 
-                if (inputInterpreter.activeDirection != InputInterpreter.Direction.middle)
+                if (inputInterpreter.activeDirection != InputInterpreter.Direction.nothing)
                 {
                     Data.menuSystem.InputDirection(inputInterpreter.activeDirection);
                 }
 
-                if (inputInterpreter.activeDirection == InputInterpreter.Direction.middle)
+                if (inputInterpreter.activeDirection == InputInterpreter.Direction.nothing)
                 {
                     Data.menuSystem.ResetDelay();
                 }
@@ -919,7 +919,7 @@ public class InputManager_LH2 : InputManager
 
                 if (inputInterpreter.switchControl == InputInterpreter.ButtonAction.up)
                 {
-                    if (Options.GameControl == Options.Controls.KeyboardNGamepad)
+                    if (Options.GameControl == Options.Controls.Keyboard)
                     {
                         Options.ChangeControl(Options.Controls.GamePad);
                         Options.ChangeControlType(Options.ControlTypes.Direct);

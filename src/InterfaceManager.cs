@@ -150,7 +150,7 @@ public class InterfaceManager : MonoBehaviour
 					}
 					else
 					{
-						Data.Inventar.GetComponent<CombinedInventory>().TakeObjectOut(back: false);
+						Data.Inventar.GetComponent<CombinedInventory>().TakeObjectOut(direct: false);
 						Data.ChangeOverallGameState(Data.Inventar.GetComponent<CombinedInventory>().lastGameState);
 					}
 				}
@@ -320,7 +320,7 @@ public class InterfaceManager : MonoBehaviour
 				InterfaceState current = enumerator2.Current;
 				print(current.name);
 				AdditionalInterface component = current._interface.GetComponent<AdditionalInterface>();
-				if (current.state && (component.dependancy == AdditionalInterface.InputDependent.None || (component.dependancy == AdditionalInterface.InputDependent.Direct && Options.DirectControl) || (component.dependancy == AdditionalInterface.InputDependent.Indirect && !Options.DirectControl)))
+				if (current.state && (component.dependancy == AdditionalInterface.InputDependent.Both || (component.dependancy == AdditionalInterface.InputDependent.Direct && Options.DirectControl) || (component.dependancy == AdditionalInterface.InputDependent.Indirect && !Options.DirectControl)))
 				{
 					current._interface.SetActive(value: true);
 				}

@@ -2920,7 +2920,7 @@ public class ScriptInterpreter : MonoBehaviour
             time_help = float.Parse(help[2]);
         }
         print("StartDialog ScriptInterpreter");
-        Data.dialogManager.StartDialog(int.Parse(help[0]), text_help, time_help);
+        Data.dialogManager.StartDialog(int.Parse(help[0]), text_help, time_help, false);
         Data.ChangeOverallGameState(Data.GameState.Dialog);
     }
 
@@ -4370,7 +4370,7 @@ public class ScriptInterpreter : MonoBehaviour
             Data.SoundM.SkipSpeech();
         }
         interpreterWorkSpeech = true;
-        if (Data.TM.state != TextManager.TMState.Off)
+        if (Data.TM.state != TextManager.State.Hide)
         {
             Data.TM.Skip();
         }

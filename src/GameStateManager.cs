@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary> Keeps the active and the overall game state. Data.gameState / Data.overallGameState relay to it. </summary>
+[AddComponentMenu("Global/Game State Manager")]
+public class GameStateManager : MonoBehaviour
+{
+    /// <summary> State the input currently works in (e.g. InGameMenu, Loading, Pause over the overall state). </summary>
+    private Data.GameState activeGameState = Data.GameState.Loading;
+    /// <summary> State the game returns to after a temporary state. </summary>
+    private Data.GameState overallGameState = Data.GameState.Loading;
+
+    void Awake()
+    {
+        Data.gameStateManager = this;
+    }
+
+    public Data.GameState ActiveGameState()
+    {
+        return activeGameState;
+    }
+
+    public Data.GameState OverallGameState()
+    {
+        return overallGameState;
+    }
+
+    /// <summary> Changes only the active game state; the overall state stays. </summary>
+    public void ChangeGameState(Data.GameState newState)
+    {
+        activeGameState = newState;
+    }
+
+    /// <summary> Changes the overall game state and makes it the active one. </summary>
+    public void ChangeOverallGameState(Data.GameState newState)
+    {
+        overallGameState = newState;
+        activeGameState = newState;
+    }
+}

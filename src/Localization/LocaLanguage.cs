@@ -1,0 +1,9 @@
+namespace Localization
+{
+	public enum LocaLanguage
+	{
+		None,
+		German,
+		English
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary> Infos about the render queues (Resources "GamePrefs/RQData"). </summary>
+public class RenderQueueManagerData : ScriptableObject
+{
+}
