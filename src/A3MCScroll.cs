@@ -67,7 +67,7 @@ public class A3MCScroll : MonoBehaviour
 	void FixedUpdate ()
 	{
 
-		if (enableCameraCollision && CameraManager.dynamicMode == CameraManager.Modes.COLLISION) {
+		if (enableCameraCollision && CameraManager.dynamicMode == CameraManager.DynamicMode.COLLISION) {
 
 			var hitCheck = false;
 			var _shortest = LimitOuter;

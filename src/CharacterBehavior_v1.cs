@@ -1578,7 +1578,7 @@ public class CharacterBehavior_v1 : CharacterBehavior
     }
 
     //So no walkcyclehandler is needed, the following methods are called by the handler
-    public void GiveDistraction(GameObject waypoint, string style, IndependentSInterpreter interpreter, bool cut)
+    public override void GiveDistraction(GameObject waypoint, string style, IndependentSInterpreter interpreter, bool cut)
     {
         //if investigating this prevents breaking back to investigating from a new distraction
 

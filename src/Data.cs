@@ -40,6 +40,7 @@ public class Data : MonoBehaviour
     public static MainGameScript MGS;
     /// <summary> Active player </summary>
     private static GameObject _player;
+    public static CharacterSetup.CharacterTypes playerType = CharacterSetup.CharacterTypes.Playable;
     /// <summary> Active vehicle </summary>
     public static GameObject activeCar;
     /// <summary> Scene loader singleton </summary>

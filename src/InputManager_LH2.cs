@@ -431,7 +431,7 @@ public class InputManager_LH2 : InputManager
                 #endregion
 
                 #region Mouse/Cam
-                if (CameraManager.MasterCam != null && CameraManager.dynamicMode == CameraManager.DynamicModes.A3)
+                if (CameraManager.MasterCam != null && CameraManager.dynamicMode == CameraManager.DynamicMode.A3)
                 {
                     //Cam Schwenk mit MouseLook/ Mausbewegung
                     if (inputInterpreter.horizontal2 != 0)

@@ -3555,7 +3555,7 @@ public class ScriptInterpreter : MonoBehaviour
                         CameraManager.MasterCam.GetComponent<A3MasterCam>().isActive = true;
                         CameraManager.MasterCam.GetComponent<A3MasterCam>().SetBehindPlayer();
                 }
-                if (CameraManager.dynamicMode == CameraManager.CameraModes.Normal)
+                if (CameraManager.dynamicMode == CameraManager.DynamicMode.Normal)
                 {
                     Data.SoundM.ChangeListener(SoundManager.Objects.Player);
                 }
@@ -3618,7 +3618,7 @@ public class ScriptInterpreter : MonoBehaviour
                 Data.objectSelectionScript.ChangeFrustum(1);
             }
             else {
-                if (CameraManager.dynamicMode == CameraManager.CameraModes.Normal)
+                if (CameraManager.dynamicMode == CameraManager.DynamicMode.Normal)
                 {
                     Data.objectSelectionScript.ChangeFrustum(0);
                 }

@@ -1,0 +1,2 @@
+/// <summary> Receives the product data of the store. </summary>
+public delegate void DataReceiver(string[] data);

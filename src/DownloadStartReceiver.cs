@@ -1,0 +1,2 @@
+/// <summary> Receives the start of a product download. </summary>
+public delegate void DownloadStartReceiver(string productIdentifier);
