@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.IO;
 
 /// <summary>
 /// Keeps and switches the cameras. A cam setting is an object holding a Camera (found by its name, "normal" is the
@@ -388,11 +387,9 @@ public static class CameraManager
         dynamicMode = (DynamicMode)(int)(Options.optionTable["CamSystem"] as Options.Option).Value;
     }
 
-    /// <summary> Writes a PNG of the screen to path. </summary>
+    /// <summary> The active camera's CameraUpdate stores a PNG of the frame at path. </summary>
     public static void TakeScreenShot(string path)
     {
-        Texture2D screen = new Texture2D(Screen.width, Screen.height);
-        Directory.CreateDirectory(Path.GetDirectoryName(path));
-        File.WriteAllBytes(path, screen.EncodeToPNG());
+        camUpdate.pathForScreenshot = path;
     }
 }

@@ -139,3 +139,15 @@ namespace UnityEngine
 
     public class Projector : Behaviour { }
 }
+
+namespace UnityEngine
+{
+    // the renderer stand-in draws nothing: a screenshot is a blank picture of the screen's size
+    public static class ScreenCapture
+    {
+        public static void CaptureScreenshot(string filename)
+        {
+            System.IO.File.WriteAllBytes(filename, new Texture2D(Screen.width, Screen.height).EncodeToPNG());
+        }
+    }
+}
