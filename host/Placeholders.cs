@@ -1,8 +1,8 @@
 // Scene files are not written: when the game loads a Unity scene, the host gives it blank placeholders and
 // nothing else. Each object row that the screenplay lists for that scene becomes an empty GameObject named
 // after column 1, with a box collider and the tag IObject, side by side in front of the camera (a Button row
-// carries GUI_ScriptButton, the generic screenplay button); each waypoint name those rows use (columns 4 and
-// 5, and the waypoint of column 12) becomes a GameObject tagged WayPoint in front of its object.
+// carries GUI_ScriptButton, the generic screenplay button); each waypoint name those rows and the scene row use
+// (columns 4 and 5, and the waypoint of column 12) becomes a GameObject tagged WayPoint in front of its object.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -22,8 +22,8 @@ namespace Host
                 int row = rows[i];
                 string name = Data.aObj[row, 1].Trim();
                 int type = int.Parse(Data.aObj[row, 0]);
-                Vector3 place = new Vector3((i - (rows.Count - 1) / 2f) * 2f, 1f, 10f);
-                if (name.Length > 0 && type != (int)Data.ObjTypes.Player && made.Add(name))
+                Vector3 place = new Vector3((i - (rows.Count - 1) / 2f) * 1.5f, 1f, 12f);
+                if (name.Length > 0 && type != (int)Data.ObjTypes.Scene && type != (int)Data.ObjTypes.Player && made.Add(name))
                 {
                     GameObject go = new GameObject(name);
                     go.tag = "IObject";
@@ -45,25 +45,25 @@ namespace Host
             }
         }
 
-        // the scene row being loaded: the current one when it names this Unity scene, else the first that does
+        // the scene row being loaded (the menu's English scene has its own name), else the first that names this scene
         static int SceneRow(string sceneName)
         {
             int rows = Data.aObj.GetLength(0);
-            if (Data.currentSceneIndex < rows && Data.aObj[Data.currentSceneIndex, 0] == "0" && Data.aObj[Data.currentSceneIndex, 2] == sceneName)
+            if (Data.currentSceneIndex < rows && Data.aObj[Data.currentSceneIndex, 0] == "0")
                 return Data.currentSceneIndex;
             for (int r = 0; r < rows; r++)
                 if (Data.aObj[r, 0] == "0" && Data.aObj[r, 2] == sceneName) return r;
             return -1;
         }
 
-        // the rows of a scene, in the screenplay's order, from the scene row's start index to the next scene
+        // the scene row and its rows, in the screenplay's order, from the scene row's start index to the next scene
         static List<int> Rows(int scene)
         {
             List<int> rows = new List<int>();
-            for (int f = int.Parse(Data.aObj[scene, 15]) + 1; f < Data.screenplayOrder.Length; f++)
+            for (int f = int.Parse(Data.aObj[scene, 15]); f < Data.screenplayOrder.Length; f++)
             {
                 int h = Data.screenplayOrder[f];
-                if (Data.aObj[h, 0] == "0") break;
+                if (h != scene && Data.aObj[h, 0] == "0") break;
                 rows.Add(h);
             }
             return rows;

@@ -231,7 +231,7 @@ public class Options : MonoBehaviour
             print("LOCA INITIALIZED");
             LocalizationOptionsManager.Init(string.Empty);
             List<string> outputList = new List<string>();
-            outputList.Add(GetSaveString());
+            outputList.Add(GetSaveString().Split(new string[] { Environment.NewLine }, StringSplitOptions.None)[0]);
             outputList.Add(LocalizationOptionsManager.GetSaveData());
 
             SetOptions(outputList);

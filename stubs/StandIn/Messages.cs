@@ -52,9 +52,10 @@ namespace StandIn
         public static void LogException(Exception e)
         {
             ExceptionCount++;
-            string[] trace = (e.StackTrace ?? "").Split('\n');
             Console.WriteLine(e.GetType().Name + ": " + e.Message);
-            for (int i = 0; i < trace.Length && i < 6; i++) Console.WriteLine(trace[i].TrimEnd());
+            int shown = 0;
+            foreach (string line in (e.StackTrace ?? "").Split('\n'))
+                if (!line.Contains(" System.") && shown++ < 6) Console.WriteLine(line.TrimEnd());
         }
     }
 }

@@ -1,0 +1,30 @@
+using Xunit;
+
+namespace Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void TheMenuButtonEntersTheFirstGameScene()
+        {
+            string output = Game.Run("frames 60", "screen", "clickon StartButton", "frames 120", "screen");
+            Assert.Contains("scene: MainMenu", output);
+            Assert.Contains("Willkommen im Hauptmenü.", output);
+            string screen = Game.LastScreen(output);
+            Assert.Contains("scene: Hall (row 7)", screen);
+            Assert.Contains("state: Normal", screen);
+            Assert.Contains("Du stehst in der Halle.", screen);
+            Assert.Contains("Table at", screen);
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        [Fact]
+        public void AWrongInputLineIsAnsweredAndTheRunGoesOn()
+        {
+            string output = Game.Run("jump now", "clickon Nowhere", "frames 60", "screen");
+            Assert.Contains("? unknown line: jump", output);
+            Assert.Contains("? clickon Nowhere: no object named 'Nowhere'", output);
+            Assert.Contains("scene: MainMenu", Game.LastScreen(output));
+        }
+    }
+}
