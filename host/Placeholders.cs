@@ -1,8 +1,9 @@
 // Scene files are not written: when the game loads a Unity scene, the host gives it blank placeholders and
-// nothing else. Each object row that the screenplay lists for that scene becomes an empty GameObject named
-// after column 1, with a box collider and the tag IObject, side by side in front of the camera (a Button row
-// carries GUI_ScriptButton, the generic screenplay button); each waypoint name those rows and the scene row use
-// (columns 4 and 5, and the waypoint of column 12) becomes a GameObject tagged WayPoint in front of its object.
+// nothing else. Each object row (a button, object, door or hot spot) that the screenplay lists for that scene
+// becomes an empty GameObject named after column 1, with a box collider and the tag IObject, side by side in
+// front of the camera (a Button row carries GUI_ScriptButton, the generic screenplay button); each waypoint
+// name those rows and the scene row use (columns 4 and 5, and the waypoint of column 12) becomes a
+// GameObject tagged WayPoint in front of its object.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -16,21 +17,21 @@ namespace Host
             int scene = SceneRow(sceneName);
             if (scene < 0) return;
             List<int> rows = Rows(scene);
+            List<int> objects = rows.FindAll(r => IsSceneObject(r) && Data.aObj[r, 1].Trim().Length > 0);
             HashSet<string> made = new HashSet<string>();
-            for (int i = 0; i < rows.Count; i++)
+            foreach (int row in rows)
             {
-                int row = rows[i];
+                int i = objects.IndexOf(row);
+                float x = i < 0 ? 0f : (i - (objects.Count - 1) / 2f) * 1.5f;
                 string name = Data.aObj[row, 1].Trim();
-                int type = int.Parse(Data.aObj[row, 0]);
-                Vector3 place = new Vector3((i - (rows.Count - 1) / 2f) * 1.5f, 1f, 12f);
-                if (name.Length > 0 && type != (int)Data.ObjTypes.Scene && type != (int)Data.ObjTypes.Player && made.Add(name))
+                if (i >= 0 && made.Add(name))
                 {
                     GameObject go = new GameObject(name);
                     go.tag = "IObject";
-                    go.transform.position = place;
+                    go.transform.position = new Vector3(x, 1f, 12f);
                     go.AddComponent<BoxCollider>();
                     go.AddComponent<MeshRenderer>();
-                    if (type == (int)Data.ObjTypes.Button) go.AddComponent<GUI_ScriptButton>();
+                    if (Data.aObj[row, 0] == "1") go.AddComponent<GUI_ScriptButton>();
                 }
                 string animation = Data.aObj[row, 12] ?? "";
                 foreach (string wp in new[] { Data.aObj[row, 4], Data.aObj[row, 5], animation.Contains("$") && !animation.StartsWith("dio") ? animation.Split('$')[1] : "" })
@@ -39,10 +40,16 @@ namespace Host
                     if (w.Length == 0 || int.TryParse(w, out _) || !made.Add(w)) continue;
                     GameObject waypoint = new GameObject(w);
                     waypoint.tag = "WayPoint";
-                    waypoint.transform.position = new Vector3(place.x, 0f, 6f);
+                    waypoint.transform.position = new Vector3(x, 0f, 6f);
                     waypoint.AddComponent<MeshRenderer>();
                 }
             }
+        }
+
+        static bool IsSceneObject(int row)
+        {
+            int type = int.Parse(Data.aObj[row, 0]);
+            return type == (int)Data.ObjTypes.Button || type == (int)Data.ObjTypes.Object || type == (int)Data.ObjTypes.Door || type == (int)Data.ObjTypes.HotSpot;
         }
 
         // the scene row being loaded (the menu's English scene has its own name), else the first that names this scene

@@ -71,7 +71,7 @@ namespace Host
             {
                 List<string> keys = new List<string>();
                 foreach (DictionaryEntry e in Data.aSceneObj) keys.Add((string)e.Key);
-                keys.Sort(string.CompareOrdinal);
+                keys.Sort((a, b) => int.TryParse(a, out int x) && int.TryParse(b, out int y) ? x.CompareTo(y) : string.CompareOrdinal(a, b));
                 foreach (string key in keys)
                 {
                     GameObject go = Data.aSceneObj[key] as GameObject;

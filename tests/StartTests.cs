@@ -11,7 +11,7 @@ namespace Tests
             Assert.Contains("scene: MainMenu", output);
             Assert.Contains("Willkommen im Hauptmenü.", output);
             string screen = Game.LastScreen(output);
-            Assert.Contains("scene: Hall (row 7)", screen);
+            Assert.Contains("scene: Hall (row 15)", screen);
             Assert.Contains("state: Normal", screen);
             Assert.Contains("Du stehst in der Halle.", screen);
             Assert.Contains("Table at", screen);

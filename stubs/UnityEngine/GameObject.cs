@@ -127,7 +127,7 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            if (name == null) return null;
+            if (string.IsNullOrEmpty(name)) return null;
             if (name.Contains("/"))
             {
                 bool rooted = name.StartsWith("/");
