@@ -187,6 +187,7 @@ public class GameInitialize : MonoBehaviour
         Part("CutsceneManager", null, typeof(CutsceneManager));
         Part("RumbleManager", null, typeof(ControllerRumbleManager));
         Part("SIFunctions_System", null, typeof(SIFunctions_System)).GetComponent<SIFunctions_System>().permanent = true;
+        Part("SIFunctions_MiniGames01", null, typeof(SIFunctions_MiniGames01)).GetComponent<SIFunctions_MiniGames01>().permanent = true;
         Data.SequenceHolder = Part("SequenceHolder", null);
         Part("MainMenuSystem", null, typeof(MenuSystem)).GetComponent<MenuSystem>().isActiveOnStart = true;
         Data.inGameMenu = Part("InGameMenu", null, typeof(MenuSystem));

@@ -198,6 +198,13 @@ public class ScriptInterpreter : MonoBehaviour
             {
                 Return();
             }
+            else if (!aOrderActive[layerCounter] && sCurrentOrder.Length > 3 && sCurrentOrder.Substring(0, 3) == "if(")
+            {
+                // if in einem übersprungenen Zweig: eigene Ebene, die bis zu ihrem endif übersprungen bleibt
+                layerCounter++;
+                aOrderActive.Add(false);
+                aElseMerker.Add(true);
+            }
             if (aOrderActive[layerCounter])
             {
                 if (sCurrentOrder.Length == 4 && sCurrentOrder.Substring(0, 4) == "else")
@@ -634,7 +641,7 @@ public class ScriptInterpreter : MonoBehaviour
                 }
 				else if (sCurrentOrder.Length > 5 && sCurrentOrder.Substring(0, 5) == "text(" && !_skipOrder)
                 {
-                	SetText(sCurrentOrder.Substring(5));
+                	SetText(sCurrentOrder.Substring(5, sCurrentOrder.Length - 6));
                 }
                 else if (sCurrentOrder.Length > 9 && sCurrentOrder.Substring(0, 9) == "sideText(" && !_skipOrder)
                 {
@@ -642,7 +649,7 @@ public class ScriptInterpreter : MonoBehaviour
                 }
                 else if (sCurrentOrder.Length > 12 && sCurrentOrder.Substring(0, 12) == "stopForText(" && !_skipOrder)
                 {
-                	StopForText(sCurrentOrder.Substring(12));
+                	StopForText(sCurrentOrder.Substring(12, sCurrentOrder.Length - 13));
                 }
                 else if (sCurrentOrder.Length > 9 && sCurrentOrder.Substring(0, 9) == "letSpeak(" && !_skipOrder)
                 {

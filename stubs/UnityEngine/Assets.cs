@@ -2,7 +2,7 @@
 // (Unity's Assets/Resources): text files as TextAsset, PNG as Texture2D or Sprite, WAV as AudioClip (its
 // length from the header), and "*.asset" files as ScriptableObjects. An asset file is plain text: a line
 // "script: TypeName", then "field: value" lines, where a field may be a path such as "list[0].name".
-// A missing asset is null, as in Unity. WWW reads file: URLs.
+// A missing asset is null, as in Unity. WWW reads file: URLs (a relative one from the streaming assets).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -199,8 +199,10 @@ namespace UnityEngine
         public WWW(string url)
         {
             this.url = url;
-            string file = url.StartsWith("file:") ? Uri.UnescapeDataString(url.Substring(5).TrimStart('/')) : null;
-            if (file != null && !Path.IsPathRooted(file)) file = "/" + file;
+            string file = url.StartsWith("file:") ? Uri.UnescapeDataString(url.Substring(5)) : null;
+            // file:///path is absolute; file:path (no slash) is relative to the streaming assets, the player's folder for files read by URL
+            if (file != null && !file.StartsWith("/")) file = Path.Combine(Application.streamingAssetsPath, file);
+            else if (file != null) { file = file.TrimStart('/'); if (!Path.IsPathRooted(file)) file = "/" + file; }
             if (file != null && File.Exists(file)) bytes = File.ReadAllBytes(file);
             else { bytes = new byte[0]; error = "Couldn't open " + url; }
         }
