@@ -1,7 +1,7 @@
 // The renderer's part: `screen` prints what the player would see: the game state and the scene, the active
-// camera, each active GUIText / GUITexture with its text or picture and its place, what OnGUI drew in the
-// last frame, the player and the interactive objects with their screen points, and the sounds and videos
-// that play.
+// camera, each active GUIText / GUITexture with its text or picture and its place, each open book (MegaBook)
+// with its page, what OnGUI drew in the last frame, the player and the interactive objects with their screen
+// points, and the sounds and videos that play.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -64,6 +64,9 @@ namespace Host
                 GUITexture g = go.GetComponent<GUITexture>();
                 if (g != null && g.enabled && g.texture != null && g.color.a > 0f)
                     Console.WriteLine("picture " + go.name + ": " + g.texture.name + " at " + P(g.GetScreenRect().center));
+                MegaBookBuilder book = go.GetComponent<MegaBookBuilder>();
+                if (book != null && book.enabled)
+                    Console.WriteLine("book " + go.name + ": page " + N(book.page) + " of " + book.NumPages);
             }
             foreach (var d in GUI.drawn) Console.WriteLine("gui " + d.kind + ": \"" + d.text + "\" at " + P(d.rect.center));
             if (Data.Player) Console.WriteLine("player " + Data.Player.name + " at " + V(Data.Player.transform.position) + Walking(Data.Player));
@@ -83,9 +86,9 @@ namespace Host
             }
             foreach (GameObject go in PlayerLoop.AllGameObjects())
             {
-                AudioSource s = go.GetComponent<AudioSource>();
-                if (s != null && s.isPlaying && s.clip != null)
-                    Console.WriteLine("sound " + s.clip.name + " on " + go.name + (s.loop ? " (loop)" : "") + " volume " + N(s.volume));
+                foreach (AudioSource s in go.GetComponents<AudioSource>())
+                    if (s.isPlaying && s.clip != null)
+                        Console.WriteLine("sound " + s.clip.name + " on " + go.name + (s.loop ? " (loop)" : "") + " volume " + N(s.volume));
             }
         }
 

@@ -14,6 +14,7 @@ public class GUI_ScriptButton : MonoBehaviour
     public void OnMouseUp()
     {
         Data.ChangeOverallGameState(Data.GameState.Normal);
+        Data.inputManager.BlockClickOnce();
         ScriptInterpreter.SetAction(int.Parse(base.name));
     }
 }

@@ -101,6 +101,7 @@ public class GameInitialize : MonoBehaviour
         TooltipManager tooltips = Part("TooltipManager", null, typeof(TooltipManager)).GetComponent<TooltipManager>();
         tooltips.leftSide = Picture("TooltipLeft", prefabs, Vector3.zero);
         tooltips.rightSide = Picture("TooltipRight", prefabs, Vector3.zero);
+        tooltips.textPrefab = Label("TooltipText", prefabs, Vector3.zero).gameObject;
 
         GameObject inventar = Part("Inventar", null, typeof(InventoryData), typeof(CombinedInventory), typeof(DragDropInventory));
         InventoryData inventory = inventar.GetComponent<InventoryData>();
@@ -142,6 +143,15 @@ public class GameInitialize : MonoBehaviour
         TimerModule timer = Part("TimerModule", null, typeof(TimerModule)).GetComponent<TimerModule>();
         timer.BG = Picture("TimerBG", timer.transform, new Vector3(0.5f, 0.9f, 0f));
         timer.TimeDisplay = Label("TimerText", timer.transform, new Vector3(0.5f, 0.9f, 1f));
+        // the analog timer: a dial with its pointer and colour fill on a canvas, and its music for each level of time
+        AnalogTimerDisplay analog = Part("AnalogTimer", null, typeof(AnalogTimerDisplay)).GetComponent<AnalogTimerDisplay>();
+        analog.canvas = Part("TimerCanvas", analog.transform, typeof(RectTransform));
+        analog.pointer = Icon("TimerPointer", "TimerPointer", analog.canvas.transform, new Vector3(0.92f, 0.88f, 2f));
+        analog.colorDisplay = Part("TimerFill", analog.canvas.transform, typeof(UnityEngine.UI.Image));
+        analog.level1 = Resources.Load<AudioClip>("Sounds/Music/timerLevel");
+        analog.level2 = Resources.Load<AudioClip>("Sounds/Music/timerLevel2");
+        analog.level3 = Resources.Load<AudioClip>("Sounds/Music/timerLevel3");
+        analog.level4 = Resources.Load<AudioClip>("Sounds/Music/timerLevel4");
 
         QuestManager quests = Part("QuestManager", null, typeof(QuestManager)).GetComponent<QuestManager>();
         quests.panel = Picture("QuestPanel", quests.transform, new Vector3(0.5f, 0.8f, 0f)).GetComponent<GUITexture>();
@@ -149,12 +159,80 @@ public class GameInitialize : MonoBehaviour
         quests.messageText = Label("QuestMessage", quests.transform, new Vector3(0.5f, 0.8f, 1f));
         quests.titleSymbolLeft = Picture("QuestSymbolLeft", quests.transform, new Vector3(0.3f, 0.85f, 1f)).GetComponent<GUITexture>();
         quests.titleSymbolRight = Picture("QuestSymbolRight", quests.transform, new Vector3(0.7f, 0.85f, 1f)).GetComponent<GUITexture>();
+        quests.newQuestClip = Resources.Load<AudioClip>("Sounds/Effects/newQuest");
 
         TutorialManager tutorials = Part("TutorialManager", null, typeof(TutorialManager)).GetComponent<TutorialManager>();
         tutorials.display = Part("TutorialDisplay", tutorials.transform);
+        tutorials.displayPrefab = Icon("TutorialIcon", null, prefabs, Vector3.zero).GetComponent<GUITexture>();
+        tutorials.displayTextPrefab = Label("TutorialText", prefabs, Vector3.zero);
+        tutorials.firstDisplayPosition = new Vector3(0.05f, 0.3f, 1f);
+        tutorials.firstDisplayTextPosition = new Vector3(0.09f, 0.31f, 1f);
+        tutorials.displayPositionOffset = new Vector3(0f, -0.08f, 0f);
+        tutorials.inputPossibilities.keyboardMouseVertical = Resources.Load<Texture2D>("Images/Tutorial/keyboardMouseVertical");
+        TutorialManager.TutorialEntry panelHint = new TutorialManager.TutorialEntry();
+        panelHint.name = "Panel";
+        panelHint.displays = new TutorialManager.InputType[] { new TutorialManager.InputType() };
+        panelHint.displays[0].text = "Maus an den oberen Rand: die Leiste";
+        panelHint.displays[0].keyboardDisplay = TutorialManager.ChooseInputTypeKeyboard.MouseVertical;
+        tutorials.entrys = new TutorialManager.TutorialEntry[] { panelHint };
+
+        // the game help (F1): a tutorial book and a diary book, each object's children are its pages; hidden until opened
+        TutorialManagerOverlay overlay = Part("TutorialOverlay", null, typeof(TutorialManagerOverlay)).GetComponent<TutorialManagerOverlay>();
+        overlay.overlay = Part("Overlay", overlay.transform);
+        overlay.overlay.SetActive(false);
+        overlay.books = new GameObject[] { Part("TutorialBook", overlay.overlay.transform), Part("DiaryBook", overlay.overlay.transform) };
+        for (int i = 0; i < 4; i++)
+        {
+            Icon(overlay.books[i / 2].name + "Page" + (i % 2), "TutorialPage", overlay.books[i / 2].transform, new Vector3(0.5f, 0.5f, 2f));
+        }
 
         InterfaceManager interfaces = Part("InterfaceManager", null, typeof(InterfaceManager)).GetComponent<InterfaceManager>();
         interfaces.panel = Part("InterfacePanel", interfaces.transform);
+        interfaces.direction = InterfaceManager.Direction.Top;
+        interfaces.screenPercentToShow = 0.9f;
+        interfaces.screenPercentToHide = 0.8f;
+        // the panel's buttons along the top edge; the lock button shows while the panel is locked and unlocks it, the unlock button the other way round
+        Transform panelBar = interfaces.panel.transform;
+        Icon("HighlightButton", "HighlightButton", panelBar, new Vector3(0.3f, 0.95f, 1f), typeof(HighlightButton));
+        Icon("InventarButton", "InventarButton", panelBar, new Vector3(0.36f, 0.95f, 1f), typeof(InventarButton));
+        Icon("DiaryButton", "DiaryButton", panelBar, new Vector3(0.42f, 0.95f, 1f), typeof(DiaryButton));
+        Icon("TaskHelpButton", "TaskHelpButton", panelBar, new Vector3(0.48f, 0.95f, 1f), typeof(TaskHelpButton));
+        Icon("MenuButton", "MenuButton", panelBar, new Vector3(0.54f, 0.95f, 1f), typeof(InterfaceMenuButton));
+        interfaces.lockedButton = Icon("LockedButton", "LockButton", panelBar, new Vector3(0.7f, 0.95f, 1f), typeof(LockInterfaceButton)).GetComponent<LockInterfaceButton>();
+        interfaces.lockedButton.action = LockInterfaceButton.ButtonAction.Unlock;
+        interfaces.unlockedButton = Icon("UnlockedButton", "UnlockButton", panelBar, new Vector3(0.7f, 0.95f, 1f), typeof(LockInterfaceButton)).GetComponent<LockInterfaceButton>();
+        interfaces.unlockedButton.action = LockInterfaceButton.ButtonAction.Lock;
+        // a button for each playable character, to switch to it
+        interfaces.playerDisplayStart = new Vector3(0.05f, 0.95f, 1f);
+        interfaces.playerDisplayOffset = new Vector3(0.06f, 0f, 0f);
+        interfaces.playerDisplays = new GameObject[mgs.PlayableCharacters.Length];
+        for (int i = 0; i < interfaces.playerDisplays.Length; i++)
+        {
+            interfaces.playerDisplays[i] = Icon("PlayerDisplay" + i, "PlayerDisplay", interfaces.transform, interfaces.playerDisplayStart, typeof(PlayerSwitchButton));
+            interfaces.playerDisplays[i].GetComponent<PlayerSwitchButton>().playerIndex = i;
+        }
+        // interface 0: the diary's page and close buttons, shown with the diary
+        InterfaceManager.InterfaceState diaryButtons = new InterfaceManager.InterfaceState();
+        diaryButtons.name = "Diary";
+        diaryButtons._interface = Part("DiaryButtons", interfaces.transform);
+        Icon("DiaryLeft", "DiaryLeft", diaryButtons._interface.transform, new Vector3(0.1f, 0.5f, 1f), typeof(DiaryScrollButton)).GetComponent<DiaryScrollButton>().action = DiaryScrollButton._Action.Left;
+        Icon("DiaryRight", "DiaryRight", diaryButtons._interface.transform, new Vector3(0.9f, 0.5f, 1f), typeof(DiaryScrollButton)).GetComponent<DiaryScrollButton>().action = DiaryScrollButton._Action.Right;
+        Icon("DiaryClose", "DiaryClose", diaryButtons._interface.transform, new Vector3(0.9f, 0.85f, 1f), typeof(DiaryCloseButton));
+        interfaces.permanentAdditionalInterfaceObjects = new InterfaceManager.InterfaceState[] { diaryButtons };
+        // a temporary interface that stays over scene switches: a script button that runs the Office's row 161, shown by setInterface(ScriptButton,true)
+        GameObject scriptButton = Icon("161", "ScriptButton", interfaces.transform, new Vector3(0.95f, 0.5f, 1f), typeof(ScriptButton), typeof(NoDestroy), typeof(AdditionalInterface));
+        scriptButton.GetComponent<AdditionalInterface>().internName = "ScriptButton";
+
+        // the diary: a book (MegaBook) under the GUI camera that slides up to be read
+        DiaryModule diary = Part("DiaryModule", null, typeof(DiaryModule)).GetComponent<DiaryModule>();
+        diary.bookParentObject = Part("BookParent", diary.transform);
+        diary.referenceCam = transform.Find("Gui3DCam").gameObject;
+        diary.offsetToCam = new Vector3(0f, 0f, 2f);
+        diary.hidePosition = new Vector3(0f, -1.5f, 0f);
+        diary.srcBook = Part("DiarySourceBook", diary.bookParentObject.transform, typeof(MegaBookBuilder)).GetComponent<MegaBookBuilder>();
+        diary.realBook = Part("Diary", diary.bookParentObject.transform, typeof(MegaBookBuilder)).GetComponent<MegaBookBuilder>();
+        diary.theLight = Part("DiaryLight", diary.transform, typeof(Light));
+        diary.fastTurnTime = 0.2f;
 
         ClickAction clicks = Part("ClickAction", null, typeof(ClickAction), typeof(ClickActionSequenceHandler)).GetComponent<ClickAction>();
         clicks.display = Part("ClickDisplay", clicks.transform);
@@ -207,6 +285,8 @@ public class GameInitialize : MonoBehaviour
         // the managers start first
         yield return null;
         Options.LoadOptions();
+        // mouse and keyboard: the mouse points and clicks, as InputManager_LH2 pairs them when the mouse is used
+        Options.ChangeControlType(Options.ControlTypes.PointNClick);
         Data.LoadLocalizedTexts();
         SaveGameManager.LoadSaveGameInfos();
         Data.menuSceneIndex = Data.SearchForSceneIndex(Data.gameData.mainMenuScene).ToString();
@@ -237,6 +317,20 @@ public class GameInitialize : MonoBehaviour
         picture.transform.position = position;
         picture.transform.localScale = new Vector3(0f, 0f, 1f);
         return picture;
+    }
+
+    /// <summary> A picture (GUITexture) 48 pixels square at a viewport position, with the art Resources "Images/Interface/art" and those components. </summary>
+    private GameObject Icon(string name, string art, Transform parent, Vector3 position, params Type[] components)
+    {
+        GameObject icon = Picture(name, parent, position);
+        GUITexture picture = icon.GetComponent<GUITexture>();
+        picture.texture = art != null ? Resources.Load<Texture2D>("Images/Interface/" + art) : null;
+        picture.pixelInset = new Rect(-24f, -24f, 48f, 48f);
+        foreach (Type component in components)
+        {
+            icon.AddComponent(component);
+        }
+        return icon;
     }
 
     /// <summary> An empty text (GUIText) at a viewport position. </summary>

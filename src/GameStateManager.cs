@@ -30,10 +30,14 @@ public class GameStateManager : MonoBehaviour
         activeGameState = newState;
     }
 
-    /// <summary> Changes the overall game state and makes it the active one. </summary>
+    /// <summary> Changes the overall game state and makes it the active one. Back in Normal, a quest that waited shows. </summary>
     public void ChangeOverallGameState(Data.GameState newState)
     {
         overallGameState = newState;
         activeGameState = newState;
+        if (newState == Data.GameState.Normal && Data.questManager.waitForQuest)
+        {
+            Data.questManager.Resume();
+        }
     }
 }

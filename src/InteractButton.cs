@@ -6,8 +6,7 @@ public class DiaryButton : InterfaceButton
 	{
 		Data.inputManager.BlockClickOnce();
 		Data.Inventar.GetComponent<CombinedInventory>().Close();
-		Data.tutManagerOverlay.OpenTutorial();
-		Data.ChangeGameState(Data.GameState.Tutorial);
+		Data.diaryModule.Show();
 		OnMouseExit();
 	}
 }
@@ -224,6 +223,10 @@ public class ScriptButton : InterfaceButton
 }
 public class TaskHelpButton : InterfaceButton
 {
+	public override void Action()
+	{
+		Data.questManager.ShowActiveQuest();
+	}
 }
 public class TestButton : MonoBehaviour
 {

@@ -128,10 +128,6 @@ public class InterfaceManager : MonoBehaviour
 
 	private void Update()
 	{
-		if (Input.GetKeyUp(KeyCode.A))
-		{
-			Options.ChangeControl(Options.Controls.Touch);
-		}
 		if (!isActive || Options.DirectControl)
 		{
 			return;

@@ -508,6 +508,9 @@ public class SaveGameManager : MonoBehaviour
             Data.tutManagerOverlay.LoadFromSaveData(info.diaryInfos);
         }
 
+        //Load Quest
+        Data.questManager.LoadQuest(buffer[1]);
+
         DeleteTempDirectory();
         Data.LoadScene(data[1],true);
     }
@@ -776,7 +779,7 @@ public class SaveGameManager : MonoBehaviour
 
         public void GetCurrentData()
         {
-            quest = string.Empty;
+            quest = Data.questManager.SaveQuest();
             tut = string.Empty;
             infos.date = System.DateTime.Today.ToShortDateString() +" - " + DateTime.Now.ToLongTimeString();
             infos.dateReal = DateTime.Now;
