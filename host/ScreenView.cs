@@ -59,10 +59,10 @@ namespace Host
             {
                 if (!go.activeInHierarchy) continue;
                 GUIText t = go.GetComponent<GUIText>();
-                if (t != null && t.enabled && t.text.Trim().Length > 0)
+                if (t != null && t.enabled && t.text.Trim().Length > 0 && OnScreen(t))
                     Console.WriteLine("text " + go.name + ": \"" + t.text.Replace("\n", "\\n") + "\" at " + P(t.GetScreenRect().center));
                 GUITexture g = go.GetComponent<GUITexture>();
-                if (g != null && g.enabled && g.texture != null && g.color.a > 0f)
+                if (g != null && g.enabled && g.texture != null && g.color.a > 0f && OnScreen(g))
                     Console.WriteLine("picture " + go.name + ": " + g.texture.name + " at " + P(g.GetScreenRect().center));
             }
             foreach (var d in GUI.drawn) Console.WriteLine("gui " + d.kind + ": \"" + d.text + "\" at " + P(d.rect.center));
@@ -87,6 +87,13 @@ namespace Host
                 if (s != null && s.isPlaying && s.clip != null)
                     Console.WriteLine("sound " + s.clip.name + " on " + go.name + (s.loop ? " (loop)" : "") + " volume " + N(s.volume));
             }
+        }
+
+        // a GUI element moved out of the screen (as DialogManager hides its panel) is not seen
+        static bool OnScreen(GUIElement e)
+        {
+            Rect r = e.GetScreenRect();
+            return r.xMax >= 0f && r.yMax >= 0f && r.xMin <= Screen.width && r.yMin <= Screen.height;
         }
 
         static string V(Vector3 v) { return "(" + N(v.x) + ", " + N(v.y) + ", " + N(v.z) + ")"; }

@@ -151,6 +151,11 @@ public class DialogManager : MonoBehaviour {
 				break;
 			}
 		}
+		if(firstIndex == -1) {
+			// Startzeile fehlt in der Liste der Szene: die Optionen folgen ihr in der Reihenfolge des Drehbuchs
+			chars = Array.ConvertAll(Data.screenplayOrder, row => row.ToString());
+			firstIndex = Array.IndexOf(chars, startIndex.ToString());
+		}
 		for(int i = firstIndex; i < chars.Length; i++)
 		{
 			int index = int.Parse(chars[i]);
@@ -274,7 +279,7 @@ public class DialogManager : MonoBehaviour {
 				dialogOptions[2].GetComponent<MenuButton>().rightDirection = dialogOptions[3].GetComponent<MenuButton>();
 				dialogOptions[2].GetComponent<MenuButton>().upDirection = dialogOptions[0].GetComponent<MenuButton>();
 				dialogOptions[3].GetComponent<MenuButton>().rightDirection = dialogOptions[3].GetComponent<MenuButton>().downDirection = null;
-				dialogOptions[1].GetComponent<MenuButton>().upDirection = dialogOptions[1].GetComponent<MenuButton>();
+				dialogOptions[3].GetComponent<MenuButton>().upDirection = dialogOptions[1].GetComponent<MenuButton>();
 		        dialogOptions[3].GetComponent<MenuButton>().leftDirection = dialogOptions[2].GetComponent<MenuButton>();
                 break;
 
@@ -288,7 +293,7 @@ public class DialogManager : MonoBehaviour {
                 dialogOptions[2].GetComponent<MenuButton>().rightDirection = dialogOptions[3].GetComponent<MenuButton>();
                 dialogOptions[2].GetComponent<MenuButton>().upDirection = dialogOptions[2].GetComponent<MenuButton>().leftDirection = dialogOptions[0].GetComponent<MenuButton>();
                 dialogOptions[3].GetComponent<MenuButton>().downDirection = dialogOptions[4].GetComponent<MenuButton>();
-                dialogOptions[3].GetComponent<MenuButton>().rightDirection = dialogOptions[1].GetComponent<MenuButton>().upDirection = dialogOptions[1].GetComponent<MenuButton>();
+                dialogOptions[3].GetComponent<MenuButton>().rightDirection = dialogOptions[3].GetComponent<MenuButton>().upDirection = dialogOptions[1].GetComponent<MenuButton>();
                 dialogOptions[3].GetComponent<MenuButton>().leftDirection = dialogOptions[2].GetComponent<MenuButton>();
                 break;
         }

@@ -4,6 +4,8 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Text;
+using System.Collections.Generic;
+using Localization;
 
 /// <summary>
 /// The start of the game, as the GameInitialize prefab and its inspector were: creates the managers that register
@@ -138,6 +140,22 @@ public class GameInitialize : MonoBehaviour
         DialogManager dm = Part("DialogManager", null, typeof(DialogManager)).GetComponent<DialogManager>();
         dm.activeMenuSystem = Part("DialogMenu", dm.transform, typeof(MenuSystem)).GetComponent<MenuSystem>();
         dm.timerDisplay = Part("DialogTimer", dm.transform);
+        dm.timerBG = Part("DialogTimerBG", dm.transform);
+        dm.normalTexture = Resources.Load<Texture2D>("Images/Menu/Button");
+        dm.questionLabel = Label("DialogQuestion", dm.transform, new Vector3(0.3f, 0.45f, 1f));
+        dm.dialogOptions = new GameObject[4];
+        dm.dialogText = new GameObject[4];
+        dm.activeMenuSystem.Buttons = new MenuButton[4];
+        for (int i = 0; i < 4; i++)
+        {
+            // two columns, as DialogManager.CalculateConnections links them
+            dm.activeMenuSystem.Buttons[i] = Button("DialogOption" + i, dm.transform, new Vector3(0.3f + 0.4f * (i % 2), 0.35f - 0.1f * (i / 2), 1f), string.Empty, null, typeof(MenuDialogButton));
+            dm.activeMenuSystem.Buttons[i].forceDirection = true;
+            dm.dialogOptions[i] = dm.activeMenuSystem.Buttons[i].gameObject;
+            dm.dialogOptions[i].SetActive(false);
+            dm.dialogText[i] = dm.dialogOptions[i].transform.GetChild(0).gameObject;
+        }
+        Part("TimerDisplay", null, typeof(TimerDisplay));
 
         TimerModule timer = Part("TimerModule", null, typeof(TimerModule)).GetComponent<TimerModule>();
         timer.BG = Picture("TimerBG", timer.transform, new Vector3(0.5f, 0.9f, 0f));
@@ -190,6 +208,31 @@ public class GameInitialize : MonoBehaviour
         Data.SequenceHolder = Part("SequenceHolder", null);
         Part("MainMenuSystem", null, typeof(MenuSystem)).GetComponent<MenuSystem>().isActiveOnStart = true;
         Data.inGameMenu = Part("InGameMenu", null, typeof(MenuSystem));
+        MenuSystem inGame = Data.inGameMenu.GetComponent<MenuSystem>();
+        // the save menu wakes with the others and hides itself in its Start
+        SaveMenuScript saveMenu = Part("SaveMenu", null, typeof(SaveMenuScript)).GetComponent<SaveMenuScript>();
+        saveMenu.abortMenu = inGame;
+        saveMenu.title = Label("SaveMenuTitle", saveMenu.transform, new Vector3(0.3f, 0.9f, 1f));
+        saveMenu.subtitle = Label("SaveMenuDate", saveMenu.transform, new Vector3(0.65f, 0.35f, 1f));
+        saveMenu.subtitle.gameObject.AddComponent<GUI_SaP_Text>();
+        saveMenu.buttonTextPrefab = saveMenu.autoSaveButtonTextPrefab = Label("SaveSlotText", saveMenu.transform, Vector3.zero);
+        saveMenu.buttonTextPrefab.gameObject.AddComponent<GUI_SaP_Text>();
+        saveMenu.buttonTextOffset = new Vector3(-0.1f, 0.02f, 1f);
+        saveMenu.picture = Picture("SaveMenuPicture", saveMenu.transform, new Vector3(0.7f, 0.6f, 1f));
+        saveMenu.picture.GetComponent<GUITexture>().pixelInset = new Rect(-80f, -60f, 160f, 120f);
+        saveMenu.Buttons = new MenuButton[SaveGameManager.slotCount + 1];
+        for (int i = 0; i <= SaveGameManager.slotCount; i++)
+        {
+            saveMenu.Buttons[i] = Button("SaveSlot" + i, saveMenu.transform, new Vector3(0.3f, 0.8f - 0.055f * i - (i / SaveGameManager.slotCount) * 0.06f, 1f), null, null, typeof(MenuSaveLoadButton), typeof(GUI_SaP_ObjRelative));
+            saveMenu.Buttons[i].index = i;
+        }
+        // the last button loads the autosave, under its header
+        saveMenu.autoSaveButton = saveMenu.Buttons[SaveGameManager.slotCount].gameObject;
+        saveMenu.autoSaveButton.GetComponent<MenuSaveLoadButton>().action = MenuSaveLoadButton.ActionType.AutoLoad;
+        saveMenu.autoSaveButtonTextHeaderPrefab = Text("AutoSaveHeader", saveMenu.transform, new Vector3(0.2f, 0.3f, 1f), "Automatisch gespeichert:", "Saved automatically:");
+        saveMenu.autoSaveButtonTextHeaderPrefab.gameObject.AddComponent<GUI_SaP_Text>();
+        SaveGameManager.autoSaveDisplay = Label("AutoSaveDisplay", null, new Vector3(0.9f, 0.1f, 1f)).gameObject;
+        SaveGameManager.autoSaveDisplay.AddComponent<Animation>();
 
         // the parts wake up in the order they were made, as the prefab's did
         foreach (Transform part in transform)
@@ -200,6 +243,60 @@ public class GameInitialize : MonoBehaviour
             }
         }
         CameraManager.FindCams();
+
+        // the in-game menu's sub menus and requester wait hidden until a button opens them
+        MenuSystem options = Part("OptionsMenu", null, typeof(MenuSystem)).GetComponent<MenuSystem>();
+        options.abortMenu = inGame;
+        string[] optionNames = { "Language", "Subtitles", "Shadow", "OverallMusic", "OverallSound", "OverallSpeechSound", "Sensitivity" };
+        string[,] optionTexts = { { "Sprache", "Language" }, { "Untertitel", "Subtitles" }, { "Schatten", "Shadows" }, { "Musik", "Music" }, { "Geräusche", "Sounds" }, { "Stimmen", "Voices" }, { "Mausgeschwindigkeit", "Mouse speed" } };
+        options.Buttons = new MenuButton[optionNames.Length];
+        for (int i = 0; i < optionNames.Length; i++)
+        {
+            Vector3 position = new Vector3(0.4f, 0.8f - 0.08f * i, 1f);
+            options.Buttons[i] = Button("Option" + optionNames[i], options.transform, position, optionTexts[i, 0], optionTexts[i, 1]);
+            if (i < 3)
+            {
+                MenuOptionSelection selection = options.Buttons[i].gameObject.AddComponent<MenuOptionSelection>();
+                selection.optionName = optionNames[i];
+                selection.valueNames = i == 0 ? new string[] { "Deutsch", "English" } : new string[] { "Aus", "An" };
+                selection.display = Label("Option" + optionNames[i] + "Value", options.Buttons[i].transform, position + new Vector3(0.2f, 0f, 0f));
+            }
+            else
+            {
+                MenuOptionBar optionBar = options.Buttons[i].gameObject.AddComponent<MenuOptionBar>();
+                optionBar.optionName = optionNames[i];
+                optionBar.maxValue = i == 6 ? 2f : 1f;
+                optionBar.step = 0.05f;
+                optionBar.bar = Picture("Option" + optionNames[i] + "Bar", options.Buttons[i].transform, position + new Vector3(0.25f, 0f, 0f)).GetComponent<GUITexture>();
+                optionBar.bar.pixelInset = new Rect(-100f, -5f, 200f, 10f);
+            }
+        }
+        // the language button cycles the text language (LMData's languages) with the mouse
+        ChangeLocaButton locaButton = Picture("LanguageButton", options.transform, new Vector3(0.4f, 0.15f, 1f)).AddComponent<ChangeLocaButton>();
+        locaButton.GetComponent<GUITexture>().pixelInset = new Rect(-60f, -15f, 120f, 30f);
+        locaButton.contentName = "text";
+        locaButton.keys = new List<string> { "ge", "en" };
+        locaButton.values = new List<LocaRepresentation> { new LocaRepresentation(LocaLanguage.German), new LocaRepresentation(LocaLanguage.English) };
+        locaButton.text = Label("LanguageButtonText", locaButton.transform, new Vector3(0.37f, 0.16f, 1f));
+
+        EventMenuMain requester = Part("Requester", null, typeof(MenuSystem), typeof(EventMenuMain)).GetComponent<EventMenuMain>();
+        requester.GetComponent<MenuSystem>().abortMenu = inGame;
+        Text("RequesterQuestion", requester.transform, new Vector3(0.4f, 0.6f, 1f), "Zurück zum Hauptmenü?", "Back to the main menu?");
+        requester.GetComponent<MenuSystem>().Buttons = new MenuButton[] {
+            Button("RequesterYes", requester.transform, new Vector3(0.4f, 0.5f, 1f), "Ja", "Yes", typeof(EventMenuButton)),
+            Button("RequesterNo", requester.transform, new Vector3(0.6f, 0.5f, 1f), "Nein", "No", typeof(EventMenuButton)) };
+        requester.buttons = new EventMenuButton[] { requester.GetComponent<MenuSystem>().Buttons[0].GetComponent<EventMenuButton>(), requester.GetComponent<MenuSystem>().Buttons[1].GetComponent<EventMenuButton>() };
+
+        string[,] inGameTexts = { { "Weiter", "Continue" }, { "Speichern", "Save" }, { "Laden", "Load" }, { "Optionen", "Options" }, { "Hauptmenü", "Main menu" } };
+        inGame.Buttons = new MenuButton[inGameTexts.GetLength(0)];
+        for (int i = 0; i < inGame.Buttons.Length; i++)
+        {
+            inGame.Buttons[i] = Button("InGameMenu" + (InGameMenuButton.ActionType)i, inGame.transform, new Vector3(0.5f, 0.7f - 0.08f * i, 1f), inGameTexts[i, 0], inGameTexts[i, 1], typeof(InGameMenuButton));
+            InGameMenuButton button = inGame.Buttons[i].GetComponent<InGameMenuButton>();
+            button.action = (InGameMenuButton.ActionType)i;
+            button.subMenu = button.action == InGameMenuButton.ActionType.Options ? options : (MenuSystemInterface)saveMenu;
+            button.requester = requester;
+        }
     }
 
     IEnumerator Start()
@@ -245,6 +342,43 @@ public class GameInitialize : MonoBehaviour
         GUIText label = Part(name, parent, typeof(GUIText)).GetComponent<GUIText>();
         label.transform.position = position;
         return label;
+    }
+
+    /// <summary> A text (GUIText) in German and English: a LocalizedText shows the one of the active text language. </summary>
+    private GUIText Text(string name, Transform parent, Vector3 position, string german, string english)
+    {
+        GUIText label = Label(name, parent, position);
+        label.text = german;
+        LocalizedText loca = label.gameObject.AddComponent<LocalizedText>();
+        loca.permanent = true;
+        loca.keys = new List<string> { "ge", "en" };
+        loca.values = new List<LocaText> { new LocaText("German", german), new LocaText("English", english) };
+        return label;
+    }
+
+    /// <summary> A menu button: a blank picture (GUITexture) that the mouse selects, with its action components and,
+    /// when a text is given, a text on it (in German and English when both are given). </summary>
+    private MenuButton Button(string name, Transform parent, Vector3 position, string german, string english, params Type[] components)
+    {
+        GameObject button = Picture(name, parent, position);
+        button.GetComponent<GUITexture>().pixelInset = new Rect(-120f, -15f, 240f, 30f);
+        button.GetComponent<GUITexture>().texture = Resources.Load<Texture2D>("Images/Menu/Button");
+        MenuButton menuButton = button.AddComponent<MenuButton>();
+        menuButton.highlightTexture = Resources.Load<Texture2D>("Images/Menu/ButtonSelected");
+        foreach (Type component in components)
+        {
+            button.AddComponent(component);
+        }
+        Vector3 textPosition = position + new Vector3(-0.08f, 0.02f, 1f);
+        if (english != null)
+        {
+            Text(name + "Text", button.transform, textPosition, german, english);
+        }
+        else if (german != null)
+        {
+            Label(name + "Text", button.transform, textPosition).text = german;
+        }
+        return menuButton;
     }
 
     /// <summary> The player prefab: a character on a NavMeshAgent, with its walking, interaction, gesture and face behaviours. </summary>

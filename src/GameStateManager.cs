@@ -24,10 +24,22 @@ public class GameStateManager : MonoBehaviour
         return overallGameState;
     }
 
-    /// <summary> Changes only the active game state; the overall state stays. </summary>
+    /// <summary> Changes only the active game state; the overall state stays. The in-game menu and the pause stop the time;
+    /// the pause also stops the interpreter, the texts and the sounds and shows the pause panel (InputManager_LH2 resumes them). </summary>
     public void ChangeGameState(Data.GameState newState)
     {
         activeGameState = newState;
+        if (newState == Data.GameState.Pause)
+        {
+            ScriptInterpreter.Pause();
+            Data.TM.Pause();
+            Data.SoundM.PauseAllSounds();
+            Data.interfaceManager.ShowPause();
+        }
+        if (newState == Data.GameState.Pause || newState == Data.GameState.InGameMenu)
+        {
+            Time.timeScale = 0f;
+        }
     }
 
     /// <summary> Changes the overall game state and makes it the active one. </summary>

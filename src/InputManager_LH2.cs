@@ -139,7 +139,7 @@ public class InputManager_LH2 : InputManager
                         Data.TM.Resume();
                         Data.SoundM.ResumeAllSounds();
                     }
-                    if (Data.menuSystem.abortMenu == null)
+                    else if (Data.menuSystem.abortMenu == null)
                     {
                         if(Data.inGameMenu.GetComponent<MenuSystemInterface>() == (UnityEngine.Object)Data.menuSystem)
                         {
@@ -402,6 +402,14 @@ public class InputManager_LH2 : InputManager
                 if (inputInterpreter.flashlightButton == InputInterpreter.ButtonAction.up)
                 {
                     Data.Player.GetComponent<CharacterGamePlay>().SwitchFlashlight();
+                }
+                if (inputInterpreter.quickSaveButton == InputInterpreter.ButtonAction.up)
+                {
+                    SaveGameManager.QuickSave(true);
+                }
+                if (inputInterpreter.quickLoadButton == InputInterpreter.ButtonAction.up)
+                {
+                    SaveGameManager.QuickLoad();
                 }
 
                 #endregion
@@ -887,9 +895,21 @@ public class InputManager_LH2 : InputManager
 
             #region Dialog
             case Data.GameState.Dialog:
-                if (inputInterpreter.leftButton == InputInterpreter.ButtonAction.up)
+                if (inputInterpreter.leftButton == InputInterpreter.ButtonAction.up || inputInterpreter.returnButton == InputInterpreter.ButtonAction.up)
                 {
-                    Data.dialogManager.activeMenuSystem.ActionInput();
+                    if (Data.dialogMenu)
+                    {
+                        Data.dialogMenu.ChooseOption();
+                    }
+                    else
+                    {
+                        Data.dialogManager.activeMenuSystem.ActionInput();
+                    }
+                }
+
+                if (Data.dialogMenu && (inputInterpreter.activeDirection == InputInterpreter.Direction.up || inputInterpreter.activeDirection == InputInterpreter.Direction.down))
+                {
+                    Data.dialogMenu.Scroll(inputInterpreter.activeDirection == InputInterpreter.Direction.up ? -1 : 1);
                 }
 
                 if (Input.GetKeyUp(KeyCode.P))

@@ -7,7 +7,7 @@ public class MenuDialogButton : MenuButtonAction
 	{
 		/// <summary> Runs the option and shows the dialog again afterwards. </summary>
 		DialogButton,
-		/// <summary> Runs the option and ends the dialog. </summary>
+		/// <summary> Stops the answer timer, ends the dialog and runs the option. </summary>
 		DialogEndButton
 	}
 	public ActionType action;
@@ -27,6 +27,7 @@ public class MenuDialogButton : MenuButtonAction
 			ScriptInterpreter.PushOrder(0, 0, 0, "displayDialog()", true);
 			break;
 		case ActionType.DialogEndButton:
+			Data.dialogManager.ButtonOrTimeResult();
 			Data.dialogManager.EndDialog();
 			ScriptInterpreter.SetAction(row);
 			break;

@@ -21,6 +21,15 @@ public class MenuSystem : MenuSystemInterface
 	{
 	}
 
+	/// <summary> A menu active on start (the main menu's) is the active menu again whenever the main menu gets loaded. </summary>
+	void OnLevelWasLoaded()
+	{
+		if (isActiveOnStart && Data.overallGameState == Data.GameState.MainMenu)
+		{
+			Start();
+		}
+	}
+
 	public override void GotSwitchedTo(bool infoForNextMenu)
 	{
 		ActivateButtons();
@@ -164,9 +173,11 @@ public class MenuSystem : MenuSystemInterface
 		}
 	}
 
-	/// <summary> Selects the button at _index; up from the first goes to the last and down from the last to the first. Inactive or disabled buttons are not selected. </summary>
+	/// <summary> Selects the button at _index; up from the first goes to the last and down from the last to the first. Inactive or disabled buttons are not selected (nor anything in a menu without buttons). </summary>
 	public override void SetPointer(int _index)
 	{
+		if (Buttons.Length == 0)
+			return;
 		if (_index < 0)
 			_index = Buttons.Length - 1;
 		if (_index >= Buttons.Length)

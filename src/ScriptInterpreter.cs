@@ -1342,7 +1342,7 @@ public class ScriptInterpreter : MonoBehaviour
 
     public static void BackToMenuScript()
     {
-        FX("orders+blend(1)+wait(0.5)+backToMenu()");
+        FX("orders+blend(1)+wait(0.5)+backToMenu())");
         aOrderActive[layerCounter] = true;
     }
 
@@ -2919,6 +2919,12 @@ public class ScriptInterpreter : MonoBehaviour
         {
             time_help = float.Parse(help[2]);
         }
+        if (Data.dialogMenu)
+        {
+            Data.dialogMenu.StartDialog(int.Parse(help[0]));
+            Data.ChangeOverallGameState(Data.GameState.Dialog);
+            return;
+        }
         print("StartDialog ScriptInterpreter");
         Data.dialogManager.StartDialog(int.Parse(help[0]), text_help, time_help, false);
         Data.ChangeOverallGameState(Data.GameState.Dialog);
@@ -2926,6 +2932,11 @@ public class ScriptInterpreter : MonoBehaviour
 
     public static void DisplayDialog()
     {
+        if (Data.dialogMenu)
+        {
+            Data.dialogMenu.DisplayDialog();
+            return;
+        }
         Data.dialogManager.UpdateDialog();
     }
 
