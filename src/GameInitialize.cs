@@ -136,6 +136,8 @@ public class GameInitialize : MonoBehaviour
         dragDrop.panel3D = Part("Panel3D", inventar.transform);
         dragDrop.exitPanel = Picture("ExitPanel", inventar.transform, Vector3.zero);
         dragDrop.mainPanel = Picture("MainPanel", inventar.transform, Vector3.zero);
+        dragDrop.prefabIconPanel = Picture("DragDropIconPanel", prefabs, Vector3.zero);
+        dragDrop.panelRoot = dragDrop.panel3D;
 
         DialogManager dm = Part("DialogManager", null, typeof(DialogManager)).GetComponent<DialogManager>();
         dm.activeMenuSystem = Part("DialogMenu", dm.transform, typeof(MenuSystem)).GetComponent<MenuSystem>();

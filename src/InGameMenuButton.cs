@@ -15,7 +15,7 @@ public class InGameMenuButton : MenuButtonAction
 		MainMenu
 	}
 	public ActionType action;
-	/// <summary> Menu opened by Save, Load and Options; its abortMenu leads back to the in-game menu. </summary>
+	/// <summary> Menu opened by Save, Load and Options (with the save games and their pictures listed anew); its abortMenu leads back to the in-game menu. </summary>
 	public MenuSystemInterface subMenu;
 	/// <summary> Requester with the buttons yes (0) and no (1) </summary>
 	public EventMenuMain requester;
@@ -33,6 +33,7 @@ public class InGameMenuButton : MenuButtonAction
 		case ActionType.Options:
 			Data.menuSystem.ClearSelection();
 			Data.inGameMenu.SetActive(false);
+			SaveGameManager.LoadSaveGameInfos();
 			subMenu.gameObject.SetActive(true);
 			subMenu.GotSwitchedTo(action == ActionType.Save);
 			break;

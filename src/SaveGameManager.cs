@@ -48,7 +48,7 @@ public class SaveGameManager : MonoBehaviour
 
     public static void QuickSave(bool show)
     {
-        quickSaveData = Data.aObj;
+        quickSaveData = (string[,])Data.aObj.Clone();
         sceneIndex = Data.currentSceneIndex;
         position = Data.Player.transform.position+new Vector3(0,0.2f,0);
         saved = true;
@@ -64,7 +64,7 @@ public class SaveGameManager : MonoBehaviour
         if (saved)
         {
             Data.blend.startBlend(1.5f, "Geladen");
-            Data.aObj = quickSaveData;
+            Data.aObj = (string[,])quickSaveData.Clone();
             UnityEngine.Object.Destroy(Data.Player);
             Data.Player = (GameObject)UnityEngine.Object.Instantiate(Data.MGS.ActivePlayerPrefab);
             Data.Player.transform.position = position;
@@ -454,7 +454,7 @@ public class SaveGameManager : MonoBehaviour
             {
                 //Stack
                 Data.MGS.PlayableCharacters[i].sceneStack = new Stack<MainGameScript.PlayerPosition>();
-                for (int j = 2; j < playerInfos.Length; j++)
+                for (int j = playerInfos.Length - 1; j >= 2; j--)
                 {
                     componentsStrings = playerInfos[j].Split("+"[0]);
                     Data.MGS.SaveToPlayerStack(i, int.Parse(componentsStrings[4]), new Vector3(float.Parse(componentsStrings[0]), float.Parse(componentsStrings[1]), float.Parse(componentsStrings[2])), float.Parse(componentsStrings[3]));
@@ -588,7 +588,7 @@ public class SaveGameManager : MonoBehaviour
         {
             //Lösche autosave
             System.IO.File.Delete(path + "SaveGames/" + autoSaveGameInfos.filename+ ".txt");
-            System.IO.File.Delete(path + "Images/SaveSlots/" + autoSaveGameInfos.filename + ".png");
+            System.IO.File.Delete(path + "Images/SaveSlots/a.png");
             autoSaveGameInfos = null;
         }
         
@@ -684,7 +684,7 @@ public class SaveGameManager : MonoBehaviour
             print(seperators[10]);
             try
             {
-                dateReal = Convert.ToDateTime(seperators[10]);
+                dateReal = Convert.ToDateTime(seperators[10]).ToLocalTime();
             }
             catch (Exception)
             {

@@ -2599,6 +2599,9 @@ public class ScriptInterpreter : MonoBehaviour
                 ScriptInterpreter.interpreterWork = false;
                 Data.ChangeOverallGameState(Data.GameState.Normal);
                 SaveGameManager.LoadAutoSave();
+                aOrderActive.Clear();
+                layerCounter = 0;
+                aOrderActive.Add(true);
             }
             else
             {
