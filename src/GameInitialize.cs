@@ -273,13 +273,6 @@ public class GameInitialize : MonoBehaviour
                 optionBar.bar.pixelInset = new Rect(-100f, -5f, 200f, 10f);
             }
         }
-        // the language button cycles the text language (LMData's languages) with the mouse
-        ChangeLocaButton locaButton = Picture("LanguageButton", options.transform, new Vector3(0.4f, 0.15f, 1f)).AddComponent<ChangeLocaButton>();
-        locaButton.GetComponent<GUITexture>().pixelInset = new Rect(-60f, -15f, 120f, 30f);
-        locaButton.contentName = "text";
-        locaButton.keys = new List<string> { "ge", "en" };
-        locaButton.values = new List<LocaRepresentation> { new LocaRepresentation(LocaLanguage.German), new LocaRepresentation(LocaLanguage.English) };
-        locaButton.text = Label("LanguageButtonText", locaButton.transform, new Vector3(0.37f, 0.16f, 1f));
 
         EventMenuMain requester = Part("Requester", null, typeof(MenuSystem), typeof(EventMenuMain)).GetComponent<EventMenuMain>();
         requester.GetComponent<MenuSystem>().abortMenu = inGame;

@@ -128,7 +128,7 @@ public class InterfaceManager : MonoBehaviour
 
 	private void Update()
 	{
-		if (Input.GetKeyUp(KeyCode.A))
+		if (Input.GetKeyUp(KeyCode.B))
 		{
 			Options.ChangeControl(Options.Controls.Touch);
 		}

@@ -58,6 +58,8 @@ public static class LocalizationOptionsManager
 		if(content == "text")
 		Data.LoadLocalizedTexts();
 		OptionsGotChanged();
+		if(content == "text")
+			(Options.optionTable["Language"] as Options.Option).Value = language == LocaLanguage.German ? 0f : 1f;
 		
 		Options.SaveOptions(true);
 		

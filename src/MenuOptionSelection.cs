@@ -13,7 +13,8 @@ public class MenuOptionSelection : MonoBehaviour
 	/// <summary> Text which shows the chosen value </summary>
 	public GUIText display;
 
-	void Start()
+	/// <summary> The display follows the option also when it is changed elsewhere (e.g. the language by a ChangeLocaButton). </summary>
+	void Update()
 	{
 		UpdateDisplay();
 	}
