@@ -128,6 +128,10 @@ public class InterfaceManager : MonoBehaviour
 
 	private void Update()
 	{
+		if (Input.GetKeyUp(KeyCode.B))
+		{
+			Options.ChangeControl(Options.Controls.Touch);
+		}
 		if (!isActive || Options.DirectControl)
 		{
 			return;
