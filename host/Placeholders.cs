@@ -3,7 +3,7 @@
 // becomes an empty GameObject named after column 1, with a box collider and the tag IObject, side by side in
 // front of the camera (a Button row carries GUI_ScriptButton, the generic screenplay button); each waypoint
 // name those rows and the scene row use (columns 4 and 5, and the waypoint of column 12) becomes a
-// GameObject tagged WayPoint in front of its object.
+// GameObject tagged WayPoint in front of its object. A wide flat collider is the scene's ground.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -19,6 +19,10 @@ namespace Host
             List<int> rows = Rows(scene);
             List<int> objects = rows.FindAll(r => IsSceneObject(r) && Data.aObj[r, 1].Trim().Length > 0);
             HashSet<string> made = new HashSet<string>();
+            // the scene's ground: a wide flat collider (Untagged) with its top at height 0, where a click on free ground lands
+            BoxCollider ground = new GameObject("Ground").AddComponent<BoxCollider>();
+            ground.center = new Vector3(0f, -0.5f, 0f);
+            ground.size = new Vector3(200f, 1f, 200f);
             foreach (int row in rows)
             {
                 int i = objects.IndexOf(row);

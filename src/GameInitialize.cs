@@ -87,6 +87,13 @@ public class GameInitialize : MonoBehaviour
         ObjectSelectionScript os = Part("ObjectSelection", null, typeof(ObjectSelectionScript)).GetComponent<ObjectSelectionScript>();
         os.colliderMask = ~(1 << 9);
         os.mouseSelectionLayerMask = ~(1 << 9);
+        os.interactionTitles = new string[] { "Nehmen", "Benutzen", "Ansehen", "Schieben", "Öffnen", "Schließen", "Schalten", "Sprechen" };
+        os.highlight2D = Picture("HighlightMarker", prefabs, Vector3.zero);
+        os.highlight2D.GetComponent<GUITexture>().texture = Resources.Load<Texture2D>("Images/Interface/Highlight");
+        os.doorHighlight2D = Picture("DoorHighlightMarker", prefabs, Vector3.zero);
+        os.doorHighlight2D.GetComponent<GUITexture>().texture = Resources.Load<Texture2D>("Images/Interface/DoorHighlight");
+        os.onMouseHighlight2D = Picture("PickUpHighlightMarker", prefabs, Vector3.zero);
+        os.onMouseHighlight2D.GetComponent<GUITexture>().texture = Resources.Load<Texture2D>("Images/Interface/PickUpHighlight");
         InteractDisplayTwoButton display = Part("InteractDisplay", os.transform, typeof(InteractDisplayTwoButton)).GetComponent<InteractDisplayTwoButton>();
         os.interactDisplayObj = display.gameObject;
         display.LeftSign = Picture("LeftSign", display.transform, Vector3.zero);
@@ -97,6 +104,7 @@ public class GameInitialize : MonoBehaviour
         display.GUI_Obj3 = Picture("InteractSymbol3", display.transform, Vector3.zero);
         display.Tooltip = Label("InteractTitle", display.transform, Vector3.zero).gameObject;
         display.RootObj = os.gameObject;
+        display.OffsetVectorTT = new Vector3(0f, 0.05f, 0f);
 
         TooltipManager tooltips = Part("TooltipManager", null, typeof(TooltipManager)).GetComponent<TooltipManager>();
         tooltips.leftSide = Picture("TooltipLeft", prefabs, Vector3.zero);
@@ -207,6 +215,8 @@ public class GameInitialize : MonoBehaviour
         // the managers start first
         yield return null;
         Options.LoadOptions();
+        // mouse and keyboard: the mouse points and clicks, as InputManager_LH2 pairs them when the mouse is used
+        Options.ChangeControlType(Options.ControlTypes.PointNClick);
         Data.LoadLocalizedTexts();
         SaveGameManager.LoadSaveGameInfos();
         Data.menuSceneIndex = Data.SearchForSceneIndex(Data.gameData.mainMenuScene).ToString();
@@ -260,6 +270,11 @@ public class GameInitialize : MonoBehaviour
         setup.HeadBone.transform.localPosition = new Vector3(0f, 1.7f, 0f);
         CharacterBehavior_v2 behavior = player.GetComponent<CharacterBehavior_v2>();
         behavior.skeletonRoot = Part("Root", player.transform);
+        WalkingBehavior walking = player.GetComponent<WalkingBehavior>();
+        walking.walkSpeed = 7.5f;
+        walking.runSpeed = 20f;
+        walking.stopingDistance = 0.1f;
+        walking.endWalkRotateSpeed = 360f;
         behavior.walkingBeh = player.GetComponent<WalkingBehavior>();
         behavior.interactBeh = player.GetComponent<InteractionBehavior>();
         behavior.gesticBeh = player.GetComponent<GesticBehavior>();

@@ -43,7 +43,7 @@ public class InputManager : MonoBehaviour
 	{
 	}
 
-	private void Update()
+	protected virtual void Update()
 	{
 		if (doubleClickTimer > 0f)
 		{

@@ -35,8 +35,9 @@ public class InputManager_LH2 : InputManager
         }
     }
 
-    void Update()
+    protected override void Update()
     {
+        base.Update();
         if (inputInterpreter.leftButton == InputInterpreter.ButtonAction.up && blockClick)
         {
             inputInterpreter.leftButton = InputInterpreter.ButtonAction.nothing;
@@ -613,6 +614,10 @@ public class InputManager_LH2 : InputManager
                     else if (Data.Inventar.GetComponent<CombinedInventory>().state == CombinedInventory.State.DragInScene)
                     {
                         Data.Inventar.GetComponent<CombinedInventory>().Close();
+                    }
+                    else if (Data.objectSelectionScript.SelectedObject != null)
+                    {
+                        Data.objectSelectionScript.LookAtObj(true);
                     }
                     else
                     {

@@ -36,6 +36,8 @@ public class InteractDisplayTwoButton : InteractDisplay
 
     public bool DisplayIn3D = false;
 
+    string objectName = string.Empty;
+
     public override void Initialize()
     {
         LeftSign.SetActive(false);
@@ -158,10 +160,27 @@ public class InteractDisplayTwoButton : InteractDisplay
 
     public override void Set(GameObject obj, string objName, string objAction, int buttonIndex, int size)
     {
+        Transform displayPos = obj.transform.Find("DisplayPos");
+        if (displayPos != null)
+        {
+            updateTextPosition = displayPos.position;
+        }
+        else
+        {
+            updateTextPosition = obj.transform.position + Default2DOffsetVector;
+        }
+
+        objectName = objName;
+        Tooltip.GetComponent<GUIText>().fontSize = size;
+        UpdateInteractionTitle(objAction);
+
+        Tooltip.transform.position = Camera.main.WorldToViewportPoint(updateTextPosition) + OffsetVectorTT;
+        updateText = true;
     }
 
     public override void Set(GameObject obj, string tt_title, string objName, string objAction, int buttonIndex, int size)
     {
+        Set(obj, objName, objAction, buttonIndex, size);
     }
 
     public void Display(GameObject target, int textureLeft, int textureRight)
@@ -314,7 +333,7 @@ public class InteractDisplayTwoButton : InteractDisplay
     {
         if (updateText)
         {
-            if ((Data.MGS.SelectedObject == null))
+            if ((Data.objectSelectionScript.SelectedObject == null))
             {
                 Hide();
             }
@@ -351,6 +370,14 @@ public class InteractDisplayTwoButton : InteractDisplay
 
     public override void UpdateInteractionTitle(string newString)
     {
+        if (newString == string.Empty)
+        {
+            Tooltip.GetComponent<GUIText>().text = objectName;
+        }
+        else
+        {
+            Tooltip.GetComponent<GUIText>().text = objectName + "\n" + newString;
+        }
     }
 
 

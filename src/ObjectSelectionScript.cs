@@ -1426,6 +1426,10 @@ public class ObjectSelectionScript : MonoBehaviour
                 print("Jau");
                 ScriptInterpreter.GoTo("player," + Data.aObj[index, 4] + ",walk,false)");
             }
+            else if (Data.GetNeedToLook(index, false))
+            {
+                ScriptInterpreter.LookAt("player," + Data.aObj[index, 5] + ",turn)");
+            }
             else
             {
                 print(Data.aObj[index, 9]);

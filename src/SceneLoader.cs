@@ -564,6 +564,7 @@ public class SceneLoader : MonoBehaviour
             Data.speechManager.SetSystem(SpeechManager.SpeechSystem.BoneRotation);
             ScriptInterpreter.interpreterWork = true;
             Data.inputManager.DeBlockClick();
+            Options.ChangeControlType(Options.GameControlType);
             if (sceneInfos && sceneInfos.kindOfScene == SceneInfos.KindOfScene.CloseUp_2D)
             {
                 ScriptInterpreter.CloseUp();
