@@ -62,8 +62,17 @@ namespace Host
                 if (t != null && t.enabled && t.text.Trim().Length > 0)
                     Console.WriteLine("text " + go.name + ": \"" + t.text.Replace("\n", "\\n") + "\" at " + P(t.GetScreenRect().center));
                 GUITexture g = go.GetComponent<GUITexture>();
-                if (g != null && g.enabled && g.texture != null && g.color.a > 0f)
+                if (g != null && g.enabled && g.texture != null && g.color.a > 0f && g.GetScreenRect().Overlaps(new Rect(0, 0, Screen.width, Screen.height)))
                     Console.WriteLine("picture " + go.name + ": " + g.texture.name + " at " + P(g.GetScreenRect().center));
+                // a 3D GUI quad (Position3DToGUI) with a picture, where its GUI camera shows it
+                Position3DToGUI quad = go.GetComponent<Position3DToGUI>();
+                Renderer shown = go.GetComponent<Renderer>();
+                if (quad != null && quad.cam != null && shown != null && shown.enabled && shown.material.mainTexture != null)
+                {
+                    Vector3 q = quad.cam.WorldToScreenPoint(go.transform.position);
+                    if (q.z > 0 && q.x >= 0 && q.x <= Screen.width && q.y >= 0 && q.y <= Screen.height)
+                        Console.WriteLine("picture " + go.name + ": " + shown.material.mainTexture.name + " at " + P(q));
+                }
             }
             foreach (var d in GUI.drawn) Console.WriteLine("gui " + d.kind + ": \"" + d.text + "\" at " + P(d.rect.center));
             if (Data.Player) Console.WriteLine("player " + Data.Player.name + " at " + V(Data.Player.transform.position) + Walking(Data.Player));
@@ -83,9 +92,9 @@ namespace Host
             }
             foreach (GameObject go in PlayerLoop.AllGameObjects())
             {
-                AudioSource s = go.GetComponent<AudioSource>();
-                if (s != null && s.isPlaying && s.clip != null)
-                    Console.WriteLine("sound " + s.clip.name + " on " + go.name + (s.loop ? " (loop)" : "") + " volume " + N(s.volume));
+                foreach (AudioSource s in go.GetComponents<AudioSource>())
+                    if (s.isPlaying && s.clip != null)
+                        Console.WriteLine("sound " + s.clip.name + " on " + go.name + (s.loop ? " (loop)" : "") + " volume " + N(s.volume));
             }
         }
 

@@ -81,7 +81,7 @@ public class CombinedInventory : MonoBehaviour
 	/// </summary>
 	public int CombineIndexTwo 
 	{
-		get { return dataScript.inv[combineTwoIndex].index; }
+		get { return combineTwoIndex == -1 ? -1 : dataScript.inv[combineTwoIndex].index; }
 	}
 	
 	
@@ -1056,13 +1056,13 @@ public class CombinedInventory : MonoBehaviour
 	public int selectedItemIndex
 	{
 		get{
-				if(lastSelectedItemListIndex!=selectedItemListIndex)
+				if(lastSelectedItemListIndex!=selectedItemListIndex && selectedItemListIndex != -1)
 				{
 					//update value
 					lastSelectedItemListIndex = selectedItemListIndex;
 					lastSelectedItemIndex = dataScript.inv[lastSelectedItemListIndex].index;
 				}
-				return lastSelectedItemIndex;
+				return selectedItemListIndex == -1 ? -1 : lastSelectedItemIndex;
 			}
 	}
 	

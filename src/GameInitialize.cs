@@ -87,6 +87,7 @@ public class GameInitialize : MonoBehaviour
         ObjectSelectionScript os = Part("ObjectSelection", null, typeof(ObjectSelectionScript)).GetComponent<ObjectSelectionScript>();
         os.colliderMask = ~(1 << 9);
         os.mouseSelectionLayerMask = ~(1 << 9);
+        os.failedKombination = Resources.Load<AudioClip>("Sounds/Effects/Fail");
         os.interactionTitles = new string[] { "Nehmen", "Benutzen", "Ansehen", "Schieben", "Öffnen", "Schließen", "Schalten", "Sprechen" };
         os.highlight2D = Picture("HighlightMarker", prefabs, Vector3.zero);
         os.highlight2D.GetComponent<GUITexture>().texture = Resources.Load<Texture2D>("Images/Interface/Highlight");
@@ -109,23 +110,58 @@ public class GameInitialize : MonoBehaviour
         TooltipManager tooltips = Part("TooltipManager", null, typeof(TooltipManager)).GetComponent<TooltipManager>();
         tooltips.leftSide = Picture("TooltipLeft", prefabs, Vector3.zero);
         tooltips.rightSide = Picture("TooltipRight", prefabs, Vector3.zero);
+        tooltips.textPrefab = Label("TooltipText", prefabs, Vector3.zero).gameObject;
 
         GameObject inventar = Part("Inventar", null, typeof(InventoryData), typeof(CombinedInventory), typeof(DragDropInventory));
         InventoryData inventory = inventar.GetComponent<InventoryData>();
-        inventory.addPlane = Picture("AddPlane", inventar.transform, Vector3.zero);
-        inventory.addPlane.AddComponent<Position3DToGUI>();
+        // the pop-up of a received item: a quad in front of the GUI camera
+        inventory.addPlane = Part("AddPlane", inventar.transform, typeof(MeshRenderer), typeof(Position3DToGUI));
+        inventory.addPlane.GetComponent<Position3DToGUI>().viewportCoordinates = new Vector3(0.8f, 0.2f, 10f);
+        inventory.addInvSound = Resources.Load<AudioClip>("Sounds/Effects/InvAdd");
         CombinedInventory combined = inventar.GetComponent<CombinedInventory>();
         combined.prefabIconPanel = Picture("IconPanel", prefabs, Vector3.zero);
         combined.prefabIconPanel.AddComponent<CombinedInventoryItem>();
+        combined.prefabIconPanel.GetComponent<CombinedInventoryItem>().inventory = combined;
+        combined.prefabIconPanel.GetComponent<GUITexture>().pixelInset = new Rect(-32f, -32f, 64f, 64f);
+        // the bar: at the top under point and click (keyboard and touch), at the bottom with the gamepad's action buttons
+        combined.defaultPanelPosition = new Vector3(-1f, -1f, 0f);
+        combined.displayPositionFirst = new Vector3(0.5f, 0.9f, 2f);
+        combined.displayPositionFirstAlternative = new Vector3(0.5f, 0.12f, 2f);
+        combined.offset = new Vector3(0.08f, 0f, 0f);
+        combined.sideOffset = new Vector3(0.04f, 0f, 0f);
+        combined.imageChangesAwayFromCenter = IconLooks(1f, 0.8f, 0.6f, 0.4f, 0.2f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f);
+        combined.imageChangesAwayFromCenter02 = IconLooks(1f, 1f, 1f, 1f, 1f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f, 0f);
+        combined.tooltipOffset = new Vector3(0f, -0.07f, 0f);
+        combined.mainTooltipPosition = new Vector3(0.5f, 0.35f, 0f);
+        combined.inSceneTooltipPosition = new Vector3(0.5f, 0.45f, 0f);
+        combined.combinePositionOne = new Vector3(0.4f, 0.5f, 2f);
+        combined.combinePositionTwo = new Vector3(0.6f, 0.5f, 2f);
+        combined.combineOneTooltipPosition = new Vector3(0.4f, 0.42f, 0f);
+        combined.combineTwoTooltipPosition = new Vector3(0.6f, 0.42f, 0f);
+        combined.freeSlotTexture = Resources.Load<Texture2D>("Images/Interface/FreeSlot");
+        combined.scrollSound = Resources.Load<AudioClip>("Sounds/Effects/InvScroll");
+        combined.buttonSound = Resources.Load<AudioClip>("Sounds/Effects/InvButton");
+        combined.changeButtonSound = combined.scrollSound;
         combined.rootPanel = Part("RootPanel", inventar.transform);
         Transform bar = combined.rootPanel.transform;
-        combined.slider = Picture("Slider", bar, new Vector3(0.5f, 0.05f, 1f));
-        combined.slideBar = Picture("SlideBar", bar, new Vector3(0.5f, 0.05f, 1f));
+        combined.slider = Picture("Slider", bar, new Vector3(0.5f, 0.82f, 1f));
+        combined.slideBar = Picture("SlideBar", bar, new Vector3(0.5f, 0.82f, 1f));
+        combined.slider.AddComponent<CombinedInventorySlider>().inventory = combined;
+        combined.slider.GetComponent<CombinedInventorySlider>().slideBar = combined.slideBar;
         combined.scrollBarBG = Picture("ScrollBarBG", bar, new Vector3(0.5f, 0.1f, 0f));
-        combined.scrollBarBG02 = Picture("ScrollBarBG02", bar, new Vector3(0.5f, 0.1f, 0f));
+        combined.scrollBarBG02 = Picture("ScrollBarBG02", bar, new Vector3(0.5f, 0.9f, 0f));
         combined.arrows = Part("Arrows", bar);
-        combined.leftArrow = Picture("LeftArrow", combined.arrows.transform, new Vector3(0.1f, 0.1f, 1f));
-        combined.rightArrow = Picture("RightArrow", combined.arrows.transform, new Vector3(0.9f, 0.1f, 1f));
+        combined.leftArrow = Picture("LeftArrow", bar, new Vector3(0.1f, 0.9f, 1f));
+        combined.rightArrow = Picture("RightArrow", bar, new Vector3(0.9f, 0.9f, 1f));
+        foreach (GameObject arrow in new GameObject[] { combined.leftArrow, combined.rightArrow })
+        {
+            CombinedInventoryArrow scroll = arrow.AddComponent<CombinedInventoryArrow>();
+            scroll.inventory = combined;
+            scroll.scrollDirection = arrow == combined.leftArrow ? CombinedInventoryArrow.ScrollDirection.Left : CombinedInventoryArrow.ScrollDirection.Right;
+            scroll.highlightTexture = Resources.Load<Texture2D>(arrow == combined.leftArrow ? "Images/Interface/ArrowLeft" : "Images/Interface/ArrowRight");
+            arrow.GetComponent<GUITexture>().texture = scroll.highlightTexture;
+            arrow.GetComponent<GUITexture>().pixelInset = new Rect(-24f, -24f, 48f, 48f);
+        }
         combined.lookAtButton = Picture("LookAtButton", bar, new Vector3(0.4f, 0.25f, 1f));
         combined.useButton = Picture("UseButton", bar, new Vector3(0.5f, 0.25f, 1f));
         combined.directUseButton = Picture("DirectUseButton", bar, new Vector3(0.5f, 0.25f, 1f));
@@ -134,14 +170,36 @@ public class GameInitialize : MonoBehaviour
         combined.lookAtBG = Picture("LookAtBG", bar, new Vector3(0.5f, 0.5f, 0f));
         combined.combineBG = Picture("CombineBG", bar, new Vector3(0.5f, 0.5f, 0f));
         combined.lookAt3DCamera = Part("LookAt3DCamera", inventar.transform, typeof(Camera));
-        combined.lookAtButtonTextures = new Texture2D[3];
-        combined.useButtonTextures = new Texture2D[3];
-        combined.combineButtonTextures = new Texture2D[3];
-        combined.directUseButtonTextures = new Texture2D[3];
+        combined.lookAtButtonTextures = ButtonTextures("LookAt");
+        combined.useButtonTextures = ButtonTextures("Use");
+        combined.combineButtonTextures = ButtonTextures("Combine");
+        combined.directUseButtonTextures = ButtonTextures("DirectUse");
+        // the grid inventory: its icons in rows over the main panel, the exit panel around it
         DragDropInventory dragDrop = inventar.GetComponent<DragDropInventory>();
         dragDrop.panel3D = Part("Panel3D", inventar.transform);
-        dragDrop.exitPanel = Picture("ExitPanel", inventar.transform, Vector3.zero);
-        dragDrop.mainPanel = Picture("MainPanel", inventar.transform, Vector3.zero);
+        dragDrop.exitPanel = Picture("ExitPanel", inventar.transform, new Vector3(0.5f, 0.5f, 0f));
+        dragDrop.exitPanel.transform.localScale = Vector3.one;
+        dragDrop.exitPanel.GetComponent<GUITexture>().texture = Resources.Load<Texture2D>("Images/Interface/GridExit");
+        dragDrop.exitPanel.AddComponent<DragDropExit>().inventory = dragDrop;
+        dragDrop.mainPanel = Part("MainPanel", inventar.transform);
+        GameObject gridBackground = Picture("GridBackground", dragDrop.mainPanel.transform, new Vector3(0.5f, 0.72f, 1f));
+        gridBackground.GetComponent<GUITexture>().pixelInset = new Rect(-350f, -130f, 700f, 260f);
+        gridBackground.GetComponent<GUITexture>().texture = Resources.Load<Texture2D>("Images/Interface/GridPanel");
+        gridBackground.AddComponent<DragDropMainPanel>().inventory = dragDrop;
+        dragDrop.pcActive = Picture("GridToPC", dragDrop.mainPanel.transform, new Vector3(0.72f, 0.6f, 3f)).AddComponent<DragDropInvChangeButton>();
+        dragDrop.pcActive.inventory = dragDrop;
+        dragDrop.pcActive.action = DragDropInvChangeButton.ButtonAction.SwitchToTouch;
+        dragDrop.touchActive = Picture("GridToTouch", dragDrop.mainPanel.transform, new Vector3(0.72f, 0.6f, 3f)).AddComponent<DragDropInvChangeButton>();
+        dragDrop.touchActive.inventory = dragDrop;
+        dragDrop.touchActive.action = DragDropInvChangeButton.ButtonAction.SwitchToPC;
+        dragDrop.behavior = DragDropInventory.Behavior.Touch;
+        dragDrop.panelRoot = Part("GridPanels", inventar.transform);
+        dragDrop.prefabIconPanel = Picture("GridPanel", prefabs, Vector3.zero);
+        dragDrop.prefabIconPanel.GetComponent<GUITexture>().pixelInset = new Rect(-32f, -32f, 64f, 64f);
+        dragDrop.prefabIconPanel.SetActive(false);
+        dragDrop.originPosition2D = new Vector3(0f, 0.8f, 2f);
+        dragDrop.yOffset = new Vector3(0f, -0.15f, 0f);
+        dragDrop.tooltipOffset = new Vector3(0f, -0.07f, 0f);
 
         DialogManager dm = Part("DialogManager", null, typeof(DialogManager)).GetComponent<DialogManager>();
         dm.activeMenuSystem = Part("DialogMenu", dm.transform, typeof(MenuSystem)).GetComponent<MenuSystem>();
@@ -163,6 +221,20 @@ public class GameInitialize : MonoBehaviour
 
         InterfaceManager interfaces = Part("InterfaceManager", null, typeof(InterfaceManager)).GetComponent<InterfaceManager>();
         interfaces.panel = Part("InterfacePanel", interfaces.transform);
+        // the interface bar drops from the top when the mouse goes there; the inventory bar closes when the mouse leaves it downwards
+        interfaces.direction = InterfaceManager.Direction.Top;
+        interfaces.screenPercentToShow = 0.95f;
+        interfaces.screenPercentToHide = 0.8f;
+        interfaces.directionInv = InterfaceManager.Direction.Top;
+        interfaces.screenPercentToHideInv = 0.5f;
+        interfaces.lockedButton = Picture("LockButton", interfaces.panel.transform, new Vector3(0.95f, 0.97f, 1f)).AddComponent<LockInterfaceButton>();
+        interfaces.lockedButton.action = LockInterfaceButton.ButtonAction.Unlock;
+        interfaces.unlockedButton = Picture("UnlockButton", interfaces.panel.transform, new Vector3(0.95f, 0.97f, 1f)).AddComponent<LockInterfaceButton>();
+        interfaces.unlockedButton.action = LockInterfaceButton.ButtonAction.Lock;
+        GameObject inventoryButton = Picture("InventoryButton", interfaces.panel.transform, new Vector3(0.5f, 0.97f, 1f));
+        inventoryButton.GetComponent<GUITexture>().texture = Resources.Load<Texture2D>("Images/Interface/InventoryButton");
+        inventoryButton.GetComponent<GUITexture>().pixelInset = new Rect(-24f, -24f, 48f, 48f);
+        inventoryButton.AddComponent<InventarButton>();
 
         ClickAction clicks = Part("ClickAction", null, typeof(ClickAction), typeof(ClickActionSequenceHandler)).GetComponent<ClickAction>();
         clicks.display = Part("ClickDisplay", clicks.transform);
@@ -294,6 +366,27 @@ public class GameInitialize : MonoBehaviour
             gamePlay.ViewFrustum[i] = box;
         }
         return player;
+    }
+
+    /// <summary> The look of the inventory icons by their distance from the centre: size (and a fading alpha) per step; 0 hides. </summary>
+    private static CombinedInventory.ImageChangeControl[] IconLooks(params float[] scales)
+    {
+        CombinedInventory.ImageChangeControl[] looks = new CombinedInventory.ImageChangeControl[scales.Length];
+        for (int i = 0; i < scales.Length; i++)
+        {
+            looks[i] = new CombinedInventory.ImageChangeControl();
+            looks[i].scale = Vector3.one * scales[i];
+            looks[i].alpha = 0.5f * scales[i];
+        }
+        return looks;
+    }
+
+    /// <summary> A button's textures: normal, highlighted, pressed. </summary>
+    private static Texture2D[] ButtonTextures(string name)
+    {
+        Texture2D normal = Resources.Load<Texture2D>("Images/Interface/" + name);
+        Texture2D selected = Resources.Load<Texture2D>("Images/Interface/" + name + "Selected");
+        return new Texture2D[] { normal, selected, selected };
     }
 
     private static void AddOption(string name, Options.OptionType type, bool state, float value)

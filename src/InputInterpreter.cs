@@ -570,7 +570,7 @@ public class InputInterpreter : MonoBehaviour {
 			}
 			else if (Input.GetButtonUp ("Action")) 
 			{
-				if (Options.GameControl == Options.Controls.GamePad)
+				if (Options.GameControl == Options.Controls.Keyboard)
 				{
 					switchControl = ButtonAction.up;
 				}

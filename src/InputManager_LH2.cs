@@ -847,6 +847,7 @@ public class InputManager_LH2 : InputManager
                     else //Point&Click
                     {
                         Data.Inventar.GetComponent<CombinedInventory>().ReportMouseUp();
+                        Data.Inventar.GetComponent<DragDropInventory>().ReportMouseUp();
                         inputInterpreter.Reset();
                     }
                 }

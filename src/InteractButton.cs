@@ -117,7 +117,14 @@ public class InventarButton : InterfaceButton
 		print("InventarButton!!");
 		if (Data.gameState != Data.GameState.Inventar)
 		{
-			Data.Inventar.GetComponent<CombinedInventory>().Open();
+			if (Options.isTouchControl())
+			{
+				Data.Inventar.GetComponent<DragDropInventory>().Open();
+			}
+			else
+			{
+				Data.Inventar.GetComponent<CombinedInventory>().Open();
+			}
 			Data.ChangeOverallGameState(Data.GameState.Inventar);
 			Data.interfaceManager.HidePanel(force: true);
 		}

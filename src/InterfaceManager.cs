@@ -153,6 +153,10 @@ public class InterfaceManager : MonoBehaviour
 						Data.Inventar.GetComponent<CombinedInventory>().TakeObjectOut(direct: false);
 						Data.ChangeOverallGameState(Data.Inventar.GetComponent<CombinedInventory>().lastGameState);
 					}
+					if (Data.Inventar.GetComponent<DragDropInventory>().state != DragDropInventory.State.Closed)
+					{
+						Data.Inventar.GetComponent<DragDropInventory>().DynamicClose();
+					}
 				}
 				break;
 			}

@@ -1,5 +1,5 @@
 // Part of the Unity stand-in: OnMouseEnter / Over / Exit / Down / Drag / Up for the GUI element or the
-// collider under the mouse, as Unity sends them before Update.
+// collider under the mouse (not on the Ignore Raycast layer), as Unity sends them before Update.
 using UnityEngine;
 
 namespace StandIn
@@ -14,7 +14,7 @@ namespace StandIn
             GUIElement top = null;
             foreach (GameObject go in PlayerLoop.AllGameObjects())
             {
-                if (!go.activeInHierarchy) continue;
+                if (!go.activeInHierarchy || go.layer == 2) continue; // Ignore Raycast
                 foreach (Component c in go.components)
                     if (c is GUIElement e && e.enabled && !(e is GUIText) && e.GetScreenRect().Contains(new Vector2(m.x, m.y))
                         && (top == null || e.transform.position.z >= top.transform.position.z))
