@@ -67,6 +67,15 @@ namespace Host
                 MegaBookBuilder book = go.GetComponent<MegaBookBuilder>();
                 if (book != null && book.enabled)
                     Console.WriteLine("book " + go.name + ": page " + N(book.page) + " of " + book.NumPages);
+                // a 3D GUI quad (Position3DToGUI) with a picture, where its GUI camera shows it
+                Position3DToGUI quad = go.GetComponent<Position3DToGUI>();
+                Renderer shown = go.GetComponent<Renderer>();
+                if (quad != null && quad.cam != null && shown != null && shown.enabled && shown.material.mainTexture != null)
+                {
+                    Vector3 q = quad.cam.WorldToScreenPoint(go.transform.position);
+                    if (q.z > 0 && q.x >= 0 && q.x <= Screen.width && q.y >= 0 && q.y <= Screen.height)
+                        Console.WriteLine("picture " + go.name + ": " + shown.material.mainTexture.name + " at " + P(q));
+                }
             }
             foreach (var d in GUI.drawn) Console.WriteLine("gui " + d.kind + ": \"" + d.text + "\" at " + P(d.rect.center));
             if (Data.Player) Console.WriteLine("player " + Data.Player.name + " at " + V(Data.Player.transform.position) + Walking(Data.Player));

@@ -35,8 +35,9 @@ public class InputManager_LH2 : InputManager
         }
     }
 
-    void Update()
+    protected override void Update()
     {
+        base.Update();
         if (inputInterpreter.leftButton == InputInterpreter.ButtonAction.up && blockClick)
         {
             inputInterpreter.leftButton = InputInterpreter.ButtonAction.nothing;
@@ -622,6 +623,10 @@ public class InputManager_LH2 : InputManager
                     {
                         Data.Inventar.GetComponent<CombinedInventory>().Close();
                     }
+                    else if (Data.objectSelectionScript.SelectedObject != null)
+                    {
+                        Data.objectSelectionScript.LookAtObj(true);
+                    }
                     else
                     {
                         Data.objectSelectionScript.HighlightObjects();
@@ -850,6 +855,7 @@ public class InputManager_LH2 : InputManager
                     else //Point&Click
                     {
                         Data.Inventar.GetComponent<CombinedInventory>().ReportMouseUp();
+                        Data.Inventar.GetComponent<DragDropInventory>().ReportMouseUp();
                         inputInterpreter.Reset();
                     }
                 }
