@@ -1,7 +1,7 @@
 // The renderer's part: `screen` prints what the player would see: the game state and the scene, the active
-// camera, each active GUIText / GUITexture with its text or picture and its place, what OnGUI drew in the
-// last frame, the player and the interactive objects with their screen points, and the sounds and videos
-// that play.
+// camera, each active GUIText / GUITexture and each 3D GUI quad (UI layer, in the GUI cam's view) with its
+// text or picture and its place, what OnGUI drew in the last frame, the player and the interactive objects
+// with their screen points, and the sounds and videos that play.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -33,7 +33,7 @@ namespace Host
         {
             GUIElement e = go.GetComponent<GUIElement>();
             if (e != null) { Rect r = e.GetScreenRect(); return new Vector3(r.center.x, r.center.y, 0f); }
-            Camera cam = ActiveCamera();
+            Camera cam = go.layer == 5 && CameraManager.Gui2DCam != null ? CameraManager.Gui2DCam.GetComponent<Camera>() : ActiveCamera();
             if (cam == null) return null;
             Collider c = go.GetComponent<Collider>();
             Vector3 p = cam.WorldToScreenPoint(c != null ? c.bounds.center : go.transform.position);
@@ -55,9 +55,14 @@ namespace Host
             Console.WriteLine("scene: " + SceneLoading.ActiveScene + (Data.aObj != null ? " (row " + Data.currentSceneIndex + ")" : ""));
             Camera cam = ActiveCamera();
             Console.WriteLine("camera: " + (cam != null ? cam.name : "none"));
+            Camera gui = CameraManager.Gui2DCam != null ? CameraManager.Gui2DCam.GetComponent<Camera>() : null;
             foreach (GameObject go in PlayerLoop.AllGameObjects())
             {
                 if (!go.activeInHierarchy) continue;
+                Renderer quad = go.layer == 5 && gui != null ? go.GetComponent<Renderer>() : null;
+                Vector3 q = quad != null ? gui.WorldToScreenPoint(go.transform.position) : Vector3.zero;
+                if (quad != null && quad.enabled && quad.material.mainTexture != null && q.z > 0 && q.x >= 0 && q.x <= Screen.width && q.y >= 0 && q.y <= Screen.height)
+                    Console.WriteLine("picture " + go.name + ": " + quad.material.mainTexture.name + " at " + P(q));
                 GUIText t = go.GetComponent<GUIText>();
                 if (t != null && t.enabled && t.text.Trim().Length > 0)
                     Console.WriteLine("text " + go.name + ": \"" + t.text.Replace("\n", "\\n") + "\" at " + P(t.GetScreenRect().center));
@@ -82,11 +87,9 @@ namespace Host
                 }
             }
             foreach (GameObject go in PlayerLoop.AllGameObjects())
-            {
-                AudioSource s = go.GetComponent<AudioSource>();
-                if (s != null && s.isPlaying && s.clip != null)
-                    Console.WriteLine("sound " + s.clip.name + " on " + go.name + (s.loop ? " (loop)" : "") + " volume " + N(s.volume));
-            }
+                foreach (AudioSource s in go.GetComponents<AudioSource>())
+                    if (s.isPlaying && s.clip != null)
+                        Console.WriteLine("sound " + s.clip.name + " on " + go.name + (s.loop ? " (loop)" : "") + " volume " + N(s.volume));
         }
 
         static string V(Vector3 v) { return "(" + N(v.x) + ", " + N(v.y) + ", " + N(v.z) + ")"; }

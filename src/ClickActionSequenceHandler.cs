@@ -5,7 +5,8 @@ using UnityEngine;
 /// One click event: "input,resultRow[,seconds[,taps]]", e.g. startClickEvent(ButtonOne,12,2):
 ///   input is a ClickAction.Inputs (Left, Right, Up, Down, ButtonOne, ButtonTwo, Default);
 ///   success runs column 13 of resultRow, failure or timeout column 11;
-///   seconds limits the time; with taps the input must be tapped that often within the seconds.
+///   seconds limits the time; with taps the input must be tapped that often within the seconds (each tap before the last
+///   runs column 13 of resultRow with its column 3 "running"; the last sets it to "end" before the success).
 /// A sequence (startClickEventSequence(row,resultRow)) is the '#'-separated list of click events in column 13 of row;
 /// they start one after another, each success runs column 13 of its own result row, the last one column 13 of resultRow.
 /// </summary>

@@ -157,12 +157,33 @@ public class GameInitialize : MonoBehaviour
         interfaces.panel = Part("InterfacePanel", interfaces.transform);
 
         ClickAction clicks = Part("ClickAction", null, typeof(ClickAction), typeof(ClickActionSequenceHandler)).GetComponent<ClickAction>();
-        clicks.display = Part("ClickDisplay", clicks.transform);
+        clicks.display = Part("ClickDisplay", clicks.transform, typeof(Position3DToGUI));
         clicks.CA_SH = clicks.GetComponent<ClickActionSequenceHandler>();
-        clicks.mask = -1;
+        // a click event's icon, timer and hints are cloned per event: 3D GUI quads on the UI layer, seen and clicked through the GUI cam
+        clicks.mask = 1 << 5;
+        clicks.background = GuiQuad("ClickBackground", clicks.transform, null);
+        clicks.background.SetActive(false);
+        clicks.icon = GuiQuad("ClickIcon", prefabs, "ClickIcon", typeof(BoxCollider), typeof(ClickActionButton));
+        clicks.timerDisplay = GuiQuad("ClickTimer", prefabs, "ClickTimer");
+        clicks.tapDisplay = GuiQuad("ClickTaps", prefabs, "ClickTaps");
+        clicks.tapingHint = GuiQuad("ClickTapHint", prefabs, null);
+        GuiQuad("ClickTapGraphic", clicks.tapingHint.transform, null);
+        clicks.directionDisplay = GuiQuad("ClickDirection", prefabs, null);
+        clicks.gamePadDisplay = GuiQuad("ClickGamePad", prefabs, null);
+        clicks.keyboardTextures.successClickEvent = clicks.gamepadTextures.successClickEvent = (Texture2D)Resources.Load("Images/ClickEvents/ClickSuccess");
+        clicks.keyboardTextures.failedClickEvent = clicks.gamepadTextures.failedClickEvent = (Texture2D)Resources.Load("Images/ClickEvents/ClickFailed");
+        clicks.failSound = (AudioClip)Resources.Load("Sounds/Effects/ClickFail");
 
         PushAction push = Part("PushAction", null, typeof(PushAction)).GetComponent<PushAction>();
-        push.display = Part("PushDisplay", push.transform);
+        push.display = Part("PushDisplay", push.transform, typeof(Position3DToGUI));
+        push.icon = GuiQuad("PushIcon", push.transform, null);
+        foreach (PushAction.TextureLibrary arrows in new PushAction.TextureLibrary[] { push.keyboardTextures, push.gamepadTextures })
+        {
+            arrows.leftDirection = (Texture2D)Resources.Load("Images/ClickEvents/PushLeft");
+            arrows.rightDirection = (Texture2D)Resources.Load("Images/ClickEvents/PushRight");
+            arrows.upDirection = (Texture2D)Resources.Load("Images/ClickEvents/PushUp");
+            arrows.downDirection = (Texture2D)Resources.Load("Images/ClickEvents/PushDown");
+        }
 
         Part("PointAndClickManager", null, typeof(PointAndClickManager)).GetComponent<PointAndClickManager>().mask = ~(1 << 9);
         Part("DynamicInteraction_Manager", null, typeof(DynamicInteraction_Manager)).GetComponent<DynamicInteraction_Manager>().colliderMask = ~(1 << 9);
@@ -237,6 +258,15 @@ public class GameInitialize : MonoBehaviour
         picture.transform.position = position;
         picture.transform.localScale = new Vector3(0f, 0f, 1f);
         return picture;
+    }
+
+    /// <summary> A quad of the 3D GUI (UI layer) showing a picture of Images/ClickEvents, with those components. </summary>
+    private GameObject GuiQuad(string name, Transform parent, string picture, params Type[] components)
+    {
+        GameObject quad = Part(name, parent, components);
+        quad.layer = 5;
+        quad.AddComponent<MeshRenderer>().material.mainTexture = picture != null ? (Texture2D)Resources.Load("Images/ClickEvents/" + picture) : null;
+        return quad;
     }
 
     /// <summary> An empty text (GUIText) at a viewport position. </summary>

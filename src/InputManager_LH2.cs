@@ -1253,6 +1253,20 @@ public class InputManager_LH2 : InputManager
 
                 break;
                 #endregion
+
+            #region Push
+            case Data.GameState.Push:
+                if (inputInterpreter.horizontal != 0 || inputInterpreter.vertical != 0)
+                {
+                    Data.pushAction.Input(inputInterpreter.horizontal, inputInterpreter.vertical);
+                }
+                else
+                {
+                    Data.pushAction.ReleaseMovement();
+                }
+                inputInterpreter.Reset();
+                break;
+            #endregion
         }
     }
 }

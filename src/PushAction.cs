@@ -61,13 +61,13 @@ public class PushAction : MonoBehaviour
 		
 		theMovingObject = movingObject;
 		
-		theSpeed = theMovingObject.GetComponent<PushObject>().speed;
-		
 		destination = targetWP.transform.position;
 		direction = Vector3.Normalize(targetWP.transform.position - startWP.transform.position);
 		
 		if(theMovingObject.GetComponent<PushObject>())
 		{
+			theSpeed = theMovingObject.GetComponent<PushObject>().speed;
+			
 			if(theMovingObject.GetComponent<PushObject>().animationWhenPushed != string.Empty)	
 			{
 				moveAnimation = theMovingObject.GetComponent<PushObject>().animationWhenPushed;

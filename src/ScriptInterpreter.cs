@@ -3124,7 +3124,7 @@ public class ScriptInterpreter : MonoBehaviour
     {
         para = para.Substring(0, para.Length - 1);
         parameter = para.Split(',');
-        clickEventSuccess = int.Parse(parameter[1]);
+        clickEventFail = clickEventSuccess = int.Parse(parameter[1]);
         Data.ChangeGameState(Data.GameState.Push);
         SetToWaypoint(parameter[3] + ")");
         PlayInteraction("2)");

@@ -30,6 +30,7 @@ namespace StandIn
         public static void Touch(int finger, float x, float y, TouchPhase phase)
         {
             Touch t = new Touch { fingerId = finger, position = new Vector2(x, y), phase = phase, tapCount = 1 };
+            if (finger == 0) MoveMouse(x, y); // the first finger moves the mouse, as Unity simulates the mouse with touches
             int i = Input.touchList.FindIndex(o => o.fingerId == finger);
             if (i < 0) Input.touchList.Add(t);
             else

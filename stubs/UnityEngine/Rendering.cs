@@ -23,13 +23,16 @@ namespace UnityEngine
         public float GetFloat(string name) { return floats.TryGetValue(name, out float v) ? v : 0f; }
     }
 
-    public class Renderer : Component
+    public class Renderer : Component, StandIn.ICloned
     {
         Material materialValue;
         public bool enabled { get; set; } = true;
 
         // each renderer has its own material instance, as Renderer.material gives
         public Material material { get { return materialValue ?? (materialValue = new Material()); } set { materialValue = value; } }
+
+        // a clone gets its own instance of the material
+        void StandIn.ICloned.Cloned(Dictionary<Object, Object> map) { if (materialValue != null) materialValue = new Material(materialValue); }
 
         public Bounds bounds
         {
