@@ -14,15 +14,28 @@ namespace Host
 {
     public class Commands
     {
+        // the editor's lines (`new`, `add`, `set`) that put something into a scene, by scene: the scene holds it,
+        // so they are played again when the scene is built again
+        static readonly Dictionary<string, List<string>> sceneLines = new Dictionary<string, List<string>>();
+        // objects whose new components wait for their `set` lines before they wake
+        static readonly List<GameObject> asleep = new List<GameObject>();
+        static bool replaying;
+
         // runs one line; false when the run should end
         public bool Run(string line)
         {
             string text = line.Trim();
             if (text.Length == 0 || text.StartsWith("#")) return true;
-            Console.WriteLine("> " + text);
+            if (!replaying) Console.WriteLine("> " + text);
             string[] w = text.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (w[0] != "add" && w[0] != "set") Wake();
             try
             {
+                if (!replaying && (w[0] == "new" || ((w[0] == "add" || w[0] == "set") && w.Length > 1 && PlayerLoop.OfScene(Find(w[1])))))
+                {
+                    if (!sceneLines.ContainsKey(SceneLoading.ActiveScene)) sceneLines[SceneLoading.ActiveScene] = new List<string>();
+                    sceneLines[SceneLoading.ActiveScene].Add(text);
+                }
                 switch (w[0])
                 {
                     case "quit": return false;
@@ -51,6 +64,24 @@ namespace Host
                 Console.WriteLine("? " + text + ": " + e.Message);
             }
             return true;
+        }
+
+        // a scene is built again: what the editor's lines put into it comes back (after the placeholders, before
+        // the game hears of the scene)
+        public static void Replay(string sceneName)
+        {
+            if (!sceneLines.TryGetValue(sceneName, out List<string> lines)) return;
+            replaying = true;
+            foreach (string line in lines) new Commands().Run(line);
+            replaying = false;
+            Wake();
+        }
+
+        // the objects that got components wake up, with the values their `set` lines gave
+        static void Wake()
+        {
+            foreach (GameObject go in asleep) if (go) go.SetActive(true);
+            asleep.Clear();
         }
 
         static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
@@ -157,17 +188,38 @@ namespace Host
             throw new ArgumentException("no component type named '" + name + "'");
         }
 
+        // as the editor puts a component on: it wakes with the values of the `set` lines that follow it (the object
+        // sleeps until the next other line)
         static void Add(string objectName, string typeName)
         {
-            Find(objectName).AddComponent(ComponentType(typeName));
+            GameObject go = Find(objectName);
+            Type type = ComponentType(typeName);
+            if (go.activeSelf && typeof(MonoBehaviour).IsAssignableFrom(type))
+            {
+                go.SetActive(false);
+                asleep.Add(go);
+            }
+            go.AddComponent(type);
         }
 
-        // set NAME COMPONENT.FIELD VALUE: a field or property, by path (a.b[2].c) as the inspector sets it
+        // set NAME COMPONENT.FIELD VALUE: a field or property, by path (a.b[2].c) as the inspector sets it;
+        // GameObject.FIELD is the object's own (active, layer, tag)
         static void Set(string objectName, string path, string value)
         {
             GameObject go = Find(objectName);
             int dot = path.IndexOf('.');
             if (dot < 0) throw new ArgumentException("give COMPONENT.FIELD");
+            if (path == "GameObject.active")
+            {
+                asleep.Remove(go);
+                go.SetActive((bool)Parse(value, typeof(bool)));
+                return;
+            }
+            if (path.StartsWith("GameObject."))
+            {
+                SetPath(go, path.Substring(dot + 1), value);
+                return;
+            }
             Component c = go.GetComponent(ComponentType(path.Substring(0, dot)));
             if (c == null) throw new ArgumentException(objectName + " has no " + path.Substring(0, dot));
             SetPath(c, path.Substring(dot + 1), value);

@@ -43,7 +43,7 @@ namespace Host
             string home = AppContext.BaseDirectory;
             Resources.root = Path.Combine(home, "Resources");
             Application.streamingAssetsPath = Path.Combine(home, "StreamingAssets");
-            SceneLoading.Builder = Placeholders.Build;
+            SceneLoading.Builder = name => { Placeholders.Build(name); Commands.Replay(name); };
             new GameObject("GameInitialize").AddComponent<GameInitialize>();
         }
     }

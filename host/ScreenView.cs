@@ -1,7 +1,8 @@
 // The renderer's part: `screen` prints what the player would see: the game state and the scene, the active
 // camera, each active GUIText / GUITexture and each 3D GUI quad (UI layer, in the GUI cam's view) with its
 // text or picture and its place, what OnGUI drew in the last frame, the player and the interactive objects
-// with their screen points, and the sounds and videos that play.
+// with their screen points (and whether they are highlighted: on the selection layer), and the sounds and
+// videos that play.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -83,7 +84,8 @@ namespace Host
                     if (!go || !go.activeInHierarchy) continue;
                     Renderer r = go.GetComponent<Renderer>();
                     Vector3? p = PointOf(go);
-                    Console.WriteLine("object " + key + " " + Label(go) + (r != null && !r.enabled ? " (hidden)" : "") + (p != null ? " at " + P(p.Value) : ""));
+                    bool highlighted = Data.objectSelectionScript != null && go.layer == Data.objectSelectionScript.selectionLayer;
+                    Console.WriteLine("object " + key + " " + Label(go) + (r != null && !r.enabled ? " (hidden)" : "") + (highlighted ? " (highlighted)" : "") + (p != null ? " at " + P(p.Value) : ""));
                 }
             }
             foreach (GameObject go in PlayerLoop.AllGameObjects())

@@ -230,7 +230,7 @@ public class DirectConstraintMovement : MiniGame
 			print ("Hor: " + horizontal);
 			Vector3 horizontalMovement = horizontalMovementVector * horizontal * speed * Time.deltaTime;
 			print (horizontalMovement);
-			if (!CheckCollider(dummy.transform.position -(horizontalMovement * 10)))
+			if (!CheckCollider(dummy.transform.position +(horizontalMovement * 10)))
             {
                 print("Free To Move");
                 dummy.transform.Translate(horizontalMovement);

@@ -114,11 +114,11 @@ public class DynamicInteraction_Manager : MonoBehaviour
 
     public void DismissSelectionHighlight()
     {
-        if (selectionHighlight != null && overObject != null)
+        if (overObject != null)
         {
             HighlightObject(overObject.gameObject, HighlightState.NoHighlight);
         
-            Destroy(selectionHighlight.pointer);
+            if (selectionHighlight != null) Destroy(selectionHighlight.pointer);
             selectionHighlight = null;
         }
     }

@@ -128,10 +128,10 @@ public class DynamicInteraction_ScriptObject : DynamicInteraction_Object {
                 }
                 else {
                     Data.aObj[int.Parse(gameObject.name), 3] =
-                        Mathf.RoundToInt(GetActiveAxisOf(gameObject.transform.position)).ToString();
+                        Mathf.RoundToInt(GetActiveAxisOf(gameObject.transform.position - startPosition)).ToString();
 
                     Data.aObj[int.Parse(gameObject.name), 12] = "dio$" +
-                        Mathf.RoundToInt(GetActiveAxisOf(gameObject.transform.position)).ToString();
+                        Mathf.RoundToInt(GetActiveAxisOf(gameObject.transform.position - startPosition)).ToString();
 
                 }
 

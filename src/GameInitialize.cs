@@ -186,7 +186,12 @@ public class GameInitialize : MonoBehaviour
         }
 
         Part("PointAndClickManager", null, typeof(PointAndClickManager)).GetComponent<PointAndClickManager>().mask = ~(1 << 9);
-        Part("DynamicInteraction_Manager", null, typeof(DynamicInteraction_Manager)).GetComponent<DynamicInteraction_Manager>().colliderMask = ~(1 << 9);
+        DynamicInteraction_Manager dios = Part("DynamicInteraction_Manager", null, typeof(DynamicInteraction_Manager)).GetComponent<DynamicInteraction_Manager>();
+        dios.colliderMask = ~(1 << 9);
+        dios.hitTag = "DIO";
+        dios.selectionLayer = os.selectionLayer;
+        dios.highlight2D = Picture("DIOHighlight", prefabs, Vector3.zero);
+        Part("FlashlightOnCamera", null, typeof(FlashlightOnCamera)).GetComponent<FlashlightOnCamera>().FlashlightOnCam = Part("FlashlightOnCam", prefabs);
 
         VideoManager_v2 video = Part("VideoManager", null, typeof(VideoManager_v2)).GetComponent<VideoManager_v2>();
         video.videoCam = Part("VideoCam", video.transform, typeof(Camera)).GetComponent<Camera>();
@@ -208,6 +213,7 @@ public class GameInitialize : MonoBehaviour
         Part("CutsceneManager", null, typeof(CutsceneManager));
         Part("RumbleManager", null, typeof(ControllerRumbleManager));
         Part("SIFunctions_System", null, typeof(SIFunctions_System)).GetComponent<SIFunctions_System>().permanent = true;
+        Part("SIFunctions_MiniGames01", null, typeof(SIFunctions_MiniGames01)).GetComponent<SIFunctions_MiniGames01>().permanent = true;
         Data.SequenceHolder = Part("SequenceHolder", null);
         Part("MainMenuSystem", null, typeof(MenuSystem)).GetComponent<MenuSystem>().isActiveOnStart = true;
         Data.inGameMenu = Part("InGameMenu", null, typeof(MenuSystem));
@@ -282,7 +288,7 @@ public class GameInitialize : MonoBehaviour
     {
         GameObject player = Part(name, prefabs, typeof(CharacterSetup), typeof(NavMeshAgent), typeof(Animator), typeof(CharacterController),
             typeof(Rigidbody), typeof(AudioSource), typeof(CharacterBehavior_v2), typeof(WalkingBehavior), typeof(InteractionBehavior),
-            typeof(GesticBehavior), typeof(FacialBehavior), typeof(CharacterGamePlay));
+            typeof(GesticBehavior), typeof(FacialBehavior), typeof(CharacterGamePlay), typeof(BalanceHandler));
         player.tag = "Player";
         player.layer = 9;
         CharacterSetup setup = player.GetComponent<CharacterSetup>();

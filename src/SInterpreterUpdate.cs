@@ -46,7 +46,7 @@ public class SInterpreterUpdate : MonoBehaviour
 
         foreach (string key in keys)
         {
-            if (timerTable[key] > 0f)
+            if (timerTable[key] >= 0f)
             {
                 timerTable[key] -= Time.deltaTime;
             }

@@ -2903,6 +2903,7 @@ public class ScriptInterpreter : MonoBehaviour
     {
         print("END OF MINIGAME");
         Data.activeMiniGame.CloseHard(true);
+        Data.activeMiniGame = null;
     }
 
     public static void StartDialog(string para)

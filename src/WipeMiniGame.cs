@@ -534,7 +534,7 @@ public class WipeMiniGame : MiniGame
 					counter++;
 				}
 
-				if (counter >= completionPercentage)
+				if (counter >= completionPercentage && !solved)
 				{
 					drag_start = Vector3.zero;
 					drag_end = Vector3.zero;

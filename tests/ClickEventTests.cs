@@ -65,7 +65,7 @@ namespace Tests
                 "clickon TapButton", "frames 5", "click 640 600", "click", "click", "click", "frames 40", "screen");
             string[] screens = Screens(output);
             Assert.Contains("Daneben!", screens[0]);
-            Assert.Contains("Oft genug geklopft!", screens[1]);
+            Assert.Contains("Die ganze Folge getroffen!", screens[1]);
         }
 
         [Fact]

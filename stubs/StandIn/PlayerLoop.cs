@@ -40,6 +40,9 @@ namespace StandIn
                 if (!go.destroyed) yield return go;
         }
 
+        // whether an object goes with the scene (its root is not kept by DontDestroyOnLoad)
+        public static bool OfScene(GameObject go) { return !go.transform.root.gameObject.persistent; }
+
         public static IEnumerable<MonoBehaviour> AllBehaviours()
         {
             foreach (GameObject go in AllGameObjects())
