@@ -177,7 +177,7 @@ namespace Tests
             "set Knob DynamicInteraction_ScriptObject.xAxisDirection Right", "set Knob DynamicInteraction_ScriptObject.motionLimitMin -10",
             "set Knob DynamicInteraction_ScriptObject.motionLimitMax -2", "set Knob DynamicInteraction_ScriptObject.maxActionValue -2.6",
             "set Rail Transform.tag DIO", "add Rail DynamicInteraction_ScriptObject", "set Rail DynamicInteraction_ScriptObject.motionLimitMin -10",
-            "set Rail DynamicInteraction_ScriptObject.motionLimitMax 0", "add Rail DynInteractionInterference",
+            "set Rail DynamicInteraction_ScriptObject.motionLimitMax -1.8", "add Rail DynInteractionInterference",
             "set Rail DynInteractionInterference.objects Knob,Rail", "set Rail DynInteractionInterference.interferences[0].obj2 1"
         };
 
@@ -191,14 +191,14 @@ namespace Tests
             // the cursor highlights the knob, and the highlight goes with the cursor
             Assert.Contains("Knob (highlighted) at (172.35, 297.65)", screens[0]);
             Assert.Contains("object 201 Knob at (172.35, 297.65)", screens[1]);
-            // dragged past its action value it runs its script; the coupled rail follows it
+            // dragged past its action value it runs its script; the coupled rail follows it up to its limit (x -1.8, seen at 452.8)
             Assert.Contains("Es klickt.", screens[2]);
             float knob = Point(screens[2], "Knob")[0], rail = Point(screens[2], "Rail")[0];
             Assert.InRange(knob, 360f, 390f);
-            Assert.InRange(rail - knob, 150f, 162f);
-            // loaded again, both stand at their kept values: two units right of their places
+            Assert.InRange(rail, 440f, 452.8f);
+            // loaded again, both stand at their kept values (whole units): the knob two right of its place, the rail one
             Assert.Contains("object 201 Knob at (380.19, 297.65)", screens[3]);
-            Assert.Contains("object 202 Rail at (536.08, 297.65)", screens[3]);
+            Assert.Contains("object 202 Rail at (432.15, 297.65)", screens[3]);
             Assert.DoesNotContain("Exception", output);
         }
 
