@@ -1,7 +1,8 @@
 // The renderer's part: `screen` prints what the player would see: the game state and the scene, the active
-// camera, each active GUIText / GUITexture with its text or picture and its place, each open book (MegaBook)
-// with its page, what OnGUI drew in the last frame, the player and the interactive objects with their screen
-// points, and the sounds and videos that play.
+// camera, each active GUIText / GUITexture and each 3D GUI quad (Position3DToGUI, or on the UI layer, in its GUI
+// camera's view) with its text or picture and its place, each open book (MegaBook) with its page, what OnGUI
+// drew in the last frame, the player and the interactive objects with their screen points (and whether they
+// are highlighted: on the selection layer), and the sounds and videos that play.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -33,7 +34,7 @@ namespace Host
         {
             GUIElement e = go.GetComponent<GUIElement>();
             if (e != null) { Rect r = e.GetScreenRect(); return new Vector3(r.center.x, r.center.y, 0f); }
-            Camera cam = ActiveCamera();
+            Camera cam = go.layer == 5 && CameraManager.Gui2DCam != null ? CameraManager.Gui2DCam.GetComponent<Camera>() : ActiveCamera();
             if (cam == null) return null;
             Collider c = go.GetComponent<Collider>();
             Vector3 p = cam.WorldToScreenPoint(c != null ? c.bounds.center : go.transform.position);
@@ -55,6 +56,7 @@ namespace Host
             Console.WriteLine("scene: " + SceneLoading.ActiveScene + (Data.aObj != null ? " (row " + Data.currentSceneIndex + ")" : ""));
             Camera cam = ActiveCamera();
             Console.WriteLine("camera: " + (cam != null ? cam.name : "none"));
+            Camera gui = CameraManager.Gui2DCam != null ? CameraManager.Gui2DCam.GetComponent<Camera>() : null;
             foreach (GameObject go in PlayerLoop.AllGameObjects())
             {
                 if (!go.activeInHierarchy) continue;
@@ -67,12 +69,13 @@ namespace Host
                 MegaBookBuilder book = go.GetComponent<MegaBookBuilder>();
                 if (book != null && book.enabled)
                     Console.WriteLine("book " + go.name + ": page " + N(book.page) + " of " + book.NumPages);
-                // a 3D GUI quad (Position3DToGUI) with a picture, where its GUI camera shows it
-                Position3DToGUI quad = go.GetComponent<Position3DToGUI>();
-                Renderer shown = go.GetComponent<Renderer>();
-                if (quad != null && quad.cam != null && shown != null && shown.enabled && shown.material.mainTexture != null)
+                // a 3D GUI quad (Position3DToGUI, or on the UI layer) with a picture, where its GUI camera shows it
+                Position3DToGUI placed = go.GetComponent<Position3DToGUI>();
+                Camera quadCam = placed != null && placed.cam != null ? placed.cam : go.layer == 5 ? gui : null;
+                Renderer shown = quadCam != null ? go.GetComponent<Renderer>() : null;
+                if (shown != null && shown.enabled && shown.material.mainTexture != null)
                 {
-                    Vector3 q = quad.cam.WorldToScreenPoint(go.transform.position);
+                    Vector3 q = quadCam.WorldToScreenPoint(go.transform.position);
                     if (q.z > 0 && q.x >= 0 && q.x <= Screen.width && q.y >= 0 && q.y <= Screen.height)
                         Console.WriteLine("picture " + go.name + ": " + shown.material.mainTexture.name + " at " + P(q));
                 }
@@ -90,7 +93,8 @@ namespace Host
                     if (!go || !go.activeInHierarchy) continue;
                     Renderer r = go.GetComponent<Renderer>();
                     Vector3? p = PointOf(go);
-                    Console.WriteLine("object " + key + " " + Label(go) + (r != null && !r.enabled ? " (hidden)" : "") + (p != null ? " at " + P(p.Value) : ""));
+                    bool highlighted = Data.objectSelectionScript != null && go.layer == Data.objectSelectionScript.selectionLayer;
+                    Console.WriteLine("object " + key + " " + Label(go) + (r != null && !r.enabled ? " (hidden)" : "") + (highlighted ? " (highlighted)" : "") + (p != null ? " at " + P(p.Value) : ""));
                 }
             }
             foreach (GameObject go in PlayerLoop.AllGameObjects())

@@ -320,15 +320,41 @@ public class GameInitialize : MonoBehaviour
         diary.fastTurnTime = 0.2f;
 
         ClickAction clicks = Part("ClickAction", null, typeof(ClickAction), typeof(ClickActionSequenceHandler)).GetComponent<ClickAction>();
-        clicks.display = Part("ClickDisplay", clicks.transform);
+        clicks.display = Part("ClickDisplay", clicks.transform, typeof(Position3DToGUI));
         clicks.CA_SH = clicks.GetComponent<ClickActionSequenceHandler>();
-        clicks.mask = -1;
+        // a click event's icon, timer and hints are cloned per event: 3D GUI quads on the UI layer, seen and clicked through the GUI cam
+        clicks.mask = 1 << 5;
+        clicks.background = GuiQuad("ClickBackground", clicks.transform, null);
+        clicks.background.SetActive(false);
+        clicks.icon = GuiQuad("ClickIcon", prefabs, "ClickIcon", typeof(BoxCollider), typeof(ClickActionButton));
+        clicks.timerDisplay = GuiQuad("ClickTimer", prefabs, "ClickTimer");
+        clicks.tapDisplay = GuiQuad("ClickTaps", prefabs, "ClickTaps");
+        clicks.tapingHint = GuiQuad("ClickTapHint", prefabs, null);
+        GuiQuad("ClickTapGraphic", clicks.tapingHint.transform, null);
+        clicks.directionDisplay = GuiQuad("ClickDirection", prefabs, null);
+        clicks.gamePadDisplay = GuiQuad("ClickGamePad", prefabs, null);
+        clicks.keyboardTextures.successClickEvent = clicks.gamepadTextures.successClickEvent = (Texture2D)Resources.Load("Images/ClickEvents/ClickSuccess");
+        clicks.keyboardTextures.failedClickEvent = clicks.gamepadTextures.failedClickEvent = (Texture2D)Resources.Load("Images/ClickEvents/ClickFailed");
+        clicks.failSound = (AudioClip)Resources.Load("Sounds/Effects/ClickFail");
 
         PushAction push = Part("PushAction", null, typeof(PushAction)).GetComponent<PushAction>();
-        push.display = Part("PushDisplay", push.transform);
+        push.display = Part("PushDisplay", push.transform, typeof(Position3DToGUI));
+        push.icon = GuiQuad("PushIcon", push.transform, null);
+        foreach (PushAction.TextureLibrary arrows in new PushAction.TextureLibrary[] { push.keyboardTextures, push.gamepadTextures })
+        {
+            arrows.leftDirection = (Texture2D)Resources.Load("Images/ClickEvents/PushLeft");
+            arrows.rightDirection = (Texture2D)Resources.Load("Images/ClickEvents/PushRight");
+            arrows.upDirection = (Texture2D)Resources.Load("Images/ClickEvents/PushUp");
+            arrows.downDirection = (Texture2D)Resources.Load("Images/ClickEvents/PushDown");
+        }
 
         Part("PointAndClickManager", null, typeof(PointAndClickManager)).GetComponent<PointAndClickManager>().mask = ~(1 << 9);
-        Part("DynamicInteraction_Manager", null, typeof(DynamicInteraction_Manager)).GetComponent<DynamicInteraction_Manager>().colliderMask = ~(1 << 9);
+        DynamicInteraction_Manager dios = Part("DynamicInteraction_Manager", null, typeof(DynamicInteraction_Manager)).GetComponent<DynamicInteraction_Manager>();
+        dios.colliderMask = ~(1 << 9);
+        dios.hitTag = "DIO";
+        dios.selectionLayer = os.selectionLayer;
+        dios.highlight2D = Picture("DIOHighlight", prefabs, Vector3.zero);
+        Part("FlashlightOnCamera", null, typeof(FlashlightOnCamera)).GetComponent<FlashlightOnCamera>().FlashlightOnCam = Part("FlashlightOnCam", prefabs);
 
         VideoManager_v2 video = Part("VideoManager", null, typeof(VideoManager_v2)).GetComponent<VideoManager_v2>();
         video.videoCam = Part("VideoCam", video.transform, typeof(Camera)).GetComponent<Camera>();
@@ -491,6 +517,15 @@ public class GameInitialize : MonoBehaviour
         return icon;
     }
 
+    /// <summary> A quad of the 3D GUI (UI layer) showing a picture of Images/ClickEvents, with those components. </summary>
+    private GameObject GuiQuad(string name, Transform parent, string picture, params Type[] components)
+    {
+        GameObject quad = Part(name, parent, components);
+        quad.layer = 5;
+        quad.AddComponent<MeshRenderer>().material.mainTexture = picture != null ? (Texture2D)Resources.Load("Images/ClickEvents/" + picture) : null;
+        return quad;
+    }
+
     /// <summary> An empty text (GUIText) at a viewport position. </summary>
     private GUIText Label(string name, Transform parent, Vector3 position)
     {
@@ -541,7 +576,7 @@ public class GameInitialize : MonoBehaviour
     {
         GameObject player = Part(name, prefabs, typeof(CharacterSetup), typeof(NavMeshAgent), typeof(Animator), typeof(CharacterController),
             typeof(Rigidbody), typeof(AudioSource), typeof(CharacterBehavior_v2), typeof(WalkingBehavior), typeof(InteractionBehavior),
-            typeof(GesticBehavior), typeof(FacialBehavior), typeof(CharacterGamePlay));
+            typeof(GesticBehavior), typeof(FacialBehavior), typeof(CharacterGamePlay), typeof(BalanceHandler));
         player.tag = "Player";
         player.layer = 9;
         CharacterSetup setup = player.GetComponent<CharacterSetup>();

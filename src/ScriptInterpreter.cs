@@ -2913,6 +2913,7 @@ public class ScriptInterpreter : MonoBehaviour
     {
         print("END OF MINIGAME");
         Data.activeMiniGame.CloseHard(true);
+        Data.activeMiniGame = null;
     }
 
     public static void StartDialog(string para)
@@ -3145,7 +3146,7 @@ public class ScriptInterpreter : MonoBehaviour
     {
         para = para.Substring(0, para.Length - 1);
         parameter = para.Split(',');
-        clickEventSuccess = int.Parse(parameter[1]);
+        clickEventFail = clickEventSuccess = int.Parse(parameter[1]);
         Data.ChangeGameState(Data.GameState.Push);
         SetToWaypoint(parameter[3] + ")");
         PlayInteraction("2)");
