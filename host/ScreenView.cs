@@ -1,13 +1,14 @@
 // The renderer's part: `screen` prints what the player would see: the game state and the scene, the active
 // camera, each active GUIText / GUITexture with its text or picture and its place, what OnGUI drew in the
 // last frame, the player and the interactive objects with their screen points, and the sounds and videos
-// that play.
+// that play (a video: its file, or the still picture a dummy shows).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using StandIn;
 using UnityEngine;
+using RenderHeads.Media.AVProVideo;
 
 namespace Host
 {
@@ -82,10 +83,19 @@ namespace Host
                 }
             }
             foreach (GameObject go in PlayerLoop.AllGameObjects())
+                foreach (AudioSource s in go.GetComponents<AudioSource>())
+                    if (s.isPlaying && s.clip != null)
+                        Console.WriteLine("sound " + s.clip.name + " on " + go.name + (s.loop ? " (loop)" : "") + " volume " + N(s.volume));
+            foreach (GameObject go in PlayerLoop.AllGameObjects())
             {
-                AudioSource s = go.GetComponent<AudioSource>();
-                if (s != null && s.isPlaying && s.clip != null)
-                    Console.WriteLine("sound " + s.clip.name + " on " + go.name + (s.loop ? " (loop)" : "") + " volume " + N(s.volume));
+                if (!go.activeInHierarchy) continue;
+                MediaPlayer m = go.GetComponent<MediaPlayer>();
+                Renderer r = go.GetComponent<Renderer>();
+                if (m != null && m.Control.IsPlaying()) Console.WriteLine("video " + m.m_VideoPath + " on " + go.name);
+                else if (m != null && m.Control.IsPaused()) Console.WriteLine("video " + m.m_VideoPath + " on " + go.name + " (paused)");
+                else if (m != null && r != null && r.material.mainTexture != null) Console.WriteLine("video still " + r.material.mainTexture.name + " on " + go.name);
+                VideoTexture_FullScreen f = go.GetComponent<VideoTexture_FullScreen>();
+                if (f != null && f.enabled && !f.ended) Console.WriteLine("video " + f.FileName + " (frames) on " + go.name);
             }
         }
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.AI;
+using RenderHeads.Media.AVProVideo;
 using System;
 using System.Collections;
 using System.IO;
@@ -170,6 +171,20 @@ public class GameInitialize : MonoBehaviour
         VideoManager_v2 video = Part("VideoManager", null, typeof(VideoManager_v2)).GetComponent<VideoManager_v2>();
         video.videoCam = Part("VideoCam", video.transform, typeof(Camera)).GetComponent<Camera>();
         video.pauseMenu = Part("VideoPauseMenu", video.transform);
+        MenuSystem videoMenu = video.pauseMenu.AddComponent<MenuSystem>();
+        videoMenu.Buttons = new MenuButton[] { VideoButton("Continue", videoMenu.transform, 0.55f, VideoMenuButton.ActionType.Continue),
+            VideoButton("Skip", videoMenu.transform, 0.45f, VideoMenuButton.ActionType.Skip) };
+        // the plane each video is cloned from: AVPro's MediaPlayer, its events wired to MediaPlayerConnect as in the inspector
+        GameObject vidPlane = Part("VidPlane", prefabs, typeof(MeshRenderer), typeof(MediaPlayer), typeof(ApplyToMaterial), typeof(MediaPlayerConnect));
+        MediaPlayerConnect connect = vidPlane.GetComponent<MediaPlayerConnect>();
+        connect.mediaPlayer = vidPlane.GetComponent<MediaPlayer>();
+        connect.atm = vidPlane.GetComponent<ApplyToMaterial>();
+        connect.renderer = vidPlane.GetComponent<MeshRenderer>();
+        connect.mediaPlayer.Events.AddListener(connect.OnReadyEvent);
+        video.mediaPlayerPrefab = vidPlane;
+        video.mainVidObjects = Part("VideoObjects", video.transform);
+        video.vidMaterial = connect.renderer.material;
+        video.videoSize = new Vector2(16f, 9f);
 
         Part("SpeechManager", null, typeof(SpeechManager));
         Blending blend = Part("Blending", null, typeof(Blending)).GetComponent<Blending>();
@@ -245,6 +260,17 @@ public class GameInitialize : MonoBehaviour
         GUIText label = Part(name, parent, typeof(GUIText)).GetComponent<GUIText>();
         label.transform.position = position;
         return label;
+    }
+
+    /// <summary> A button of the video's pause menu: a picture (Images/Video/name) at a viewport height with its action. </summary>
+    private MenuButton VideoButton(string name, Transform parent, float height, VideoMenuButton.ActionType action)
+    {
+        GameObject button = Picture(name, parent, new Vector3(0.5f, height, 4f));
+        GUITexture picture = button.GetComponent<GUITexture>();
+        picture.texture = Resources.Load<Texture2D>("Images/Video/" + name);
+        picture.pixelInset = new Rect(-80f, -20f, 160f, 40f);
+        button.AddComponent<VideoMenuButton>().action = action;
+        return button.AddComponent<MenuButton>();
     }
 
     /// <summary> The player prefab: a character on a NavMeshAgent, with its walking, interaction, gesture and face behaviours. </summary>

@@ -139,7 +139,7 @@ public class InputManager_LH2 : InputManager
                         Data.TM.Resume();
                         Data.SoundM.ResumeAllSounds();
                     }
-                    if (Data.menuSystem.abortMenu == null)
+                    else if (Data.menuSystem.abortMenu == null)
                     {
                         if(Data.inGameMenu.GetComponent<MenuSystemInterface>() == (UnityEngine.Object)Data.menuSystem)
                         {
@@ -235,6 +235,8 @@ public class InputManager_LH2 : InputManager
 
                 if (inputInterpreter.escapeButton == InputInterpreter.ButtonAction.up && ScriptInterpreter._cutsceneToSkip)
                 {
+                    if (Data.videoManager2.videoState == VideoManager_v2.VideoState.Playing || Data.videoManager2.videoState == VideoManager_v2.VideoState.Dummy)
+                        Data.videoManager2.UnloadAndEndVideoLater();
                     ScriptInterpreter.SkipCutscene();
                 }
                 else if (inputInterpreter.escapeButton == InputInterpreter.ButtonAction.up ||

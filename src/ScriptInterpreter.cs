@@ -922,7 +922,7 @@ public class ScriptInterpreter : MonoBehaviour
         switch (parameter[0])
         {
             case "listener":
-                Data.SoundM.ChangeListener((GameObject)Data.aSceneObj[int.Parse(parameter[1])]);
+                Data.SoundM.ChangeListener((GameObject)Data.aSceneObj[parameter[1]]);
                 break;
         }
     }
@@ -1441,7 +1441,7 @@ public class ScriptInterpreter : MonoBehaviour
             string[] help = speechs[1].Split('/');
             speaker = help[0].ToLower();
             AudioClip _audio = null;
-            _audio = (AudioClip)Resources.Load("Localization/" + LocalizationOptionsManager.GetAliasOfActiveContent("speech") + "/speech/" + speechs[1] + ".ogg");
+            _audio = (AudioClip)Resources.Load("Localization/" + LocalizationOptionsManager.GetAliasOfActiveContent("speech") + "/speech/" + speechs[1]);
             if (_audio != null)
             {
                 activeSpeaker = Data.SoundM.Start2DSpeech(_audio);
@@ -2097,6 +2097,11 @@ public class ScriptInterpreter : MonoBehaviour
         			interpreterWork = false;
         			Texture dummy = (Texture)Resources.Load(parameter[0]);
         			Data.videoManager2.PlayDummy(dummy, float.Parse(parameter[2]));
+        		}
+        		else if (Data.videoManager != null)
+        		{
+        			interpreterWork = false;
+        			Data.videoManager.PlayVideo(parameter[0], int.Parse(parameter[1]), int.Parse(parameter[2]));
         		}
         		break;
         	case 4:

@@ -653,6 +653,8 @@ public class SoundManager : MonoBehaviour {
 	}
 
 	public void Start3DAtmo (GameObject obj, string name, string path){
+		if(Atmos.ContainsKey(name))
+			return;
 		AtmoData atmoData = new AtmoData();
 		AudioSource mySource = obj.AddComponent<AudioSource>();
 		mySource.clip = (AudioClip)Resources.Load("Sounds/Atmos/" + path);
@@ -666,6 +668,8 @@ public class SoundManager : MonoBehaviour {
 	}
 
 	public void Start3DAtmo (GameObject obj, string name, string path, float volume){
+		if(Atmos.ContainsKey(name))
+			return;
 		AtmoData atmoData = new AtmoData();
 		AudioSource mySource = obj.AddComponent<AudioSource>();
 		mySource.clip = (AudioClip)Resources.Load("Sounds/Atmos/" + path);
@@ -754,7 +758,7 @@ public class SoundManager : MonoBehaviour {
 	{
 		if(speakerAS != null)
 		{
-			destroySounds.Add(speakerAS);
+			Destroy(speakerAS);
 			activeSounds.Remove(speakerAS);
 		}
 	}

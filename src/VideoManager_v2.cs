@@ -198,6 +198,8 @@ public class VideoManager_v2 : MonoBehaviour {
 		timePlayed = 0;
 		remainTime = time;
 		videoState = VideoState.Dummy;
+		this.InstantiateMediaPlayer ();
+		this.mpc.renderer.material.mainTexture = tex;
 		AdjustPlaneToScreen ();
 		resumeInterpreter = true;
 		videoCam.enabled = true;
