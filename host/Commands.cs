@@ -1,5 +1,5 @@
 // The host's input lines: the devices (mouse, keys, buttons, axes, touches), the frames, `screen`, and the
-// editor's part for components that a scene would hold (`new`, `add`, `set`). A wrong line is answered
+// editor's part for components that a scene would hold (`new`, `active`, `add`, `set`). A wrong line is answered
 // with one line saying why, and the run goes on.
 using System;
 using System.Collections;
@@ -41,6 +41,7 @@ namespace Host
                     case "axis": Devices.SetAxis(string.Join(" ", w, 1, w.Length - 2), F(w[w.Length - 1])); break;
                     case "touch": Touch(w); break;
                     case "new": New(w); break;
+                    case "active": Find(w[1]).SetActive(bool.Parse(w[2])); break;
                     case "add": Add(w[1], w[2]); break;
                     case "set": Set(w[1], w[2], Rest(w, 3)); break;
                     default: Console.WriteLine("? unknown line: " + w[0] + " (see README.md for the lines)"); break;

@@ -1,7 +1,8 @@
 // The renderer's part: `screen` prints what the player would see: the game state and the scene, the active
-// camera, each active GUIText / GUITexture with its text or picture and its place, what OnGUI drew in the
-// last frame, the player and the interactive objects with their screen points, and the sounds and videos
-// that play (a video: its file, or the still picture a dummy shows).
+// camera (its handler, place, angles and field of view), each active GUIText / GUITexture with its text or
+// picture and its place, what OnGUI drew in the last frame, the player and the interactive objects with
+// their screen points, the lights that shine, and the sounds and videos that play (a video: its file, or
+// the still picture a dummy shows).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -55,7 +56,7 @@ namespace Host
                 Console.WriteLine("state: " + Data.gameState + " (overall " + Data.overallGameState + ")");
             Console.WriteLine("scene: " + SceneLoading.ActiveScene + (Data.aObj != null ? " (row " + Data.currentSceneIndex + ")" : ""));
             Camera cam = ActiveCamera();
-            Console.WriteLine("camera: " + (cam != null ? cam.name : "none"));
+            Console.WriteLine("camera: " + (cam != null ? cam.name + View(cam) : "none"));
             foreach (GameObject go in PlayerLoop.AllGameObjects())
             {
                 if (!go.activeInHierarchy) continue;
@@ -83,6 +84,9 @@ namespace Host
                 }
             }
             foreach (GameObject go in PlayerLoop.AllGameObjects())
+                foreach (Light l in go.GetComponents<Light>())
+                    if (l.enabled && go.activeInHierarchy) Console.WriteLine("light " + Label(go));
+            foreach (GameObject go in PlayerLoop.AllGameObjects())
                 foreach (AudioSource s in go.GetComponents<AudioSource>())
                     if (s.isPlaying && s.clip != null)
                         Console.WriteLine("sound " + s.clip.name + " on " + go.name + (s.loop ? " (loop)" : "") + " volume " + N(s.volume));
@@ -100,6 +104,17 @@ namespace Host
         }
 
         static string V(Vector3 v) { return "(" + N(v.x) + ", " + N(v.y) + ", " + N(v.z) + ")"; }
+
+        // where the camera hangs (its handler), where it is, where it looks and how wide
+        static string View(Camera cam)
+        {
+            Transform t = cam.transform;
+            Vector3 e = t.eulerAngles;
+            return (t.parent != null ? " at " + t.parent.name : "") + " " + V(t.position) + " rot " + V(new Vector3(A(e.x), A(e.y), A(e.z))) + " fov " + N(cam.fieldOfView);
+        }
+
+        // an angle in -180..180, rounded to the degree
+        static float A(float a) { a = Mathf.Repeat(a + 180f, 360f) - 180f; return Mathf.Round(a) + 0f; }
 
         static string Walking(GameObject player)
         {

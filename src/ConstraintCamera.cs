@@ -156,11 +156,11 @@ public class ConstraintCamera : MonoBehaviour {
 			//Move towards the proper distance
 			if (diff > desiredDistance) {
 				Vector3 pos = targetObject.transform.position + (transform.transform.position - targetObject.transform.position).normalized*desiredDistance;
-				desiredPosition = transform.InverseTransformPoint(pos);
+				desiredPosition = transform.parent.InverseTransformPoint(pos);
 			} else if (diff < desiredDistance) {
 				Vector3 pos = targetObject.transform.position + (transform.transform.position - targetObject.transform.position).normalized*desiredDistance;
 				pos = new Vector3(transform.transform.position.x,pos.y,pos.z);
-				desiredPosition = transform.InverseTransformPoint(pos);
+				desiredPosition = transform.parent.InverseTransformPoint(pos);
 			}
 			
 			

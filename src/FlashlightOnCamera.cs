@@ -21,9 +21,18 @@ public class FlashlightOnCamera : MonoBehaviour
 
 	public void SetNewFlashLight(GameObject cam) 
 	{
+		SubFlashLight ();
+		instantiatedFlashlight = (GameObject)Instantiate (FlashlightOnCam);
+		instantiatedFlashlight.transform.parent = cam.transform;
+		instantiatedFlashlight.transform.localPosition = Vector3.zero;
+		instantiatedFlashlight.transform.localRotation = Quaternion.identity;
 	}
 
 	public void SubFlashLight () {
+		if (instantiatedFlashlight != null) {
+			Destroy (instantiatedFlashlight);
+		}
+		flashlightOn = false;
 	}
 	
 	public void SwitchFlashlight () {

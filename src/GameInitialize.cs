@@ -48,6 +48,14 @@ public class GameInitialize : MonoBehaviour
         GameObject normal = Part("normal", a3.cam.transform, typeof(Camera), typeof(CameraUpdate));
         normal.tag = "MainCamera";
         normal.GetComponent<CameraUpdate>().tempCamHandler = Part("TempCamHandler", null);
+        // its image effects (gameOver switches them on) and animations; the manager that gives its effects to other cam settings
+        normal.AddComponent<ColorCorrectionCurves>().enabled = false;
+        normal.AddComponent<ScreenOverlay>().enabled = false;
+        normal.AddComponent<Animation>();
+        Part("ImageEffectManager", null, typeof(ImageEffectManager)).GetComponent<ImageEffectManager>().standardCamera = normal;
+        Part("ScrollCamera_Manager", null, typeof(ScrollCamera_Manager));
+        FlashlightOnCamera flashOnCam = Part("FlashlightOnCamera", null, typeof(FlashlightOnCamera)).GetComponent<FlashlightOnCamera>();
+        flashOnCam.FlashlightOnCam = Part("FlashlightOnCam", flashOnCam.transform, typeof(Light));
         Part("Gui2DCam", null, typeof(Camera)).GetComponent<Camera>().enabled = false;
         Part("Gui3DCam", null, typeof(Camera)).GetComponent<Camera>().enabled = false;
 
@@ -60,6 +68,9 @@ public class GameInitialize : MonoBehaviour
         tm.panel = Picture("SubtitlePanel", tm.transform, new Vector3(0.5f, 0.1f, 0f));
         tm.textDestinationPosition = new Vector3(0.5f, 0.15f, 1f);
         tm.fadeOffset = new Vector3(0f, 0.05f, 0f);
+        Data.GameOverText = Label("GameOverText", tm.transform, new Vector3(0.5f, 0.6f, 1f)).gameObject;
+        Data.GameOverText.GetComponent<GUIText>().text = "Game Over";
+        Data.GameOverText.SetActive(false);
 
         SoundManager sm = Part("SoundManager", null, typeof(SoundManager)).GetComponent<SoundManager>();
         sm.SoundObject = Part("SoundObject", sm.transform);
@@ -284,6 +295,10 @@ public class GameInitialize : MonoBehaviour
         CharacterSetup setup = player.GetComponent<CharacterSetup>();
         setup.HeadBone = Part("Head", player.transform);
         setup.HeadBone.transform.localPosition = new Vector3(0f, 1.7f, 0f);
+        // the flashlight that the player switches on and off, a light at the head
+        setup.components = new CharacterSetup.CharacterComponent[] { new CharacterSetup.CharacterComponent() };
+        setup.components[0].name = "Flashlight";
+        setup.components[0].objects = new GameObject[] { Part("Flashlight", setup.HeadBone.transform, typeof(Light)) };
         CharacterBehavior_v2 behavior = player.GetComponent<CharacterBehavior_v2>();
         behavior.skeletonRoot = Part("Root", player.transform);
         behavior.walkingBeh = player.GetComponent<WalkingBehavior>();

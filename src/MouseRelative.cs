@@ -61,15 +61,15 @@ public class MouseRelative : MonoBehaviour
 
             internSpeed = 1-Mathf.Abs(rotateCounterHorizontal) / rotateLimitHorizontal;
 
-            rotateCounterHorizontal += horizontal * internSpeed;
+            rotateCounterHorizontal += horizontal *= internSpeed;
             
             if (rotateOtherObject)
             {
-                otherObject.transform.Rotate(Vector3.up, factor * horizontal * speed * (Options.optionTable["Sensitivity"] as Options.Option).Value + 0.05f, Space.World);
+                otherObject.transform.Rotate(Vector3.up, factor * horizontal * speed * (Options.optionTable["Sensitivity"] as Options.Option).Value, Space.World);
             }
             else
             {
-                gameObject.transform.Rotate(Vector3.up, horizontal * speed * (Options.optionTable["Sensitivity"] as Options.Option).Value + 0.05f, Space.World);
+                gameObject.transform.Rotate(Vector3.up, horizontal * speed * (Options.optionTable["Sensitivity"] as Options.Option).Value, Space.World);
             }
         } else
         {
@@ -89,16 +89,16 @@ public class MouseRelative : MonoBehaviour
 
             internSpeed = 1- Mathf.Abs(rotateCounterVertical) / rotateLimitVertical;
 
-            rotateCounterVertical += vertical * internSpeed;
+            rotateCounterVertical += vertical *= internSpeed;
             
             if (rotateOtherObject)
             {
-                otherObject.transform.Rotate(Vector3.left, factor * vertical * speed * (Options.optionTable["Sensitivity"] as Options.Option).Value + 0.05f, Space.Self);
+                otherObject.transform.Rotate(Vector3.left, factor * vertical * speed * (Options.optionTable["Sensitivity"] as Options.Option).Value, Space.Self);
             }
                 
             else
             {
-                gameObject.transform.Rotate(Vector3.left, vertical * speed * (Options.optionTable["Sensitivity"] as Options.Option).Value + 0.05f, Space.Self);
+                gameObject.transform.Rotate(Vector3.left, vertical * speed * (Options.optionTable["Sensitivity"] as Options.Option).Value, Space.Self);
             }
         
         }

@@ -2843,7 +2843,7 @@ public class ScriptInterpreter : MonoBehaviour
             Data.Player.GetComponent<CharacterSetup>().Show();
         }
 
-        Data.activeCloseUp = int.Parse(help[0]);
+        Data.activeCloseUp = int.Parse(para.Split(',')[0]);
         SetAction(Data.activeCloseUp);
     }
 

@@ -126,12 +126,13 @@ namespace Tests
         [Fact]
         public void SpeechPlaysWithItsSubtitleAndEscSkipsBoth()
         {
-            string output = Game.Run(In("clickon Usher", "frames 5", "screen", "key Escape", "frames 60", "screen"));
+            // the director in the studio behind the cinema
+            string output = Game.Run(In("clickon StudioDoor", "frames 150", "clickon Director", "frames 5", "screen", "key Escape", "frames 60", "screen"));
             string speaking = Screen(output, 0);
-            Assert.Contains("Willkommen im Kino!", speaking);
-            Assert.Contains("sound Welcome on SoundObject volume 1", speaking);
-            Assert.DoesNotContain("Welcome", Screen(output, 1));
-            Assert.DoesNotContain("Kino", Screen(output, 1));
+            Assert.Contains("Ruhe bitte, wir drehen!", speaking);
+            Assert.Contains("sound Quiet on SoundObject volume 1", speaking);
+            Assert.DoesNotContain("Quiet", Screen(output, 1));
+            Assert.DoesNotContain("Ruhe bitte", Screen(output, 1));
             Assert.DoesNotContain("Exception", output);
         }
 

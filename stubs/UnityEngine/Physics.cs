@@ -46,7 +46,8 @@ namespace UnityEngine
         {
             hitInfo = new RaycastHit();
             Bounds b = bounds;
-            if (!b.IntersectRay(ray, out float d) || d > maxDistance) return false;
+            // as in Unity, a ray that starts inside a collider doesn't hit it
+            if (b.Contains(ray.origin) || !b.IntersectRay(ray, out float d) || d > maxDistance) return false;
             Vector3 p = ray.GetPoint(d);
             Vector3 local = transform.InverseTransformPoint(p) - LocalCenter;
             Vector3 size = LocalSize;
