@@ -48,7 +48,7 @@ public class GameInitialize : MonoBehaviour
         GameObject normal = Part("normal", a3.cam.transform, typeof(Camera), typeof(CameraUpdate));
         normal.tag = "MainCamera";
         normal.GetComponent<CameraUpdate>().tempCamHandler = Part("TempCamHandler", null);
-        // its image effects (gameOver switches them on) and animations; the manager that gives its effects to other cam settings
+        // its image effects and animation (gameOver switches them on and plays CamGameOver), the image effect manager that knows them
         normal.AddComponent<ColorCorrectionCurves>().enabled = false;
         normal.AddComponent<ScreenOverlay>().enabled = false;
         normal.AddComponent<Animation>();
