@@ -1,5 +1,5 @@
 // The host's input lines: the devices (mouse, keys, buttons, axes, touches), the frames, `screen`, and the
-// editor's part for components that a scene would hold (`new`, `add`, `set`). A wrong line is answered
+// editor's part for components that a scene would hold (`new`, `active`, `add`, `set`). A wrong line is answered
 // with one line saying why, and the run goes on.
 using System;
 using System.Collections;

@@ -1,14 +1,17 @@
 // The renderer's part: `screen` prints what the player would see: the game state and the scene, the active
-// camera, each active GUIText / GUITexture and each 3D GUI quad (Position3DToGUI, or on the UI layer, in its GUI
-// camera's view) with its text or picture and its place, each open book (MegaBook) with its page, what OnGUI
-// drew in the last frame, the player and the interactive objects with their screen points (and whether they
-// are highlighted: on the selection layer), and the sounds and videos that play.
+// camera (its handler, place, angles and field of view), each active GUIText / GUITexture and each 3D GUI
+// quad (Position3DToGUI, or on the UI layer, in its GUI camera's view) with its text or picture and its
+// place, each open book (MegaBook) with its page, what OnGUI drew in the last frame, the player and the
+// interactive objects with their screen points (and whether they are highlighted: on the selection layer),
+// the lights that shine, and the sounds and videos that play (a video: its file, or the still picture a
+// dummy shows).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using StandIn;
 using UnityEngine;
+using RenderHeads.Media.AVProVideo;
 
 namespace Host
 {
@@ -55,7 +58,7 @@ namespace Host
                 Console.WriteLine("state: " + Data.gameState + " (overall " + Data.overallGameState + ")");
             Console.WriteLine("scene: " + SceneLoading.ActiveScene + (Data.aObj != null ? " (row " + Data.currentSceneIndex + ")" : ""));
             Camera cam = ActiveCamera();
-            Console.WriteLine("camera: " + (cam != null ? cam.name : "none"));
+            Console.WriteLine("camera: " + (cam != null ? cam.name + View(cam) : "none"));
             Camera gui = CameraManager.Gui2DCam != null ? CameraManager.Gui2DCam.GetComponent<Camera>() : null;
             foreach (GameObject go in PlayerLoop.AllGameObjects())
             {
@@ -98,10 +101,22 @@ namespace Host
                 }
             }
             foreach (GameObject go in PlayerLoop.AllGameObjects())
-            {
+                foreach (Light l in go.GetComponents<Light>())
+                    if (l.enabled && go.activeInHierarchy) Console.WriteLine("light " + Label(go));
+            foreach (GameObject go in PlayerLoop.AllGameObjects())
                 foreach (AudioSource s in go.GetComponents<AudioSource>())
                     if (s.isPlaying && s.clip != null)
                         Console.WriteLine("sound " + s.clip.name + " on " + go.name + (s.loop ? " (loop)" : "") + " volume " + N(s.volume));
+            foreach (GameObject go in PlayerLoop.AllGameObjects())
+            {
+                if (!go.activeInHierarchy) continue;
+                MediaPlayer m = go.GetComponent<MediaPlayer>();
+                Renderer r = go.GetComponent<Renderer>();
+                if (m != null && m.Control.IsPlaying()) Console.WriteLine("video " + m.m_VideoPath + " on " + go.name);
+                else if (m != null && m.Control.IsPaused()) Console.WriteLine("video " + m.m_VideoPath + " on " + go.name + " (paused)");
+                else if (m != null && r != null && r.material.mainTexture != null) Console.WriteLine("video still " + r.material.mainTexture.name + " on " + go.name);
+                VideoTexture_FullScreen f = go.GetComponent<VideoTexture_FullScreen>();
+                if (f != null && f.enabled && !f.ended) Console.WriteLine("video " + f.FileName + " (frames) on " + go.name);
             }
         }
 
@@ -113,6 +128,17 @@ namespace Host
         }
 
         static string V(Vector3 v) { return "(" + N(v.x) + ", " + N(v.y) + ", " + N(v.z) + ")"; }
+
+        // where the camera hangs (its handler), where it is, where it looks and how wide
+        static string View(Camera cam)
+        {
+            Transform t = cam.transform;
+            Vector3 e = t.eulerAngles;
+            return (t.parent != null ? " at " + t.parent.name : "") + " " + V(t.position) + " rot " + V(new Vector3(A(e.x), A(e.y), A(e.z))) + " fov " + N(cam.fieldOfView);
+        }
+
+        // an angle in -180..180, rounded to the degree
+        static float A(float a) { a = Mathf.Repeat(a + 180f, 360f) - 180f; return Mathf.Round(a) + 0f; }
 
         static string Walking(GameObject player)
         {

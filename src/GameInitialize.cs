@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.AI;
+using RenderHeads.Media.AVProVideo;
 using System;
 using System.Collections;
 using System.IO;
@@ -49,6 +50,14 @@ public class GameInitialize : MonoBehaviour
         GameObject normal = Part("normal", a3.cam.transform, typeof(Camera), typeof(CameraUpdate));
         normal.tag = "MainCamera";
         normal.GetComponent<CameraUpdate>().tempCamHandler = Part("TempCamHandler", null);
+        // its image effects and animation (gameOver switches them on and plays CamGameOver), the image effect manager that knows them
+        normal.AddComponent<ColorCorrectionCurves>().enabled = false;
+        normal.AddComponent<ScreenOverlay>().enabled = false;
+        normal.AddComponent<Animation>();
+        Part("ImageEffectManager", null, typeof(ImageEffectManager)).GetComponent<ImageEffectManager>().standardCamera = normal;
+        Part("ScrollCamera_Manager", null, typeof(ScrollCamera_Manager));
+        FlashlightOnCamera flashOnCam = Part("FlashlightOnCamera", null, typeof(FlashlightOnCamera)).GetComponent<FlashlightOnCamera>();
+        flashOnCam.FlashlightOnCam = Part("FlashlightOnCam", flashOnCam.transform, typeof(Light));
         Part("Gui2DCam", null, typeof(Camera)).GetComponent<Camera>().enabled = false;
         Part("Gui3DCam", null, typeof(Camera)).GetComponent<Camera>().enabled = false;
 
@@ -61,6 +70,9 @@ public class GameInitialize : MonoBehaviour
         tm.panel = Picture("SubtitlePanel", tm.transform, new Vector3(0.5f, 0.1f, 0f));
         tm.textDestinationPosition = new Vector3(0.5f, 0.15f, 1f);
         tm.fadeOffset = new Vector3(0f, 0.05f, 0f);
+        Data.GameOverText = Label("GameOverText", tm.transform, new Vector3(0.5f, 0.6f, 1f)).gameObject;
+        Data.GameOverText.GetComponent<GUIText>().text = "Game Over";
+        Data.GameOverText.SetActive(false);
 
         SoundManager sm = Part("SoundManager", null, typeof(SoundManager)).GetComponent<SoundManager>();
         sm.SoundObject = Part("SoundObject", sm.transform);
@@ -359,6 +371,25 @@ public class GameInitialize : MonoBehaviour
         VideoManager_v2 video = Part("VideoManager", null, typeof(VideoManager_v2)).GetComponent<VideoManager_v2>();
         video.videoCam = Part("VideoCam", video.transform, typeof(Camera)).GetComponent<Camera>();
         video.pauseMenu = Part("VideoPauseMenu", video.transform);
+        MenuSystem videoMenu = video.pauseMenu.AddComponent<MenuSystem>();
+        videoMenu.Buttons = new MenuButton[] { Button("Continue", videoMenu.transform, new Vector3(0.5f, 0.55f, 4f), null, null, typeof(VideoMenuButton)),
+            Button("Skip", videoMenu.transform, new Vector3(0.5f, 0.45f, 4f), null, null, typeof(VideoMenuButton)) };
+        videoMenu.Buttons[1].GetComponent<VideoMenuButton>().action = VideoMenuButton.ActionType.Skip;
+        foreach (MenuButton button in videoMenu.Buttons)
+        {
+            button.GetComponent<GUITexture>().texture = Resources.Load<Texture2D>("Images/Video/" + button.name);
+        }
+        // the plane each video is cloned from: AVPro's MediaPlayer, its events wired to MediaPlayerConnect as in the inspector
+        GameObject vidPlane = Part("VidPlane", prefabs, typeof(MeshRenderer), typeof(MediaPlayer), typeof(ApplyToMaterial), typeof(MediaPlayerConnect));
+        MediaPlayerConnect connect = vidPlane.GetComponent<MediaPlayerConnect>();
+        connect.mediaPlayer = vidPlane.GetComponent<MediaPlayer>();
+        connect.atm = vidPlane.GetComponent<ApplyToMaterial>();
+        connect.renderer = vidPlane.GetComponent<MeshRenderer>();
+        connect.mediaPlayer.Events.AddListener(connect.OnReadyEvent);
+        video.mediaPlayerPrefab = vidPlane;
+        video.mainVidObjects = Part("VideoObjects", video.transform);
+        video.vidMaterial = connect.renderer.material;
+        video.videoSize = new Vector2(16f, 9f);
 
         Part("SpeechManager", null, typeof(SpeechManager));
         Blending blend = Part("Blending", null, typeof(Blending)).GetComponent<Blending>();
@@ -582,6 +613,10 @@ public class GameInitialize : MonoBehaviour
         CharacterSetup setup = player.GetComponent<CharacterSetup>();
         setup.HeadBone = Part("Head", player.transform);
         setup.HeadBone.transform.localPosition = new Vector3(0f, 1.7f, 0f);
+        // the flashlight that the player switches on and off, a light at the head
+        setup.components = new CharacterSetup.CharacterComponent[] { new CharacterSetup.CharacterComponent() };
+        setup.components[0].name = "Flashlight";
+        setup.components[0].objects = new GameObject[] { Part("Flashlight", setup.HeadBone.transform, typeof(Light)) };
         CharacterBehavior_v2 behavior = player.GetComponent<CharacterBehavior_v2>();
         behavior.skeletonRoot = Part("Root", player.transform);
         WalkingBehavior walking = player.GetComponent<WalkingBehavior>();

@@ -236,6 +236,8 @@ public class InputManager_LH2 : InputManager
 
                 if (inputInterpreter.escapeButton == InputInterpreter.ButtonAction.up && ScriptInterpreter._cutsceneToSkip)
                 {
+                    if (Data.videoManager2.videoState == VideoManager_v2.VideoState.Playing || Data.videoManager2.videoState == VideoManager_v2.VideoState.Dummy)
+                        Data.videoManager2.UnloadAndEndVideoLater();
                     ScriptInterpreter.SkipCutscene();
                 }
                 else if (inputInterpreter.escapeButton == InputInterpreter.ButtonAction.up ||
