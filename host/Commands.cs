@@ -193,7 +193,7 @@ namespace Host
                 {
                     if (last) { SetMember(target, part, Parse(value, type)); return; }
                     object next = GetMember(target, part);
-                    if (next == null) { next = Activator.CreateInstance(type); SetMember(target, part, next); }
+                    if (next == null) { next = NewValue(type); SetMember(target, part, next); }
                     if (type.IsValueType) throw new ArgumentException("can't set inside the value " + part + "; set it whole");
                     target = next;
                     continue;
@@ -210,9 +210,17 @@ namespace Host
                 else if (list == null) { list = (IList)Activator.CreateInstance(type); SetMember(target, part, list); }
                 while (list.Count <= index) list.Add(element.IsValueType ? Activator.CreateInstance(element) : null);
                 if (last) { list[index] = Parse(value, element); return; }
-                if (list[index] == null) list[index] = Activator.CreateInstance(element);
+                if (list[index] == null) list[index] = NewValue(element);
                 target = list[index];
             }
+        }
+
+        // a new element or member object as the inspector makes it: with the serializer's defaults (empty strings, arrays, ...)
+        static object NewValue(Type type)
+        {
+            object value = Activator.CreateInstance(type);
+            if (!type.IsValueType) Serializer.FillDefaults(value);
+            return value;
         }
 
         static Type MemberType(object target, string name)

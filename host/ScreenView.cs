@@ -67,6 +67,8 @@ namespace Host
             }
             foreach (var d in GUI.drawn) Console.WriteLine("gui " + d.kind + ": \"" + d.text + "\" at " + P(d.rect.center));
             if (Data.Player) Console.WriteLine("player " + Data.Player.name + " at " + V(Data.Player.transform.position) + Walking(Data.Player));
+            foreach (GameObject go in Characters())
+                Console.WriteLine("character " + Label(go) + " at " + V(go.transform.position) + " facing " + N(go.transform.eulerAngles.y) + Walking(go) + Moving(go) + AnimatorValues(go.GetComponent<Animator>()));
             if (Data.aSceneObj != null && cam != null)
             {
                 List<string> keys = new List<string>();
@@ -90,6 +92,50 @@ namespace Host
         }
 
         static string V(Vector3 v) { return "(" + N(v.x) + ", " + N(v.y) + ", " + N(v.z) + ")"; }
+
+        // the player and the active scene objects that move by an Animator (the characters), the player first
+        static List<GameObject> Characters()
+        {
+            List<GameObject> found = new List<GameObject>();
+            if (Data.Player && Data.Player.GetComponent<Animator>() != null) found.Add(Data.Player);
+            if (Data.aSceneObj == null) return found;
+            List<GameObject> others = new List<GameObject>();
+            foreach (DictionaryEntry e in Data.aSceneObj)
+            {
+                GameObject go = e.Value as GameObject;
+                if (go && go.activeInHierarchy && go.GetComponent<Animator>() != null && !found.Contains(go) && !others.Contains(go)) others.Add(go);
+            }
+            others.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
+            found.AddRange(others);
+            return found;
+        }
+
+        // the animator's parameters that are set (not 0, not false), by name: what its animations show
+        static string AnimatorValues(Animator animator)
+        {
+            List<string> values = new List<string>();
+            foreach (string field in new[] { "floats", "ints", "bools" })
+                foreach (DictionaryEntry e in (IDictionary)typeof(Animator).GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(animator))
+                {
+                    if (e.Value is bool b) { if (b) values.Add((string)e.Key); }
+                    else if (Convert.ToSingle(e.Value) != 0f) values.Add(e.Key + "=" + N(Convert.ToSingle(e.Value)));
+                }
+            values.Sort(string.CompareOrdinal);
+            return values.Count > 0 ? ": " + string.Join(" ", values) : "";
+        }
+
+        // how a character moves, when it does not stand (CharacterBehavior.State), the parts of its setup that are on,
+        // and whether it is hidden
+        static string Moving(GameObject go)
+        {
+            CharacterBehavior c = go.GetComponent<CharacterBehavior>();
+            string state = c != null && c.State != CharacterBehaviorEnums.Movements.Idle ? " " + c.State : "";
+            CharacterSetup setup = go.GetComponent<CharacterSetup>();
+            if (setup != null) foreach (CharacterSetup.CharacterComponent part in setup.components) if (part.value) state += " with " + part.name;
+            bool shown = false;
+            foreach (Renderer r in go.GetComponentsInChildren<Renderer>()) shown |= r.enabled;
+            return state + (go.GetComponentsInChildren<Renderer>().Length > 0 && !shown ? " (hidden)" : "");
+        }
 
         static string Walking(GameObject player)
         {

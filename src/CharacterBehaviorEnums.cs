@@ -12,8 +12,8 @@ public static class CharacterBehaviorEnums
     /// <summary> Steps of a movement from outside to a waypoint. </summary>
     public enum externMovements { Nothing, Start, FirstRotate, Walk, Redirect, Slide, SecondRotate, End }
 
-    /// <summary> Forced walk style; Not (CharacterBehavior_v1) and None (the others) both mean not forced. </summary>
-    public enum WalkStyle { None, Not, Walk, Run, Sneak, SneakRun, SneakDynamic }
+    /// <summary> Forced walk style; Not (CharacterBehavior_v1) and None (the others) are one value: not forced. </summary>
+    public enum WalkStyle { None, Not = None, Walk, Run, Sneak, SneakRun, SneakDynamic }
 
     public enum Directions { None, Up, Down }
 

@@ -812,7 +812,7 @@ public class CharacterBehavior_v1 : CharacterBehavior
 					positionCounter = 0;
 					animator.SetFloat("Speed", 0);
 
-					slideStartPosition = externWaypoint.transform.position;
+					slideStartPosition = gameObject.transform.position;
 					slider = 0;
 					externMode = CharacterBehaviorEnums.externMovements.Slide;
 					extraCollider[0].SetActive(false);
@@ -827,7 +827,7 @@ public class CharacterBehavior_v1 : CharacterBehavior
 				slider += Time.deltaTime * slideSpeed;
 				if (slider > 1f)
 				{
-					externWaypoint.transform.position = externWaypoint.transform.position;
+					gameObject.transform.position = externWaypoint.transform.position;
 					navMeshAgent.enabled = false;
 
 
@@ -856,7 +856,7 @@ public class CharacterBehavior_v1 : CharacterBehavior
 				}
 				else
 				{
-					externWaypoint.transform.position = Vector3.Lerp(slideStartPosition, externWaypoint.transform.position, slider);
+					gameObject.transform.position = Vector3.Lerp(slideStartPosition, externWaypoint.transform.position, slider);
 				}
 			}
 
@@ -1471,7 +1471,7 @@ public class CharacterBehavior_v1 : CharacterBehavior
 				}
 				break;
 			case CharacterBehaviorEnums.ValueType.Float:
-				print("animator.SetFloat(valueName,  float.Parse(val));");
+				animator.SetFloat(valueName,  float.Parse(val));
 				break;
 		}
 	}

@@ -60,7 +60,7 @@ public class CharacterBehavior_v2 : CharacterBehavior {
     }
 
     public override void GoTo(GameObject waypoint, string style, IndependentSInterpreter interpreter, bool cut, bool actionAfterwards,bool interpolateToNearest) {
-        GoTo(waypoint, style, interpreter, cut, true, false,-1);
+        GoTo(waypoint, style, interpreter, cut, actionAfterwards, interpolateToNearest,-1);
     }
 
     public override void GoTo(GameObject waypoint, string style, IndependentSInterpreter interpreter, bool cut, bool actionAfterwards, bool interpolateToNearest, float _earlyActionDistance) {

@@ -70,9 +70,10 @@ public class GameInitialize : MonoBehaviour
         mgs.currentSceneScreenplay = 2;
         mgs.currentPlayerScreenplay = 3;
         mgs.flashlightIndex = 4;
-        mgs.PlayableCharacters = new MainGameScript.PlayerCharacter[] { new MainGameScript.PlayerCharacter() };
+        mgs.PlayableCharacters = new MainGameScript.PlayerCharacter[] { new MainGameScript.PlayerCharacter(), new MainGameScript.PlayerCharacter() };
         mgs.PlayableCharacters[0].prefab = Player("Player");
         mgs.PlayableCharacters[0].chooseable = true;
+        mgs.PlayableCharacters[1].prefab = ClimbingPlayer("Player2");
         mgs.playerLayer = 1 << 9;
         mgs.mouseSelectionLayerMask = ~(1 << 9);
 
@@ -82,6 +83,14 @@ public class GameInitialize : MonoBehaviour
         ii.virtualJoystick2 = Part("VirtualJoystick2", input.transform, typeof(VirtualJoystick_v2));
         ii.leftClickButton = Part("LeftClickButton", input.transform, typeof(TouchButton));
         ii.rightClickButton = Part("RightClickButton", input.transform, typeof(TouchButton));
+        // the touch controls lie before their own camera, below the scenes: the joysticks at the lower corners, the click buttons above the right one
+        GameObject touchCam = Part("TouchCam", input.transform, typeof(Camera));
+        touchCam.GetComponent<Camera>().enabled = false;
+        touchCam.transform.position = new Vector3(0f, -100f, 0f);
+        TouchControl(ii.virtualJoystick, touchCam, new Vector3(-5f, -102.5f, 8f));
+        TouchControl(ii.virtualJoystick2, touchCam, new Vector3(5f, -102.5f, 8f));
+        TouchControl(ii.leftClickButton, touchCam, new Vector3(5f, -99f, 8f));
+        TouchControl(ii.rightClickButton, touchCam, new Vector3(3f, -99f, 8f));
         Part("VirtualMouse", null, typeof(VirtualMouse));
 
         ObjectSelectionScript os = Part("ObjectSelection", null, typeof(ObjectSelectionScript)).GetComponent<ObjectSelectionScript>();
@@ -264,6 +273,11 @@ public class GameInitialize : MonoBehaviour
         behavior.interactBeh = player.GetComponent<InteractionBehavior>();
         behavior.gesticBeh = player.GetComponent<GesticBehavior>();
         behavior.facialBeh = player.GetComponent<FacialBehavior>();
+        // the footsteps sound at the feet
+        WalkingSound steps = Part("Feet", player.transform, typeof(WalkingSound)).GetComponent<WalkingSound>();
+        steps.walkSound = Resources.Load<AudioClip>("Sounds/Effects/Footsteps/StepWalk");
+        steps.runSound = Resources.Load<AudioClip>("Sounds/Effects/Footsteps/StepRun");
+        player.GetComponent<WalkingBehavior>().walkingSound = steps;
         player.GetComponent<Rigidbody>().isKinematic = true;
         // the view frustums (near and far) are triggers in front of the player, on the Frustum-Ignore layer
         CharacterGamePlay gamePlay = player.GetComponent<CharacterGamePlay>();
@@ -279,6 +293,71 @@ public class GameInitialize : MonoBehaviour
             gamePlay.ViewFrustum[i] = box;
         }
         return player;
+    }
+
+    /// <summary> The second player prefab: a character on CharacterController, NavMeshAgent and Animator (CharacterBehavior_v1)
+    /// who climbs and balances, with a rope as a component of its setup. </summary>
+    private GameObject ClimbingPlayer(string name)
+    {
+        GameObject player = Part(name, prefabs, typeof(CharacterSetup), typeof(NavMeshAgent), typeof(Animator), typeof(CharacterController),
+            typeof(Rigidbody), typeof(AudioSource), typeof(CharacterBehavior_v1), typeof(ClimbHandler), typeof(BalanceHandler), typeof(CharacterGamePlay));
+        player.tag = "Player";
+        player.layer = 9;
+        player.GetComponent<Rigidbody>().isKinematic = true;
+        player.GetComponent<ClimbHandler>().enabled = false;
+        Part("Body", player.transform, typeof(MeshRenderer));
+        CharacterSetup setup = player.GetComponent<CharacterSetup>();
+        setup.HeadBone = Part("Head", player.transform);
+        setup.HeadBone.transform.localPosition = new Vector3(0f, 1.6f, 0f);
+        CharacterSetup.CharacterComponent rope = new CharacterSetup.CharacterComponent();
+        rope.name = "Rope";
+        rope.objects = new GameObject[] { Part("Rope", player.transform, typeof(MeshRenderer)) };
+        setup.components = new CharacterSetup.CharacterComponent[] { rope };
+        CharacterBehavior_v1 behavior = player.GetComponent<CharacterBehavior_v1>();
+        behavior.skeletonRoot = Part("Root", player.transform);
+        behavior.extraCollider = new GameObject[] { Part("ExtraCollider", player.transform) };
+        behavior.walkSpeed = 10f;
+        behavior.runSpeed = 20f;
+        behavior.sneakSpeed = 5f;
+        behavior.sneakRunSpeed = 10f;
+        behavior.runTreshold = 0.75f;
+        behavior.externRotationSpeed = 360f;
+        // the view frustums (near and far), as the first player's
+        CharacterGamePlay gamePlay = player.GetComponent<CharacterGamePlay>();
+        gamePlay.ViewFrustum = new Collider[2];
+        for (int i = 0; i < 2; i++)
+        {
+            BoxCollider box = Part("ViewFrustum" + i, player.transform, typeof(BoxCollider), typeof(ViewFrustum)).GetComponent<BoxCollider>();
+            box.gameObject.layer = 9;
+            box.isTrigger = true;
+            box.center = new Vector3(0f, 1f, 3f + 3f * i);
+            box.size = new Vector3(6f, 2f, 6f + 6f * i);
+            gamePlay.ViewFrustum[i] = box;
+        }
+        return player;
+    }
+
+    /// <summary> A part of the touch control at a place before the touch camera: a joystick reads the touches on its plane and moves
+    /// its stick; a touch button is hit on its own collider. </summary>
+    private void TouchControl(GameObject control, GameObject cam, Vector3 position)
+    {
+        control.transform.position = position;
+        VirtualJoystick_v2 joystick = control.GetComponent<VirtualJoystick_v2>();
+        if (joystick != null)
+        {
+            joystick.cam = cam;
+            joystick.xSensitive = 0.5f;
+            joystick.ySensitive = 0.5f;
+            joystick.clickPlane = Part(control.name + "Plane", control.transform, typeof(BoxCollider));
+            joystick.clickPlane.transform.localPosition = Vector3.zero;
+            joystick.clickPlane.GetComponent<BoxCollider>().size = new Vector3(4f, 4f, 0.1f);
+            joystick.Stick = Part(control.name + "Stick", control.transform);
+        }
+        else
+        {
+            control.GetComponent<TouchButton>().cam = cam;
+            control.AddComponent<BoxCollider>().size = new Vector3(1.5f, 1.5f, 0.1f);
+        }
     }
 
     private static void AddOption(string name, Options.OptionType type, bool state, float value)

@@ -218,13 +218,13 @@ public class InputInterpreter : MonoBehaviour {
 
 				brakeButton = ButtonAction.down;
 			}
-			if (vertical == 1.0f && horizontal == 1.0f)
+			if (vertical == 0.5f && horizontal == 0.5f)
 				activeDirectionSpec = DirectionSpecial.rightUp;
-			if (vertical == -1.0f && horizontal == 1.0f)
+			if (vertical == -0.5f && horizontal == 0.5f)
 				activeDirectionSpec = DirectionSpecial.rightDown;
-			if (vertical == 1.0f && horizontal == -1.0f)
+			if (vertical == 0.5f && horizontal == -0.5f)
 				activeDirectionSpec = DirectionSpecial.leftUp;
-			if (vertical == -1.0f && horizontal == -1.0f)
+			if (vertical == -0.5f && horizontal == -0.5f)
 				activeDirectionSpec = DirectionSpecial.leftDown;
 			
 		
@@ -267,6 +267,8 @@ public class InputInterpreter : MonoBehaviour {
 
 		else if (Options.isTouchControl()) 
 		{
+			ActivateSimulatedInput();
+			activeDirection = Direction.nothing;
 			//Joystick
 			horizontal = joystickScript.xDirection;
 			vertical = joystickScript.yDirection;
@@ -570,7 +572,7 @@ public class InputInterpreter : MonoBehaviour {
 			}
 			else if (Input.GetButtonUp ("Action")) 
 			{
-				if (Options.GameControl == Options.Controls.GamePad)
+				if (Options.GameControl == Options.Controls.Keyboard)
 				{
 					switchControl = ButtonAction.up;
 				}

@@ -389,7 +389,7 @@ public class InputManager_LH2 : InputManager
                 {
                     if (Data.Player)
                     {
-                        Data.Player.GetComponent<CharacterBehavior_v2>().StopWalk();
+                        Data.Player.GetComponent<CharacterBehavior>().StopWalk();
                     }
                     Data.OpenGeneralInGameMenu();
                 }
@@ -427,6 +427,14 @@ public class InputManager_LH2 : InputManager
                     {
                         Data.Player.GetComponent<CharacterBehavior>().ReleaseMovement();
                     }
+                }
+                if (inputInterpreter.sneakButton == InputInterpreter.ButtonAction.press)
+                {
+                    Data.Player.GetComponent<CharacterBehavior>().ToggleSneaking();
+                }
+                else if (inputInterpreter.sneakButton == InputInterpreter.ButtonAction.up)
+                {
+                    Data.Player.GetComponent<CharacterBehavior>().DeToggleSneaking();
                 }
                 #endregion
 

@@ -425,6 +425,7 @@ public class SceneLoader : MonoBehaviour
                                 }
                             }
                             aktObj.gameObject.name = h.ToString();
+                            Data.speakerTable[tempMLName.Trim().ToLower()] = aktObj;
 
                             if (!dynamic)
                             {

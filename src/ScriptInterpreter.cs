@@ -325,6 +325,10 @@ public class ScriptInterpreter : MonoBehaviour
                 {
                     StartBalance(sCurrentOrder.Substring(13));
                 }
+                else if (sCurrentOrder.Length > 11 && sCurrentOrder.Substring(0, 11) == "endBalance(")
+                {
+                    EndBalance(sCurrentOrder.Substring(11));
+                }
                 else if (sCurrentOrder.Length > 11 && sCurrentOrder.Substring(0, 11) == "startTimer(")
                 {
                     StartTimer(sCurrentOrder.Substring(11));
@@ -1441,7 +1445,7 @@ public class ScriptInterpreter : MonoBehaviour
             string[] help = speechs[1].Split('/');
             speaker = help[0].ToLower();
             AudioClip _audio = null;
-            _audio = (AudioClip)Resources.Load("Localization/" + LocalizationOptionsManager.GetAliasOfActiveContent("speech") + "/speech/" + speechs[1] + ".ogg");
+            _audio = (AudioClip)Resources.Load("Localization/" + LocalizationOptionsManager.GetAliasOfActiveContent("speech") + "/speech/" + speechs[1]);
             if (_audio != null)
             {
                 activeSpeaker = Data.SoundM.Start2DSpeech(_audio);

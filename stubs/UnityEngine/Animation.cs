@@ -1,7 +1,7 @@
 // Stand-in for Unity's animation: the legacy Animation, AnimationState, WrapMode, and the Animator.
 // Nothing moves. A legacy state plays for its clip's length (states the object doesn't hold get a 1 s clip);
 // an Animator returns the parameters set on it, and knows one state machine: setting the int "Interaction"
-// takes it out of the idle state for a while.
+// takes it out of the idle state for a while, and that animation drives the curve "Moving" while it plays.
 using System.Collections.Generic;
 using System.Text;
 using StandIn;
@@ -128,15 +128,22 @@ namespace UnityEngine
         }
 
         // while "Interaction" is non-zero the idle state goes over (after a short transition, during which
-        // the current state is still idle) into an interaction state that lasts a fixed time, then back
+        // the current state is still idle) into an interaction state that lasts a fixed time, then back; its
+        // animation's curve "Moving" is 1 while it plays and 0 again in idle
         void ITick.Tick()
         {
             float step = Time.deltaTime * speed;
-            if (interactionLeft > 0f) { interactionLeft -= step; return; }
+            if (interactionLeft > 0f)
+            {
+                interactionLeft -= step;
+                if (interactionLeft <= 0f) SetFloat("Moving", 0f);
+                return;
+            }
             if (GetInteger("Interaction") == 0) { transitionLeft = TransitionTime; return; }
             transitionLeft -= step;
             if (transitionLeft > 1e-5f) return;
             interactionLeft = InteractionTime;
+            SetFloat("Moving", 1f);
             transitionLeft = TransitionTime;
         }
     }

@@ -146,6 +146,8 @@ namespace UnityEngine
             foreach (Collider c in AllColliders())
             {
                 if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                // as Unity's: a collider that the ray starts inside is not hit
+                if (c.bounds.Contains(ray.origin)) continue;
                 if (c.Raycast(ray, out RaycastHit h, maxDistance) && (!found || h.distance < hitInfo.distance))
                 {
                     hitInfo = h;
