@@ -332,6 +332,10 @@ public class ScriptInterpreter : MonoBehaviour
                 {
                     StartBalance(sCurrentOrder.Substring(13));
                 }
+                else if (sCurrentOrder.Length > 11 && sCurrentOrder.Substring(0, 11) == "endBalance(")
+                {
+                    EndBalance(sCurrentOrder.Substring(11));
+                }
                 else if (sCurrentOrder.Length > 11 && sCurrentOrder.Substring(0, 11) == "startTimer(")
                 {
                     StartTimer(sCurrentOrder.Substring(11));
