@@ -143,6 +143,7 @@ public override void VerticalInput(float vertical)
 
 public override void PointInput(Vector3 point, bool down)
 	{
+		ActionInput(down);
 	}
 
 	public override void Horizontal2Input (float horizontal)

@@ -375,7 +375,6 @@ public class GameInitialize : MonoBehaviour
         dios.hitTag = "DIO";
         dios.selectionLayer = os.selectionLayer;
         dios.highlight2D = Picture("DIOHighlight", prefabs, Vector3.zero);
-        Part("FlashlightOnCamera", null, typeof(FlashlightOnCamera)).GetComponent<FlashlightOnCamera>().FlashlightOnCam = Part("FlashlightOnCam", prefabs);
 
         VideoManager_v2 video = Part("VideoManager", null, typeof(VideoManager_v2)).GetComponent<VideoManager_v2>();
         video.videoCam = Part("VideoCam", video.transform, typeof(Camera)).GetComponent<Camera>();

@@ -339,7 +339,8 @@ public class InputManager_LH2 : InputManager
                         Data.activeMiniGame.PointInput(Data.mouse.cursorPositionRelative, false);
                     }
 
-                    Data.activeMiniGame.Vertical2Input(inputInterpreter.vertical2);
+                    if (Data.activeMiniGame)
+                        Data.activeMiniGame.Vertical2Input(inputInterpreter.vertical2);
                 }
 
                 if (Options.DirectControl && inputInterpreter.rightButton == InputInterpreter.ButtonAction.up && Data.activeMiniGame.abortInput)

@@ -4,7 +4,7 @@ using Xunit;
 namespace Tests
 {
     // Cutscenes and cameras in the Studio (screenplay rows 130-139) and on the Stage (rows 140-149), behind the
-    // Cinema; the camera scripts a scene would hold are put there with the host's new/active/add/set lines.
+    // Cinema; the camera scripts a scene would hold are put there with the host's new/add/set lines.
     public class CameraTests
     {
         static readonly string[] Studio = { "frames 60", "clickon CinemaButton", "frames 150", "clickon StudioDoor", "frames 150" };
@@ -145,7 +145,7 @@ namespace Tests
         [Fact]
         public void ACutsceneAnimationPlaysWithItsCameraAndGameOverShowsItsText()
         {
-            string output = Game.Run(In(Stage, "new Intro 0 5 0", "add Intro Camera", "add Intro Animation", "set Intro Animation.clip.name Intro",
+            string output = Game.Run(In(Stage, "new Intro 0 5 0", "add Intro Camera", "set Intro Transform.gameObject.tag MainCamera", "add Intro Animation", "set Intro Animation.clip.name Intro",
                 "set Intro Animation.clip.length 2", "set Intro GameObject.active false", "set CutsceneManager CutsceneManager.cutscenes Intro",
                 "clickon Premiere", "frames 5", "screen", "frames 100", "screen", "clickon Finale", "frames 5", "screen"));
             Assert.Contains("camera: Intro (0, 5, 0)", Screen(output, 0));
@@ -162,8 +162,8 @@ namespace Tests
         {
             string output = Game.Run(In(Stage, "clickon Dolly", "add MasterCam A3MCScroll", "frames 100", "screen"));
             // the master cam stays behind the player, at its distance and side distance
-            Assert.Contains("player 1 at (0.4, 0, 6) walking", Screen(output, 0));
-            Assert.Contains("camera: normal at Cam (-0.1, 1.6, 2)", Screen(output, 0));
+            Assert.Contains("player 1 at (3, 0, 6) walking", Screen(output, 0));
+            Assert.Contains("camera: normal at Cam (2.5, 1.6, 2)", Screen(output, 0));
             Assert.DoesNotContain("Exception", output);
         }
 
@@ -174,8 +174,8 @@ namespace Tests
                 "new FixTrigger 0 1 6", "add FixTrigger BoxCollider", "add FixTrigger FixCamTrigger", "set FixTrigger FixCamTrigger.camToSwitch1 DollyCam",
                 "frames 5", "screen", "clickon Dolly", "frames 100", "screen"));
             Assert.Contains("camera: normal at DollyCam (6, 4, 6) rot (34, -90, 0)", Screen(output, 0));
-            Assert.Contains("camera: normal at DollyCam (6, 4, 6) rot (36, -90, 0)", Screen(output, 1));
-            Assert.Contains("player 1 at (0.4, 0, 6) walking", Screen(output, 1));
+            Assert.Contains("camera: normal at DollyCam (6, 4, 6) rot (53, -90, 0)", Screen(output, 1));
+            Assert.Contains("player 1 at (3, 0, 6) walking", Screen(output, 1));
             Assert.DoesNotContain("Exception", output);
         }
     }

@@ -20,7 +20,7 @@ namespace Tests
         [Fact]
         public void AClickEventAnsweredInTimeRunsTheSuccessScript()
         {
-            string output = Play("clickon ClickButton", "frames 5", "screen", "click 640 600", "frames 40", "screen");
+            string output = Play("clickon ClickButton", "frames 5", "screen", "click 640 360", "frames 40", "screen");
             string[] screens = Screens(output);
             Assert.Contains("state: Click", screens[0]);
             Assert.Contains("picture ClickIcon(Clone): ClickIcon at (640, 360)", screens[0]);
@@ -34,8 +34,9 @@ namespace Tests
         [Fact]
         public void TimeRunningOutAndAWrongInputRunTheFailScript()
         {
+            // point-and-click answers only on the icon: the wrong input comes in direct control (the gamepad's Look button)
             string output = Play("clickon ClickButton", "frames 90", "screen", "frames 20", "screen", "frames 200",
-                "clickon ClickButton", "frames 5", "rclick 640 600", "frames 5", "screen");
+                "button Action", "clickon ClickButton", "frames 5", "button Look", "frames 5", "screen");
             string[] screens = Screens(output);
             Assert.Contains("state: Click", screens[0]);
             Assert.Contains("Daneben!", screens[1]);
@@ -49,7 +50,7 @@ namespace Tests
         [Fact]
         public void ASequenceRunsItsEventsOneAfterAnotherToItsEnd()
         {
-            string output = Play("clickon SequenceButton", "frames 5", "click 640 600", "frames 30", "screen", "key W", "frames 30", "screen");
+            string output = Play("clickon SequenceButton", "frames 5", "click 640 360", "frames 30", "screen", "click 640 360", "frames 30", "screen");
             string[] screens = Screens(output);
             Assert.Contains("state: Click", screens[0]);
             Assert.Contains("picture ClickIcon(Clone)", screens[0]);
@@ -61,8 +62,8 @@ namespace Tests
         [Fact]
         public void TappingCountsItsTaps()
         {
-            string output = Play("clickon TapButton", "frames 5", "click 640 600", "click", "click", "frames 110", "screen", "frames 200",
-                "clickon TapButton", "frames 5", "click 640 600", "click", "click", "click", "frames 40", "screen");
+            string output = Play("clickon TapButton", "frames 5", "click 640 360", "click", "click", "frames 110", "screen", "frames 200",
+                "clickon TapButton", "frames 5", "click 640 360", "click", "click", "click", "frames 40", "screen");
             string[] screens = Screens(output);
             Assert.Contains("Daneben!", screens[0]);
             Assert.Contains("Die ganze Folge getroffen!", screens[1]);
@@ -71,7 +72,7 @@ namespace Tests
         [Fact]
         public void InTouchControlATouchOnTheIconAnswers()
         {
-            string output = Play("key A", "clickon ClickButton", "frames 5", "touch 640 100", "touch 640 100 ended", "frames 5", "screen",
+            string output = Play("key B", "clickon ClickButton", "frames 5", "touch 640 100", "touch 640 100 ended", "frames 5", "screen",
                 "touch 640 360", "touch 640 360 ended", "frames 40", "screen");
             string[] screens = Screens(output);
             Assert.Contains("changeControl : Touch", output);
@@ -82,13 +83,7 @@ namespace Tests
         // how far the crate stands right of the push button on the screen
         static float CrateFromButton(string screen)
         {
-            return X(screen, "Crate at (") - X(screen, "PushButton at (");
-        }
-
-        static float X(string screen, string label)
-        {
-            int at = screen.IndexOf(label) + label.Length;
-            return float.Parse(screen.Substring(at, screen.IndexOf(',', at) - at), System.Globalization.CultureInfo.InvariantCulture);
+            return Game.Point(screen, "Crate")[0] - Game.Point(screen, "PushButton")[0];
         }
 
         [Fact]

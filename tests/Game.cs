@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 
 namespace Tests
@@ -40,6 +41,15 @@ namespace Tests
         {
             int at = output.LastIndexOf("=== screen", StringComparison.Ordinal);
             return at < 0 ? "" : output.Substring(at);
+        }
+
+        // the screen point of an object in a screen: its object line (after the character lines), highlighted or not
+        public static float[] Point(string screen, string name)
+        {
+            string label = " " + name + (screen.Contains(" " + name + " (highlighted) at (") ? " (highlighted)" : "") + " at (";
+            int at = screen.IndexOf(label, screen.IndexOf("\nobject ", StringComparison.Ordinal), StringComparison.Ordinal) + label.Length;
+            string[] xy = screen.Substring(at, screen.IndexOf(')', at) - at).Split(", ");
+            return new[] { float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture) };
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -22,15 +21,6 @@ namespace Tests
         static string[] Screens(string output)
         {
             return output.Split("=== screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
-        }
-
-        // the screen point of an object in a screen
-        static float[] Point(string screen, string name)
-        {
-            string label = " " + name + (screen.Contains(" " + name + " (highlighted) at (") ? " (highlighted)" : "") + " at (";
-            int at = screen.IndexOf(label, StringComparison.Ordinal) + label.Length;
-            string[] xy = screen.Substring(at, screen.IndexOf(')', at) - at).Split(", ");
-            return new[] { float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture) };
         }
 
         // two lamps: switching the first one on switches the second one off
@@ -61,8 +51,9 @@ namespace Tests
         [Fact]
         public void AToggleThatLeavesALampWrongSolvesNothingAndTheAbortInputLeavesTheGame()
         {
+            // the abort input is direct control's: the Action button switches to the gamepad, its Look button aborts
             string output = Play(Toybox, Lamps.Concat(new[] { "clickon CrossButton", "frames 5",
-                "clickon Lamp2", "frames 5", "clickon Lamp1", "frames 30", "screen", "rclick 640 650", "frames 5", "screen" }).ToArray());
+                "clickon Lamp2", "frames 5", "clickon Lamp1", "frames 30", "screen", "button Action", "button Look", "frames 5", "screen" }).ToArray());
             string[] screens = Screens(output);
             Assert.Contains("state: MiniGame", screens[0]);
             Assert.Contains("state: Normal (overall Normal)", screens[1]);
@@ -72,11 +63,12 @@ namespace Tests
         [Fact]
         public void TheControllerPanelRunsItsConfirmScriptAndIsLeftByItsAbortInput()
         {
+            // a controller game (direct control only): after the click on its button the Action button switches to the gamepad
             string output = Play(Toybox, "new PanelScreen 0.5 0.5 0", "add PanelScreen GUITexture", "set PanelScreen GUITexture.texture Images/Minigames/Panel",
                 "set PanelScreen GameObject.active false", "add PanelGame SimpleControllerMiniGame", "set PanelGame SimpleControllerMiniGame.display PanelScreen",
                 "set PanelGame SimpleControllerMiniGame.abortInput true", "screen",
-                "clickon PanelButton", "frames 10", "screen", "click 640 650", "frames 10", "screen", "frames 200",
-                "clickon PanelButton", "frames 10", "rclick 640 650", "frames 10", "screen");
+                "clickon PanelButton", "button Action", "frames 10", "screen", "button Action", "frames 10", "screen", "frames 200",
+                "clickon PanelButton", "button Action", "frames 10", "button Look", "frames 10", "screen");
             string[] screens = Screens(output);
             Assert.DoesNotContain("PanelScreen", screens[0]);
             Assert.Contains("state: MiniGame", screens[1]);
@@ -164,7 +156,7 @@ namespace Tests
                 "set Crow CrowExecution.crow Crow", "set Crow CrowExecution.places Perch0,Perch1", "set Crow CrowExecution.distanceToStop 0.05",
                 "screen", "clickon Crow", "frames 150", "screen");
             string[] screens = Screens(output);
-            float[] before = Point(screens[0], "Crow"), after = Point(screens[1], "Crow");
+            float[] before = Game.Point(screens[0], "Crow"), after = Game.Point(screens[1], "Crow");
             Assert.InRange(before[0], 1000f, 1100f);
             // Perch1 is seen at (328, 506)
             Assert.InRange(after[0], 318f, 338f);
@@ -193,7 +185,7 @@ namespace Tests
             Assert.Contains("object 201 Knob at (172.35, 297.65)", screens[1]);
             // dragged past its action value it runs its script; the coupled rail follows it up to its limit (x -1.8, seen at 452.8)
             Assert.Contains("Es klickt.", screens[2]);
-            float knob = Point(screens[2], "Knob")[0], rail = Point(screens[2], "Rail")[0];
+            float knob = Game.Point(screens[2], "Knob")[0], rail = Game.Point(screens[2], "Rail")[0];
             Assert.InRange(knob, 360f, 390f);
             Assert.InRange(rail, 440f, 452.8f);
             // loaded again, both stand at their kept values (whole units): the knob two right of its place, the rail one
@@ -254,7 +246,7 @@ namespace Tests
             screens = Screens(alarm);
             // the guard, sent to where the player stepped in, walks towards the camera
             Assert.Contains("object 209 Guard at (1263.54, 27.45)", screens[0]);
-            Assert.True(Point(screens[1], "Guard")[1] < 0f);
+            Assert.True(Game.Point(screens[1], "Guard")[1] < 0f);
         }
 
         [Fact]
@@ -267,7 +259,9 @@ namespace Tests
                 "add Ferry Main", "set Ferry Main.arrowForward ArrowForward", "set Ferry Main.arrowBack ArrowBack", "set Ferry Main.arrowLeft ArrowLeft",
                 "set Ferry Main.arrowRight ArrowRight", "set Ferry Main.player 1", "set Ferry Main.panel Ferry", "set Ferry Main.targetPanel Dock",
                 "add Ferry Interface", "frames 2", "screen",
-                "click 70 670", "frames 60", "screen", "click 70 610", "frames 2", "clickon ArrowRight", "frames 60", "screen", "click 70 640", "frames 2", "screen");
+                // a click in point-and-click also walks the player: each click comes in direct control, which the click leaves again
+                "button Action", "click 70 670", "frames 60", "screen", "button Action", "click 70 610", "frames 2", "button Action", "clickon ArrowRight",
+                "frames 60", "screen", "button Action", "click 70 640", "frames 2", "screen");
             string[] screens = Screens(output);
             Assert.Contains("gui Box: \"Pokemon Test\"", screens[0]);
             Assert.Contains("gui Button: \"Start\"", screens[0]);
