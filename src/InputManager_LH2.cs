@@ -1262,30 +1262,6 @@ public class InputManager_LH2 : InputManager
                     Data.clickAction.ReleaseClick(ClickAction.Inputs.ButtonTwo);
                 }
 
-                if (inputInterpreter.rightButton == InputInterpreter.ButtonAction.down)
-                {
-                    if (Options.DirectControl && !Options.isTouchControl())
-                    {
-                        Data.clickAction.InputClickDown(ClickAction.Inputs.ButtonTwo);
-                    }
-                }
-                else if (inputInterpreter.rightButton == InputInterpreter.ButtonAction.up && Options.DirectControl && !Options.isTouchControl())
-                {
-                    Data.clickAction.ReleaseClick(ClickAction.Inputs.ButtonTwo);
-                }
-
-                if (inputInterpreter.rightButton == InputInterpreter.ButtonAction.down)
-                {
-                    if (Options.DirectControl && !Options.isTouchControl())
-                    {
-                        Data.clickAction.InputClickDown(ClickAction.Inputs.ButtonTwo);
-                    }
-                }
-                else if (inputInterpreter.rightButton == InputInterpreter.ButtonAction.up && Options.DirectControl && !Options.isTouchControl())
-                {
-                    Data.clickAction.ReleaseClick(ClickAction.Inputs.ButtonTwo);
-                }
-
                 inputInterpreter.Reset();
 
                 break;
