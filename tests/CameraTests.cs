@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 namespace Tests
@@ -7,31 +7,15 @@ namespace Tests
     // Cinema; the camera scripts a scene would hold are put there with the host's new/add/set lines.
     public class CameraTests
     {
-        static readonly string[] Studio = { "frames 60", "clickon CinemaButton", "frames 150", "clickon StudioDoor", "frames 150" };
-        static readonly string[] Stage = { "frames 60", "clickon CinemaButton", "frames 150", "clickon StudioDoor", "frames 150", "clickon StageDoor", "frames 150" };
-
-        static string[] In(string[] room, params string[] lines)
-        {
-            string[] all = new string[room.Length + lines.Length];
-            room.CopyTo(all, 0);
-            lines.CopyTo(all, room.Length);
-            return all;
-        }
-
-        // the printout of the n-th `screen` of a run (0 is the first), up to the next input line
-        static string Screen(string output, int n)
-        {
-            string[] screens = output.Split("=== screen");
-            if (n + 1 >= screens.Length) return "";
-            int end = screens[n + 1].IndexOf("\n> ");
-            return end < 0 ? screens[n + 1] : screens[n + 1].Substring(0, end + 1);
-        }
+        static readonly string[] Studio = Game.Enter("CinemaButton").Concat(new[] { "clickon StudioDoor", "frames 150" }).ToArray();
+        static readonly string[] Stage = Studio.Concat(new[] { "clickon StageDoor", "frames 150" }).ToArray();
 
         [Fact]
         public void EscSkipsACutsceneThroughThePlayerLoopToItsEnd()
         {
-            string output = Game.Run(In(Studio, "clickon Take", "frames 30", "screen", "frames 60", "screen", "key Escape", "frames 80", "screen"));
-            string blending = Screen(output, 0), running = Screen(output, 1), skipped = Screen(output, 2);
+            string output = Game.Run(Studio, "clickon Take", "frames 30", "screen", "frames 60", "screen", "key Escape", "frames 80", "screen");
+            string[] screens = Game.Screens(output);
+            string blending = screens[0], running = screens[1], skipped = screens[2];
             Assert.Contains("state: Cutscene", blending);
             Assert.Contains("text BlendText: \"Aufnahme eins \"", blending);
             Assert.Contains("Kamera läuft.", running);
@@ -39,43 +23,42 @@ namespace Tests
             Assert.Contains("(overall Normal)", skipped);
             // the line before the end of the cutscene was skipped
             Assert.DoesNotContain("Und ... Action!", output);
-            Assert.DoesNotContain("Exception", output);
         }
 
         [Fact]
         public void WithoutEscTheCutscenePlaysAllItsLines()
         {
-            string output = Game.Run(In(Studio, "clickon Take", "frames 200", "screen", "frames 200", "screen"));
-            Assert.Contains("Und ... Action!", Screen(output, 0));
-            Assert.Contains("Die Szene ist im Kasten.", Screen(output, 1));
+            string output = Game.Run(Studio, "clickon Take", "frames 200", "screen", "frames 200", "screen");
+            string[] screens = Game.Screens(output);
+            Assert.Contains("Und ... Action!", screens[0]);
+            Assert.Contains("Die Szene ist im Kasten.", screens[1]);
         }
 
         [Fact]
         public void SwitchCamAndSwitchCamSettingChangeTheActiveCameraAndSwitchBack()
         {
-            string output = Game.Run(In(Studio, "clickon Crane", "frames 60", "screen", "frames 150", "screen",
+            string output = Game.Run(Studio, "clickon Crane", "frames 60", "screen", "frames 150", "screen",
                 "new Overview 0 8 0", "add Overview Camera", "set Overview Camera.fieldOfView 90", "set Overview Camera.enabled false",
                 "set Overview Transform.gameObject.tag MainCamera",
-                "clickon Monitor", "frames 80", "screen", "frames 120", "screen"));
-            Assert.Contains("camera: normal at CraneCam (-3.75, 0, 6)", Screen(output, 0));
-            Assert.Contains("camera: normal at Cam (0, 1.6, 6)", Screen(output, 1));
+                "clickon Monitor", "frames 80", "screen", "frames 120", "screen");
+            string[] screens = Game.Screens(output);
+            Assert.Contains("camera: normal at CraneCam (-3.75, 0, 6)", screens[0]);
+            Assert.Contains("camera: normal at Cam (0, 1.6, 6)", screens[1]);
             // holdCam keeps the view where it is, the other cam setting shows from there
-            Assert.Contains("camera: Overview at TempCamHandler (0, 1.6, 6) rot (0, 0, 0) fov 90", Screen(output, 2));
-            Assert.Contains("camera: normal at Cam (0, 1.6, 6) rot (0, 0, 0) fov 60", Screen(output, 3));
-            Assert.Contains("state: Normal (overall Normal)", Screen(output, 3));
-            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("camera: Overview at TempCamHandler (0, 1.6, 6) rot (0, 0, 0) fov 90", screens[2]);
+            Assert.Contains("camera: normal at Cam (0, 1.6, 6) rot (0, 0, 0) fov 60", screens[3]);
+            Assert.Contains("state: Normal (overall Normal)", screens[3]);
         }
 
         [Fact]
         public void ACloseUpTurnsWithTheMouseWithinItsLimitsTakesTheFlashlightAndEndCloseUpReturns()
         {
-            List<string> lines = new List<string>(In(Studio, "add Poster MouseRelative", "set Poster MouseRelative.rotateLimitHorizontal 40",
-                "screen", "clickon Poster", "frames 100", "screen"));
             // the mouse goes right for 200 frames
-            for (int i = 0; i < 200; i++) lines.Add("mouse " + (640 + i * 3) + " 360");
-            lines.AddRange(new[] { "screen", "clickon Exit", "frames 60", "screen" });
-            string output = Game.Run(lines.ToArray());
-            string before = Screen(output, 0), closeUp = Screen(output, 1), turned = Screen(output, 2), back = Screen(output, 3);
+            string output = Game.Run(Studio, "add Poster MouseRelative", "set Poster MouseRelative.rotateLimitHorizontal 40",
+                "screen", "clickon Poster", "frames 100", "screen", Enumerable.Range(0, 200).Select(i => "mouse " + (640 + i * 3) + " 360"),
+                "screen", "clickon Exit", "frames 60", "screen");
+            string[] screens = Game.Screens(output);
+            string before = screens[0], closeUp = screens[1], turned = screens[2], back = screens[3];
             Assert.Contains("light Flashlight\n", before);
             // lookAt( turns the close-up toward the exit, the mouse turns it on by at most 40 * 0.5 degrees
             Assert.Contains("state: CloseUp", closeUp);
@@ -87,49 +70,49 @@ namespace Tests
             Assert.Contains("camera: normal at Cam (0, 1.6, 6)", back);
             Assert.Contains("light Flashlight\n", back);
             Assert.DoesNotContain("FlashlightOnCam", back);
-            Assert.DoesNotContain("Exception", output);
         }
 
         [Fact]
         public void ZoomNarrowsTheViewOfAConstraintCameraAndZoomFalseRestoresIt()
         {
-            string output = Game.Run(In(Studio, "add normal ZoomCamera", "set LensCam Transform.position 0 2 0", "add LensCam ConstraintCamera",
+            string output = Game.Run(Studio, "add normal ZoomCamera", "set LensCam Transform.position 0 2 0", "add LensCam ConstraintCamera",
                 "set LensCam ConstraintCamera.xRotation.constraint Free", "set LensCam ConstraintCamera.zMovement.constraint Free",
-                "clickon Lens", "frames 60", "screen", "frames 120", "screen", "frames 60", "screen"));
+                "clickon Lens", "frames 60", "screen", "frames 120", "screen", "frames 60", "screen");
+            string[] screens = Game.Screens(output);
             // the constraint camera keeps its distance of 5 to the player and looks at him
             // zoom(2,lock): half the field of view, the camera held at its place; zoom(false): the field of view and the following back
-            Assert.Contains("camera: normal at LensCam (0, 2, 0.37) rot (5, 0, 0) fov 32.49", Screen(output, 0));
-            Assert.Contains("camera: normal at LensCam (0, 2, 1.11) rot (18, 0, 0) fov 58.87", Screen(output, 1));
-            Assert.Contains("camera: normal at Cam (0, 1.6, 6) rot (0, 0, 0) fov 59.9", Screen(output, 2));
-            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("camera: normal at LensCam (0, 2, 0.37) rot (5, 0, 0) fov 32.49", screens[0]);
+            Assert.Contains("camera: normal at LensCam (0, 2, 1.11) rot (18, 0, 0) fov 58.87", screens[1]);
+            Assert.Contains("camera: normal at Cam (0, 1.6, 6) rot (0, 0, 0) fov 59.9", screens[2]);
         }
 
         [Fact]
         public void TheScrollCameraZoomsToThePlayerAndZoomFalseGoesBack()
         {
-            string output = Game.Run(In(Stage, "new Background 0 1 14", "new ScrollCam", "set ScrollCam GameObject.active false", "add ScrollCam Camera",
+            string output = Game.Run(Stage, "new Background 0 1 14", "new ScrollCam", "set ScrollCam GameObject.active false", "add ScrollCam Camera",
                 "set ScrollCam Transform.gameObject.tag MainCamera", "set ScrollCam Camera.enabled false", "add ScrollCam ScrollCamera",
                 "set ScrollCam ScrollCamera.backgroundPlane.planeWidth 2400", "set ScrollCam ScrollCamera.backgroundPlane.planeHeight 1000",
-                "set ScrollCam GameObject.active true", "frames 2", "screen", "clickon Backdrop", "frames 60", "screen", "frames 100", "screen"));
-            Assert.Contains("object 144 Sun at (484.12, 297.65)", Screen(output, 0));
-            Assert.Contains("camera: ScrollCam at Cam", Screen(output, 1));
-            Assert.DoesNotContain("object 144 Sun at (484.12, 297.65)", Screen(output, 1));
-            Assert.Contains("object 144 Sun at (484.12, 297.65)", Screen(output, 2));
-            Assert.DoesNotContain("Exception", output);
+                "set ScrollCam GameObject.active true", "frames 2", "screen", "clickon Backdrop", "frames 60", "screen", "frames 100", "screen");
+            string[] screens = Game.Screens(output);
+            Assert.Contains("object 144 Sun at (484.12, 297.65)", screens[0]);
+            Assert.Contains("camera: ScrollCam at Cam", screens[1]);
+            Assert.DoesNotContain("object 144 Sun at (484.12, 297.65)", screens[1]);
+            Assert.Contains("object 144 Sun at (484.12, 297.65)", screens[2]);
         }
 
         [Fact]
         public void ScriptsSwitchLightsPerspectivesRenderSettingsAndStates()
         {
-            string output = Game.Run(In(Stage, "add Lamp Light", "new SpotLamp 2 3 10", "add SpotLamp Light", "set SpotLamp Light.enabled false",
+            string output = Game.Run(Stage, "add Lamp Light", "new SpotLamp 2 3 10", "add SpotLamp Light", "set SpotLamp Light.enabled false",
                 "new Rig", "set Rig GameObject.active false",
                 "add Rig LightHandler", "set Rig LightHandler.lights[0].name Spot", "set Rig LightHandler.lights[0].light SpotLamp",
                 "add Rig PerspectiveManager", "set Rig PerspectiveManager.perspectives[0].name Day", "set Rig PerspectiveManager.perspectives[0].objects Sun",
                 "set Rig PerspectiveManager.perspectives[1].name Night", "set Rig PerspectiveManager.perspectives[1].objects Moon",
                 "add Rig RenderSettingsHandler", "set Rig RenderSettingsHandler.renderSettings[0].name Night",
                 "add Clapper TransformStateChange", "set Clapper TransformStateChange.states[1].position 0 3 12",
-                "set Rig GameObject.active true", "frames 2", "screen", "clickon Switchboard", "frames 5", "screen"));
-            string before = Screen(output, 0), after = Screen(output, 1);
+                "set Rig GameObject.active true", "frames 2", "screen", "clickon Switchboard", "frames 5", "screen");
+            string[] screens = Game.Screens(output);
+            string before = screens[0], after = screens[1];
             Assert.Contains("light Lamp", before);
             Assert.DoesNotContain("light SpotLamp", before);
             Assert.Contains("object 144 Sun", before);
@@ -139,44 +122,43 @@ namespace Tests
             Assert.DoesNotContain("object 144 Sun", after);
             Assert.Contains("object 145 Moon", after);
             Assert.Contains("object 143 Clapper at (640, 505.49)", after);
-            Assert.DoesNotContain("Exception", output);
         }
 
         [Fact]
         public void ACutsceneAnimationPlaysWithItsCameraAndGameOverShowsItsText()
         {
-            string output = Game.Run(In(Stage, "new Intro 0 5 0", "add Intro Camera", "set Intro Transform.gameObject.tag MainCamera", "add Intro Animation", "set Intro Animation.clip.name Intro",
+            string output = Game.Run(Stage, "new Intro 0 5 0", "add Intro Camera", "set Intro Transform.gameObject.tag MainCamera", "add Intro Animation", "set Intro Animation.clip.name Intro",
                 "set Intro Animation.clip.length 2", "set Intro GameObject.active false", "set CutsceneManager CutsceneManager.cutscenes Intro",
-                "clickon Premiere", "frames 5", "screen", "frames 100", "screen", "clickon Finale", "frames 5", "screen"));
-            Assert.Contains("camera: Intro (0, 5, 0)", Screen(output, 0));
-            Assert.Contains("state: Cutscene", Screen(output, 0));
-            Assert.Contains("camera: normal at Cam", Screen(output, 1));
-            Assert.Contains("state: Normal (overall Normal)", Screen(output, 1));
-            Assert.Contains("text GameOverText: \"Game Over\"", Screen(output, 2));
-            Assert.Contains("sound GameOverJingle", Screen(output, 2));
-            Assert.DoesNotContain("Exception", output);
+                "clickon Premiere", "frames 5", "screen", "frames 100", "screen", "clickon Finale", "frames 5", "screen");
+            string[] screens = Game.Screens(output);
+            Assert.Contains("camera: Intro (0, 5, 0)", screens[0]);
+            Assert.Contains("state: Cutscene", screens[0]);
+            Assert.Contains("camera: normal at Cam", screens[1]);
+            Assert.Contains("state: Normal (overall Normal)", screens[1]);
+            Assert.Contains("text GameOverText: \"Game Over\"", screens[2]);
+            Assert.Contains("sound GameOverJingle", screens[2]);
         }
 
         [Fact]
         public void TheMasterCamFollowsTheWalkingPlayer()
         {
-            string output = Game.Run(In(Stage, "clickon Dolly", "add MasterCam A3MCScroll", "frames 100", "screen"));
+            string output = Game.Run(Stage, "clickon Dolly", "add MasterCam A3MCScroll", "frames 100", "screen");
+            string[] screens = Game.Screens(output);
             // the master cam stays behind the player, at its distance and side distance
-            Assert.Contains("player 1 at (3, 0, 6) walking", Screen(output, 0));
-            Assert.Contains("camera: normal at Cam (2.5, 1.6, 2)", Screen(output, 0));
-            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("player 1 at (3, 0, 6) walking", screens[0]);
+            Assert.Contains("camera: normal at Cam (2.5, 1.6, 2)", screens[0]);
         }
 
         [Fact]
         public void AFixCamTriggerSwitchesToAFixCamThatFollowsThePlayer()
         {
-            string output = Game.Run(In(Stage, "set DollyCam Transform.position 6 4 6", "add DollyCam ObjectFollow",
+            string output = Game.Run(Stage, "set DollyCam Transform.position 6 4 6", "add DollyCam ObjectFollow",
                 "new FixTrigger 0 1 6", "add FixTrigger BoxCollider", "add FixTrigger FixCamTrigger", "set FixTrigger FixCamTrigger.camToSwitch1 DollyCam",
-                "frames 5", "screen", "clickon Dolly", "frames 100", "screen"));
-            Assert.Contains("camera: normal at DollyCam (6, 4, 6) rot (34, -90, 0)", Screen(output, 0));
-            Assert.Contains("camera: normal at DollyCam (6, 4, 6) rot (53, -90, 0)", Screen(output, 1));
-            Assert.Contains("player 1 at (3, 0, 6) walking", Screen(output, 1));
-            Assert.DoesNotContain("Exception", output);
+                "frames 5", "screen", "clickon Dolly", "frames 100", "screen");
+            string[] screens = Game.Screens(output);
+            Assert.Contains("camera: normal at DollyCam (6, 4, 6) rot (34, -90, 0)", screens[0]);
+            Assert.Contains("camera: normal at DollyCam (6, 4, 6) rot (53, -90, 0)", screens[1]);
+            Assert.Contains("player 1 at (3, 0, 6) walking", screens[1]);
         }
     }
 }

@@ -1,7 +1,4 @@
-using System;
-using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -13,7 +10,7 @@ namespace Tests
     // screenplay switches them on (set(row,true)) once they are set up.
     public class CharacterTests
     {
-        static readonly string[] ToCourtyard = { "frames 60", "clickon CourtyardButton", "frames 150" };
+        static readonly string[] ToCourtyard = Game.Enter("CourtyardButton");
 
         // the guard: CharacterBehavior_v1 on CharacterController, NavMeshAgent and Animator, with his root bone, his
         // extra collider and his speeds; his path (TravelPath_v2) runs over three waypoints of the Courtyard
@@ -45,29 +42,6 @@ namespace Tests
             "set Gardener CharacterBehavior_v2.interactBeh Gardener", "set Gardener Transform.position 2 0 9"
         };
 
-        static string[] Lines(params object[] parts)
-        {
-            List<string> lines = new List<string>();
-            foreach (object p in parts)
-            {
-                if (p is string s) lines.Add(s);
-                else lines.AddRange((string[])p);
-            }
-            return lines.ToArray();
-        }
-
-        // the screens of a run, in order: each printout up to the next input line
-        static List<string> Screens(string output)
-        {
-            List<string> screens = new List<string>();
-            foreach (string part in output.Split("=== screen").Skip(1))
-            {
-                int end = part.IndexOf("\n> ", StringComparison.Ordinal);
-                screens.Add(end < 0 ? part : part.Substring(0, end));
-            }
-            return screens;
-        }
-
         // where a character stands on a screen
         static float[] At(string screen, string who)
         {
@@ -87,10 +61,9 @@ namespace Tests
         [Fact]
         public void ATestWalksAnNpcAlongAPathThroughThePlayerLoop()
         {
-            string output = Game.Run(Lines(ToCourtyard, Guard, "clickon PathButton",
-                "frames 200", "screen", "frames 100", "screen", "frames 160", "screen"));
-            List<string> s = Screens(output);
-            Assert.DoesNotContain("Exception", output);
+            string output = Game.Run(ToCourtyard, Guard, "clickon PathButton",
+                "frames 200", "screen", "frames 100", "screen", "frames 160", "screen");
+            string[] s = Game.Screens(output);
             // from his place to the first waypoint, then on to the second: the screenplay waits for him
             float[] a = At(s[0], "Guard");
             Assert.InRange(a[0], -6f, 0f);
@@ -108,15 +81,14 @@ namespace Tests
         [Fact]
         public void TheGuardRunsToAWaypointThenWalksHisCycleAndWorksAtItsWorkPointForItsTime()
         {
-            string output = Game.Run(Lines(ToCourtyard, Guard,
+            string output = Game.Run(ToCourtyard, Guard,
                 "set WP_Post Transform.position -6 0 1", "set WP_Post Transform.eulerAngles 0 90 0",
                 "add WP_Path2 WorkPoint", "set WP_Path2 WorkPoint.workStyle Work", "set WP_Path2 WorkPoint.time 2",
                 "set WP_Path2 WorkPoint.animatorValue.name Sweeping", "set WP_Path2 WorkPoint.animatorValue.kindOfValue Bool",
                 "set WP_Path2 WorkPoint.animatorValue.boolValue true",
                 "clickon PostButton", "frames 40", "screen", "frames 100", "screen",
-                "clickon CycleButton", "frames 320", "screen", "frames 60", "screen", "frames 60", "screen", "frames 590", "screen"));
-            List<string> s = Screens(output);
-            Assert.DoesNotContain("Exception", output);
+                "clickon CycleButton", "frames 320", "screen", "frames 60", "screen", "frames 60", "screen", "frames 590", "screen");
+            string[] s = Game.Screens(output);
             // 7 m to go, more than his run distance (characterSettings runDistance 5): he runs
             Assert.Contains(" walking Run: Speed=2", Line(s[0], "Guard"));
             Assert.Contains("character Guard at (-6, 0, 1) facing 90", s[1]);
@@ -132,10 +104,9 @@ namespace Tests
         [Fact]
         public void ASpeechLineAnimatesTheSpeakerAndAGesturePlays()
         {
-            string output = Game.Run(Lines(ToCourtyard, ToGarden, Gardener, "clickon SpeakButton",
-                "frames 20", "screen", "frames 80", "screen", "frames 150", "screen"));
-            List<string> s = Screens(output);
-            Assert.DoesNotContain("Exception", output);
+            string output = Game.Run(ToCourtyard, ToGarden, Gardener, "clickon SpeakButton",
+                "frames 20", "screen", "frames 80", "screen", "frames 150", "screen");
+            string[] s = Game.Screens(output);
             // his line with his voice: his face speaks and he gestures, of the category characterSettings(setGestic) chose
             Assert.Contains("Guten Tag! Schön, dass du kommst.", s[0]);
             Assert.Matches("character Gardener at .*: Gestic=[123] GesticCategory=1 Speaking", Line(s[0], "Gardener"));
@@ -149,10 +120,9 @@ namespace Tests
         [Fact]
         public void PlayInteractionHoldsTheScriptUntilTheInteractionEnds()
         {
-            string output = Game.Run(Lines(ToCourtyard, Guard, "clickon StretchButton", "frames 30", "screen", "frames 50", "screen",
-                "frames 100", ToGarden, Gardener, "clickon PruneButton", "frames 40", "screen", "frames 60", "screen"));
-            List<string> s = Screens(output);
-            Assert.DoesNotContain("Exception", output);
+            string output = Game.Run(ToCourtyard, Guard, "clickon StretchButton", "frames 30", "screen", "frames 50", "screen",
+                "frames 100", ToGarden, Gardener, "clickon PruneButton", "frames 40", "screen", "frames 60", "screen");
+            string[] s = Game.Screens(output);
             // the guard (CharacterBehavior_v1): his animator leaves idle for the interaction, then comes back
             Assert.Contains("Interaction", Line(s[0], "Guard"));
             Assert.DoesNotContain("gestreckt", s[0]);
@@ -166,16 +136,15 @@ namespace Tests
         [Fact]
         public void SwitchingThePlayerChangesTheControlledCharacterAndLastSceneTakesItBack()
         {
-            string output = Game.Run(Lines(ToCourtyard, ToGarden,
+            string output = Game.Run(ToCourtyard, ToGarden,
                 "clickon SwitchButton", "frames 150", "screen",
                 // the second player walks with the gamepad (the Gatehouse's entry script has freed his walk style) and takes his rope
                 "button Action", "axis HorizontalGamePad 0.5", "frames 50", "axis HorizontalGamePad 0", "frames 5", "clickon RopeButton", "screen",
                 "button Action", "button Players", "frames 150", "screen", "button Players", "frames 150", "screen",
                 "button Players", "frames 150",
                 "axis HorizontalGamePad 1", "frames 50", "axis HorizontalGamePad 0", "frames 10", "screen",
-                "clickon AwayButton", "frames 150", "screen", "clickon BackButton", "frames 150", "screen"));
-            List<string> s = Screens(output);
-            Assert.DoesNotContain("Exception", output);
+                "clickon AwayButton", "frames 150", "screen", "clickon BackButton", "frames 150", "screen");
+            string[] s = Game.Screens(output);
             // switchPlayer(1,now) goes to the scene setPlayer( gave the second player, who is played there
             Assert.Contains("scene: Gatehouse (row 230)", s[0]);
             Assert.Contains("player Player2 at (0, 0, 7)", s[0]);
@@ -199,13 +168,12 @@ namespace Tests
         [Fact]
         public void ThePlayerWalksAndRunsWithTheGamepadAndWalksWithTheTouchJoystick()
         {
-            string output = Game.Run(Lines(ToCourtyard,
+            string output = Game.Run(ToCourtyard,
                 "button Action", "axis VerticalGamePad 0.6", "frames 50", "screen", "axis VerticalGamePad 0", "frames 10",
                 "hold Walk", "axis HorizontalGamePad -1", "frames 50", "screen", "release Walk", "axis HorizontalGamePad 0", "frames 10", "screen",
                 // key B switches to touch control; the left joystick lies at (250, 165) on the screen
-                "key B", "touch 350 165 began", "frames 50", "screen", "touch 350 165 ended", "frames 10", "screen", "frames 10", "screen"));
-            List<string> s = Screens(output);
-            Assert.DoesNotContain("Exception", output);
+                "key B", "touch 350 165 began", "frames 50", "screen", "touch 350 165 ended", "frames 10", "screen", "frames 10", "screen");
+            string[] s = Game.Screens(output);
             // forward with the left stick: his footsteps sound
             float[] a = At(s[0], "Player");
             Assert.True(a[2] > 6.05f, s[0]);
@@ -226,16 +194,15 @@ namespace Tests
         [Fact]
         public void TheSecondPlayerRunsSneaksBalancesAndHangs()
         {
-            string output = Game.Run(Lines(ToCourtyard, ToGarden, "clickon SwitchButton", "frames 150",
+            string output = Game.Run(ToCourtyard, ToGarden, "clickon SwitchButton", "frames 150",
                 "button Action", "axis HorizontalGamePad 1", "frames 50", "screen",
                 "hold Sneak", "frames 50", "screen", "release Sneak", "axis HorizontalGamePad 0", "frames 10",
                 "clickon SneakButton", "button Action", "axis HorizontalGamePad -0.5", "frames 50", "screen", "axis HorizontalGamePad 0", "frames 10",
                 // the wall and its start point for balancing stand in the editor's places
                 "set Wall Transform.position 3 1 9", "new WallEnd 3 0 7", "set WallEnd Transform.parent Wall",
                 "clickon BalanceButton", "frames 5", "screen", "clickon OffWallButton", "frames 5", "screen",
-                "clickon HangButton", "frames 5", "screen"));
-            List<string> s = Screens(output);
-            Assert.DoesNotContain("Exception", output);
+                "clickon HangButton", "frames 5", "screen");
+            string[] s = Game.Screens(output);
             // full stick: he runs 4 m in a second; with the Sneak button held he runs sneaking, 2 m in a second
             Assert.Contains("character Player2 at (4, 0, 7) facing 90 Run", s[0]);
             Assert.Contains("facing 90 SneakRun", Line(s[1], "Player2"));
@@ -256,7 +223,7 @@ namespace Tests
         [Fact]
         public void ADistractionDrawsTheGuardAwayAndHeGoesBackToHisPostOrHisCycle()
         {
-            string output = Game.Run(Lines(ToCourtyard, Guard,
+            string output = Game.Run(ToCourtyard, Guard,
                 "set WP_Post Transform.position -6 0 1", "set WP_Noise Transform.position -2 0 10",
                 "add WP_Noise WorkPoint", "set WP_Noise WorkPoint.workStyle Work", "set WP_Noise WorkPoint.time 1",
                 "set WP_Noise WorkPoint.animatorValue.name LookAround", "set WP_Noise WorkPoint.animatorValue.kindOfValue Bool",
@@ -269,9 +236,8 @@ namespace Tests
                 "set Trap DistractionTrigger.wayPointToCreate NoisePoint", "set Trap DistractionTrigger.moveStyle Run",
                 "set Trap DistractionTrigger.returnAfterwards true",
                 "clickon CycleButton", "frames 150", "new Stone 3 0.5 9", "add Stone BoxCollider", "add Stone Rigidbody",
-                "frames 75", "screen", "frames 85", "screen", "frames 140", "screen"));
-            List<string> s = Screens(output);
-            Assert.DoesNotContain("Exception", output);
+                "frames 75", "screen", "frames 85", "screen", "frames 140", "screen");
+            string[] s = Game.Screens(output);
             // characterSettings(distraction): he runs to the noise and looks around there, then back to his hold position
             Assert.Contains("character Guard at (-2, 0, 10) facing 0: LookAround", s[0]);
             Assert.Contains("character Guard at (-6, 0, 1) facing 0", s[1]);
@@ -288,12 +254,11 @@ namespace Tests
         [Fact]
         public void AnActiveEnemyThatSeesThePlayerRunsItsResultAndADeactivatedOneDoesNot()
         {
-            string output = Game.Run(Lines(ToCourtyard, Guard, "add Guard SearchingEnemy", "set Guard Transform.position -4 0 6",
+            string output = Game.Run(ToCourtyard, Guard, "add Guard SearchingEnemy", "set Guard Transform.position -4 0 6",
                 "clickon EnemyButton", "clickon CalmButton", "set Guard Transform.eulerAngles 0 90 0", "frames 20", "screen",
                 "set Guard Transform.eulerAngles 0 0 0", "clickon EnemyButton", "frames 20", "screen",
-                "set Guard Transform.eulerAngles 0 90 0", "frames 5", "screen"));
-            List<string> s = Screens(output);
-            Assert.DoesNotContain("Exception", output);
+                "set Guard Transform.eulerAngles 0 90 0", "frames 5", "screen");
+            string[] s = Game.Screens(output);
             // deactivateEnemys( before the guard turns to the player: nothing happens
             Assert.DoesNotContain("entdeckt", s[0]);
             Assert.EndsWith("facing 90", Line(s[0], "Guard").TrimEnd());
@@ -306,7 +271,7 @@ namespace Tests
         [Fact]
         public void TheSleeperLoopsHisIdleActionsAndFiresHisScriptWithItsParameter()
         {
-            string output = Game.Run(Lines(ToCourtyard, ToGarden,
+            string output = Game.Run(ToCourtyard, ToGarden,
                 "add Sleeper Animator", "add Sleeper CharacterBehaviorStill", "set Sleeper CharacterBehaviorStill.mode Loop",
                 "set Sleeper CharacterBehaviorStill.actions[0].time01 2", "set Sleeper CharacterBehaviorStill.actions[0].animatorValue.name Breath",
                 "set Sleeper CharacterBehaviorStill.actions[0].animatorValue.kindOfValue Integer",
@@ -315,9 +280,8 @@ namespace Tests
                 "set Sleeper CharacterBehaviorStill.actions[1].animatorValue.kindOfValue Integer",
                 "set Sleeper CharacterBehaviorStill.actions[1].animatorValue.intValue 2",
                 "set Sleeper CharacterBehaviorStill.actions[1].scriptActionParameter snore", "set Sleeper Transform.position -2 0 9",
-                "clickon SleepButton", "frames 50", "screen", "frames 70", "screen", "frames 50", "screen", "frames 100", "screen"));
-            List<string> s = Screens(output);
-            Assert.DoesNotContain("Exception", output);
+                "clickon SleepButton", "frames 50", "screen", "frames 70", "screen", "frames 50", "screen", "frames 100", "screen");
+            string[] s = Game.Screens(output);
             // 2 s the first action; then the second, which fires row 222's script with its parameter; then round again
             Assert.EndsWith(": Breath=1", Line(s[0], "Sleeper").TrimEnd());
             Assert.DoesNotContain("murmelt", s[0]);

@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 
 namespace Tests
@@ -6,38 +5,28 @@ namespace Tests
     // Click events (quick-time events) and push events of the Playroom, answered through the player loop
     public class ClickEventTests
     {
-        static string Play(params string[] lines)
-        {
-            return Game.Run(new[] { "frames 60", "clickon PlayroomButton", "frames 150" }.Concat(lines).ToArray());
-        }
-
-        // the screens of a run, in order, each up to the next input line
-        static string[] Screens(string output)
-        {
-            return output.Split("=== screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
-        }
+        static readonly string[] Playroom = Game.Enter("PlayroomButton");
 
         [Fact]
         public void AClickEventAnsweredInTimeRunsTheSuccessScript()
         {
-            string output = Play("clickon ClickButton", "frames 5", "screen", "click 640 360", "frames 40", "screen");
-            string[] screens = Screens(output);
+            string output = Game.Run(Playroom, "clickon ClickButton", "frames 5", "screen", "click 640 360", "frames 40", "screen");
+            string[] screens = Game.Screens(output);
             Assert.Contains("state: Click", screens[0]);
             Assert.Contains("picture ClickIcon(Clone): ClickIcon at (640, 360)", screens[0]);
             Assert.Contains("picture ClickTimer(Clone)", screens[0]);
             Assert.Contains("Gerade noch rechtzeitig!", screens[1]);
             Assert.DoesNotContain("ClickIcon", screens[1]);
             Assert.DoesNotContain("Daneben!", output);
-            Assert.DoesNotContain("Exception", output);
         }
 
         [Fact]
         public void TimeRunningOutAndAWrongInputRunTheFailScript()
         {
             // point-and-click answers only on the icon: the wrong input comes in direct control (the gamepad's Look button)
-            string output = Play("clickon ClickButton", "frames 90", "screen", "frames 20", "screen", "frames 200",
+            string output = Game.Run(Playroom, "clickon ClickButton", "frames 90", "screen", "frames 20", "screen", "frames 200",
                 "button Action", "clickon ClickButton", "frames 5", "button Look", "frames 5", "screen");
-            string[] screens = Screens(output);
+            string[] screens = Game.Screens(output);
             Assert.Contains("state: Click", screens[0]);
             Assert.Contains("Daneben!", screens[1]);
             Assert.Contains("sound ClickFail", screens[1]);
@@ -50,8 +39,8 @@ namespace Tests
         [Fact]
         public void ASequenceRunsItsEventsOneAfterAnotherToItsEnd()
         {
-            string output = Play("clickon SequenceButton", "frames 5", "click 640 360", "frames 30", "screen", "click 640 360", "frames 30", "screen");
-            string[] screens = Screens(output);
+            string output = Game.Run(Playroom, "clickon SequenceButton", "frames 5", "click 640 360", "frames 30", "screen", "click 640 360", "frames 30", "screen");
+            string[] screens = Game.Screens(output);
             Assert.Contains("state: Click", screens[0]);
             Assert.Contains("picture ClickIcon(Clone)", screens[0]);
             Assert.DoesNotContain("getroffen", screens[0]);
@@ -62,9 +51,9 @@ namespace Tests
         [Fact]
         public void TappingCountsItsTaps()
         {
-            string output = Play("clickon TapButton", "frames 5", "click 640 360", "click", "click", "frames 110", "screen", "frames 200",
+            string output = Game.Run(Playroom, "clickon TapButton", "frames 5", "click 640 360", "click", "click", "frames 110", "screen", "frames 200",
                 "clickon TapButton", "frames 5", "click 640 360", "click", "click", "click", "frames 40", "screen");
-            string[] screens = Screens(output);
+            string[] screens = Game.Screens(output);
             Assert.Contains("Daneben!", screens[0]);
             Assert.Contains("Die ganze Folge getroffen!", screens[1]);
         }
@@ -72,9 +61,9 @@ namespace Tests
         [Fact]
         public void InTouchControlATouchOnTheIconAnswers()
         {
-            string output = Play("key B", "clickon ClickButton", "frames 5", "touch 640 100", "touch 640 100 ended", "frames 5", "screen",
+            string output = Game.Run(Playroom, "key B", "clickon ClickButton", "frames 5", "touch 640 100", "touch 640 100 ended", "frames 5", "screen",
                 "touch 640 360", "touch 640 360 ended", "frames 40", "screen");
-            string[] screens = Screens(output);
+            string[] screens = Game.Screens(output);
             Assert.Contains("changeControl : Touch", output);
             Assert.Contains("state: Click", screens[0]);
             Assert.Contains("Gerade noch rechtzeitig!", screens[1]);
@@ -89,9 +78,9 @@ namespace Tests
         [Fact]
         public void APushEventHeldInItsDirectionReachesItsTarget()
         {
-            string output = Play("add Crate PushObject", "set Crate PushObject.speed 1", "set Crate PushObject.clipPlayedWhenPushed Sounds/Atmos/Push",
+            string output = Game.Run(Playroom, "add Crate PushObject", "set Crate PushObject.speed 1", "set Crate PushObject.clipPlayedWhenPushed Sounds/Atmos/Push",
                 "clickon PushButton", "frames 5", "hold S", "frames 20", "release S", "screen", "hold W", "frames 20", "screen", "frames 60", "release W", "screen");
-            string[] screens = Screens(output);
+            string[] screens = Game.Screens(output);
             Assert.Contains("state: Push", screens[0]);
             Assert.Contains("picture PushIcon: PushUp", screens[0]);
             Assert.Contains("player 1 at (1.5, 0, 6)", screens[0]);
@@ -100,7 +89,6 @@ namespace Tests
             Assert.InRange(CrateFromButton(screens[2]), 0f, 50f);
             Assert.Contains("Die Kiste steht an ihrem Platz.", screens[2]);
             Assert.DoesNotContain("PushIcon", screens[2]);
-            Assert.DoesNotContain("Exception", output);
         }
     }
 }

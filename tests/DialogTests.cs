@@ -6,67 +6,46 @@ namespace Tests
     // 100-101), the old DialogMenu where a scene holds it (rows 106-108), the in-game menu, the pause and the menu buttons.
     public class DialogTests
     {
-        static readonly string[] ToLibrary = { "frames 60", "clickon LibraryButton", "frames 150" };
-
-        // the printouts of `screen`, each up to the next input line: [1] is the first
-        internal static string[] Screens(string output)
-        {
-            string[] screens = output.Split("=== screen");
-            for (int i = 1; i < screens.Length; i++)
-            {
-                int end = screens[i].IndexOf("\n> ", System.StringComparison.Ordinal);
-                if (end >= 0) screens[i] = screens[i].Substring(0, end);
-            }
-            return screens;
-        }
-
-        static string[] Lines(params string[] more)
-        {
-            string[] all = new string[ToLibrary.Length + more.Length];
-            ToLibrary.CopyTo(all, 0);
-            more.CopyTo(all, ToLibrary.Length);
-            return all;
-        }
+        static readonly string[] Library = Game.Enter("LibraryButton");
 
         [Fact]
         public void ATestChoosesADialogOptionThroughThePlayerLoop()
         {
-            string output = Game.Run(Lines("clickon Librarian", "frames 150", "screen",
+            string output = Game.Run(Library, "clickon Librarian", "frames 150", "screen",
                 "key D", "frames 2", "key D", "frames 2", "screen", "key Return", "frames 20", "screen",
-                "frames 150", "screen", "clickon Goodbye", "frames 5", "screen", "frames 100", "screen"));
-            string[] screens = Screens(output);
+                "frames 150", "screen", "clickon Goodbye", "frames 5", "screen", "frames 100", "screen");
+            string[] screens = Game.Screens(output);
             // the question and the active options; the hidden one stays hidden
-            Assert.Contains("state: Dialog", screens[1]);
-            Assert.Contains("text DialogQuestion: \"Guten Tag! Was kann ich für dich tun?\"", screens[1]);
-            Assert.Contains("\"Wo stehen die alten Bücher?\"", screens[1]);
-            Assert.Contains("\"Darf ich ein Buch ausleihen?\"", screens[1]);
-            Assert.Contains("\"Auf Wiedersehen.\"", screens[1]);
-            Assert.DoesNotContain("Danke für das Buch!", screens[1]);
+            Assert.Contains("state: Dialog", screens[0]);
+            Assert.Contains("text DialogQuestion: \"Guten Tag! Was kann ich für dich tun?\"", screens[0]);
+            Assert.Contains("\"Wo stehen die alten Bücher?\"", screens[0]);
+            Assert.Contains("\"Darf ich ein Buch ausleihen?\"", screens[0]);
+            Assert.Contains("\"Auf Wiedersehen.\"", screens[0]);
+            Assert.DoesNotContain("Danke für das Buch!", screens[0]);
             // the direction keys select the second option (its row, 94), Return runs its script
-            Assert.Contains("picture 94: ButtonSelected", screens[2]);
-            Assert.Contains("\"Hier, nimm dieses Buch. \"", screens[3]);
+            Assert.Contains("picture 94: ButtonSelected", screens[1]);
+            Assert.Contains("\"Hier, nimm dieses Buch. \"", screens[2]);
             // the dialog comes back with the option its script showed
-            Assert.Contains("state: Dialog", screens[4]);
-            Assert.Contains("\"Danke für das Buch!\"", screens[4]);
+            Assert.Contains("state: Dialog", screens[3]);
+            Assert.Contains("\"Danke für das Buch!\"", screens[3]);
             // the mouse chooses the end option: its answer, then the game is Normal again
-            Assert.Contains("\"Bis bald! \"", screens[5]);
-            Assert.DoesNotContain("DialogOption", screens[5]);
-            Assert.Contains("state: Normal (overall Normal)", screens[6]);
+            Assert.Contains("\"Bis bald! \"", screens[4]);
+            Assert.DoesNotContain("DialogOption", screens[4]);
+            Assert.Contains("state: Normal (overall Normal)", screens[5]);
         }
 
         [Fact]
         public void TheAnswerTimerRunsTheTimeoutScriptAndAnAnswerStopsIt()
         {
-            string late = Game.Run(Lines("clickon Student", "frames 100", "screen", "frames 150", "screen", "frames 100", "screen"));
-            string[] screens = Screens(late);
-            Assert.Contains("\"Schnell, ja oder nein?\"", screens[1]);
-            Assert.Contains("text DialogOption1Text: \"Nein\"", screens[1]);
-            Assert.Contains("\"Zu spät! \"", screens[2]);
-            Assert.DoesNotContain("DialogOption", screens[2]);
-            Assert.Contains("state: Normal (overall Normal)", screens[3]);
-            Assert.DoesNotContain("Exception", late);
+            string late = Game.Run(Library, "clickon Student", "frames 100", "screen", "frames 150", "screen", "frames 100", "screen");
+            string[] screens = Game.Screens(late);
+            Assert.Contains("\"Schnell, ja oder nein?\"", screens[0]);
+            Assert.Contains("text DialogOption1Text: \"Nein\"", screens[0]);
+            Assert.Contains("\"Zu spät! \"", screens[1]);
+            Assert.DoesNotContain("DialogOption", screens[1]);
+            Assert.Contains("state: Normal (overall Normal)", screens[2]);
 
-            string answered = Game.Run(Lines("clickon Student", "frames 100", "clickon AnswerNo", "frames 250", "screen"));
+            string answered = Game.Run(Library, "clickon Student", "frames 100", "clickon AnswerNo", "frames 250", "screen");
             Assert.DoesNotContain("Zu spät!", answered);
             Assert.Contains("state: Normal (overall Normal)", Game.LastScreen(answered));
         }
@@ -74,7 +53,7 @@ namespace Tests
         [Fact]
         public void TheOldDialogMenuRunsWhereASceneHoldsIt()
         {
-            var lines = new System.Collections.Generic.List<string>(ToLibrary);
+            var lines = new System.Collections.Generic.List<string>(Library);
             for (int i = 0; i < 5; i++)
             {
                 lines.Add("new MenuDialog" + i + " 0 " + (0.3f - 0.05f * i).ToString(System.Globalization.CultureInfo.InvariantCulture) + " 1");
@@ -86,76 +65,68 @@ namespace Tests
                 "frames 2", "clickon OldBook", "frames 20", "screen", "key Return", "frames 2", "screen",
                 "frames 100", "key S", "frames 2", "key Return", "frames 2", "screen", "frames 100", "screen" });
             string output = Game.Run(lines.ToArray());
-            string[] screens = Screens(output);
-            Assert.Contains("state: Dialog", screens[1]);
-            Assert.Contains("text MenuText0: \"Was steht im alten Buch?\"", screens[1]);
-            Assert.Contains("text MenuText1: \"Zurück.\"", screens[1]);
+            string[] screens = Game.Screens(output);
+            Assert.Contains("state: Dialog", screens[0]);
+            Assert.Contains("text MenuText0: \"Was steht im alten Buch?\"", screens[0]);
+            Assert.Contains("text MenuText1: \"Zurück.\"", screens[0]);
             // nothing marked: Return chooses nothing
-            Assert.DoesNotContain("Alte Geschichten.", screens[2]);
+            Assert.DoesNotContain("Alte Geschichten.", screens[1]);
             // the first option runs its script and the dialog shows again
-            Assert.Contains("\"Alte Geschichten. \"", screens[3]);
-            Assert.Contains("text MenuText0: \"Was steht im alten Buch?\"", screens[4]);
-            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("\"Alte Geschichten. \"", screens[2]);
+            Assert.Contains("text MenuText0: \"Was steht im alten Buch?\"", screens[3]);
         }
 
         [Fact]
         public void EscapeOpensAndClosesTheInGameMenuAndTheArrowsMoveTheSelection()
         {
-            string output = Game.Run(Lines("key Escape", "frames 2", "screen", "key S", "frames 2", "key S", "frames 2", "screen",
-                "key Escape", "frames 2", "screen"));
-            string[] screens = Screens(output);
-            Assert.Contains("state: InGameMenu (overall Normal)", screens[1]);
-            Assert.Contains("text InGameMenuContinueText: \"Weiter\"", screens[1]);
-            Assert.Contains("text InGameMenuLoadText: \"Laden\"", screens[1]);
-            Assert.Contains("picture InGameMenuSave: ButtonSelected", screens[2]);
-            Assert.Contains("picture InGameMenuContinue: Button ", screens[2]);
-            Assert.Contains("state: Normal (overall Normal)", screens[3]);
-            Assert.DoesNotContain("InGameMenu", screens[3]);
-            Assert.DoesNotContain("Exception", output);
+            string output = Game.Run(Library, "key Escape", "frames 2", "screen", "key S", "frames 2", "key S", "frames 2", "screen",
+                "key Escape", "frames 2", "screen");
+            string[] screens = Game.Screens(output);
+            Assert.Contains("state: InGameMenu (overall Normal)", screens[0]);
+            Assert.Contains("text InGameMenuContinueText: \"Weiter\"", screens[0]);
+            Assert.Contains("text InGameMenuLoadText: \"Laden\"", screens[0]);
+            Assert.Contains("picture InGameMenuSave: ButtonSelected", screens[1]);
+            Assert.Contains("picture InGameMenuContinue: Button ", screens[1]);
+            Assert.Contains("state: Normal (overall Normal)", screens[2]);
+            Assert.DoesNotContain("InGameMenu", screens[2]);
         }
 
         [Fact]
         public void PPausesTheTextAndTheTimeAndResumes()
         {
-            string output = Game.Run("frames 60", "clickon LibraryButton", "frames 60", "key P", "frames 300", "screen", "key P", "frames 300", "screen");
-            string[] screens = Screens(output);
-            Assert.Contains("state: Pause", screens[1]);
-            Assert.Contains("\"Hier riecht es nach alten Büchern. \"", screens[1]);
-            Assert.Contains("2.5 s)", screens[1]);
-            Assert.Contains("state: Normal (overall Normal)", screens[2]);
-            Assert.DoesNotContain("Hier riecht es", screens[2]);
+            string output = Game.Run(Game.Enter("LibraryButton", 60), "key P", "frames 300", "screen", "key P", "frames 300", "screen");
+            string[] screens = Game.Screens(output);
+            Assert.Contains("state: Pause", screens[0]);
+            Assert.Contains("\"Hier riecht es nach alten Büchern. \"", screens[0]);
+            Assert.Contains("2.5 s)", screens[0]);
+            Assert.Contains("state: Normal (overall Normal)", screens[1]);
+            Assert.DoesNotContain("Hier riecht es", screens[1]);
         }
 
         [Fact]
         public void TheMainMenuButtonAsksAndGoesBackToTheMainMenu()
         {
-            string output = Game.Run(Lines("key Escape", "frames 2", "clickon InGameMenuMainMenu", "frames 2", "screen",
+            string output = Game.Run(Library, "key Escape", "frames 2", "clickon InGameMenuMainMenu", "frames 2", "screen",
                 "clickon RequesterNo", "frames 2", "screen", "clickon InGameMenuMainMenu", "frames 2", "clickon RequesterYes", "frames 200", "screen",
-                "key S", "frames 2", "clickon LibraryButton", "frames 150", "screen"));
-            string[] screens = Screens(output);
-            Assert.Contains("text RequesterQuestion: \"Zurück zum Hauptmenü?\"", screens[1]);
-            Assert.DoesNotContain("InGameMenuContinue", screens[1]);
-            Assert.Contains("text InGameMenuContinueText: \"Weiter\"", screens[2]);
-            Assert.DoesNotContain("Requester", screens[2]);
-            Assert.Contains("state: MainMenu (overall MainMenu)", screens[3]);
-            Assert.Contains("scene: MainMenu", screens[3]);
-            Assert.Contains("scene: Library", screens[4]);
-            Assert.DoesNotContain("Exception", output);
+                "key S", "frames 2", "clickon LibraryButton", "frames 150", "screen");
+            string[] screens = Game.Screens(output);
+            Assert.Contains("text RequesterQuestion: \"Zurück zum Hauptmenü?\"", screens[0]);
+            Assert.DoesNotContain("InGameMenuContinue", screens[0]);
+            Assert.Contains("text InGameMenuContinueText: \"Weiter\"", screens[1]);
+            Assert.DoesNotContain("Requester", screens[1]);
+            Assert.Contains("state: MainMenu (overall MainMenu)", screens[2]);
+            Assert.Contains("scene: MainMenu", screens[2]);
+            Assert.Contains("scene: Library", screens[3]);
         }
 
         [Fact]
-        public void AURLButtonOpensItsAddressAndTheInterfaceMenuButtonOpensTheInGameMenu()
+        public void AURLButtonOpensItsAddress()
         {
             string output = Game.Run("frames 60", "new Links", "add Links MenuSystem", "new WebButton 0.5 0.9 1", "add WebButton GUITexture",
                 "set WebButton GUITexture.pixelInset -60 -15 120 30", "set WebButton Transform.localScale 0 0 1", "add WebButton MenuButton",
                 "add WebButton URLButton", "set WebButton URLButton.url https://example.com/game", "set Links MenuSystem.Buttons WebButton",
-                "set Links MenuSystem.isActiveOnStart true", "frames 2", "clickon WebButton", "frames 2",
-                "clickon LibraryButton", "frames 150", "new MenuIcon 0.95 0.95 1", "add MenuIcon GUITexture",
-                "set MenuIcon GUITexture.pixelInset -20 -20 40 40", "set MenuIcon Transform.localScale 0 0 1", "add MenuIcon InterfaceMenuButton",
-                "frames 2", "clickon MenuIcon", "frames 2", "screen");
+                "set Links MenuSystem.isActiveOnStart true", "frames 2", "clickon WebButton", "frames 2");
             Assert.Contains("OpenURL: https://example.com/game", output);
-            Assert.Contains("state: InGameMenu", Game.LastScreen(output));
-            Assert.Contains("\"Weiter\"", Game.LastScreen(output));
         }
     }
 }

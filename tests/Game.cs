@@ -1,22 +1,34 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.Linq;
+using Xunit;
 
 namespace Tests
 {
     // Runs the host as a player would: a fresh data folder, input lines on standard input, the printout back.
     public static class Game
     {
-        public static string Run(params string[] lines)
+        // the input lines are strings or lists of them
+        public static string Run(params object[] lines)
+        {
+            string output = "";
+            InFolder(data => output = RunIn(data, lines));
+            return output;
+        }
+
+        // a fresh data folder for a test, deleted after it
+        public static void InFolder(Action<string> test)
         {
             string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-            try { return RunIn(data, lines); }
+            try { test(data); }
             finally { if (Directory.Exists(data)) Directory.Delete(data, true); }
         }
 
-        // runs in the given data folder, which stays for the next run
-        public static string RunIn(string data, params string[] lines)
+        // runs in the given data folder, which stays for the next run; no run may print an exception
+        public static string RunIn(string data, params object[] lines)
         {
             ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\" --data \"" + data + "\"")
             {
@@ -28,19 +40,35 @@ namespace Tests
             };
             using (Process host = Process.Start(start))
             {
-                host.StandardInput.Write(string.Join("\n", lines) + "\nquit\n");
+                host.StandardInput.Write(string.Join("\n", lines.SelectMany(l => l as IEnumerable<string> ?? new[] { (string)l })) + "\nquit\n");
                 host.StandardInput.Close();
                 string output = host.StandardOutput.ReadToEnd();
                 host.WaitForExit();
+                Assert.DoesNotContain("Exception", output);
                 return output;
             }
+        }
+
+        // from the main menu into a room: its button, then the frames its entry takes
+        public static string[] Enter(string button, int frames = 150)
+        {
+            return new[] { "frames 60", "clickon " + button, "frames " + frames };
+        }
+
+        // each `screen` printout of a run (0 is the first), up to the next input line
+        public static string[] Screens(string output)
+        {
+            return output.Replace("\r", "").Split("=== screen").Skip(1).Select(s =>
+            {
+                int end = s.IndexOf("\n> ", StringComparison.Ordinal);
+                return end < 0 ? s : s.Substring(0, end + 1);
+            }).ToArray();
         }
 
         // the last `screen` printout of a run
         public static string LastScreen(string output)
         {
-            int at = output.LastIndexOf("=== screen", StringComparison.Ordinal);
-            return at < 0 ? "" : output.Substring(at);
+            return Screens(output)[^1];
         }
 
         // the screen point of an object in a screen: its object line (after the character lines), highlighted or not

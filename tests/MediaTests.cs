@@ -6,45 +6,29 @@ namespace Tests
     // Sound and video in the Cinema (screenplay rows 120-129): each button row runs one form of the commands.
     public class MediaTests
     {
-        static readonly string[] Cinema = { "frames 60", "clickon CinemaButton", "frames 150" };
-
-        static string[] In(params string[] lines)
-        {
-            string[] all = new string[Cinema.Length + lines.Length];
-            Cinema.CopyTo(all, 0);
-            lines.CopyTo(all, Cinema.Length);
-            return all;
-        }
-
-        // the printout of the n-th `screen` of a run (0 is the first), up to the next input line
-        static string Screen(string output, int n)
-        {
-            string[] screens = output.Split("=== screen");
-            if (n + 1 >= screens.Length) return "";
-            int end = screens[n + 1].IndexOf("\n> ");
-            return end < 0 ? screens[n + 1] : screens[n + 1].Substring(0, end + 1);
-        }
+        static readonly string[] Cinema = Game.Enter("CinemaButton");
 
         [Fact]
         public void AVideoPlaysThroughThePlayerLoopAndTheScriptGoesOnAfterIt()
         {
-            string output = Game.Run(In("clickon Projector", "frames 20", "screen", "frames 160", "screen"));
-            string playing = Screen(output, 0), after = Screen(output, 1);
+            string output = Game.Run(Cinema, "clickon Projector", "frames 20", "screen", "frames 160", "screen");
+            string[] screens = Game.Screens(output);
+            string playing = screens[0], after = screens[1];
             Assert.Contains("video Videos/Sample.mp4 on VidPlane0", playing);
             Assert.Contains("state: Cutscene", playing);
             Assert.DoesNotContain("Der Film ist zu Ende.", playing);
             Assert.Contains("FinishedPlaying", output);
             Assert.DoesNotContain("video ", after);
             Assert.Contains("Der Film ist zu Ende.", after);
-            Assert.DoesNotContain("Exception", output);
         }
 
         [Fact]
         public void MusicSoundsAndAtmosPlayUntilTheyFinishOrAreStopped()
         {
-            string output = Game.Run(In("clickon Jukebox", "frames 5", "screen", "frames 50", "clickon Jukebox", "frames 5", "screen",
-                "clickon Silence", "frames 60", "screen"));
-            string started = Screen(output, 0), later = Screen(output, 1), stopped = Screen(output, 2);
+            string output = Game.Run(Cinema, "clickon Jukebox", "frames 5", "screen", "frames 50", "clickon Jukebox", "frames 5", "screen",
+                "clickon Silence", "frames 60", "screen");
+            string[] screens = Game.Screens(output);
+            string started = screens[0], later = screens[1], stopped = screens[2];
             // the room's music fades out while the new one starts on the other source
             Assert.Contains("sound Foyer on SoundObject (loop) volume 0.", started);
             Assert.Contains("sound Cinema on SoundObject (loop) volume 1", started);
@@ -57,58 +41,58 @@ namespace Tests
             Assert.Single(later.Split('\n'), l => l.StartsWith("sound Hum"));
             Assert.Single(later.Split('\n'), l => l.StartsWith("sound Rain"));
             Assert.DoesNotContain("sound ", stopped);
-            Assert.DoesNotContain("Exception", output);
         }
 
         [Fact]
         public void TheHandBackFormResumesTheScriptWhileTheVideoRunsAndStopVideoEndsANonBlockingOne()
         {
-            string output = Game.Run(In("clickon Trailer", "frames 70", "screen", "frames 150",
-                "clickon Preview", "frames 25", "screen", "frames 50", "screen"));
-            string handedBack = Screen(output, 0);
+            string output = Game.Run(Cinema, "clickon Trailer", "frames 70", "screen", "frames 150",
+                "clickon Preview", "frames 25", "screen", "frames 50", "screen");
+            string[] screens = Game.Screens(output);
+            string handedBack = screens[0];
             Assert.Contains("video Videos/Sample.mp4", handedBack);
             Assert.Contains("Der Trailer läuft noch", handedBack);
             // the non-blocking video plays while the script waits a second, then stopVideo ends it
-            Assert.Contains("video Videos/Sample.mp4", Screen(output, 1));
-            Assert.DoesNotContain("video ", Screen(output, 2));
-            Assert.Contains("Die Vorschau ist angehalten.", Screen(output, 2));
-            Assert.Contains("state: Cutscene (overall Normal)", Screen(output, 2));
-            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("video Videos/Sample.mp4", screens[1]);
+            Assert.DoesNotContain("video ", screens[2]);
+            Assert.Contains("Die Vorschau ist angehalten.", screens[2]);
+            Assert.Contains("state: Cutscene (overall Normal)", screens[2]);
         }
 
         [Fact]
         public void EscSkipsAVideoAndAStillPictureToTheEndOfTheirCutscene()
         {
-            string output = Game.Run(In("clickon Projector", "frames 20", "key Escape", "frames 60", "screen",
-                "clickon Slide", "frames 20", "screen", "key Escape", "frames 60", "screen", "frames 100", "screen"));
-            string skipped = Screen(output, 0);
+            string output = Game.Run(Cinema, "clickon Projector", "frames 20", "key Escape", "frames 60", "screen",
+                "clickon Slide", "frames 20", "screen", "key Escape", "frames 60", "screen", "frames 100", "screen");
+            string[] screens = Game.Screens(output);
+            string skipped = screens[0];
             Assert.DoesNotContain("video ", skipped);
             Assert.Contains("state: Normal (overall Normal)", skipped);
-            Assert.Contains("video still Slide on VidPlane1", Screen(output, 1));
-            Assert.DoesNotContain("video ", Screen(output, 2));
-            Assert.Contains("state: Normal (overall Normal)", Screen(output, 3));
+            Assert.Contains("video still Slide on VidPlane1", screens[1]);
+            Assert.DoesNotContain("video ", screens[2]);
+            Assert.Contains("state: Normal (overall Normal)", screens[3]);
             Assert.DoesNotContain("Der Film ist zu Ende.", output);
             Assert.DoesNotContain("Das Dia ist vorbei.", output);
-            Assert.DoesNotContain("Exception", output);
         }
 
         [Fact]
         public void AStillPictureShowsForItsTimeAndTheScriptGoesOn()
         {
-            string output = Game.Run(In("clickon Slide", "frames 20", "screen", "frames 150", "screen"));
-            Assert.Contains("video still Slide on VidPlane0", Screen(output, 0));
-            Assert.DoesNotContain("video ", Screen(output, 1));
-            Assert.Contains("Das Dia ist vorbei.", Screen(output, 1));
-            Assert.DoesNotContain("Exception", output);
+            string output = Game.Run(Cinema, "clickon Slide", "frames 20", "screen", "frames 150", "screen");
+            string[] screens = Game.Screens(output);
+            Assert.Contains("video still Slide on VidPlane0", screens[0]);
+            Assert.DoesNotContain("video ", screens[1]);
+            Assert.Contains("Das Dia ist vorbei.", screens[1]);
         }
 
         [Fact]
         public void ThePauseMenuHoldsTheVideoAndTheSoundsContinueAndSkipGoOn()
         {
-            string output = Game.Run(In("clickon Jukebox", "frames 60", "clickon Projector", "frames 20", "key P", "frames 5", "screen",
+            string output = Game.Run(Cinema, "clickon Jukebox", "frames 60", "clickon Projector", "frames 20", "key P", "frames 5", "screen",
                 "clickon Continue", "frames 5", "screen", "frames 200",
-                "clickon Projector", "frames 20", "key P", "frames 5", "clickon Skip", "frames 60", "screen"));
-            string paused = Screen(output, 0), continued = Screen(output, 1), skipped = Screen(output, 2);
+                "clickon Projector", "frames 20", "key P", "frames 5", "clickon Skip", "frames 60", "screen");
+            string[] screens = Game.Screens(output);
+            string paused = screens[0], continued = screens[1], skipped = screens[2];
             Assert.Contains("state: InGameMenu", paused);
             Assert.Contains("video Videos/Sample.mp4 on VidPlane0 (paused)", paused);
             Assert.Contains("picture Continue: Continue", paused);
@@ -120,48 +104,46 @@ namespace Tests
             Assert.Contains("sound Rain on SoundObject (loop)", continued);
             Assert.DoesNotContain("video ", skipped);
             Assert.Contains("state: Normal (overall Normal)", skipped);
-            Assert.DoesNotContain("Exception", output);
         }
 
         [Fact]
         public void SpeechPlaysWithItsSubtitleAndEscSkipsBoth()
         {
             // the director in the studio behind the cinema
-            string output = Game.Run(In("clickon StudioDoor", "frames 150", "clickon Director", "frames 5", "screen", "key Escape", "frames 60", "screen"));
-            string speaking = Screen(output, 0);
+            string output = Game.Run(Cinema, "clickon StudioDoor", "frames 150", "clickon Director", "frames 5", "screen", "key Escape", "frames 60", "screen");
+            string[] screens = Game.Screens(output);
+            string speaking = screens[0];
             Assert.Contains("Ruhe bitte, wir drehen!", speaking);
             Assert.Contains("sound Quiet on SoundObject volume 1", speaking);
-            Assert.DoesNotContain("Quiet", Screen(output, 1));
-            Assert.DoesNotContain("Ruhe bitte", Screen(output, 1));
-            Assert.DoesNotContain("Exception", output);
+            Assert.DoesNotContain("Quiet", screens[1]);
+            Assert.DoesNotContain("Ruhe bitte", screens[1]);
         }
 
         [Fact]
         public void TheImageSequencePlayerPlaysWhereTheSceneHoldsIt()
         {
-            string output = Game.Run(In("new ReelCam", "add ReelCam Camera", "add ReelCam VideoTexture_FullScreen",
+            string output = Game.Run(Cinema, "new ReelCam", "add ReelCam Camera", "add ReelCam VideoTexture_FullScreen",
                 "add ReelMachine VideoManager", "set ReelMachine VideoManager.cam ReelCam",
-                "clickon Reel", "frames 5", "screen", "frames 100", "screen"));
-            Assert.Contains("video Reel (frames) on ReelCam", Screen(output, 0));
-            Assert.DoesNotContain("video ", Screen(output, 1));
-            Assert.Contains("Die alte Filmrolle ist abgelaufen.", Screen(output, 1));
-            Assert.DoesNotContain("Exception", output);
+                "clickon Reel", "frames 5", "screen", "frames 100", "screen");
+            string[] screens = Game.Screens(output);
+            Assert.Contains("video Reel (frames) on ReelCam", screens[0]);
+            Assert.DoesNotContain("video ", screens[1]);
+            Assert.Contains("Die alte Filmrolle ist abgelaufen.", screens[1]);
         }
 
         [Fact]
         public void TheVolumesComeFromTheOptions()
         {
-            string data = Path.Combine(Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N"));
-            try
+            Game.InFolder(data =>
             {
                 Game.RunIn(data, "frames 5");
                 string options = Path.Combine(data, "SampleGame", "Options.txt");
                 File.WriteAllText(options, File.ReadAllText(options).Replace("OverallMusic?1", "OverallMusic?0.5").Replace("OverallSound?1", "OverallSound?0.4"));
-                string output = Game.RunIn(data, In("clickon Jukebox", "frames 60", "screen"));
-                Assert.Contains("sound Cinema on SoundObject (loop) volume 0.5", Screen(output, 0));
-                Assert.Contains("sound Rain on SoundObject (loop) volume 0.4", Screen(output, 0));
-            }
-            finally { if (Directory.Exists(data)) Directory.Delete(data, true); }
+                string output = Game.RunIn(data, Cinema, "clickon Jukebox", "frames 60", "screen");
+                string[] screens = Game.Screens(output);
+                Assert.Contains("sound Cinema on SoundObject (loop) volume 0.5", screens[0]);
+                Assert.Contains("sound Rain on SoundObject (loop) volume 0.4", screens[0]);
+            });
         }
     }
 }

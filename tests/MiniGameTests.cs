@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -9,19 +8,8 @@ namespace Tests
     // Workbench; the components a scene would hold are put on its placeholders with the host's new/add/set lines
     public class MiniGameTests
     {
-        static readonly string[] Toybox = { "frames 60", "clickon PlayroomButton", "frames 150", "clickon ToyboxButton", "frames 150" };
-        static readonly string[] Workbench = { "frames 60", "clickon PlayroomButton", "frames 150", "clickon WorkbenchButton", "frames 150" };
-
-        static string Play(string[] room, params string[] lines)
-        {
-            return Game.Run(room.Concat(lines).ToArray());
-        }
-
-        // the screens of a run, in order, each up to the next input line
-        static string[] Screens(string output)
-        {
-            return output.Split("=== screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
-        }
+        static readonly string[] Toybox = Game.Enter("PlayroomButton").Append("clickon ToyboxButton").Append("frames 150").ToArray();
+        static readonly string[] Workbench = Game.Enter("PlayroomButton").Append("clickon WorkbenchButton").Append("frames 150").ToArray();
 
         // two lamps: switching the first one on switches the second one off
         static readonly string[] Lamps =
@@ -39,22 +27,21 @@ namespace Tests
         [Fact]
         public void AMiniGameIsPlayedToSuccessThroughThePlayerLoop()
         {
-            string output = Play(Toybox, Lamps.Concat(new[] { "clickon CrossButton", "frames 5", "screen",
-                "clickon Lamp1", "frames 5", "clickon Lamp2", "frames 30", "screen" }).ToArray());
-            string[] screens = Screens(output);
+            string output = Game.Run(Toybox, Lamps, "clickon CrossButton", "frames 5", "screen",
+                "clickon Lamp1", "frames 5", "clickon Lamp2", "frames 30", "screen");
+            string[] screens = Game.Screens(output);
             Assert.Contains("state: MiniGame", screens[0]);
             Assert.Contains("Alle Lampen brennen!", screens[1]);
             Assert.Contains("overall Normal", screens[1]);
-            Assert.DoesNotContain("Exception", output);
         }
 
         [Fact]
         public void AToggleThatLeavesALampWrongSolvesNothingAndTheAbortInputLeavesTheGame()
         {
             // the abort input is direct control's: the Action button switches to the gamepad, its Look button aborts
-            string output = Play(Toybox, Lamps.Concat(new[] { "clickon CrossButton", "frames 5",
-                "clickon Lamp2", "frames 5", "clickon Lamp1", "frames 30", "screen", "button Action", "button Look", "frames 5", "screen" }).ToArray());
-            string[] screens = Screens(output);
+            string output = Game.Run(Toybox, Lamps, "clickon CrossButton", "frames 5",
+                "clickon Lamp2", "frames 5", "clickon Lamp1", "frames 30", "screen", "button Action", "button Look", "frames 5", "screen");
+            string[] screens = Game.Screens(output);
             Assert.Contains("state: MiniGame", screens[0]);
             Assert.Contains("state: Normal (overall Normal)", screens[1]);
             Assert.DoesNotContain("Alle Lampen brennen!", output);
@@ -64,12 +51,12 @@ namespace Tests
         public void TheControllerPanelRunsItsConfirmScriptAndIsLeftByItsAbortInput()
         {
             // a controller game (direct control only): after the click on its button the Action button switches to the gamepad
-            string output = Play(Toybox, "new PanelScreen 0.5 0.5 0", "add PanelScreen GUITexture", "set PanelScreen GUITexture.texture Images/Minigames/Panel",
+            string output = Game.Run(Toybox, "new PanelScreen 0.5 0.5 0", "add PanelScreen GUITexture", "set PanelScreen GUITexture.texture Images/Minigames/Panel",
                 "set PanelScreen GameObject.active false", "add PanelGame SimpleControllerMiniGame", "set PanelGame SimpleControllerMiniGame.display PanelScreen",
                 "set PanelGame SimpleControllerMiniGame.abortInput true", "screen",
                 "clickon PanelButton", "button Action", "frames 10", "screen", "button Action", "frames 10", "screen", "frames 200",
                 "clickon PanelButton", "button Action", "frames 10", "button Look", "frames 10", "screen");
-            string[] screens = Screens(output);
+            string[] screens = Game.Screens(output);
             Assert.DoesNotContain("PanelScreen", screens[0]);
             Assert.Contains("state: MiniGame", screens[1]);
             Assert.Contains("picture PanelScreen: Panel", screens[1]);
@@ -82,12 +69,12 @@ namespace Tests
         [Fact]
         public void TheLedgeMovesThePlayerAlongItsAxisUpToItsStopCollider()
         {
-            string output = Play(Toybox, "new SlideDummy 0 0 6", "new SlideStop 1.5 0 6", "add SlideStop BoxCollider",
+            string output = Game.Run(Toybox, "new SlideDummy 0 0 6", "new SlideStop 1.5 0 6", "add SlideStop BoxCollider",
                 "add SlideGame DirectConstraintMovement", "set SlideGame DirectConstraintMovement.dummy SlideDummy",
                 "set SlideGame DirectConstraintMovement.inputRight true", "set SlideGame DirectConstraintMovement.stopCollider SlideStop",
                 "set SlideGame DirectConstraintMovement.moveSound Sounds/Atmos/Push",
                 "clickon SlideButton", "frames 5", "hold D", "frames 50", "screen", "frames 150", "screen", "release D", "clickon SlideButton", "frames 20", "screen");
-            string[] screens = Screens(output);
+            string[] screens = Game.Screens(output);
             Assert.Contains("state: MiniGame", screens[0]);
             Assert.Contains("player 1 at (0.51, 0, 6)", screens[0]);
             Assert.Contains("sound Push on SoundObject (loop)", screens[0]);
@@ -106,22 +93,20 @@ namespace Tests
         [Fact]
         public void TheWipedPictureIsSavedInTheDataFolderAndLoadedBack()
         {
-            string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-            try
+            Game.InFolder(data =>
             {
-                string output = Game.RunIn(data, Toybox.Concat(Picture).Concat(new[] { "clickon WipeButton", "frames 5",
+                string output = Game.RunIn(data, Toybox, Picture, "clickon WipeButton", "frames 5",
                     "drag 490 388 790 388 20", "drag 490 466 790 466 20", "frames 5", "screen",
                     "clickon PlayroomDoor", "frames 150", "clickon ToyboxButton", "frames 150", "clickon WipeButton", "frames 5",
-                    "drag 490 544 790 544 20", "drag 490 622 790 622 20", "frames 5", "screen" }).ToArray());
-                string[] screens = Screens(output);
+                    "drag 490 544 790 544 20", "drag 490 622 790 622 20", "frames 5", "screen");
+                string[] screens = Game.Screens(output);
                 Assert.DoesNotContain("sauber", screens[0]);
                 Assert.Contains("Das Bild ist wieder sauber.", screens[1]);
                 Assert.True(File.Exists(Path.Combine(data, "SampleGame", "SaveGames", "Temp", "Picture.my")));
-            }
-            finally { if (Directory.Exists(data)) Directory.Delete(data, true); }
+            });
             // the last two strokes alone do not clean a fresh picture
-            string fresh = Play(Toybox, Picture.Concat(new[] { "clickon WipeButton", "frames 5",
-                "drag 490 544 790 544 20", "drag 490 622 790 622 20", "frames 5", "screen" }).ToArray());
+            string fresh = Game.Run(Toybox, Picture, "clickon WipeButton", "frames 5",
+                "drag 490 544 790 544 20", "drag 490 622 790 622 20", "frames 5", "screen");
             Assert.DoesNotContain("sauber", fresh);
         }
 
@@ -141,26 +126,12 @@ namespace Tests
         public void TheMorseGameFromItsTextAssetIsWonInRhythmAndLostWithout()
         {
             // the text asset "0,1" ends with a newline: a dot and a dash reach the press line after about 2 s and 2.3 s
-            string output = Play(Toybox, Morse.Concat(new[] { "clickon HeroButton", "frames 95", "hold 1", "frames 4", "release 1",
-                "frames 10", "hold 1", "frames 12", "release 1", "frames 20", "screen" }).ToArray());
-            Assert.Contains("Geschafft!", Screens(output)[0]);
+            string output = Game.Run(Toybox, Morse, "clickon HeroButton", "frames 95", "hold 1", "frames 4", "release 1",
+                "frames 10", "hold 1", "frames 12", "release 1", "frames 20", "screen");
+            Assert.Contains("Geschafft!", Game.Screens(output)[0]);
             Assert.Contains("Gewonnen mit 2 Treffern und 0 Fehlern", output);
-            string lost = Play(Toybox, Morse.Concat(new[] { "clickon HeroButton", "frames 140", "screen" }).ToArray());
-            Assert.Contains("Daneben!", Screens(lost)[0]);
-        }
-
-        [Fact]
-        public void TheCrowFliesToItsPlace()
-        {
-            string output = Play(Toybox, "new Perch0 4.5 1 12", "new Perch1 -3 3 12", "add Crow Animator", "add Crow CrowExecution",
-                "set Crow CrowExecution.crow Crow", "set Crow CrowExecution.places Perch0,Perch1", "set Crow CrowExecution.distanceToStop 0.05",
-                "screen", "clickon Crow", "frames 150", "screen");
-            string[] screens = Screens(output);
-            float[] before = Game.Point(screens[0], "Crow"), after = Game.Point(screens[1], "Crow");
-            Assert.InRange(before[0], 1000f, 1100f);
-            // Perch1 is seen at (328, 506)
-            Assert.InRange(after[0], 318f, 338f);
-            Assert.InRange(after[1], 496f, 516f);
+            string lost = Game.Run(Toybox, Morse, "clickon HeroButton", "frames 140", "screen");
+            Assert.Contains("Daneben!", Game.Screens(lost)[0]);
         }
 
         static readonly string[] KnobAndRail =
@@ -176,10 +147,10 @@ namespace Tests
         [Fact]
         public void ADioDraggedPastItsValueRunsItsScriptAndKeepsItsValueWhenTheSceneIsLoadedAgain()
         {
-            string output = Play(Workbench, KnobAndRail.Concat(new[] { "clickon CloseUpButton", "frames 5", "mouseon Knob", "frames 2", "screen",
+            string output = Game.Run(Workbench, KnobAndRail, "clickon CloseUpButton", "frames 5", "mouseon Knob", "frames 2", "screen",
                 "mouse 640 650", "frames 2", "screen", "drag 172 297 422 297 25", "frames 5", "screen", "frames 100", "click 640 650", "frames 5",
-                "clickon WorkbenchDoor", "frames 150", "clickon WorkbenchButton", "frames 150", "screen" }).ToArray());
-            string[] screens = Screens(output);
+                "clickon WorkbenchDoor", "frames 150", "clickon WorkbenchButton", "frames 150", "screen");
+            string[] screens = Game.Screens(output);
             // the cursor highlights the knob, and the highlight goes with the cursor
             Assert.Contains("Knob (highlighted) at (172.35, 297.65)", screens[0]);
             Assert.Contains("object 201 Knob at (172.35, 297.65)", screens[1]);
@@ -191,7 +162,6 @@ namespace Tests
             // loaded again, both stand at their kept values (whole units): the knob two right of its place, the rail one
             Assert.Contains("object 201 Knob at (380.19, 297.65)", screens[3]);
             Assert.Contains("object 202 Rail at (432.15, 297.65)", screens[3]);
-            Assert.DoesNotContain("Exception", output);
         }
 
         [Fact]
@@ -210,10 +180,10 @@ namespace Tests
                 "add Radio frequencyConnect", "set Radio frequencyConnect.button01 Dial1", "set Radio frequencyConnect.button02 Dial2",
                 "set Radio frequencyConnect.button03 Dial3", "set Radio frequencyConnect.gameScript Radio" }).ToArray();
             // a quarter turn on the first dial, a sixth on the second; the third snaps to 45 and then to 135 (frequency 1)
-            string output = Play(Workbench, setup.Concat(new[] { "clickon CloseUpButton", "frames 5",
+            string output = Game.Run(Workbench, setup, "clickon CloseUpButton", "frames 5",
                 "drag 841 252 841 342 40", "frames 5", "drag 997 271 997 323 40", "frames 5", "drag 1153 252 1153 342 40", "frames 5", "screen",
-                "drag 1153 252 1153 342 40", "frames 20", "screen" }).ToArray());
-            string[] screens = Screens(output);
+                "drag 1153 252 1153 342 40", "frames 20", "screen");
+            string[] screens = Game.Screens(output);
             Assert.DoesNotContain("Sender", screens[0]);
             Assert.Contains("Result:45", output);
             Assert.Contains("Result:135", output);
@@ -223,27 +193,27 @@ namespace Tests
         [Fact]
         public void ThePlayerWalkingIntoATriggerStartsItsAction()
         {
-            string trap = Play(Workbench, "set Trap Transform.position 0 1 6.8", "set Trap BoxCollider.size 2 2 0.5", "add Trap DirectMovementTrigger",
+            string trap = Game.Run(Workbench, "set Trap Transform.position 0 1 6.8", "set Trap BoxCollider.size 2 2 0.5", "add Trap DirectMovementTrigger",
                 "frames 2", "screen", "hold W", "frames 45", "release W", "frames 5", "screen");
-            string[] screens = Screens(trap);
+            string[] screens = Game.Screens(trap);
             Assert.Contains("object 199 Trap", screens[0]);
             Assert.Contains("Es klickt.", screens[1]);
             Assert.DoesNotContain("Trap", screens[1]);
 
-            string balance = Play(Workbench, "set Beam Transform.position 0 0.5 9", "new BalanceCam 0 2 4", "new BalanceZone 0 1 6.8",
+            string balance = Game.Run(Workbench, "set Beam Transform.position 0 0.5 9", "new BalanceCam 0 2 4", "new BalanceZone 0 1 6.8",
                 "add BalanceZone BoxCollider", "set BalanceZone BoxCollider.size 2 2 0.5", "set BalanceZone BoxCollider.isTrigger true",
                 "add BalanceZone BalanceTrigger", "set BalanceZone BalanceTrigger.BalanceObj Beam", "set BalanceZone BalanceTrigger.CameraHandler BalanceCam",
                 "hold W", "frames 45", "release W", "frames 5", "screen");
-            Assert.Contains("state: Balance (overall Balance)", Screens(balance)[0]);
+            Assert.Contains("state: Balance (overall Balance)", Game.Screens(balance)[0]);
 
-            string alarm = Play(Workbench, "set Guard Transform.position 3 0 9", "new GuardRoot 3 0 9", "set GuardRoot Transform.parent Guard",
+            string alarm = Game.Run(Workbench, "set Guard Transform.position 3 0 9", "new GuardRoot 3 0 9", "set GuardRoot Transform.parent Guard",
                 "add Guard NavMeshAgent", "add Guard Animator", "add Guard CharacterController", "add Guard WalkingBehavior", "add Guard InteractionBehavior",
                 "add Guard GesticBehavior", "add Guard FacialBehavior", "add Guard CharacterBehavior_v2", "set Guard CharacterBehavior_v2.skeletonRoot GuardRoot",
                 "set Guard CharacterBehavior_v2.walkingBeh Guard", "set Guard CharacterBehavior_v2.interactBeh Guard", "set Guard CharacterBehavior_v2.gesticBeh Guard",
                 "set Guard CharacterBehavior_v2.facialBeh Guard", "new AlarmPoint", "new Alarm 0 1 6.8", "add Alarm BoxCollider", "set Alarm BoxCollider.size 2 2 0.5",
                 "add Alarm DistractionTrigger", "set Alarm DistractionTrigger.influencedCharacters Guard", "set Alarm DistractionTrigger.wayPointToCreate AlarmPoint",
                 "frames 30", "screen", "hold W", "frames 45", "release W", "frames 30", "screen");
-            screens = Screens(alarm);
+            screens = Game.Screens(alarm);
             // the guard, sent to where the player stepped in, walks towards the camera
             Assert.Contains("object 209 Guard at (1263.54, 27.45)", screens[0]);
             Assert.True(Game.Point(screens[1], "Guard")[1] < 0f);
@@ -252,7 +222,7 @@ namespace Tests
         [Fact]
         public void TheFerryBoardsMovesToTheTargetAndWins()
         {
-            string output = Play(Workbench, "new Ferry -2 0 10", "new Dock 4 0 10", "new Target 3 0 10", "add Target BoxCollider",
+            string output = Game.Run(Workbench, "new Ferry -2 0 10", "new Dock 4 0 10", "new Target 3 0 10", "add Target BoxCollider",
                 "new ArrowForward -3.5 2 16", "new ArrowBack -2.5 2 16", "new ArrowLeft -1.5 2 16", "new ArrowRight -0.5 2 16",
                 "add ArrowForward BoxCollider", "add ArrowBack BoxCollider", "add ArrowLeft BoxCollider", "add ArrowRight BoxCollider",
                 "add ArrowForward MeshRenderer", "add ArrowBack MeshRenderer", "add ArrowLeft MeshRenderer", "add ArrowRight MeshRenderer",
@@ -262,7 +232,7 @@ namespace Tests
                 // a click in point-and-click also walks the player: each click comes in direct control, which the click leaves again
                 "button Action", "click 70 670", "frames 60", "screen", "button Action", "click 70 610", "frames 2", "button Action", "clickon ArrowRight",
                 "frames 60", "screen", "button Action", "click 70 640", "frames 2", "screen");
-            string[] screens = Screens(output);
+            string[] screens = Game.Screens(output);
             Assert.Contains("gui Box: \"Pokemon Test\"", screens[0]);
             Assert.Contains("gui Button: \"Start\"", screens[0]);
             // boarded: the player stands on the ferry

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using Xunit;
 
@@ -8,20 +7,9 @@ namespace Tests
     // MenuOptionSelection and MenuOptionBar, the ChangeLocaButton), Options.txt in the data folder, a restart.
     public class OptionsTests
     {
-        static readonly string[] ToOptions = { "frames 60", "clickon LibraryButton", "frames 150", "key Escape", "frames 2", "clickon InGameMenuOptions", "frames 2" };
+        static readonly string[] OptionsMenu = { "key Escape", "frames 2", "clickon InGameMenuOptions", "frames 2" };
+        static readonly string[] Library = Game.Enter("LibraryButton");
         static readonly string[] BackToGame = { "key Escape", "frames 2", "key Escape", "frames 2" };
-
-        static string[] Join(params string[][] parts)
-        {
-            var all = new System.Collections.Generic.List<string>();
-            foreach (string[] part in parts) all.AddRange(part);
-            return all.ToArray();
-        }
-
-        static string Folder()
-        {
-            return Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-        }
 
         // the main menu scene holds a ChangeLocaButton for the text language, as the editor would put it there
         static readonly string[] LanguageButton = { "new LanguageButton 0.9 0.1 1", "add LanguageButton GUITexture",
@@ -34,80 +22,74 @@ namespace Tests
         [Fact]
         public void ATestChangesTheLanguageThroughTheGamesOwnCode()
         {
-            string data = Folder();
-            try
+            Game.InFolder(data =>
             {
-                string output = Game.RunIn(data, Join(new[] { "frames 60" }, LanguageButton, new[] { "screen", "clickon LanguageButton", "frames 2", "screen" },
-                    ToOptions.AsSpan(1).ToArray(), new[] { "screen" }, BackToGame, new[] { "clickon Librarian", "frames 20", "screen" }));
-                string[] screens = DialogTests.Screens(output);
-                Assert.Contains("text LanguageText: \"German\"", screens[1]);
+                string output = Game.RunIn(data, "frames 60", LanguageButton, "screen", "clickon LanguageButton", "frames 2", "screen",
+                    "clickon LibraryButton", "frames 150", OptionsMenu, "screen", BackToGame, "clickon Librarian", "frames 20", "screen");
+                string[] screens = Game.Screens(output);
+                Assert.Contains("text LanguageText: \"German\"", screens[0]);
                 // the button sets the text language and saves it; the other contents follow the language option
-                Assert.Contains("text LanguageText: \"English\"", screens[2]);
-                Assert.Contains("text OptionLanguageText: \"Language\"", screens[3]);
-                Assert.Contains("text OptionLanguageValue: \"English\"", screens[3]);
-                Assert.Contains("\"Good day! What can I do for you? \"", screens[4]);
+                Assert.Contains("text LanguageText: \"English\"", screens[1]);
+                Assert.Contains("text OptionLanguageText: \"Language\"", screens[2]);
+                Assert.Contains("text OptionLanguageValue: \"English\"", screens[2]);
+                Assert.Contains("\"Good day! What can I do for you? \"", screens[3]);
                 string[] options = File.ReadAllLines(Path.Combine(data, "SampleGame", "Options.txt"));
                 Assert.Contains("Language?1", options[0]);
                 Assert.Equal(new[] { "text,en", "graphic,en", "speech,en" }, options[1].Split('$'));
 
                 // after a restart the game is English from the main menu on
                 string restarted = Game.RunIn(data, "frames 60", "screen", "clickon LibraryButton", "frames 120", "screen", "key Escape", "frames 2", "screen");
-                screens = DialogTests.Screens(restarted);
-                Assert.Contains("\"Welcome to the main menu. \"", screens[1]);
-                Assert.Contains("\"It smells of old books here. \"", screens[2]);
-                Assert.Contains("text InGameMenuContinueText: \"Continue\"", screens[3]);
-            }
-            finally { if (Directory.Exists(data)) Directory.Delete(data, true); }
+                screens = Game.Screens(restarted);
+                Assert.Contains("\"Welcome to the main menu. \"", screens[0]);
+                Assert.Contains("\"It smells of old books here. \"", screens[1]);
+                Assert.Contains("text InGameMenuContinueText: \"Continue\"", screens[2]);
+            });
         }
 
         [Fact]
         public void TheLanguageOptionSwitchesEveryContentAndBack()
         {
-            string data = Folder();
-            try
+            Game.InFolder(data =>
             {
-                string output = Game.RunIn(data, Join(ToOptions, new[] { "key S", "frames 2", "key D", "frames 2", "screen", "key A", "frames 2", "screen" }));
-                string[] screens = DialogTests.Screens(output);
-                Assert.Contains("text OptionLanguageValue: \"English\"", screens[1]);
-                Assert.Contains("text OptionSubtitlesText: \"Subtitles\"", screens[1]);
-                Assert.Contains("text OptionLanguageValue: \"Deutsch\"", screens[2]);
-                Assert.Contains("text OptionSubtitlesText: \"Untertitel\"", screens[2]);
+                string output = Game.RunIn(data, Library, OptionsMenu, "key S", "frames 2", "key D", "frames 2", "screen", "key A", "frames 2", "screen");
+                string[] screens = Game.Screens(output);
+                Assert.Contains("text OptionLanguageValue: \"English\"", screens[0]);
+                Assert.Contains("text OptionSubtitlesText: \"Subtitles\"", screens[0]);
+                Assert.Contains("text OptionLanguageValue: \"Deutsch\"", screens[1]);
+                Assert.Contains("text OptionSubtitlesText: \"Untertitel\"", screens[1]);
                 string[] options = File.ReadAllLines(Path.Combine(data, "SampleGame", "Options.txt"));
                 Assert.Contains("Language?0", options[0]);
                 Assert.Equal(new[] { "text,ge", "graphic,ge", "speech,ge" }, options[1].Split('$'));
-            }
-            finally { if (Directory.Exists(data)) Directory.Delete(data, true); }
+            });
         }
 
         [Fact]
         public void SubtitlesTurnedOffHideTheNextSubtitle()
         {
-            string output = Game.Run(Join(ToOptions, new[] { "key S", "frames 2", "key S", "frames 2", "key A", "frames 2", "screen" }, BackToGame,
-                new[] { "clickon Librarian", "frames 20", "screen", "frames 150", "screen" }));
-            string[] screens = DialogTests.Screens(output);
-            Assert.Contains("text OptionSubtitlesValue: \"Aus\"", screens[1]);
-            Assert.Contains("state: InGameMenu", screens[1]);
-            Assert.Contains("state: Cutscene", screens[2]);
-            Assert.DoesNotContain("SubtitleText", screens[2]);
+            string output = Game.Run(Library, OptionsMenu, "key S", "frames 2", "key S", "frames 2", "key A", "frames 2", "screen", BackToGame,
+                "clickon Librarian", "frames 20", "screen", "frames 150", "screen");
+            string[] screens = Game.Screens(output);
+            Assert.Contains("text OptionSubtitlesValue: \"Aus\"", screens[0]);
+            Assert.Contains("state: InGameMenu", screens[0]);
+            Assert.Contains("state: Cutscene", screens[1]);
+            Assert.DoesNotContain("SubtitleText", screens[1]);
             // the dialog still comes after the unshown text
-            Assert.Contains("\"Darf ich ein Buch ausleihen?\"", screens[3]);
+            Assert.Contains("\"Darf ich ein Buch ausleihen?\"", screens[2]);
         }
 
         [Fact]
         public void AChangedVolumeIsInOptionsTxtAndAppliedAfterARestart()
         {
-            string data = Folder();
-            try
+            Game.InFolder(data =>
             {
-                string output = Game.RunIn(data, Join(ToOptions, new[] { "key S", "frames 2", "key S", "frames 2", "key S", "frames 2", "key S", "frames 2",
-                    "hold A", "frames 9", "release A", "frames 2" }, BackToGame, new[] { "frames 5", "screen" }));
+                string output = Game.RunIn(data, Library, OptionsMenu, "key S", "frames 2", "key S", "frames 2", "key S", "frames 2", "key S", "frames 2",
+                    "hold A", "frames 9", "release A", "frames 2", BackToGame, "frames 5", "screen");
                 Assert.Contains("sound Library on SoundObject (loop) volume 0.5", Game.LastScreen(output));
                 Assert.Matches(@"OverallMusic\?0\.(5|49999)", File.ReadAllText(Path.Combine(data, "SampleGame", "Options.txt")));
 
-                string restarted = Game.RunIn(data, "frames 60", "clickon LibraryButton", "frames 150", "screen");
+                string restarted = Game.RunIn(data, Library, "screen");
                 Assert.Contains("sound Library on SoundObject (loop) volume 0.5", Game.LastScreen(restarted));
-            }
-            finally { if (Directory.Exists(data)) Directory.Delete(data, true); }
+            });
         }
     }
 }

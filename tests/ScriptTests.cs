@@ -11,14 +11,7 @@ namespace Tests
         const string Wrong = "Falscher Zweig!";
 
         // menu -> ScriptRoom, until its entry script has ended
-        static readonly string[] Enter = { "frames 60", "clickon ScriptRoomButton", "frames 520" };
-
-        static string[] Join(params string[][] parts)
-        {
-            List<string> lines = new List<string>();
-            foreach (string[] part in parts) lines.AddRange(part);
-            return lines.ToArray();
-        }
+        static readonly string[] Enter = Game.Enter("ScriptRoomButton", 520);
 
         // a screen every `step` frames, `count` times
         static string[] Watch(int count, int step)
@@ -26,13 +19,6 @@ namespace Tests
             List<string> lines = new List<string>();
             for (int i = 0; i < count; i++) { lines.Add("frames " + step); lines.Add("screen"); }
             return lines.ToArray();
-        }
-
-        static List<string> Screens(string output)
-        {
-            List<string> screens = new List<string>(output.Split("=== screen"));
-            screens.RemoveAt(0);
-            return screens;
         }
 
         // the subtitles of a screen, top (older, fading out) to bottom (newest)
@@ -48,7 +34,7 @@ namespace Tests
         static List<string> TextsInOrder(string output)
         {
             List<string> order = new List<string>();
-            foreach (string screen in Screens(output))
+            foreach (string screen in Game.Screens(output))
                 foreach (string text in Texts(screen))
                     if (!order.Contains(text)) order.Add(text);
             return order;
@@ -57,7 +43,7 @@ namespace Tests
         [Fact]
         public void TheEntryScriptRunsThroughTheInterpreterAndTakesTheBranchesItsVariablesChoose()
         {
-            string output = Game.Run(Join(new[] { "frames 60", "clickon ScriptRoomButton" }, Watch(24, 25)));
+            string output = Game.Run("frames 60", "clickon ScriptRoomButton", Watch(24, 25));
             // set/random/compare/setVar choose the if's first branch, isTimerActive/isInv the elseif of the second if (whose
             // nested if stays skipped), skip() drops a text, fx( inserts a script, jump( goes on in another whose break() ends it
             List<string> texts = TextsInOrder(output);
@@ -66,14 +52,13 @@ namespace Tests
                 "Ein eingeschobenes Skript.", "Ein Sprung in ein anderes Skript." }, texts);
             Assert.DoesNotContain(Wrong, output);
             Assert.Contains("state: Normal", Game.LastScreen(output));
-            Assert.DoesNotContain("Exception", output);
         }
 
         [Fact]
         public void SubtitlesShowInTheScriptsOrderAndEscSkipsOne()
         {
-            string output = Game.Run(Join(Enter, new[] { "clickon TextButton", "frames 10", "screen", "key Escape", "frames 2", "screen" }, Watch(8, 25)));
-            List<string> screens = Screens(output);
+            string output = Game.Run(Enter, "clickon TextButton", "frames 10", "screen", "key Escape", "frames 2", "screen", Watch(8, 25));
+            string[] screens = Game.Screens(output);
             Assert.Equal("Ein einfacher Text.", Texts(screens[0])[^1]);
             // Esc: the next text at once, not after the first one's 0.95 s
             Assert.Equal("Ein Text aus der Sprachdatei.", Texts(screens[1])[^1]);
@@ -87,9 +72,9 @@ namespace Tests
         [Fact]
         public void SetSwitchesTheLampAndItsValueChoosesTheNextClicksBranch()
         {
-            string output = Game.Run(Join(Enter, new[] { "screen", "clickon StateButton", "frames 10", "screen", "frames 50", "screen", "frames 50", "screen",
-                "clickon StateButton", "frames 10", "screen" }));
-            List<string> screens = Screens(output);
+            string output = Game.Run(Enter, "screen", "clickon StateButton", "frames 10", "screen", "frames 50", "screen", "frames 50", "screen",
+                "clickon StateButton", "frames 10", "screen");
+            string[] screens = Game.Screens(output);
             Assert.Contains("object 44 Lamp at", screens[0]);
             Assert.Contains("object 44 Lamp (hidden) at", screens[1]);
             Assert.Contains("object 44 Lamp at", screens[2]);
@@ -100,8 +85,8 @@ namespace Tests
         [Fact]
         public void ASequenceSpeaksBesideTheMainScriptAndLoops()
         {
-            string output = Game.Run(Join(Enter, new[] { "clickon SequenceButton", "frames 10", "screen", "frames 20", "screen" }, Watch(8, 25)));
-            List<string> screens = Screens(output);
+            string output = Game.Run(Enter, "clickon SequenceButton", "frames 10", "screen", "frames 20", "screen", Watch(8, 25));
+            string[] screens = Game.Screens(output);
             Assert.Equal(new[] { "Das Hauptskript spricht." }, Texts(screens[0]));
             Assert.Equal(new[] { "Das Hauptskript spricht.", "Die Sequenz spricht nebenher." }, Texts(screens[1]));
             // the looping sequence counts up while the main script waits, so its if shows the first branch
@@ -112,10 +97,9 @@ namespace Tests
         [Fact]
         public void TheSystemLibraryPrintsDownloadsAndAnswersWithoutAStore()
         {
-            string data = Path.Combine(Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N"));
-            try
+            Game.InFolder(data =>
             {
-                string output = Game.RunIn(data, Join(Enter, new[] { "clickon LibraryButton" }, Watch(6, 25)));
+                string output = Game.RunIn(data, Enter, "clickon LibraryButton", Watch(6, 25));
                 Assert.Contains("VariablenAusgabe: counter = 4", output);
                 Assert.Contains("TestAusgabe: Bibliothek", output);
                 Assert.Contains("Kein Alert: Bewerten", output);
@@ -124,20 +108,17 @@ namespace Tests
                 Assert.Equal(new[] { "Die geladenen Texte.", "Das geladene Skript." }, TextsInOrder(output));
                 Assert.True(File.Exists(Path.Combine(data, "Documents", "ExternResources", "screenplay.txt")));
                 Assert.Contains("Die geladenen Texte.", File.ReadAllText(Path.Combine(data, "Documents", "ExternResources", "loca_ge.txt")));
-                Assert.DoesNotContain("Exception", output);
-            }
-            finally { if (Directory.Exists(data)) Directory.Delete(data, true); }
+            });
         }
 
         [Fact]
         public void SetCrowReachesTheMiniGameLibraryAndSetGuiShowsAndHidesTheSign()
         {
-            string output = Game.Run(Join(Enter, new[] {
-                "add Crow Animator", "add Crow CrowExecution", "set Crow CrowExecution.crow Crow", "set Crow CrowExecution.places WP_ScriptRoom,Lamp",
+            string output = Game.Run(Enter, "add Crow Animator", "add Crow CrowExecution", "set Crow CrowExecution.crow Crow", "set Crow CrowExecution.places WP_ScriptRoom,Lamp",
                 "add Sign GUITexture", "set Sign GUITexture.texture Images/ScriptRoom/Sign", "set Sign GUITexture.color 1 1 1 0",
                 "set Sign Transform.position 0.5 0.6 0", "set Sign Transform.localScale 0.2 0.1 1", "add Sign ScriptHandeledGUI",
-                "frames 2", "screen", "clickon CrowButton", "frames 150", "screen", "clickon SignButton", "frames 5", "screen", "frames 150", "screen" }));
-            List<string> screens = Screens(output);
+                "frames 2", "screen", "clickon CrowButton", "frames 150", "screen", "clickon SignButton", "frames 5", "screen", "frames 150", "screen");
+            string[] screens = Game.Screens(output);
             Assert.DoesNotContain("object 45 Crow", screens[0]);
             Assert.DoesNotContain("picture", screens[0]);
             // the crow has flown from its place to the lamp
@@ -146,7 +127,6 @@ namespace Tests
             Assert.Contains("picture 46: Sign at (640, 432)", screens[2]);
             Assert.Contains("Eine Tafel erscheint.", screens[2]);
             Assert.DoesNotContain("picture", screens[3]);
-            Assert.DoesNotContain("Exception", output);
         }
     }
 }

@@ -15,7 +15,6 @@ namespace Tests
             Assert.Contains("state: Normal", screen);
             Assert.Contains("Du stehst in der Halle.", screen);
             Assert.Contains("Table at", screen);
-            Assert.DoesNotContain("Exception", output);
         }
 
         [Fact]
