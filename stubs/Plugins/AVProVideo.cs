@@ -48,7 +48,6 @@ namespace RenderHeads.Media.AVProVideo
     {
         public enum FileLocation { RelativeToStreamingAssetsFolder }
 
-        public FileLocation m_VideoLocation = FileLocation.RelativeToStreamingAssetsFolder;
         public string m_VideoPath;
 
         MediaPlayerEvent events = new MediaPlayerEvent();
@@ -61,7 +60,6 @@ namespace RenderHeads.Media.AVProVideo
         public bool OpenVideoFromFile(FileLocation location, string path, bool autoPlay = true)
         {
             CloseVideo();
-            m_VideoLocation = location;
             m_VideoPath = path;
             string file = Path.Combine(Application.streamingAssetsPath, path);
             failed = !File.Exists(file);

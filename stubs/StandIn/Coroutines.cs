@@ -100,7 +100,5 @@ namespace StandIn
         }
 
         internal static void StopAll(MonoBehaviour owner) { Stop(owner, null); }
-
-        internal static void Clear() { running.Clear(); }
     }
 }

@@ -29,15 +29,11 @@ namespace StandIn
 
         public static void Touch(int finger, float x, float y, TouchPhase phase)
         {
-            Touch t = new Touch { fingerId = finger, position = new Vector2(x, y), phase = phase, tapCount = 1 };
+            Touch t = new Touch { fingerId = finger, position = new Vector2(x, y), phase = phase };
             if (finger == 0) MoveMouse(x, y); // the first finger moves the mouse, as Unity simulates the mouse with touches
             int i = Input.touchList.FindIndex(o => o.fingerId == finger);
             if (i < 0) Input.touchList.Add(t);
-            else
-            {
-                t.deltaPosition = t.position - Input.touchList[i].position;
-                Input.touchList[i] = t;
-            }
+            else Input.touchList[i] = t;
         }
     }
 }

@@ -13,8 +13,6 @@ namespace StandIn
         static readonly Dictionary<(Type, string), MethodInfo> cache = new Dictionary<(Type, string), MethodInfo>();
         const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        public static int ExceptionCount;
-
         // the most derived method of that name, as Unity calls only that one
         public static MethodInfo Find(Type type, string name)
         {
@@ -29,8 +27,6 @@ namespace StandIn
             cache[(type, name)] = found;
             return found;
         }
-
-        public static bool Has(Component c, string name) { return Find(c.GetType(), name) != null; }
 
         // sends the message; returns false when the component has no such method
         public static bool Send(Component c, string name, params object[] args)
@@ -51,7 +47,6 @@ namespace StandIn
 
         public static void LogException(Exception e)
         {
-            ExceptionCount++;
             Console.WriteLine(e.GetType().Name + ": " + e.Message);
             int shown = 0;
             foreach (string line in (e.StackTrace ?? "").Split('\n'))

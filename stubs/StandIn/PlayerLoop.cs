@@ -26,7 +26,6 @@ namespace StandIn
 
         public static int FrameCount { get; private set; }
         public static float GameTime { get; private set; }
-        public static float RealTime { get; private set; }
         internal static bool InFixedUpdate;
 
         // scene handles: 0 is the DontDestroyOnLoad scene
@@ -166,7 +165,6 @@ namespace StandIn
         public static void Frame()
         {
             FrameCount++;
-            RealTime += FrameStep;
             GameTime += FrameStep * Time.timeScale;
 
             RunStarts();

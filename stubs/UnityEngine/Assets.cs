@@ -23,8 +23,6 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-
         public static ScriptableObject CreateInstance(Type type)
         {
             ScriptableObject o = (ScriptableObject)Activator.CreateInstance(type, true);
@@ -81,7 +79,7 @@ namespace UnityEngine
                 case ".jpg":
                     Texture2D tex = new Texture2D(1, 1);
                     tex.LoadImage(data);
-                    if (type == typeof(Sprite)) return new Sprite { texture = tex, rect = new Rect(0, 0, tex.width, tex.height) };
+                    if (type == typeof(Sprite)) return new Sprite { rect = new Rect(0, 0, tex.width, tex.height) };
                     return tex;
                 case ".wav":
                     return new AudioClip { length = WavLength(data) };
@@ -198,7 +196,6 @@ namespace UnityEngine
     {
         public WWW(string url)
         {
-            this.url = url;
             string file = url.StartsWith("file:") ? Uri.UnescapeDataString(url.Substring(5)) : null;
             // file:///path is absolute; file:path (no slash) is relative to the streaming assets, the player's folder for files read by URL
             if (file != null && !file.StartsWith("/")) file = Path.Combine(Application.streamingAssetsPath, file);
@@ -207,11 +204,9 @@ namespace UnityEngine
             else { bytes = new byte[0]; error = "Couldn't open " + url; }
         }
 
-        public string url { get; }
         public byte[] bytes { get; }
         public string error { get; }
         public bool isDone { get { return true; } }
-        public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
         public Texture2D texture
         {

@@ -33,15 +33,8 @@ namespace UnityEngine
         public override string name { get { return gameObjectValue.name; } set { gameObjectValue.name = value; } }
         public string tag { get { return gameObjectValue.tag; } set { gameObjectValue.tag = value; } }
 
-        public bool CompareTag(string t) { return gameObjectValue.tag == t; }
         public T GetComponent<T>() { return gameObjectValue.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObjectValue.GetComponent(type); }
-        public Component GetComponent(string type) { return gameObjectValue.GetComponent(type); }
-        public T[] GetComponents<T>() { return gameObjectValue.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return transform.FirstInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return transform.AllInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return transform.AllInChildren<T>(includeInactive); }
-        public Component[] GetComponentsInChildren(Type type) { return transform.AllInChildren(type); }
     }
 
     public class Behaviour : Component
@@ -79,9 +72,6 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) { Coroutines.Stop(this, methodName); }
-        public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, routine); }
-        public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, routine); }
-        public void StopAllCoroutines() { Coroutines.StopAll(this); }
     }
 
     public sealed class Coroutine : YieldInstruction

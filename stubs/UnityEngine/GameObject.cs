@@ -52,8 +52,6 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         public void SetActive(bool value)
         {
             if (activeSelfValue == value) return;
@@ -119,11 +117,8 @@ namespace UnityEngine
             return components.FindAll(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray();
         }
 
-        public T GetComponentInChildren<T>() { return transform.FirstInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return transform.AllInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return transform.AllInChildren<T>(includeInactive); }
         public Component[] GetComponentsInChildren(Type type) { return transform.AllInChildren(type); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return transform.AllInChildren(type, includeInactive); }
 
         public static GameObject Find(string name)
         {
@@ -145,8 +140,6 @@ namespace UnityEngine
                 if (go.name == name && go.activeInHierarchy) return go;
             return null;
         }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 
         public static GameObject FindGameObjectWithTag(string tag)
         {

@@ -10,7 +10,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Vector2 textureCoord { get; set; }
         public Collider collider { get; set; }
@@ -56,7 +55,6 @@ namespace UnityEngine
                 point = p,
                 distance = d,
                 collider = this,
-                normal = -ray.direction,
                 textureCoord = new Vector2(size.x == 0 ? 0 : local.x / size.x + 0.5f, size.y == 0 ? 0 : local.y / size.y + 0.5f)
             };
             return true;
@@ -86,21 +84,11 @@ namespace UnityEngine
         public float height { get; set; } = 2f;
         public float radius { get; set; } = 0.5f;
         public Vector3 center { get; set; } = Vector3.zero;
-        public bool isGrounded { get { return true; } }
-        public Vector3 velocity { get; private set; }
         internal override Vector3 LocalCenter { get { return center; } }
         internal override Vector3 LocalSize { get { return new Vector3(radius * 2f, height, radius * 2f); } }
 
-        public CollisionFlags Move(Vector3 motion)
-        {
-            transform.position += motion;
-            float dt = Time.deltaTime;
-            velocity = dt > 0 ? motion / dt : Vector3.zero;
-            return CollisionFlags.None;
-        }
+        public void Move(Vector3 motion) { transform.position += motion; }
     }
-
-    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
     public class Collider2D : Behaviour
     {
@@ -127,7 +115,6 @@ namespace UnityEngine
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
 
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers); }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)

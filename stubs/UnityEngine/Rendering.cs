@@ -11,7 +11,6 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         public Material() { }
         public Material(Material source) { if (source != null) { mainTexture = source.mainTexture; shader = source.shader; color = source.color; } }
         public Shader shader { get; set; }
@@ -19,8 +18,7 @@ namespace UnityEngine
         public Vector2 mainTextureOffset { get; set; }
         public Vector2 mainTextureScale { get; set; } = Vector2.one;
         public Color color { get; set; } = Color.white;
-        public void SetFloat(string name, float value) { floats[name] = value; }
-        public float GetFloat(string name) { return floats.TryGetValue(name, out float v) ? v : 0f; }
+        public void SetFloat(string name, float value) { }
     }
 
     public class Renderer : Component, StandIn.ICloned
@@ -130,14 +128,11 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; internal set; }
         public Rect rect { get; internal set; }
     }
 
     public class Light : Behaviour
     {
-        public float intensity { get; set; } = 1f;
-        public Color color { get; set; } = Color.white;
     }
 
     public class Projector : Behaviour { }

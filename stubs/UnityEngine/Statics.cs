@@ -38,11 +38,9 @@ namespace UnityEngine
         public static string persistentDataPath { get; set; } = ".";
         public static string streamingAssetsPath { get; set; } = "StreamingAssets";
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static readonly List<string> openedURLs = new List<string>();
 
         public static void OpenURL(string url)
         {
-            openedURLs.Add(url);
             Console.WriteLine("OpenURL: " + url);
         }
     }
@@ -52,12 +50,8 @@ namespace UnityEngine
         public static void Log(object message) { Console.WriteLine(message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogException(Exception exception) { Messages.LogException(exception); }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
     }
 
     public static class PlayerPrefs

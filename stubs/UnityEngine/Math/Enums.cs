@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Space, PrimitiveType, SendMessageOptions and TouchPhase: written from how the game's scripts call it.
+// Stand-in for Unity's UnityEngine.Space, PrimitiveType and TouchPhase: written from how the game's scripts call it.
 namespace UnityEngine
 {
     public enum Space
@@ -15,12 +15,6 @@ namespace UnityEngine
         Cube = 3,
         Plane = 4,
         Quad = 5
-    }
-
-    public enum SendMessageOptions
-    {
-        RequireReceiver = 0,
-        DontRequireReceiver = 1
     }
 
     public enum TouchPhase
