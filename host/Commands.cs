@@ -217,85 +217,12 @@ namespace Host
             }
             if (path.StartsWith("GameObject."))
             {
-                SetPath(go, path.Substring(dot + 1), value);
+                Serializer.SetPath(go, path.Substring(dot + 1), value, Parse);
                 return;
             }
             Component c = go.GetComponent(ComponentType(path.Substring(0, dot)));
             if (c == null) throw new ArgumentException(objectName + " has no " + path.Substring(0, dot));
-            SetPath(c, path.Substring(dot + 1), value);
-        }
-
-        const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-        static void SetPath(object target, string path, string value)
-        {
-            string[] parts = path.Split('.');
-            for (int i = 0; i < parts.Length; i++)
-            {
-                string part = parts[i];
-                int index = -1, bracket = part.IndexOf('[');
-                if (bracket >= 0)
-                {
-                    index = int.Parse(part.Substring(bracket + 1, part.IndexOf(']') - bracket - 1));
-                    part = part.Substring(0, bracket);
-                }
-                bool last = i == parts.Length - 1;
-                Type type = MemberType(target, part);
-                if (index < 0)
-                {
-                    if (last) { SetMember(target, part, Parse(value, type)); return; }
-                    object next = GetMember(target, part);
-                    if (next == null) { next = NewValue(type); SetMember(target, part, next); }
-                    if (type.IsValueType) throw new ArgumentException("can't set inside the value " + part + "; set it whole");
-                    target = next;
-                    continue;
-                }
-                IList list = (IList)GetMember(target, part);
-                Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-                if (type.IsArray && (list == null || list.Count <= index))
-                {
-                    Array grown = Array.CreateInstance(element, index + 1);
-                    if (list != null) Array.Copy((Array)list, grown, list.Count);
-                    SetMember(target, part, grown);
-                    list = grown;
-                }
-                else if (list == null) { list = (IList)Activator.CreateInstance(type); SetMember(target, part, list); }
-                while (list.Count <= index) list.Add(element.IsValueType ? Activator.CreateInstance(element) : null);
-                if (last) { list[index] = Parse(value, element); return; }
-                if (list[index] == null) list[index] = NewValue(element);
-                target = list[index];
-            }
-        }
-
-        // a new element or member object as the inspector makes it: with the serializer's defaults (empty strings, arrays, ...)
-        static object NewValue(Type type)
-        {
-            object value = Activator.CreateInstance(type);
-            if (!type.IsValueType) Serializer.FillDefaults(value);
-            return value;
-        }
-
-        static Type MemberType(object target, string name)
-        {
-            Type t = target.GetType();
-            FieldInfo f = t.GetField(name, Members);
-            if (f != null) return f.FieldType;
-            PropertyInfo p = t.GetProperty(name, Members);
-            if (p != null) return p.PropertyType;
-            throw new MissingMemberException(t.Name + " has no field or property '" + name + "'");
-        }
-
-        static object GetMember(object target, string name)
-        {
-            FieldInfo f = target.GetType().GetField(name, Members);
-            return f != null ? f.GetValue(target) : target.GetType().GetProperty(name, Members).GetValue(target);
-        }
-
-        static void SetMember(object target, string name, object value)
-        {
-            FieldInfo f = target.GetType().GetField(name, Members);
-            if (f != null) f.SetValue(target, value);
-            else target.GetType().GetProperty(name, Members).SetValue(target, value);
+            Serializer.SetPath(c, path.Substring(dot + 1), value, Parse);
         }
 
         // numbers, strings, bools, enums by name, vectors "x y z", colours "r g b a", other objects by name,

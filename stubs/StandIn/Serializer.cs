@@ -1,8 +1,8 @@
-// Part of the Unity stand-in: what Unity's serializer does to a new component or asset, and to a clone.
-// Serialized fields are the public instance fields of a serializable type. A new
-// component gets empty arrays, Lists, strings and [Serializable] class instances in place of null, as the
-// inspector leaves them; Instantiate copies serialized fields, deep for arrays, Lists and [Serializable]
-// classes, and points references into the cloned hierarchy at their clones.
+// Part of the Unity stand-in: what Unity's serializer does to a new component or asset, to a clone, and to a
+// value set by its path (as the inspector and an asset file give them). Serialized fields are the public
+// instance fields of a serializable type. A new component gets empty arrays, Lists, strings and [Serializable]
+// class instances in place of null, as the inspector leaves them; Instantiate copies serialized fields, deep
+// for arrays, Lists and [Serializable] classes, and points references into the cloned hierarchy at their clones.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -108,6 +108,79 @@ namespace StandIn
                 return copy;
             }
             return value;
+        }
+
+        // sets a field or property by its path ("a.b[2].c"), as the inspector and an asset file give values: arrays and
+        // lists grow as needed, missing objects on the way are made with the serializer's defaults
+        public static void SetPath(object target, string path, string value, Func<string, Type, object> parse)
+        {
+            string[] parts = path.Split('.');
+            for (int i = 0; i < parts.Length; i++)
+            {
+                string part = parts[i];
+                int index = -1, bracket = part.IndexOf('[');
+                if (bracket >= 0)
+                {
+                    index = int.Parse(part.Substring(bracket + 1, part.IndexOf(']') - bracket - 1));
+                    part = part.Substring(0, bracket);
+                }
+                bool last = i == parts.Length - 1;
+                Type type = MemberType(target, part);
+                if (index < 0)
+                {
+                    if (last) { SetMember(target, part, parse(value, type)); return; }
+                    object next = GetMember(target, part);
+                    if (next == null) { next = NewValue(type); SetMember(target, part, next); }
+                    if (type.IsValueType) throw new ArgumentException("can't set inside the value " + part + "; set it whole");
+                    target = next;
+                    continue;
+                }
+                IList list = (IList)GetMember(target, part);
+                Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                if (type.IsArray && (list == null || list.Count <= index))
+                {
+                    Array grown = Array.CreateInstance(element, index + 1);
+                    if (list != null) Array.Copy((Array)list, grown, list.Count);
+                    SetMember(target, part, grown);
+                    list = grown;
+                }
+                else if (list == null) { list = (IList)Activator.CreateInstance(type); SetMember(target, part, list); }
+                while (list.Count <= index) list.Add(element.IsValueType ? Activator.CreateInstance(element) : null);
+                if (last) { list[index] = parse(value, element); return; }
+                if (list[index] == null) list[index] = NewValue(element);
+                target = list[index];
+            }
+        }
+
+        // a new element or member object as the inspector makes it: with the serializer's defaults (empty strings, arrays, ...)
+        static object NewValue(Type type)
+        {
+            object value = New(type);
+            if (!type.IsValueType) FillDefaults(value);
+            return value;
+        }
+
+        static Type MemberType(object target, string name)
+        {
+            Type t = target.GetType();
+            FieldInfo f = t.GetField(name, All);
+            if (f != null) return f.FieldType;
+            PropertyInfo p = t.GetProperty(name, All);
+            if (p != null) return p.PropertyType;
+            throw new MissingMemberException(t.Name + " has no field or property '" + name + "'");
+        }
+
+        static object GetMember(object target, string name)
+        {
+            FieldInfo f = target.GetType().GetField(name, All);
+            return f != null ? f.GetValue(target) : target.GetType().GetProperty(name, All).GetValue(target);
+        }
+
+        static void SetMember(object target, string name, object value)
+        {
+            FieldInfo f = target.GetType().GetField(name, All);
+            if (f != null) f.SetValue(target, value);
+            else target.GetType().GetProperty(name, All).SetValue(target, value);
         }
     }
 }

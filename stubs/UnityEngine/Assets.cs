@@ -114,12 +114,12 @@ namespace UnityEngine
                 if (colon < 0 || line.TrimStart().StartsWith("#")) continue;
                 string key = line.Substring(0, colon).Trim(), value = line.Substring(colon + 1).Trim();
                 if (key == "script") asset = ScriptableObject.CreateInstance(FindType(value));
-                else if (asset != null) SetPath(asset, key, value);
+                else if (asset != null) Serializer.SetPath(asset, key, value, Parse);
             }
             return asset;
         }
 
-        public static Type FindType(string name)
+        static Type FindType(string name)
         {
             foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
                 foreach (Type t in a.GetTypes())
@@ -127,58 +127,7 @@ namespace UnityEngine
             throw new TypeLoadException("No type named " + name);
         }
 
-        // sets "a.b[2].c" on an object, growing arrays and lists as needed
-        public static void SetPath(object target, string path, string value)
-        {
-            string[] parts = path.Split('.');
-            object current = target;
-            for (int i = 0; i < parts.Length; i++)
-            {
-                string part = parts[i];
-                int index = -1, bracket = part.IndexOf('[');
-                if (bracket >= 0)
-                {
-                    index = int.Parse(part.Substring(bracket + 1, part.IndexOf(']') - bracket - 1));
-                    part = part.Substring(0, bracket);
-                }
-                FieldInfo f = current.GetType().GetField(part, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (f == null) throw new MissingFieldException(current.GetType().Name, part);
-                bool last = i == parts.Length - 1;
-                if (index < 0)
-                {
-                    if (last) { f.SetValue(current, Parse(value, f.FieldType)); return; }
-                    object next = f.GetValue(current) ?? Serializer.New(f.FieldType);
-                    f.SetValue(current, next);
-                    current = next;
-                    continue;
-                }
-                Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
-                IList list = (IList)f.GetValue(current);
-                if (f.FieldType.IsArray)
-                {
-                    Array a = (Array)list ?? Array.CreateInstance(element, 0);
-                    if (a.Length <= index)
-                    {
-                        Array grown = Array.CreateInstance(element, index + 1);
-                        Array.Copy(a, grown, a.Length);
-                        a = grown;
-                    }
-                    f.SetValue(current, a);
-                    list = a;
-                }
-                else
-                {
-                    if (list == null) { list = (IList)Activator.CreateInstance(f.FieldType); f.SetValue(current, list); }
-                    while (list.Count <= index) list.Add(element.IsValueType ? Activator.CreateInstance(element) : null);
-                }
-                if (last) { list[index] = Parse(value, element); return; }
-                object item = list[index] ?? Serializer.New(element);
-                list[index] = item;
-                current = item;
-            }
-        }
-
-        public static object Parse(string value, Type type)
+        static object Parse(string value, Type type)
         {
             if (type == typeof(string)) return value;
             if (type.IsEnum) return Enum.Parse(type, value, true);
