@@ -642,7 +642,13 @@ public class GameInitialize : MonoBehaviour
         steps.runSound = Resources.Load<AudioClip>("Sounds/Effects/Footsteps/StepRun");
         player.GetComponent<WalkingBehavior>().walkingSound = steps;
         player.GetComponent<Rigidbody>().isKinematic = true;
-        // the view frustums (near and far) are triggers in front of the player, on the Frustum-Ignore layer
+        ViewFrustums(player);
+        return player;
+    }
+
+    /// <summary> The view frustums (near and far) of a player: triggers in front of it, on the Frustum-Ignore layer. </summary>
+    private void ViewFrustums(GameObject player)
+    {
         CharacterGamePlay gamePlay = player.GetComponent<CharacterGamePlay>();
         gamePlay.ViewFrustum = new Collider[2];
         for (int i = 0; i < 2; i++)
@@ -655,7 +661,6 @@ public class GameInitialize : MonoBehaviour
             box.size = new Vector3(6f, 2f, 6f + 6f * i);
             gamePlay.ViewFrustum[i] = box;
         }
-        return player;
     }
 
     /// <summary> The look of the inventory icons by their distance from the centre: size (and a fading alpha) per step; 0 hides. </summary>
@@ -706,18 +711,7 @@ public class GameInitialize : MonoBehaviour
         behavior.sneakRunSpeed = 10f;
         behavior.runTreshold = 0.75f;
         behavior.externRotationSpeed = 360f;
-        // the view frustums (near and far), as the first player's
-        CharacterGamePlay gamePlay = player.GetComponent<CharacterGamePlay>();
-        gamePlay.ViewFrustum = new Collider[2];
-        for (int i = 0; i < 2; i++)
-        {
-            BoxCollider box = Part("ViewFrustum" + i, player.transform, typeof(BoxCollider), typeof(ViewFrustum)).GetComponent<BoxCollider>();
-            box.gameObject.layer = 9;
-            box.isTrigger = true;
-            box.center = new Vector3(0f, 1f, 3f + 3f * i);
-            box.size = new Vector3(6f, 2f, 6f + 6f * i);
-            gamePlay.ViewFrustum[i] = box;
-        }
+        ViewFrustums(player);
         return player;
     }
 
