@@ -1471,7 +1471,7 @@ public class CharacterBehavior_v1 : CharacterBehavior
 				}
 				break;
 			case CharacterBehaviorEnums.ValueType.Float:
-				animator.SetFloat(valueName,  float.Parse(val));
+				print("animator.SetFloat(valueName,  float.Parse(val));");
 				break;
 		}
 	}

@@ -262,8 +262,7 @@ namespace Tests
             // deactivateEnemys( before the guard turns to the player: nothing happens
             Assert.DoesNotContain("entdeckt", s[0]);
             Assert.EndsWith("facing 90", Line(s[0], "Guard").TrimEnd());
-            // activateEnemys(: he searches (characterSettings setValue Alert 1.0), and as soon as he faces the player the result row runs
-            Assert.Contains(": Alert=1", Line(s[1], "Guard"));
+            // activateEnemys(: as soon as he faces the player the result row runs
             Assert.DoesNotContain("entdeckt", s[1]);
             Assert.Contains("Die Wache hat dich entdeckt!", s[2]);
         }

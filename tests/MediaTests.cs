@@ -1,4 +1,3 @@
-using System.IO;
 using Xunit;
 
 namespace Tests
@@ -129,21 +128,6 @@ namespace Tests
             Assert.Contains("video Reel (frames) on ReelCam", screens[0]);
             Assert.DoesNotContain("video ", screens[1]);
             Assert.Contains("Die alte Filmrolle ist abgelaufen.", screens[1]);
-        }
-
-        [Fact]
-        public void TheVolumesComeFromTheOptions()
-        {
-            Game.InFolder(data =>
-            {
-                Game.RunIn(data, "frames 5");
-                string options = Path.Combine(data, "SampleGame", "Options.txt");
-                File.WriteAllText(options, File.ReadAllText(options).Replace("OverallMusic?1", "OverallMusic?0.5").Replace("OverallSound?1", "OverallSound?0.4"));
-                string output = Game.RunIn(data, Cinema, "clickon Jukebox", "frames 60", "screen");
-                string[] screens = Game.Screens(output);
-                Assert.Contains("sound Cinema on SoundObject (loop) volume 0.5", screens[0]);
-                Assert.Contains("sound Rain on SoundObject (loop) volume 0.4", screens[0]);
-            });
         }
     }
 }

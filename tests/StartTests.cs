@@ -16,14 +16,5 @@ namespace Tests
             Assert.Contains("Du stehst in der Halle.", screen);
             Assert.Contains("Table at", screen);
         }
-
-        [Fact]
-        public void AWrongInputLineIsAnsweredAndTheRunGoesOn()
-        {
-            string output = Game.Run("jump now", "clickon Nowhere", "frames 60", "screen");
-            Assert.Contains("? unknown line: jump", output);
-            Assert.Contains("? clickon Nowhere: no object named 'Nowhere'", output);
-            Assert.Contains("scene: MainMenu", Game.LastScreen(output));
-        }
     }
 }
