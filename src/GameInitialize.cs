@@ -308,6 +308,9 @@ public class GameInitialize : MonoBehaviour
         interfaces.lockedButton.action = LockInterfaceButton.ButtonAction.Unlock;
         interfaces.unlockedButton = Icon("UnlockedButton", "UnlockButton", panelBar, new Vector3(0.7f, 0.95f, 1f), typeof(LockInterfaceButton)).GetComponent<LockInterfaceButton>();
         interfaces.unlockedButton.action = LockInterfaceButton.ButtonAction.Lock;
+        // the pause shows as a text in the middle of the screen
+        interfaces.pausePanel = Label("PausePanel", interfaces.transform, new Vector3(0.5f, 0.5f, 1f)).gameObject;
+        interfaces.pausePanel.GetComponent<GUIText>().text = "Pause";
         // a button for each playable character, to switch to it
         interfaces.playerDisplayStart = new Vector3(0.05f, 0.95f, 1f);
         interfaces.playerDisplayOffset = new Vector3(0.06f, 0f, 0f);
@@ -470,7 +473,8 @@ public class GameInitialize : MonoBehaviour
                 MenuOptionSelection selection = options.Buttons[i].gameObject.AddComponent<MenuOptionSelection>();
                 selection.optionName = optionNames[i];
                 selection.valueNames = i == 0 ? new string[] { "Deutsch", "English" } : new string[] { "Aus", "An" };
-                selection.display = Label("Option" + optionNames[i] + "Value", options.Buttons[i].transform, position + new Vector3(0.2f, 0f, 0f));
+                selection.englishValueNames = i == 0 ? selection.valueNames : new string[] { "Off", "On" };
+                selection.display = Label("Option" + optionNames[i] + "Value", options.transform, position + new Vector3(0.2f, 0f, 0f));
             }
             else
             {
@@ -478,7 +482,7 @@ public class GameInitialize : MonoBehaviour
                 optionBar.optionName = optionNames[i];
                 optionBar.maxValue = i == 6 ? 2f : 1f;
                 optionBar.step = 0.05f;
-                optionBar.bar = Picture("Option" + optionNames[i] + "Bar", options.Buttons[i].transform, position + new Vector3(0.25f, 0f, 0f)).GetComponent<GUITexture>();
+                optionBar.bar = Picture("Option" + optionNames[i] + "Bar", options.transform, position + new Vector3(0.25f, 0f, 0f)).GetComponent<GUITexture>();
                 optionBar.bar.pixelInset = new Rect(-100f, -5f, 200f, 10f);
             }
         }

@@ -10,6 +10,8 @@ public class MenuOptionSelection : MonoBehaviour
 	public string optionName;
 	/// <summary> Shown names of the values 0, 1, 2...; for a bool option: off, on </summary>
 	public string[] valueNames = new string[] { "0", "1" };
+	/// <summary> Shown names of the values while the text language is English </summary>
+	public string[] englishValueNames = new string[] { "0", "1" };
 	/// <summary> Text which shows the chosen value </summary>
 	public GUIText display;
 
@@ -50,7 +52,7 @@ public class MenuOptionSelection : MonoBehaviour
 		{
 			Options.Option option = Options.optionTable[optionName] as Options.Option;
 			int value = option.type == Options.OptionType.Bool ? (option.StateIfBool ? 1 : 0) : Mathf.RoundToInt(option.Value);
-			display.text = valueNames[value];
+			display.text = (LocalizationOptionsManager.GetAliasOfActiveContent("text") == "en" ? englishValueNames : valueNames)[value];
 		}
 	}
 }

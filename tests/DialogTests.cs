@@ -99,8 +99,10 @@ namespace Tests
             Assert.Contains("state: Pause", screens[0]);
             Assert.Contains("\"Hier riecht es nach alten Büchern. \"", screens[0]);
             Assert.Contains("2.5 s)", screens[0]);
+            Assert.Contains("text PausePanel: \"Pause\"", screens[0]);
             Assert.Contains("state: Normal (overall Normal)", screens[1]);
             Assert.DoesNotContain("Hier riecht es", screens[1]);
+            Assert.DoesNotContain("PausePanel", screens[1]);
         }
 
         [Fact]

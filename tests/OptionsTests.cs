@@ -32,6 +32,7 @@ namespace Tests
                 Assert.Contains("text LanguageText: \"English\"", screens[1]);
                 Assert.Contains("text OptionLanguageText: \"Language\"", screens[2]);
                 Assert.Contains("text OptionLanguageValue: \"English\"", screens[2]);
+                Assert.Contains("text OptionSubtitlesValue: \"On\"", screens[2]);
                 Assert.Contains("\"Good day! What can I do for you? \"", screens[3]);
                 string[] options = File.ReadAllLines(Path.Combine(data, "SampleGame", "Options.txt"));
                 Assert.Contains("Language?1", options[0]);
@@ -82,7 +83,7 @@ namespace Tests
         {
             Game.InFolder(data =>
             {
-                string output = Game.RunIn(data, Library, OptionsMenu, "key S", "frames 2", "key S", "frames 2", "key S", "frames 2", "key S", "frames 2",
+                string output = Game.RunIn(data, Library, OptionsMenu, "mouseon OptionOverallMusic", "frames 2",
                     "hold A", "frames 9", "release A", "frames 2", BackToGame, "frames 5", "screen");
                 Assert.Contains("sound Library on SoundObject (loop) volume 0.5", Game.LastScreen(output));
                 Assert.Matches(@"OverallMusic\?0\.(5|49999)", File.ReadAllText(Path.Combine(data, "SampleGame", "Options.txt")));
