@@ -151,11 +151,6 @@ public class DialogManager : MonoBehaviour {
 				break;
 			}
 		}
-		if(firstIndex == -1) {
-			// Startzeile fehlt in der Liste der Szene: die Optionen folgen ihr in der Reihenfolge des Drehbuchs
-			chars = Array.ConvertAll(Data.screenplayOrder, row => row.ToString());
-			firstIndex = Array.IndexOf(chars, startIndex.ToString());
-		}
 		for(int i = firstIndex; i < chars.Length; i++)
 		{
 			int index = int.Parse(chars[i]);

@@ -91,7 +91,7 @@ public class LikeAHeroScr : MonoBehaviour{
 			return;
 		}
 		
-		string[] helpLines = morseCode.text.Split(new char[] {'\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);//Datei wird in Zeilen aufgeteilt
+		string[] helpLines = morseCode.text.Split(new char[] {'\n' });//Datei wird in Zeilen aufgeteilt
 		lines = helpLines.Length;
 		
 		if (lines == 0){//Check Lines vorhanden

@@ -130,7 +130,7 @@ public class QuestManager : MonoBehaviour
 		quest = new Quest();
 		string[] parts = text.Split("$"[0]);
 		titleText.text = quest.name = parts[0].Replace("+", ",");
-		quest.message = parts.Length > 1 ? parts[1].Replace("+", ",") : string.Empty;
+		quest.message = parts[1].Replace("+", ",");
 		SetTextRight(messageText, quest.message, maxTextWidth*Screen.width);
 		
 		// if overall state is normal, show quest. Otherwise let it print when complete!

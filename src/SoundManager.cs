@@ -653,8 +653,6 @@ public class SoundManager : MonoBehaviour {
 	}
 
 	public void Start3DAtmo (GameObject obj, string name, string path){
-		if(Atmos.ContainsKey(name))
-			return;
 		AtmoData atmoData = new AtmoData();
 		AudioSource mySource = obj.AddComponent<AudioSource>();
 		mySource.clip = (AudioClip)Resources.Load("Sounds/Atmos/" + path);
@@ -668,8 +666,6 @@ public class SoundManager : MonoBehaviour {
 	}
 
 	public void Start3DAtmo (GameObject obj, string name, string path, float volume){
-		if(Atmos.ContainsKey(name))
-			return;
 		AtmoData atmoData = new AtmoData();
 		AudioSource mySource = obj.AddComponent<AudioSource>();
 		mySource.clip = (AudioClip)Resources.Load("Sounds/Atmos/" + path);

@@ -60,6 +60,7 @@ namespace Tests
             string normal = screens[3];
             Assert.Contains("state: Normal", normal);
             Assert.Contains("text QuestTitle: \"Post beantworten\"", normal);
+            Assert.Contains("text QuestMessage: \"Antworte auf den Brief. \"", normal);
             // the panel's task help button shows the active quest again
             Assert.Contains("text QuestTitle: \"Post beantworten\"", screens[4]);
         }
