@@ -40,6 +40,7 @@ namespace Tests
             string late = Game.Run(Library, "clickon Student", "frames 100", "screen", "frames 150", "screen", "frames 100", "screen");
             string[] screens = Game.Screens(late);
             Assert.Contains("\"Schnell, ja oder nein?\"", screens[0]);
+            Assert.Contains("text InteractTitle: \"Student\\nSprechen\"", screens[0]);
             Assert.Contains("text DialogOption1Text: \"Nein\"", screens[0]);
             Assert.Contains("\"Zu spät! \"", screens[1]);
             Assert.DoesNotContain("DialogOption", screens[1]);
@@ -79,10 +80,12 @@ namespace Tests
         [Fact]
         public void EscapeOpensAndClosesTheInGameMenuAndTheArrowsMoveTheSelection()
         {
-            string output = Game.Run(Library, "key Escape", "frames 2", "screen", "key S", "frames 2", "key S", "frames 2", "screen",
+            string output = Game.Run(Library, "key Escape", "frames 2", "clickon Librarian", "frames 20", "screen", "key S", "frames 2", "key S", "frames 2", "screen",
                 "key Escape", "frames 2", "screen");
             string[] screens = Game.Screens(output);
+            // a click on a character behind the menu starts nothing
             Assert.Contains("state: InGameMenu (overall Normal)", screens[0]);
+            Assert.DoesNotContain("Guten Tag!", output);
             Assert.Contains("text InGameMenuContinueText: \"Weiter\"", screens[0]);
             Assert.Contains("text InGameMenuLoadText: \"Laden\"", screens[0]);
             Assert.Contains("picture InGameMenuSave: ButtonSelected", screens[1]);

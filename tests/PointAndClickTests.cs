@@ -10,7 +10,8 @@ namespace Tests
         [Fact]
         public void AClickOnAnObjectWalksToItsWaypointThenRunsItsInteractScript()
         {
-            string output = Game.Run(Hall, "mouseon Table", "screen", "clickon Table", "frames 20", "screen", "frames 120", "screen");
+            string output = Game.Run(Hall, "mouseon Table", "screen", "clickon Table", "frames 20", "screen", "frames 120", "screen",
+                "mouseon Door", "screen");
             string[] screens = Game.Screens(output);
             Assert.Contains("text InteractTitle: \"Tisch\\nNehmen\"", screens[0]);
             Assert.Contains(" walking", screens[1]);
@@ -18,6 +19,8 @@ namespace Tests
             // WP_Table is at (-3.75, 0, 6); the player stops within 0.1 of it
             Assert.Contains("player 1 at (-3.66, 0, 6)\n", screens[2]);
             Assert.Contains("Auf dem Tisch liegt nichts mehr.", screens[2]);
+            // the door shows a door's title
+            Assert.Contains("text InteractTitle: \"Tür zum Keller\\nÖffnen\"", screens[3]);
         }
 
         [Fact]
