@@ -37,12 +37,14 @@ namespace Tests
         [Fact]
         public void SwitchCamAndSwitchCamSettingChangeTheActiveCameraAndSwitchBack()
         {
-            string output = Game.Run(Studio, "clickon Crane", "frames 60", "screen", "frames 150", "screen",
+            string output = Game.Run(Studio, "set CraneCam Transform.position -3.75 3 6", "clickon Crane", "frames 60", "click 200 50", "frames 2", "screen", "frames 150", "screen",
                 "new Overview 0 8 0", "add Overview Camera", "set Overview Camera.fieldOfView 90", "set Overview Camera.enabled false",
                 "set Overview Transform.gameObject.tag MainCamera",
                 "clickon Monitor", "frames 80", "screen", "frames 120", "screen");
             string[] screens = Game.Screens(output);
-            Assert.Contains("camera: normal at CraneCam (-3.75, 0, 6)", screens[0]);
+            // a click on the floor during the crane shot does not end it
+            Assert.Contains("camera: normal at CraneCam (-3.75, 3, 6)", screens[0]);
+            Assert.Contains("player 1 at (0, 0, 6)\n", screens[0]);
             Assert.Contains("camera: normal at Cam (0, 1.6, 6)", screens[1]);
             // holdCam keeps the view where it is, the other cam setting shows from there
             Assert.Contains("camera: Overview at TempCamHandler (0, 1.6, 6) rot (0, 0, 0) fov 90", screens[2]);
@@ -69,6 +71,7 @@ namespace Tests
             Assert.Contains("state: Normal (overall Normal)", back);
             Assert.Contains("camera: normal at Cam (0, 1.6, 6)", back);
             Assert.Contains("light Flashlight\n", back);
+            Assert.Contains("character Player at (0, 0, 6) facing 0 with Flashlight\n", back);
             Assert.DoesNotContain("FlashlightOnCam", back);
         }
 

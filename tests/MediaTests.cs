@@ -90,7 +90,7 @@ namespace Tests
         {
             string output = Game.Run(Cinema, "clickon Jukebox", "frames 60", "clickon Projector", "frames 20", "key P", "frames 5", "screen",
                 "clickon Continue", "frames 5", "screen", "frames 200",
-                "clickon Projector", "frames 20", "key P", "frames 5", "clickon Skip", "frames 60", "screen");
+                "clickon Trailer", "frames 20", "key P", "frames 5", "clickon Skip", "frames 60", "screen", "clickon Jukebox", "frames 5", "screen");
             string[] screens = Game.Screens(output);
             string paused = screens[0], continued = screens[1], skipped = screens[2];
             Assert.Contains("state: InGameMenu", paused);
@@ -104,6 +104,8 @@ namespace Tests
             Assert.Contains("sound Rain on SoundObject (loop)", continued);
             Assert.DoesNotContain("video ", skipped);
             Assert.Contains("state: Normal (overall Normal)", skipped);
+            // after the skip the next script plays all its orders
+            Assert.Contains("sound Step on 1", screens[3]);
         }
 
         [Fact]
@@ -127,6 +129,8 @@ namespace Tests
                 "clickon Reel", "frames 5", "screen", "frames 100", "screen");
             string[] screens = Game.Screens(output);
             Assert.Contains("video Reel (frames) on ReelCam", screens[0]);
+            // in the scene Video playVideo shows no blend, which the old VideoManager would leave up
+            Assert.DoesNotContain("BLEND", output);
             Assert.DoesNotContain("video ", screens[1]);
             Assert.Contains("Die alte Filmrolle ist abgelaufen.", screens[1]);
         }
