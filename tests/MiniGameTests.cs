@@ -125,7 +125,7 @@ namespace Tests
         [Fact]
         public void TheMorseGameFromItsTextAssetIsWonInRhythmAndLostWithout()
         {
-            // the text asset "0,1" ends with a newline: a dot and a dash reach the press line after about 2 s and 2.3 s
+            // the text asset "0,1" (one line): a dot and a dash reach the press line after about 2 s and 2.3 s
             string output = Game.Run(Toybox, Morse, "clickon HeroButton", "frames 95", "hold 1", "frames 4", "release 1",
                 "frames 10", "hold 1", "frames 12", "release 1", "frames 20", "screen");
             Assert.Contains("Geschafft!", Game.Screens(output)[0]);
