@@ -940,6 +940,7 @@ public class ClickAction : MonoBehaviour {
                 CA_SH.sequenceResult = -1;
             Data.SoundM.Start2DSound(failSound);
             EndAllEvents(true);
+            timer1 = -1;
             ScriptInterpreter.SetAction(resultFail, 11);
         }
     }

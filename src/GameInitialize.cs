@@ -642,8 +642,20 @@ public class GameInitialize : MonoBehaviour
         steps.runSound = Resources.Load<AudioClip>("Sounds/Effects/Footsteps/StepRun");
         player.GetComponent<WalkingBehavior>().walkingSound = steps;
         player.GetComponent<Rigidbody>().isKinematic = true;
+        behavior.extraCollider = ExtraCollider(player);
         ViewFrustums(player);
         return player;
+    }
+
+    /// <summary> The collider that stays on while the player walks on the NavMeshAgent with the CharacterController off
+    /// (the behaviour switches it on when a walk starts and off when it ends): a box of the controller's size. </summary>
+    private GameObject[] ExtraCollider(GameObject player)
+    {
+        GameObject extra = Part("ExtraCollider", player.transform, typeof(BoxCollider));
+        extra.layer = 9;
+        extra.GetComponent<BoxCollider>().size = new Vector3(1f, 2f, 1f);
+        extra.SetActive(false);
+        return new GameObject[] { extra };
     }
 
     /// <summary> The view frustums (near and far) of a player: triggers in front of it, on the Frustum-Ignore layer. </summary>
@@ -704,7 +716,7 @@ public class GameInitialize : MonoBehaviour
         setup.components = new CharacterSetup.CharacterComponent[] { rope };
         CharacterBehavior_v1 behavior = player.GetComponent<CharacterBehavior_v1>();
         behavior.skeletonRoot = Part("Root", player.transform);
-        behavior.extraCollider = new GameObject[] { Part("ExtraCollider", player.transform) };
+        behavior.extraCollider = ExtraCollider(player);
         behavior.walkSpeed = 10f;
         behavior.runSpeed = 20f;
         behavior.sneakSpeed = 5f;

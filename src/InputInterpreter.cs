@@ -517,6 +517,15 @@ public class InputInterpreter : MonoBehaviour {
 			quickLoadButton = ButtonAction.nothing;
 		}
 
+		flashlightButton = ButtonAction.nothing;
+
+		if (Input.GetButtonDown ("Flashlight"))
+			flashlightButton = ButtonAction.down;
+		else if (Input.GetButton ("Flashlight"))
+			flashlightButton = ButtonAction.press;
+		else if (Input.GetButtonUp ("Flashlight"))
+			flashlightButton = ButtonAction.up;
+
 		if (Options.isTouchControl())
 		{
 			leftButton = ButtonAction.nothing;

@@ -244,7 +244,7 @@ public class InputManager_LH2 : InputManager
                             (((Options.DirectControl && inputInterpreter.rightButton == InputInterpreter.ButtonAction.up) ||
                             (!Options.DirectControl && (inputInterpreter.leftButton == InputInterpreter.ButtonAction.up || inputInterpreter.rightButton == InputInterpreter.ButtonAction.up))) && (!ScriptInterpreter.interpreterWorkSpeech)))
                 {
-                    if (Data.videoManager2.videoState == VideoManager_v2.VideoState.Playing && Data.sceneInfos.blockPause)
+                    if (Data.videoManager2.videoState == VideoManager_v2.VideoState.Playing && Data.sceneInfos && Data.sceneInfos.blockPause)
                     {
                     }
                     else
@@ -1276,6 +1276,10 @@ public class InputManager_LH2 : InputManager
                 else
                 {
                     Data.pushAction.ReleaseMovement();
+                }
+                if (inputInterpreter.escapeButton == InputInterpreter.ButtonAction.up || (Options.DirectControl && inputInterpreter.rightButton == InputInterpreter.ButtonAction.up))
+                {
+                    Data.pushAction.AbortInput();
                 }
                 inputInterpreter.Reset();
                 break;

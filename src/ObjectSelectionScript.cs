@@ -492,8 +492,8 @@ public class ObjectSelectionScript : MonoBehaviour
             }
             else if (_selectedObject != null)
             {
-                ResetSelectedObject();
                 HighlightObject(_selectedObject, HighlightState.NoHighlight);
+                ResetSelectedObject();
                 interactDisplay.Hide();
                 Data.inputInterpreter.DeactivateClickButton();
             }

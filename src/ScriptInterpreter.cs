@@ -684,6 +684,7 @@ public class ScriptInterpreter : MonoBehaviour
                     lastCharacter.StopGestic();
                 }
                 Data.ChangeOverallGameState(gameStateAfterAllOrders);
+                gameStateAfterAllOrders = Data.GameState.Loading;
             }
             
             if (interpreterWork == false)

@@ -56,7 +56,7 @@ namespace Tests
             // the mouse goes right for 200 frames
             string output = Game.Run(Studio, "add Poster MouseRelative", "set Poster MouseRelative.rotateLimitHorizontal 40",
                 "screen", "clickon Poster", "frames 100", "screen", Enumerable.Range(0, 200).Select(i => "mouse " + (640 + i * 3) + " 360"),
-                "screen", "clickon Exit", "frames 60", "screen");
+                "screen", "clickon Exit", "frames 60", "screen", "button Flashlight", "screen");
             string[] screens = Game.Screens(output);
             string before = screens[0], closeUp = screens[1], turned = screens[2], back = screens[3];
             Assert.Contains("light Flashlight\n", before);
@@ -70,6 +70,8 @@ namespace Tests
             Assert.Contains("camera: normal at Cam (0, 1.6, 6)", back);
             Assert.Contains("light Flashlight\n", back);
             Assert.DoesNotContain("FlashlightOnCam", back);
+            // the Flashlight button switches the player's flashlight off
+            Assert.DoesNotContain("light Flashlight", screens[4]);
         }
 
         [Fact]
@@ -152,12 +154,15 @@ namespace Tests
         [Fact]
         public void AFixCamTriggerSwitchesToAFixCamThatFollowsThePlayer()
         {
+            // the player stands in the first trigger; the second lies on his way to the Dolly, which he walks by click
             string output = Game.Run(Stage, "set DollyCam Transform.position 6 4 6", "add DollyCam ObjectFollow",
                 "new FixTrigger 0 1 6", "add FixTrigger BoxCollider", "add FixTrigger FixCamTrigger", "set FixTrigger FixCamTrigger.camToSwitch1 DollyCam",
+                "new PathCam 6 4 6", "add PathCam ObjectFollow",
+                "new PathTrigger 2 1 6", "add PathTrigger BoxCollider", "add PathTrigger FixCamTrigger", "set PathTrigger FixCamTrigger.camToSwitch1 PathCam",
                 "frames 5", "screen", "clickon Dolly", "frames 100", "screen");
             string[] screens = Game.Screens(output);
             Assert.Contains("camera: normal at DollyCam (6, 4, 6) rot (34, -90, 0)", screens[0]);
-            Assert.Contains("camera: normal at DollyCam (6, 4, 6) rot (53, -90, 0)", screens[1]);
+            Assert.Contains("camera: normal at PathCam (6, 4, 6) rot (53, -90, 0)", screens[1]);
             Assert.Contains("player 1 at (3, 0, 6) walking", screens[1]);
         }
     }

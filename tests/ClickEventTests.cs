@@ -25,7 +25,7 @@ namespace Tests
         {
             // point-and-click answers only on the icon: the wrong input comes in direct control (the gamepad's Look button)
             string output = Game.Run(Playroom, "clickon ClickButton", "frames 90", "screen", "frames 20", "screen", "frames 200",
-                "button Action", "clickon ClickButton", "frames 5", "button Look", "frames 5", "screen");
+                "button Action", "clickon ClickButton", "frames 5", "button Look", "frames 5", "screen", "frames 100");
             string[] screens = Game.Screens(output);
             Assert.Contains("state: Click", screens[0]);
             Assert.Contains("Daneben!", screens[1]);
@@ -33,6 +33,8 @@ namespace Tests
             Assert.DoesNotContain("ClickIcon", screens[1]);
             Assert.Contains("Daneben!", screens[2]);
             Assert.DoesNotContain("ClickIcon", screens[2]);
+            // once each: the wrong input stopped the event's timer
+            Assert.Equal(2, output.Split("Speech: Daneben!").Length - 1);
             Assert.DoesNotContain("Gerade noch rechtzeitig!", output);
         }
 
@@ -79,7 +81,8 @@ namespace Tests
         public void APushEventHeldInItsDirectionReachesItsTarget()
         {
             string output = Game.Run(Playroom, "add Crate PushObject", "set Crate PushObject.speed 1", "set Crate PushObject.clipPlayedWhenPushed Sounds/Atmos/Push",
-                "clickon PushButton", "frames 5", "hold S", "frames 20", "release S", "screen", "hold W", "frames 20", "screen", "frames 60", "release W", "screen");
+                "clickon PushButton", "frames 5", "hold S", "frames 20", "release S", "screen", "hold W", "frames 20", "screen", "frames 60", "release W", "screen",
+                "frames 150", "clickon PushButton", "frames 5", "key Escape", "frames 5", "screen");
             string[] screens = Game.Screens(output);
             Assert.Contains("state: Push", screens[0]);
             Assert.Contains("picture PushIcon: PushUp", screens[0]);
@@ -89,6 +92,9 @@ namespace Tests
             Assert.InRange(CrateFromButton(screens[2]), 0f, 50f);
             Assert.Contains("Die Kiste steht an ihrem Platz.", screens[2]);
             Assert.DoesNotContain("PushIcon", screens[2]);
+            // Escape leaves a push event
+            Assert.Contains("state: Normal (overall Normal)", screens[3]);
+            Assert.DoesNotContain("PushIcon", screens[3]);
         }
     }
 }

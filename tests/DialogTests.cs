@@ -13,7 +13,7 @@ namespace Tests
         {
             string output = Game.Run(Library, "clickon Librarian", "frames 150", "screen",
                 "key D", "frames 2", "key D", "frames 2", "screen", "key Return", "frames 20", "screen",
-                "frames 150", "screen", "clickon Goodbye", "frames 5", "screen", "frames 100", "screen");
+                "frames 150", "screen", "clickon Thanks", "frames 5", "key Return", "frames 150", "clickon Goodbye", "frames 5", "screen", "frames 100", "screen");
             string[] screens = Game.Screens(output);
             // the question and the active options; the hidden one stays hidden
             Assert.Contains("state: Dialog", screens[0]);
@@ -28,6 +28,8 @@ namespace Tests
             // the dialog comes back with the option its script showed
             Assert.Contains("state: Dialog", screens[3]);
             Assert.Contains("\"Danke für das Buch!\"", screens[3]);
+            // a second round's option plays its answer once: Return during the answer does not choose again
+            Assert.Single(output.Split('\n'), l => l == "Speech: Gern geschehen.");
             // the mouse chooses the end option: its answer, then the game is Normal again
             Assert.Contains("\"Bis bald! \"", screens[4]);
             Assert.DoesNotContain("DialogOption", screens[4]);

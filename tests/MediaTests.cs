@@ -90,7 +90,8 @@ namespace Tests
         {
             string output = Game.Run(Cinema, "clickon Jukebox", "frames 60", "clickon Projector", "frames 20", "key P", "frames 5", "screen",
                 "clickon Continue", "frames 5", "screen", "frames 200",
-                "clickon Projector", "frames 20", "key P", "frames 5", "clickon Skip", "frames 60", "screen");
+                "clickon Projector", "frames 20", "key P", "frames 5", "clickon Skip", "frames 60", "screen",
+                "clickon Trailer", "frames 20", "key Escape", "frames 5", "screen");
             string[] screens = Game.Screens(output);
             string paused = screens[0], continued = screens[1], skipped = screens[2];
             Assert.Contains("state: InGameMenu", paused);
@@ -104,6 +105,9 @@ namespace Tests
             Assert.Contains("sound Rain on SoundObject (loop)", continued);
             Assert.DoesNotContain("video ", skipped);
             Assert.Contains("state: Normal (overall Normal)", skipped);
+            // Escape on a video that is not skippable holds it in the same menu
+            Assert.Contains("state: InGameMenu", screens[3]);
+            Assert.Contains("video Videos/Sample.mp4 on VidPlane2 (paused)", screens[3]);
         }
 
         [Fact]

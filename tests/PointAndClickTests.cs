@@ -10,14 +10,18 @@ namespace Tests
         [Fact]
         public void AClickOnAnObjectWalksToItsWaypointThenRunsItsInteractScript()
         {
-            string output = Game.Run(Hall, "mouseon Table", "screen", "clickon Table", "frames 20", "screen", "frames 120", "screen");
+            string output = Game.Run(Hall, "mouseon Table", "screen", "mouse 640 700", "screen", "clickon Table", "frames 20", "screen", "frames 120", "screen");
             string[] screens = Game.Screens(output);
             Assert.Contains("text InteractTitle: \"Tisch\\nNehmen\"", screens[0]);
-            Assert.Contains(" walking", screens[1]);
-            Assert.DoesNotContain("Auf dem Tisch liegt nichts mehr.", screens[1]);
+            Assert.Contains("Table (highlighted)", screens[0]);
+            // the mouse on empty space: the title and the highlight go
+            Assert.DoesNotContain("InteractTitle", screens[1]);
+            Assert.DoesNotContain("(highlighted)", screens[1]);
+            Assert.Contains(" walking", screens[2]);
+            Assert.DoesNotContain("Auf dem Tisch liegt nichts mehr.", screens[2]);
             // WP_Table is at (-3.75, 0, 6); the player stops within 0.1 of it
-            Assert.Contains("player 1 at (-3.66, 0, 6)\n", screens[2]);
-            Assert.Contains("Auf dem Tisch liegt nichts mehr.", screens[2]);
+            Assert.Contains("player 1 at (-3.66, 0, 6)\n", screens[3]);
+            Assert.Contains("Auf dem Tisch liegt nichts mehr.", screens[3]);
         }
 
         [Fact]

@@ -180,7 +180,13 @@ namespace UnityEngine
             touching.UnionWith(now);
         }
 
-        static bool Moves(Collider c) { return c is CharacterController || c.GetComponent<Rigidbody>() != null; }
+        static bool Moves(Collider c)
+        {
+            // a Rigidbody on the collider's object or on a parent (Unity's attachedRigidbody)
+            for (Transform t = c.transform; t != null; t = t.parent)
+                if (t.GetComponent<Rigidbody>() != null) return true;
+            return c is CharacterController;
+        }
 
         static void SendTrigger(Collider a, Collider b, string message)
         {
