@@ -8,6 +8,9 @@ public class CloseUp : MonoBehaviour {
 	
 	public GameObject otherObject;
 	
+	private float rotateCounterHorizontal;
+	private float rotateCounterVertical;
+	
 	void Start () {
 	
 	}
@@ -17,6 +20,8 @@ public class CloseUp : MonoBehaviour {
 	}
 	
 	public void inputHorizontal(float horizontal) {
+		horizontal = Mathf.Clamp(rotateCounterHorizontal + horizontal, -rotateLimitHorizontal, rotateLimitHorizontal) - rotateCounterHorizontal;
+		rotateCounterHorizontal += horizontal;
 		if (rotateOtherObject) {
 			otherObject.transform.Rotate(Vector3.up, horizontal, Space.Self);
 		} else {
@@ -25,6 +30,8 @@ public class CloseUp : MonoBehaviour {
 	}
 	
 	public void inputVertical(float vertical) {
+		vertical = Mathf.Clamp(rotateCounterVertical + vertical, -rotateLimitVertical, rotateLimitVertical) - rotateCounterVertical;
+		rotateCounterVertical += vertical;
 		if (rotateOtherObject) {
 			otherObject.transform.Rotate(Vector3.right, vertical, Space.Self);
 		} else {

@@ -205,11 +205,12 @@ public class ConstraintCamera : MonoBehaviour {
 				temp.y = startRotation.y;
 				desiredRotation = Quaternion.Euler(temp);
 			} else if (yRotation.constraint == ConstraintStyle.Constraint) {
-				if (desiredRotation.eulerAngles.y > yRotation.calcMaximum) {
+				float y = startRotation.y + Mathf.DeltaAngle(startRotation.y, desiredRotation.eulerAngles.y);
+				if (y > yRotation.calcMaximum) {
 					Vector3 temp = desiredRotation.eulerAngles;
 					desiredRotation = Quaternion.Euler(new Vector3(temp.x,yRotation.calcMaximum,temp.z));
 				}
-				if (desiredRotation.eulerAngles.y < yRotation.calcMinimum) {
+				if (y < yRotation.calcMinimum) {
 					Vector3 temp = desiredRotation.eulerAngles;
 					desiredRotation = Quaternion.Euler(new Vector3(temp.x,yRotation.calcMinimum,temp.z));
 				}
@@ -220,11 +221,12 @@ public class ConstraintCamera : MonoBehaviour {
 				temp.x = startRotation.x;
 				desiredRotation = Quaternion.Euler(temp);
 			} else if (xRotation.constraint == ConstraintStyle.Constraint) {
-				if (desiredRotation.eulerAngles.x > xRotation.calcMaximum) {
+				float x = startRotation.x + Mathf.DeltaAngle(startRotation.x, desiredRotation.eulerAngles.x);
+				if (x > xRotation.calcMaximum) {
 					Vector3 temp1 = desiredRotation.eulerAngles;
 					desiredRotation = Quaternion.Euler(new Vector3(xRotation.calcMaximum,temp1.y,temp1.z));
 				}
-				if (desiredRotation.eulerAngles.x < xRotation.calcMinimum) {
+				if (x < xRotation.calcMinimum) {
 					Vector3 temp1 = desiredRotation.eulerAngles;
 					desiredRotation = Quaternion.Euler(new Vector3(xRotation.calcMinimum,temp1.y,temp1.z));
 				}

@@ -38,13 +38,13 @@ public class MouseRelative : MonoBehaviour
             {
                 turnTimer = 0;
                 isActive = true;
-                gameObject.transform.rotation = Quaternion.Lerp(transform.rotation, externRotateTarget, Time.deltaTime);
+                gameObject.transform.rotation = Quaternion.Lerp(externRotateStart, externRotateTarget, 1 - turnTimer / turnTime);
                 turnTimer = -1;
                 checkRotationDifference();
             }
             else
             {
-                gameObject.transform.rotation = Quaternion.Lerp(transform.rotation, externRotateTarget, Time.deltaTime);
+                gameObject.transform.rotation = Quaternion.Lerp(externRotateStart, externRotateTarget, 1 - turnTimer / turnTime);
             }
         }
     }
@@ -59,7 +59,7 @@ public class MouseRelative : MonoBehaviour
             if (rotateCounterHorizontal + horizontal > rotateLimitHorizontal)
                 horizontal = rotateLimitHorizontal - rotateCounterHorizontal;
 
-            internSpeed = 1-Mathf.Abs(rotateCounterHorizontal) / rotateLimitHorizontal;
+            internSpeed = horizontal * rotateCounterHorizontal > 0 ? 1-Mathf.Abs(rotateCounterHorizontal) / rotateLimitHorizontal : 1;
 
             rotateCounterHorizontal += horizontal *= internSpeed;
             
@@ -87,7 +87,7 @@ public class MouseRelative : MonoBehaviour
             if (rotateCounterVertical + vertical > rotateLimitVertical)
                 vertical = rotateLimitVertical - rotateCounterVertical;
 
-            internSpeed = 1- Mathf.Abs(rotateCounterVertical) / rotateLimitVertical;
+            internSpeed = vertical * rotateCounterVertical > 0 ? 1- Mathf.Abs(rotateCounterVertical) / rotateLimitVertical : 1;
 
             rotateCounterVertical += vertical *= internSpeed;
             

@@ -395,6 +395,7 @@ public class ScrollCamera : MonoBehaviour {
 
 							if (player_inNoZoomArea) {
 									zoomValueAtBegin = cam.projectionMatrix.m22;
+									zoomingSpeed = 0;
 							} else {
 									Vector3 point = noZoomArea.GetComponent<Collider>().ClosestPointOnBounds (player.transform.position);
 									DistanceToZoomobject = Vector3.Distance (point, player.transform.position);
@@ -1056,7 +1057,7 @@ zoomToPointSpeed = 0.002f * (fac * 10) / zoomTime;
 			if (depth <= 0)
 				depth = 1;
 			if (depth == null)
-				depth = (1 + cam.projectionMatrix.m22) * 100;
+				depth = -1 / cam.projectionMatrix.m22;
 
 			GameObject obj = new GameObject ();
 			obj.transform.parent = GameObject.Find (backgroundPlane.name).transform;
@@ -1103,7 +1104,7 @@ zoomToPointSpeed = 0.002f * (fac * 10) / zoomTime;
 			if (depth <= 0)
 				depth = 1;
 			if (depth == null)
-				depth = (1 + cam.projectionMatrix.m22) * 100;
+				depth = -1 / cam.projectionMatrix.m22;
 
 
 			GameObject obj = new GameObject ();

@@ -62,12 +62,12 @@ namespace Tests
             string[] screens = Game.Screens(output);
             string before = screens[0], closeUp = screens[1], turned = screens[2], back = screens[3];
             Assert.Contains("light Flashlight\n", before);
-            // lookAt( turns the close-up toward the exit, the mouse turns it on by at most 40 * 0.5 degrees
+            // lookAt( turns the close-up toward the exit within its second, the mouse turns it on by at most 40 * 0.5 degrees
             Assert.Contains("state: CloseUp", closeUp);
-            Assert.Contains("camera: normal at 135 (0.75, 1, 12) rot (0, 56, 0)", closeUp);
+            Assert.Contains("camera: normal at 135 (0.75, 1, 12) rot (0, 90, 0)", closeUp);
             Assert.Contains("light FlashlightOnCam(Clone)", closeUp);
             Assert.DoesNotContain("light Flashlight\n", closeUp);
-            Assert.Contains("camera: normal at 135 (0.75, 1, 12) rot (0, 76, 0)", turned);
+            Assert.Contains("camera: normal at 135 (0.75, 1, 12) rot (0, 110, 0)", turned);
             Assert.Contains("state: Normal (overall Normal)", back);
             Assert.Contains("camera: normal at Cam (0, 1.6, 6)", back);
             Assert.Contains("light Flashlight\n", back);
@@ -75,6 +75,17 @@ namespace Tests
             Assert.DoesNotContain("FlashlightOnCam", back);
             // the Flashlight button switches the player's flashlight off
             Assert.DoesNotContain("light Flashlight", screens[4]);
+        }
+
+        [Fact]
+        public void ACloseUpTurnedToItsLimitTurnsBackWithTheMouse()
+        {
+            string output = Game.Run(Studio, "add Poster MouseRelative", "set Poster MouseRelative.rotateLimitHorizontal 1",
+                "set Poster MouseRelative.speed 20", "clickon Poster", "frames 100", "mouse 640 360", "frames 1", "screen", "mouse 650 360", "frames 1", "screen");
+            string[] screens = Game.Screens(output);
+            // the mouse's first step left reaches the limit at once, the next step right turns it back
+            Assert.Contains("camera: normal at 135 (0.75, 1, 12) rot (0, 70, 0)", screens[0]);
+            Assert.Contains("camera: normal at 135 (0.75, 1, 12) rot (0, 90, 0)", screens[1]);
         }
 
         [Fact]
@@ -89,6 +100,12 @@ namespace Tests
             Assert.Contains("camera: normal at LensCam (0, 2, 0.37) rot (5, 0, 0) fov 32.49", screens[0]);
             Assert.Contains("camera: normal at LensCam (0, 2, 1.11) rot (18, 0, 0) fov 58.87", screens[1]);
             Assert.Contains("camera: normal at Cam (0, 1.6, 6) rot (0, 0, 0) fov 59.9", screens[2]);
+
+            // within 30 degrees of its start to either side, the camera turns a little to the left, towards the player
+            output = Game.Run(Studio, "add normal ZoomCamera", "set LensCam Transform.position 1 2 0", "add LensCam ConstraintCamera",
+                "set LensCam ConstraintCamera.xRotation.constraint Free", "set LensCam ConstraintCamera.zMovement.constraint Free",
+                "set LensCam ConstraintCamera.yRotation.minimum -30", "set LensCam ConstraintCamera.yRotation.maximum 30", "clickon Lens", "frames 180", "screen");
+            Assert.Contains("camera: normal at LensCam (1, 2, 1.18) rot (17, -9, 0)", Game.Screens(output)[0]);
         }
 
         [Fact]
@@ -103,6 +120,16 @@ namespace Tests
             Assert.Contains("camera: ScrollCam at Cam", screens[1]);
             Assert.DoesNotContain("object 144 Sun at (484.12, 297.65)", screens[1]);
             Assert.Contains("object 144 Sun at (484.12, 297.65)", screens[2]);
+
+            // the scroll camera alone shows the stage; it zooms in while the player is away from its no-zoom area, and keeps its depth
+            // once he stands in it
+            output = Game.Run(Stage, "new Background 0 1 14", "new ScrollCam", "set ScrollCam GameObject.active false", "add ScrollCam Camera",
+                "set ScrollCam Transform.gameObject.tag MainCamera", "add ScrollCam ScrollCamera", "set ScrollCam ScrollCamera.backgroundPlane.planeWidth 2400",
+                "set ScrollCam ScrollCamera.backgroundPlane.planeHeight 1000", "set ScrollCam GameObject.active true", "frames 2",
+                "set normal Camera.enabled false", "set NoZoomArea Transform.position 0 0 3", "frames 40", "set NoZoomArea Transform.position 0 0 6", "frames 20", "screen", "frames 40", "screen");
+            screens = Game.Screens(output);
+            Assert.Contains("camera: ScrollCam (0, 0, 0)", screens[0]);
+            Assert.Equal(Game.Point(screens[0], "Sun"), Game.Point(screens[1], "Sun"));
         }
 
         [Fact]
