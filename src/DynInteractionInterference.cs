@@ -64,6 +64,8 @@ public class DynInteractionInterference : MonoBehaviour {
 				Interference inter = new Interference();
 				inter.obj1 = child.obj2;
 				inter.obj2 = child.obj1;
+				inter.inverse = child.inverse;
+				inter.factor = 1f / child.factor;
 				fullInterferences.Add(inter);
 			}
 		}
@@ -92,7 +94,7 @@ public class DynInteractionInterference : MonoBehaviour {
 								activeInterferences.Add (inter);
 						}
 		
-						activeObjLastPosition = activeObj.obj.transform.localPosition;
+						activeObjLastPosition = Vector3.zero;
 					}
 		
 					if (activeObj != null) {
@@ -113,7 +115,7 @@ public class DynInteractionInterference : MonoBehaviour {
 								break;
 							case DynamicInteraction_Object.objectKind.Screw:
 								newPos = activeObj.obj.transform.localEulerAngles;
-								changedPos = newPos - activeObjLastPosition;
+								changedPos = new Vector3 (Mathf.DeltaAngle (activeObjLastPosition.x, newPos.x), Mathf.DeltaAngle (activeObjLastPosition.y, newPos.y), Mathf.DeltaAngle (activeObjLastPosition.z, newPos.z));
 		
 								foreach (Interference child in activeInterferences) {
 									if (child.inverse)

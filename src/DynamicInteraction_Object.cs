@@ -141,7 +141,7 @@ public class DynamicInteraction_Object : MonoBehaviour {
         else
             startPosition = transform.position;
 
-        startRotation = transform.localEulerAngles - activeAxisVector * rotationMade;
+        startRotation = (influenceParentObject ? transform.parent.localEulerAngles : transform.localEulerAngles) - activeAxisVector * rotationMade;
 
         if (overwriteRotation != Vector3.zero)
             startRotation = overwriteRotation - activeAxisVector * rotationMade;
@@ -309,7 +309,7 @@ public class DynamicInteraction_Object : MonoBehaviour {
         automaticTimer = 0;
         automaticTime = time;
         automaticTarget = value;
-        automaticStart = GetActiveAxisOf( gameObject.transform.position );
+        automaticStart = GetActiveAxisOf( gameObject.transform.localPosition );
     }
 
     public void AutomaticMove(Vector3 value, float time)
@@ -394,7 +394,7 @@ public class DynamicInteraction_Object : MonoBehaviour {
 					print(GetActiveAxisOf(target));
 				    if (GetActiveAxisOf(target) < motionLimitMax && GetActiveAxisOf(target) > motionLimitMin) {
 				        if(gameObject.GetComponent<Rigidbody>() != null)
-							gameObject.GetComponent<Rigidbody>().MovePosition(transform.localPosition + delta);
+							gameObject.GetComponent<Rigidbody>().MovePosition(transform.position + transform.TransformDirection(delta));
 				        else
 							gameObject.transform.Translate(delta, Space.Self);
                         SetSound(Mathf.Abs(GetActiveAxisOf(delta)) / soundCap);
@@ -621,7 +621,7 @@ public class DynamicInteraction_Object : MonoBehaviour {
         switch (objectType) {
             case objectKind.Move: {
                     if (influenceParentObject)
-                        transform.parent.position = startPosition + activeAxisVector * val;
+                        transform.parent.position += startPosition + activeAxisVector * val - transform.position;
                     else {
                         if (test2) {
                             transform.localPosition = startPosition + activeAxisVector * val;

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -144,6 +145,11 @@ namespace Tests
             "set Rail DynInteractionInterference.objects Knob,Rail", "set Rail DynInteractionInterference.interferences[0].obj2 1"
         };
 
+        // a dial turned by the mouse around its centre
+        static string[] Dial(string name, string type) => new[] { "set " + name + " Transform.tag DIO", "add " + name + " " + type,
+            "set " + name + " " + type + ".objectType Screw", "set " + name + " " + type + ".interactiveAxis Z",
+            "set " + name + " " + type + ".freeRotation true", "set " + name + " " + type + ".minActionDistance 0.05" };
+
         [Fact]
         public void ADioDraggedPastItsValueRunsItsScriptAndKeepsItsValueWhenTheSceneIsLoadedAgain()
         {
@@ -165,13 +171,59 @@ namespace Tests
         }
 
         [Fact]
+        public void ACouplingBothWaysMovesTheFirstObjectBackWithItsDirectionAndFactor()
+        {
+            string output = Game.Run(Workbench, KnobAndRail, "set Rail DynamicInteraction_ScriptObject.objectMass 0.016",
+                "set Rail DynamicInteraction_ScriptObject.xAxisDirection Right", "set Rail DynInteractionInterference.interferences[0].bothWays true",
+                "set Rail DynInteractionInterference.interferences[0].inverse true", "set Rail DynInteractionInterference.interferences[0].factor 2",
+                "clickon CloseUpButton", "frames 5", "drag 328 297 228 297 10", "frames 5", "screen");
+            // the knob moves the rail twice as far the other way, so the rail dragged left by 91.34 moves the knob right by half of that
+            string screen = Game.Screens(output)[0];
+            Assert.Equal(236.89f, Game.Point(screen, "Rail")[0]);
+            Assert.Equal(218.02f, Game.Point(screen, "Knob")[0]);
+        }
+
+        [Fact]
+        public void AParentedDioIsDraggedWhereTheMouseTakesItAndMovesItsParentToItsValueWhenTheSceneIsLoadedAgain()
+        {
+            string output = Game.Run(Workbench, KnobAndRail, "new Holder 1 0 6", "set Knob Transform.parent Holder", "add Knob Rigidbody",
+                "clickon CloseUpButton", "frames 5", "drag 172 297 272 297 10", "frames 5", "screen");
+            Assert.Contains("object 201 Knob (highlighted) at (263.68, 297.65)", Game.Screens(output)[0]);
+
+            // the knob moves its holder, the dial turns its pivot (the dial's collider, half a unit right of it, shows the turn)
+            output = Game.Run(Workbench, KnobAndRail, "new Holder 0 0 6", "set Knob Transform.parent Holder",
+                "set Knob DynamicInteraction_ScriptObject.influenceParentObject true", "new Pivot 1.5 1 12", "set Pivot Transform.localEulerAngles 0 0 30",
+                "set Dial1 Transform.parent Pivot", "set Dial1 BoxCollider.center 0.5 0 0", "set Dial1 Transform.tag DIO", "add Dial1 DynamicInteraction_ScriptObject",
+                "set Dial1 DynamicInteraction_ScriptObject.objectType Screw", "set Dial1 DynamicInteraction_ScriptObject.interactiveAxis Z",
+                "set Dial1 DynamicInteraction_ScriptObject.freeRotation true", "set Dial1 DynamicInteraction_ScriptObject.minActionDistance 0.05",
+                "set Dial1 DynamicInteraction_ScriptObject.influenceParentObject true", "clickon CloseUpButton", "frames 5", "drag 172 297 272 297 10", "frames 5",
+                "click 640 650", "frames 5", "drag 841 252 841 342 40", "frames 5", "screen", "click 640 650", "frames 5",
+                "clickon WorkbenchDoor", "frames 150", "clickon WorkbenchButton", "frames 150", "screen");
+            string[] screens = Game.Screens(output);
+            // loaded again: the knob one unit right of its place, the dial turned by its whole degrees
+            Assert.Contains("object 201 Knob at (276.27, 297.65)", screens[1]);
+            Assert.InRange(Game.Point(screens[1], "Dial1")[0], Game.Point(screens[0], "Dial1")[0] - 1f, Game.Point(screens[0], "Dial1")[0] + 1f);
+            Assert.InRange(Game.Point(screens[1], "Dial1")[1], Game.Point(screens[0], "Dial1")[1] - 1f, Game.Point(screens[0], "Dial1")[1] + 1f);
+        }
+
+        [Fact]
+        public void ATurnedDialTurnsTheCoupledDialByItsFactorAlsoPastZero()
+        {
+            string output = Game.Run(Workbench, Dial("Dial1", "DynamicInteraction_Object"), Dial("Dial2", "DynamicInteraction_ScriptObject"),
+                "add Dial1 DynInteractionInterference", "set Dial1 DynInteractionInterference.objects Dial1,Dial2",
+                "set Dial1 DynInteractionInterference.interferences[0].obj2 1", "set Dial1 DynInteractionInterference.interferences[0].factor 0.5",
+                "clickon CloseUpButton", "frames 5", "drag 841 252 841 342 40", "frames 5", "drag 841 342 841 252 40", "frames 5", "drag 841 342 841 252 40", "frames 5");
+            // a quarter turn, back, and a quarter turn the other way: the coupled dial (its result when the mouse lets go) at 45, 0 and -45
+            float[] results = output.Split('\n').Where(l => l.StartsWith("Result:")).Select(l => float.Parse(l.Substring(7), CultureInfo.InvariantCulture)).ToArray();
+            Assert.InRange(results[0], 40f, 46f);
+            Assert.InRange(results[2], 310f, 316f);
+        }
+
+        [Fact]
         public void TheFrequencyPuzzleIsSolvedWithThreeDials()
         {
-            string[] dial(string name, string type) => new[] { "set " + name + " Transform.tag DIO", "add " + name + " " + type,
-                "set " + name + " " + type + ".objectType Screw", "set " + name + " " + type + ".interactiveAxis Z",
-                "set " + name + " " + type + ".freeRotation true", "set " + name + " " + type + ".minActionDistance 0.05" };
-            string[] setup = dial("Dial1", "DynamicInteraction_Object").Concat(dial("Dial2", "DynamicInteraction_Object"))
-                .Concat(dial("Dial3", "DynamicInteraction_ScriptObject")).Concat(new[] {
+            string[] setup = Dial("Dial1", "DynamicInteraction_Object").Concat(Dial("Dial2", "DynamicInteraction_Object"))
+                .Concat(Dial("Dial3", "DynamicInteraction_ScriptObject")).Concat(new[] {
                 "add Dial3 DynamicInteraction_Rasterization", "set Dial3 DynamicInteraction_Rasterization.rasterFields 0 90 45,90 180 135,180 270 225,270 360 315",
                 "new Wave0", "add Wave0 MeshRenderer", "new Wave1", "add Wave1 MeshRenderer", "new Wave2", "add Wave2 MeshRenderer", "new Wave3", "add Wave3 MeshRenderer",
                 "new Lamp", "add Lamp MeshRenderer", "add Radio frequencyGame", "set Radio frequencyGame.frequences Wave0,Wave1,Wave2,Wave3",
