@@ -326,7 +326,7 @@ public class ClickAction : MonoBehaviour {
             {
                 releaseNeeded = Inputs.Left;
 
-                if (!waitForTimeToRunOut)
+                if (!waitForTimeToRunOut || mode == Mode.Tapping)
                 {
                    
                         Action();
@@ -365,7 +365,7 @@ public class ClickAction : MonoBehaviour {
             if (goOn)
             {
                 releaseNeeded = Inputs.Up;
-                if (!waitForTimeToRunOut)
+                if (!waitForTimeToRunOut || mode == Mode.Tapping)
                 {
                         Action();
                 }

@@ -58,6 +58,10 @@ namespace Tests
             string[] screens = Game.Screens(output);
             Assert.Contains("Daneben!", screens[0]);
             Assert.Contains("Die ganze Folge getroffen!", screens[1]);
+            // the tapping of Up in direct control: the Action button switches to the gamepad, its stick taps
+            string[] up = { "axis VerticalGamePad 1", "frames 2", "axis VerticalGamePad 0", "frames 2" };
+            string stick = Game.Run(Playroom, "button Action", "clickon TapButton", "frames 5", up, up, up, up, "frames 40", "screen");
+            Assert.Contains("Die ganze Folge getroffen!", Game.LastScreen(stick));
         }
 
         [Fact]
