@@ -72,11 +72,12 @@ namespace Host
                 MegaBookBuilder book = go.GetComponent<MegaBookBuilder>();
                 if (book != null && book.enabled)
                     Console.WriteLine("book " + go.name + ": page " + N(book.page) + " of " + book.NumPages);
-                // a 3D GUI quad (Position3DToGUI, or on the UI layer) with a picture, where its GUI camera shows it
+                // a 3D GUI quad (Position3DToGUI, or on the UI layer) with a picture, where its GUI camera shows it (a MeshRenderer only with a mesh)
                 Position3DToGUI placed = go.GetComponent<Position3DToGUI>();
                 Camera quadCam = placed != null && placed.cam != null ? placed.cam : go.layer == 5 ? gui : null;
                 Renderer shown = quadCam != null ? go.GetComponent<Renderer>() : null;
-                if (shown != null && shown.enabled && shown.material.mainTexture != null)
+                MeshFilter mesh = go.GetComponent<MeshFilter>();
+                if (shown != null && shown.enabled && shown.material.mainTexture != null && (!(shown is MeshRenderer) || mesh != null && mesh.sharedMesh != null))
                 {
                     Vector3 q = quadCam.WorldToScreenPoint(go.transform.position);
                     if (q.z > 0 && q.x >= 0 && q.x <= Screen.width && q.y >= 0 && q.y <= Screen.height)

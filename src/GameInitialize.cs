@@ -139,6 +139,7 @@ public class GameInitialize : MonoBehaviour
         InventoryData inventory = inventar.GetComponent<InventoryData>();
         // the pop-up of a received item: a quad in front of the GUI camera
         inventory.addPlane = Part("AddPlane", inventar.transform, typeof(MeshRenderer), typeof(Position3DToGUI));
+        inventory.addPlane.AddComponent<MeshFilter>().sharedMesh = Resources.GetBuiltinResource<Mesh>("Quad.fbx");
         inventory.addPlane.GetComponent<Position3DToGUI>().viewportCoordinates = new Vector3(0.8f, 0.2f, 10f);
         inventory.addInvSound = Resources.Load<AudioClip>("Sounds/Effects/InvAdd");
         CombinedInventory combined = inventar.GetComponent<CombinedInventory>();
@@ -392,6 +393,7 @@ public class GameInitialize : MonoBehaviour
         }
         // the plane each video is cloned from: AVPro's MediaPlayer, its events wired to MediaPlayerConnect as in the inspector
         GameObject vidPlane = Part("VidPlane", prefabs, typeof(MeshRenderer), typeof(MediaPlayer), typeof(ApplyToMaterial), typeof(MediaPlayerConnect));
+        vidPlane.AddComponent<MeshFilter>().sharedMesh = Resources.GetBuiltinResource<Mesh>("Quad.fbx");
         MediaPlayerConnect connect = vidPlane.GetComponent<MediaPlayerConnect>();
         connect.mediaPlayer = vidPlane.GetComponent<MediaPlayer>();
         connect.atm = vidPlane.GetComponent<ApplyToMaterial>();
@@ -565,6 +567,7 @@ public class GameInitialize : MonoBehaviour
     {
         GameObject quad = Part(name, parent, components);
         quad.layer = 5;
+        quad.AddComponent<MeshFilter>().sharedMesh = Resources.GetBuiltinResource<Mesh>("Quad.fbx");
         quad.AddComponent<MeshRenderer>().material.mainTexture = picture != null ? (Texture2D)Resources.Load("Images/ClickEvents/" + picture) : null;
         return quad;
     }

@@ -49,6 +49,9 @@ namespace UnityEngine
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
+        // one of Unity's built-in assets ("Quad.fbx", a primitive's mesh): a blank asset of its name
+        public static T GetBuiltinResource<T>(string path) where T : Object, new() { return new T { name = Path.GetFileNameWithoutExtension(path) }; }
+
         public static T[] LoadAll<T>(string path) where T : Object
         {
             T one = Load<T>(path);

@@ -1,4 +1,4 @@
-// Stand-in for Unity's rendering types: renderers, materials, textures with a real pixel buffer and PNG
+// Stand-in for Unity's rendering types: renderers, meshes, materials, textures with a real pixel buffer and PNG
 // coding (StbImageSharp / StbImageWriteSharp), sprites, lights and projectors. Nothing is drawn; the
 // host's `screen` reports what would be seen.
 using System;
@@ -43,6 +43,14 @@ namespace UnityEngine
     }
 
     public class MeshRenderer : Renderer { }
+
+    public class Mesh : Object { }
+
+    // the mesh a MeshRenderer draws: without one it draws nothing
+    public class MeshFilter : Component
+    {
+        public Mesh sharedMesh { get; set; }
+    }
 
     public class SpriteRenderer : Renderer
     {
