@@ -30,7 +30,7 @@ public class CrossRelationGame : MiniGame
             selectDelayCounter -= Time.deltaTime;
         }
 
-        if (isActive)
+        if (isActive && !Options.isGamepadControl())
         {
             Ray ray = CameraManager.ActiveCamSetting.GetComponent<Camera>().ViewportPointToRay(Data.mouse.cursorPositionRelative);
             RaycastHit hit;
@@ -63,9 +63,9 @@ public class CrossRelationGame : MiniGame
     public override void StartGame()
     {
         Data.objectSelectionScript.BlockSelection();
+        Data.mouse.mouseModus = VirtualMouse.MouseModus.Cross;
         CheckOptions();
         isActive = true;
-        Data.mouse.mouseModus = VirtualMouse.MouseModus.Cross;
         ScriptInterpreter.SetAction(int.Parse(gameObject.name), 13);
     }
 
@@ -113,7 +113,7 @@ public class CrossRelationGame : MiniGame
 
 	public override void HorizontalInput(float horizontal)
     {
-        if (selectDelayCounter <= 0)
+        if (selectDelayCounter <= 0 && horizontal != 0)
         {
             int pointer = objectPointer;
             if (horizontal > 0)

@@ -91,7 +91,7 @@ public class LikeAHeroScr : MonoBehaviour{
 			return;
 		}
 		
-		string[] helpLines = morseCode.text.Split(new char[] {'\n' });//Datei wird in Zeilen aufgeteilt
+		string[] helpLines = morseCode.text.Split(new char[] {'\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);//Datei wird in Zeilen aufgeteilt
 		lines = helpLines.Length;
 		
 		if (lines == 0){//Check Lines vorhanden
@@ -140,6 +140,7 @@ public class LikeAHeroScr : MonoBehaviour{
 		
 		InstantiateButtons();
 		InstantiatePoints(helpLines);
+		if (state == State.InActive){return;}
 		if (lives.Count > 0){ClearLives();}
 		lives = new List<GameObject>();
 		for (int i = 0; i < acceptedFails; i++){
@@ -386,7 +387,7 @@ public class LikeAHeroScr : MonoBehaviour{
 				points[i][nextActive[i]].GetComponent<SpriteRenderer>().sprite = pointFailedTexture;
 			}
 			failCounter ++;
-			SetLiveToFail(failCounter - 1);
+			if (failCounter <= lives.Count){SetLiveToFail(failCounter - 1);}
 		}
 	}
 	

@@ -281,7 +281,7 @@ public class WipeMiniGame : MiniGame
 	public override void CloseHard(bool switchGameState)
 	{
 		isActive = false;
-		if (Data.overallGameState == Data.GameState.MiniGame)
+		if (switchGameState && Data.overallGameState == Data.GameState.MiniGame)
 		{
 			Data.ChangeOverallGameState(Data.GameState.CloseUp);
 		}
@@ -560,6 +560,8 @@ public class WipeMiniGame : MiniGame
 	static Vector2 NearestPoint(Vector2 lineStart, Vector2 lineEnd, Vector2 point)
 	{
 		Vector2 line_dir = lineEnd - lineStart;
+		if (line_dir == Vector2.zero)
+			return lineStart;
 		Vector2 line_norm = Normalize(line_dir);
 		float scalar = Vector2.Dot(point - lineStart, line_norm) / Vector2.Dot(line_norm, line_norm);
 		return lineStart + Mathf.Clamp(scalar, 0.0f, line_dir.magnitude) * line_norm;
@@ -639,7 +641,7 @@ public class WipeMiniGame : MiniGame
 			case Action.Create:
 				for (int i = 0; i < 5; i++)
 				{
-					File.Create(path + prefix + i + ".my" + i);
+					File.Create(path + prefix + i + ".my" + i).Close();
 				}
 				break;
 

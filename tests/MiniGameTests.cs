@@ -48,6 +48,23 @@ namespace Tests
         }
 
         [Fact]
+        public void WithTheGamepadTheStickChoosesTheLampsAndNoCursorShows()
+        {
+            // a cursor picture for the aim cross; the Action button switches to the gamepad, which chooses the first object
+            // in the player's view (the CrossButton, put where the Crow stands) and starts the game with its Action button
+            string output = Game.Run(Toybox, Lamps, "new Cursor 0.5 0.5 0", "add Cursor GUITexture", "set Cursor GUITexture.pixelInset -16 -16 32 32",
+                "set VirtualMouse VirtualMouse.cursorTexture Cursor", "set VirtualMouse VirtualMouse.cursors[0].name Cross",
+                "set VirtualMouse VirtualMouse.cursors[0].texture Images/Interface/LookAt", "set Crow Transform.position -3 1 12",
+                "set CrossButton Transform.position 3 1 12", "button Action", "frames 5", "button Action", "frames 5", "screen",
+                "axis HorizontalGamePad 1", "frames 3", "axis HorizontalGamePad 0", "frames 30", "button Action", "frames 5",
+                "axis HorizontalGamePad 1", "frames 3", "axis HorizontalGamePad 0", "frames 30", "button Action", "frames 30", "screen");
+            string[] screens = Game.Screens(output);
+            Assert.Contains("state: MiniGame", screens[0]);
+            Assert.DoesNotContain("Cursor", screens[0]);
+            Assert.Contains("Alle Lampen brennen!", screens[1]);
+        }
+
+        [Fact]
         public void TheControllerPanelRunsItsConfirmScriptAndIsLeftByItsAbortInput()
         {
             // a controller game (direct control only): after the click on its button the Action button switches to the gamepad
@@ -110,6 +127,15 @@ namespace Tests
             Assert.DoesNotContain("sauber", fresh);
         }
 
+        [Fact]
+        public void APressHeldStillWipesUnderThePointer()
+        {
+            // a wide eraser pressed in the middle of the picture for 40 frames without moving
+            string output = Game.Run(Toybox, Picture, "set WipeGame WipeMiniGame.eraser.width 30", "clickon WipeButton", "frames 5",
+                "drag 640 505 640 505 40", "frames 5", "screen");
+            Assert.Contains("Das Bild ist wieder sauber.", Game.LastScreen(output));
+        }
+
         static readonly string[] Morse =
         {
             "new HeroBoard 0 0 20", "new morse_layer 0 0 20", "set morse_layer Transform.parent HeroBoard", "add morse_layer SpriteRenderer",
@@ -125,13 +151,18 @@ namespace Tests
         [Fact]
         public void TheMorseGameFromItsTextAssetIsWonInRhythmAndLostWithout()
         {
-            // the text asset "0,1" (one line): a dot and a dash reach the press line after about 2 s and 2.3 s
+            // the text asset "0,1" ends with a newline: a dot and a dash reach the press line after about 2 s and 2.3 s
             string output = Game.Run(Toybox, Morse, "clickon HeroButton", "frames 95", "hold 1", "frames 4", "release 1",
                 "frames 10", "hold 1", "frames 12", "release 1", "frames 20", "screen");
             Assert.Contains("Geschafft!", Game.Screens(output)[0]);
             Assert.Contains("Gewonnen mit 2 Treffern und 0 Fehlern", output);
             string lost = Game.Run(Toybox, Morse, "clickon HeroButton", "frames 140", "screen");
             Assert.Contains("Daneben!", Game.Screens(lost)[0]);
+            // two lanes of a dot each ("0" twice), both missed in the same frame with one life left
+            string both = Game.Run(Toybox, Morse, "set Hero LikeAHeroScr.morseCode Minigames/Morse2", "set Hero LikeAHeroScr.acceptedFails 1",
+                "clickon HeroButton", "frames 140", "screen");
+            Assert.Contains("Daneben!", Game.Screens(both)[0]);
+            Assert.Contains("Verloren mit 0 Treffern und 2 Fehlern", both);
         }
 
         static readonly string[] KnobAndRail =
