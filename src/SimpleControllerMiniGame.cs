@@ -46,12 +46,16 @@ public class SimpleControllerMiniGame : MiniGame
 	public override void AbortInput (bool switchGameState)
 	{
 		display.SetActive(false);
-		Data.ChangeOverallGameState(Data.GameState.CloseUp);
+		if (switchGameState) {
+			Data.ChangeOverallGameState(Data.GameState.CloseUp);
+		}
 	}
 
 	public override void CloseHard(bool switchGameState){
 		display.SetActive(false);
-		Data.ChangeOverallGameState(Data.GameState.CloseUp);
+		if (switchGameState) {
+			Data.ChangeOverallGameState(Data.GameState.CloseUp);
+		}
 	}
 
 	public override void Action2Input ()

@@ -32,7 +32,7 @@ public class stretchFrequencesButton : MonoBehaviour {
 			float new_xPos = xmin;
 			float step = (layerBar.GetComponent<GUITexture>().pixelInset.width / (degrees - 1));
 			int pos = 0;
-			for (; pos < degrees; pos ++){
+			for (; pos < degrees - 1; pos ++){
 				if (xMousePosition < new_xPos + step / 2){break;}
 				new_xPos += step;
 			}
