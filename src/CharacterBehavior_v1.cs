@@ -879,11 +879,11 @@ public class CharacterBehavior_v1 : CharacterBehavior
 			//start animation, caused by the waypoint after finishing all externmovement
 			if (externMode == CharacterBehaviorEnums.externMovements.End)
 			{
-				if (externWaypoint.GetComponent<WorkPoint>() && externWaypoint.GetComponent<WorkPoint>().workStyle != CharacterBehaviorEnums.WorkStyle.None)
+				if (externWaypoint != null && externWaypoint.GetComponent<WorkPoint>() && externWaypoint.GetComponent<WorkPoint>().workStyle != CharacterBehaviorEnums.WorkStyle.None)
 				{
 					StartWork(externWaypoint.GetComponent<WorkPoint>());
 				}
-				else if(task==CharacterBehaviorEnums.MovementTask.Distraction)
+				else if(task==CharacterBehaviorEnums.MovementTask.Distraction&&(lastTask==CharacterBehaviorEnums.MovementTask.Stand&&holdWaypoint!=null||lastTask==CharacterBehaviorEnums.MovementTask.Cycle||lastTask==CharacterBehaviorEnums.MovementTask.Path))
 				{
 					//continue distraction
 					if(lastTask==CharacterBehaviorEnums.MovementTask.Stand&&holdWaypoint!=null)

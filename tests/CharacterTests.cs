@@ -251,6 +251,18 @@ namespace Tests
             Assert.Contains(" walking", Line(s[4], "Guard"));
         }
 
+        // standing with no hold position, he runs to the stone and, with nothing to go back to, stays there
+        [Fact]
+        public void ADistractionWithNothingToGoBackToLeavesTheGuardStandingThere()
+        {
+            string output = Game.Run(ToCourtyard, Guard, "clickon StretchButton", "frames 100",
+                "new NoisePoint", "new Trap 3 0 9", "add Trap BoxCollider", "add Trap DistractionTrigger",
+                "set Trap DistractionTrigger.influencedCharacters Guard", "set Trap DistractionTrigger.wayPointToCreate NoisePoint",
+                "set Trap DistractionTrigger.returnAfterwards true",
+                "new Stone 3 0.5 9", "add Stone BoxCollider", "add Stone Rigidbody", "frames 350", "screen");
+            Assert.EndsWith("character Guard at (3, 0.5, 9) facing 0", Line(Game.LastScreen(output), "Guard").TrimEnd());
+        }
+
         [Fact]
         public void AnActiveEnemyThatSeesThePlayerRunsItsResultAndADeactivatedOneDoesNot()
         {
