@@ -8,7 +8,8 @@ public class CombinedInventoryItem : MonoBehaviour {
 	public bool isActive = true;
 
 	void OnMouseOver () {
-		pressed = true;
+		if(Input.GetMouseButton(0))
+			pressed = true;
 
 		if(!isActive)
 			return;

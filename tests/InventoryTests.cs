@@ -36,6 +36,14 @@ namespace Tests
             Assert.DoesNotContain("IconPanel", screens[1]);
         }
 
+        // the mouse over an item and off it again, with no button held, carries nothing away
+        [Fact]
+        public void TheMouseMovingOverAnItemStartsNoDrag()
+        {
+            string output = Game.Run(Workshop, BarOpen, "mouse 742 648", "frames 2", "mouse 691 640", "frames 2", "screen");
+            Assert.Contains("picture IconPanel(Clone): Flashlight at (742.4, 648)", Game.LastScreen(output));
+        }
+
         [Fact]
         public void AWrongPairPlaysTheFailSoundAndChangesNothing()
         {
