@@ -34,6 +34,11 @@ public class DirectMovementTrigger : MonoBehaviour
     {
         print("TriggerEnter " + gameObject.name + " - " + coll.name + " - " + coll.gameObject.transform.position);
 
+        if (Data.gameState != activeInGameState)
+        {
+            return;
+        }
+
         if (disableAfterHit == true)
         {
             GetComponent<Collider>().enabled = false;

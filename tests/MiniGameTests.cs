@@ -200,6 +200,15 @@ namespace Tests
             Assert.Contains("Es klickt.", screens[1]);
             Assert.DoesNotContain("Trap", screens[1]);
 
+            // a trap for another game state: walking in does not spend it, and it works once its state is the game's
+            string early = Game.Run(Workbench, "set Trap Transform.position 0 1 6.8", "set Trap BoxCollider.size 2 2 0.5", "add Trap DirectMovementTrigger",
+                "set Trap DirectMovementTrigger.activeInGameState Push", "frames 2", "hold W", "frames 45", "release W", "frames 5", "screen",
+                "set Trap DirectMovementTrigger.activeInGameState Normal", "hold S", "frames 60", "release S", "hold W", "frames 60", "release W", "frames 5", "screen");
+            screens = Game.Screens(early);
+            Assert.Contains("object 199 Trap", screens[0]);
+            Assert.DoesNotContain("klickt", screens[0]);
+            Assert.Contains("Es klickt.", screens[1]);
+
             string balance = Game.Run(Workbench, "set Beam Transform.position 0 0.5 9", "new BalanceCam 0 2 4", "new BalanceZone 0 1 6.8",
                 "add BalanceZone BoxCollider", "set BalanceZone BoxCollider.size 2 2 0.5", "set BalanceZone BoxCollider.isTrigger true",
                 "add BalanceZone BalanceTrigger", "set BalanceZone BalanceTrigger.BalanceObj Beam", "set BalanceZone BalanceTrigger.CameraHandler BalanceCam",
