@@ -47,9 +47,9 @@ public class CharacterBehaviorStill : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (timer > 0) {
+		if (timer >= 0) {
 			timer -= Time.deltaTime;
-			if (timer < 0) {
+			if (timer <= 0) {
 				if (actionPointer != actions.Length - 1) {
 					actionPointer++;
 					StartAction(actionPointer);

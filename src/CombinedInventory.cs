@@ -218,14 +218,14 @@ public class CombinedInventory : MonoBehaviour
 	public void UpdateScrollBar()
 	{
 		Hide();
-		if(dataScript.inv.Count == 0)
-			return;
 		foreach(IconPanel x in scrollIconPanels)
 		{
 			Destroy(x.panel);
 		}
 		scrollIconPanels=new List<IconPanel>();
 		count = 0;
+		if(dataScript.inv.Count == 0)
+			return;
 		
 		foreach(InvObj x in dataScript.inv)
 		{

@@ -69,7 +69,7 @@ public class DragDropInventory : MonoBehaviour {
 	}
 	public GameObject selectedPanel{
 		get{
-			return iconPanels[selectedItemIndex].panel;
+			return iconPanels[selectedItemListIndex].panel;
 		}
 	}
 	
