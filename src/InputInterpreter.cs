@@ -411,9 +411,9 @@ public class InputInterpreter : MonoBehaviour {
 		{
 			if (Input.GetButton ("Inventar"))
 			{
-				if(inventarButton == ButtonAction.down)
+				if(!Input.GetButtonDown ("Inventar"))
 					inventarButton = ButtonAction.press;
-				if(inventarButton == ButtonAction.nothing)
+				else
 					inventarButton = ButtonAction.down;
 			}
 			else if (Input.GetButtonUp ("Inventar"))
@@ -609,9 +609,9 @@ public class InputInterpreter : MonoBehaviour {
 		{
 			if (Input.GetMouseButton (1)) 
 			{
-				if(rightButton == ButtonAction.down)
+				if(!Input.GetMouseButtonDown (1))
 					rightButton = ButtonAction.press;
-				if (rightButton == ButtonAction.nothing)
+				else
 				{
 					rightButton = ButtonAction.down;
 					brakeButton = ButtonAction.nothing;
@@ -633,12 +633,12 @@ public class InputInterpreter : MonoBehaviour {
 
 			if (Input.GetButton ("Look")) 
 			{
-				if(rightButton == ButtonAction.down)
+				if(!Input.GetButtonDown ("Look"))
 				{
 					rightButton = ButtonAction.press;
 					brakeButton = ButtonAction.press;
 				}
-				if (rightButton == ButtonAction.nothing)
+				else
 				{
 					rightButton = ButtonAction.down;
 					brakeButton = ButtonAction.down;
@@ -701,9 +701,9 @@ public class InputInterpreter : MonoBehaviour {
 		{
 			if (Input.GetKey (KeyCode.Space))
 			{
-				if(jumpButton == ButtonAction.down)
+				if(!Input.GetKeyDown (KeyCode.Space))
 					jumpButton = ButtonAction.press;
-				if(jumpButton == ButtonAction.nothing)
+				else
 					jumpButton = ButtonAction.down;
 			}
 			else if (Input.GetKeyUp (KeyCode.Space))
@@ -716,9 +716,9 @@ public class InputInterpreter : MonoBehaviour {
 		{
 			if (Input.GetKey (KeyCode.Space))
 			{
-				if(loupeButton == ButtonAction.down)
+				if(!Input.GetKeyDown (KeyCode.Space))
 					loupeButton = ButtonAction.press;
-				if(loupeButton == ButtonAction.nothing)
+				else
 					loupeButton = ButtonAction.down;
 			}
 			else if (Input.GetKeyUp (KeyCode.Space))
@@ -732,9 +732,9 @@ public class InputInterpreter : MonoBehaviour {
 		{
 			if (Input.GetButton ("Highlight"))
 			{
-				if(loupeButton == ButtonAction.down)
+				if(!Input.GetButtonDown ("Highlight"))
 					loupeButton = ButtonAction.press;
-				if (loupeButton == ButtonAction.nothing)
+				else
 					loupeButton = ButtonAction.down;
 			}
 			else if (Input.GetButtonUp ("Highlight"))
@@ -745,12 +745,12 @@ public class InputInterpreter : MonoBehaviour {
 		{
 			gameHelpButton = ButtonAction.nothing;
 			
-			if (Input.GetKey (KeyCode.F1))
-				gameHelpButton = ButtonAction.press;
+			if (Input.GetKeyDown (KeyCode.F1))
+				gameHelpButton = ButtonAction.down;
 			else if (Input.GetKeyUp (KeyCode.F1))
 				gameHelpButton = ButtonAction.up;
-			else if (Input.GetKeyDown (KeyCode.F1))
-				gameHelpButton = ButtonAction.down;
+			else if (Input.GetKey (KeyCode.F1))
+				gameHelpButton = ButtonAction.press;
 		}
 		else if(Options.isTouchControl())
 		{
@@ -760,9 +760,9 @@ public class InputInterpreter : MonoBehaviour {
 		{
 			if (Input.GetButton ("GameHelp"))
 			{
-				if (gameHelpButton == ButtonAction.down) 
+				if (!Input.GetButtonDown ("GameHelp"))
 					gameHelpButton = ButtonAction.press;
-				if (gameHelpButton == ButtonAction.nothing)
+				else
 					gameHelpButton = ButtonAction.down;
 				
 			}
@@ -771,6 +771,8 @@ public class InputInterpreter : MonoBehaviour {
 				print ("GAME HELP!!!!!!!");
 				gameHelpButton = ButtonAction.up;
 			}
+			else
+				gameHelpButton = ButtonAction.nothing;
 		}
 
 
@@ -779,9 +781,9 @@ public class InputInterpreter : MonoBehaviour {
 		{
 			if (Input.GetKey (KeyCode.LeftShift))
 			{
-				if(runButton == ButtonAction.down)
+				if(!Input.GetKeyDown (KeyCode.LeftShift))
 					runButton = ButtonAction.press;
-				if(runButton == ButtonAction.nothing)
+				else
 					runButton = ButtonAction.down;
 			}
 			else if (Input.GetKeyUp (KeyCode.LeftShift))
@@ -794,9 +796,9 @@ public class InputInterpreter : MonoBehaviour {
 		{
 			if (Input.GetButton ("Walk"))
 			{
-				if(runButton == ButtonAction.down)
+				if(!Input.GetButtonDown ("Walk"))
 					runButton = ButtonAction.press;
-				if (runButton == ButtonAction.nothing)
+				else
 					runButton = ButtonAction.down;
 			}
 			else if (Input.GetButtonUp ("Walk"))
@@ -807,10 +809,10 @@ public class InputInterpreter : MonoBehaviour {
 		sneakButton = ButtonAction.nothing;
 		if (Options.isKeyboardControl())
 		{
-			if (Input.GetKey (KeyCode.LeftControl))
-				sneakButton = ButtonAction.press;
-			else if (Input.GetKeyDown (KeyCode.LeftControl))
+			if (Input.GetKeyDown (KeyCode.LeftControl))
 				sneakButton = ButtonAction.down;
+			else if (Input.GetKey (KeyCode.LeftControl))
+				sneakButton = ButtonAction.press;
 			else if (Input.GetKeyUp (KeyCode.LeftControl))
 				sneakButton = ButtonAction.up;
 		}
@@ -820,10 +822,10 @@ public class InputInterpreter : MonoBehaviour {
 		}
 		else
 		{
-			if (Input.GetButton ("Sneak"))
-				sneakButton = ButtonAction.press;
-			else if (Input.GetButtonDown ("Sneak"))
+			if (Input.GetButtonDown ("Sneak"))
 				sneakButton = ButtonAction.down;
+			else if (Input.GetButton ("Sneak"))
+				sneakButton = ButtonAction.press;
 			else if (Input.GetButtonUp ("Sneak"))
 				sneakButton = ButtonAction.up;
 		}
@@ -874,19 +876,21 @@ public class InputInterpreter : MonoBehaviour {
 		{
 			playerChangeButtonLeft = ButtonAction.nothing;
 			
-			if (Input.GetKey (KeyCode.Tab))
-				playerChangeButtonLeft = ButtonAction.press;
-			else if (Input.GetKeyDown (KeyCode.Tab))
+			if (Input.GetKeyDown (KeyCode.Tab))
 				playerChangeButtonLeft = ButtonAction.down;
+			else if (Input.GetKey (KeyCode.Tab))
+				playerChangeButtonLeft = ButtonAction.press;
 			else if (Input.GetKeyUp (KeyCode.Tab))
 				playerChangeButtonLeft = ButtonAction.up;
 		}
 		else
 		{
-			if (Input.GetButton ("Players"))
-				playerChangeButtonLeft = ButtonAction.press;
-			else if (Input.GetButtonDown ("Players"))
+			playerChangeButtonLeft = ButtonAction.nothing;
+
+			if (Input.GetButtonDown ("Players"))
 				playerChangeButtonLeft = ButtonAction.down;
+			else if (Input.GetButton ("Players"))
+				playerChangeButtonLeft = ButtonAction.press;
 			else if (Input.GetButtonUp ("Players"))
 				playerChangeButtonLeft = ButtonAction.up;
 		}

@@ -163,7 +163,7 @@ public class InputManager_LH2 : InputManager
                     Data.menuSystem.ActionInput();
                 }
 
-                if (inputInterpreter.activeDirection != InputInterpreter.Direction.nothing)
+                if (inputInterpreter.activeDirection != InputInterpreter.Direction.nothing && Data.menuSystem)
                 {
                     Data.menuSystem.InputDirection(inputInterpreter.activeDirection);
                 }
@@ -421,7 +421,7 @@ public class InputManager_LH2 : InputManager
                 #region Movement
                 if (inputInterpreter.activeDirection != InputInterpreter.Direction.nothing || inputInterpreter.activeDirectionSpec != InputInterpreter.DirectionSpecial.nothing)
                 {
-                    if (inputInterpreter.runButton == InputInterpreter.ButtonAction.down)
+                    if (inputInterpreter.runButton == InputInterpreter.ButtonAction.down || inputInterpreter.runButton == InputInterpreter.ButtonAction.press)
                     {
                         Data.Player.GetComponent<CharacterBehavior>().Move(new Vector3(inputInterpreter.horizontal, 0, inputInterpreter.vertical), true);
                         directMoving = true;
@@ -440,7 +440,7 @@ public class InputManager_LH2 : InputManager
                         Data.Player.GetComponent<CharacterBehavior>().ReleaseMovement();
                     }
                 }
-                if (inputInterpreter.sneakButton == InputInterpreter.ButtonAction.press)
+                if (inputInterpreter.sneakButton == InputInterpreter.ButtonAction.down || inputInterpreter.sneakButton == InputInterpreter.ButtonAction.press)
                 {
                     Data.Player.GetComponent<CharacterBehavior>().ToggleSneaking();
                 }
@@ -1023,10 +1023,10 @@ public class InputManager_LH2 : InputManager
 
 
 
-                if (inputInterpreter.escapeButton == InputInterpreter.ButtonAction.up && Options.DirectControl)
+                if (inputInterpreter.escapeButton == InputInterpreter.ButtonAction.up && Options.DirectControl && Data.interfaceManager.temporaryAdditionalInterfaceObjects.ContainsKey("ExitButton"))
                 {
                     //Exit Button
-                    ScriptInterpreter.SetAction(int.Parse(Data.interfaceManager.temporaryAdditionalInterfaceObjects["ExitButton"].name));
+                    ScriptInterpreter.SetAction(int.Parse(Data.interfaceManager.temporaryAdditionalInterfaceObjects["ExitButton"]._interface.name));
                 }
 
                 if (inputInterpreter.flashlightButton == InputInterpreter.ButtonAction.up)

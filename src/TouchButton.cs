@@ -53,7 +53,7 @@ public class TouchButton : MonoBehaviour
 				{
 					clicked = InputInterpreter.ButtonAction.nothing;
 				}
-				if (clicked == InputInterpreter.ButtonAction.press)
+				if (clicked == InputInterpreter.ButtonAction.press || clicked == InputInterpreter.ButtonAction.down)
 				{
 					clicked = InputInterpreter.ButtonAction.up;
 					print("up");
@@ -72,7 +72,7 @@ public class TouchButton : MonoBehaviour
 		{
 			clicked = InputInterpreter.ButtonAction.nothing;
 		}
-		if (clicked == InputInterpreter.ButtonAction.press)
+		if (clicked == InputInterpreter.ButtonAction.press || clicked == InputInterpreter.ButtonAction.down)
 		{
 			clicked = InputInterpreter.ButtonAction.up;
 			print("up");

@@ -78,6 +78,19 @@ namespace Tests
         }
 
         [Fact]
+        public void EscapeInADirectControlledCloseUpUsesItsExitButton()
+        {
+            // the Exit row stands in for the close-up's exit button (an additional interface named ExitButton)
+            string output = Game.Run(Studio, "add Poster MouseRelative", "clickon Poster", "frames 100", "button Action", "frames 2",
+                "button Escape", "frames 5", "screen", "add Exit AdditionalInterface", "set Exit AdditionalInterface.internName ExitButton",
+                "frames 2", "button Escape", "frames 60", "screen");
+            string[] screens = Game.Screens(output);
+            Assert.Contains("state: CloseUp", screens[0]);
+            Assert.Contains("state: Normal (overall Normal)", screens[1]);
+            Assert.Contains("camera: normal at Cam (0, 1.6, 6)", screens[1]);
+        }
+
+        [Fact]
         public void ZoomNarrowsTheViewOfAConstraintCameraAndZoomFalseRestoresIt()
         {
             string output = Game.Run(Studio, "add normal ZoomCamera", "set LensCam Transform.position 0 2 0", "add LensCam ConstraintCamera",

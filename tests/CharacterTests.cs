@@ -166,6 +166,15 @@ namespace Tests
         }
 
         [Fact]
+        public void ThePlayersButtonPressedDuringThePauseSwitchesNoPlayer()
+        {
+            string output = Game.Run(ToCourtyard, ToGarden, "clickon SwitchButton", "frames 150",
+                "button Action", "key P", "frames 2", "button Players", "frames 2", "key P", "frames 150", "screen");
+            Assert.Contains("scene: Gatehouse (row 230)", Game.LastScreen(output));
+            Assert.Contains("player Player2", Game.LastScreen(output));
+        }
+
+        [Fact]
         public void ThePlayerWalksAndRunsWithTheGamepadAndWalksWithTheTouchJoystick()
         {
             string output = Game.Run(ToCourtyard,

@@ -99,6 +99,14 @@ namespace Tests
         }
 
         [Fact]
+        public void TheHelpButtonPressedDuringThePauseOpensNoTutorial()
+        {
+            string output = Game.Run(Office, "button Action", "key P", "frames 2", "button GameHelp", "frames 2", "key P", "frames 5", "screen");
+            Assert.Contains("state: Normal", Game.LastScreen(output));
+            Assert.DoesNotContain("TutorialBook", Game.LastScreen(output));
+        }
+
+        [Fact]
         public void ThePanelShowsAtTheTopEdgeLocksAndItsInventoryButtonOpensTheInventory()
         {
             string output = Game.Run(Office, "mouse 640 700", "frames 3", "screen", "mouse 640 300", "frames 3", "screen",
