@@ -19,7 +19,7 @@ namespace Host
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
-                else input = new StringReader(File.ReadAllText(args[i]));
+                else input = new StringReader((input == Console.In ? "" : input.ReadToEnd() + "\n") + File.ReadAllText(args[i]));
             }
             Start(data);
             Commands commands = new Commands();
