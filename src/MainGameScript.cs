@@ -147,7 +147,7 @@ public class MainGameScript : MonoBehaviour {
 	
 	public void Update()
 	{
-		if (Input.GetKeyUp (KeyCode.Backspace))
+		if (Input.GetKeyUp (KeyCode.Backspace) && Data.gameData.versionState != GameManagerData.VersionState.Release)
 		{
 			SaveGameManager.DeleteAllSaveGames();
 		}

@@ -5,7 +5,7 @@ namespace Tests
 {
     // Save games (issue 9): the save menu of the in-game menu, loading after a restart (the save point's script, row 102,
     // tells the book and the loan), the scene stack (Library <-> ReadingRoom, rows 111-114), the autosave (Hourglass,
-    // Mirror), the quick save (F4/F9) and the deletes (Backspace, the Shredder's system(deleteSaveGames)).
+    // Mirror), the quick save (F4/F9) and the deletes (the Shredder's system(deleteSaveGames); Backspace only outside a Release).
     public class SaveTests
     {
         static readonly string[] Library = Game.Enter("LibraryButton");
@@ -80,20 +80,17 @@ namespace Tests
         }
 
         [Fact]
-        public void BackspaceAndTheScriptDeleteTheSaves()
+        public void TheScriptDeletesTheSavesAndBackspaceInAReleaseKeepsThem()
         {
             Game.InFolder(data =>
             {
                 string game = Path.Combine(data, "SampleGame");
-                string keyDeleted = Game.RunIn(data, Library, "clickon Hourglass", "frames 20", SaveNew,
+                // the sample is a Release: Backspace, the developers' delete key, deletes nothing
+                string kept = Game.RunIn(data, Library, "clickon Hourglass", "frames 20", SaveNew,
                     "key Backspace", "frames 2", OpenLoad, "screen");
-                Assert.DoesNotContain("SaveSlotText", Game.LastScreen(keyDeleted));
-                Assert.DoesNotContain("AutoSaveHeader", Game.LastScreen(keyDeleted));
-                Assert.Empty(Directory.GetFiles(Path.Combine(game, "SaveGames")));
-                Assert.Empty(Directory.GetFiles(Path.Combine(game, "Images", "SaveSlots")));
-
-                Game.RunIn(data, Library, SaveNew);
-                Assert.Single(Directory.GetFiles(Path.Combine(game, "SaveGames")));
+                Assert.Contains("SaveSlotText", Game.LastScreen(kept));
+                Assert.Contains("AutoSaveHeader", Game.LastScreen(kept));
+                Assert.Equal(2, Directory.GetFiles(Path.Combine(game, "SaveGames")).Length);
                 Game.RunIn(data, Library, "clickon ReadingRoomDoor", "frames 150", "clickon Shredder", "frames 10");
                 Assert.Empty(Directory.GetFiles(Path.Combine(game, "SaveGames")));
                 Assert.Empty(Directory.GetFiles(Path.Combine(game, "Images", "SaveSlots")));
