@@ -162,6 +162,7 @@ public class AnalogTimerDisplay : TimerDisplay
 
         if(music == true)
         {
+            newLevel = -2;
             StartSound();
         }
     }

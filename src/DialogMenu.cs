@@ -77,6 +77,7 @@ public class DialogMenu : MonoBehaviour
     public void DisplayDialog()
     {
         HideDialog();
+        isActive = true;
         int effectiveCount = 0, alphaIndex = 0;
         if (dialogPosition == Positions.Center)
         {
@@ -87,6 +88,10 @@ public class DialogMenu : MonoBehaviour
         {
             startPos = Screen.width - panelWidth;
             startPos = startPos / Screen.width;
+        }
+        else if (dialogPosition == Positions.Left)
+        {
+            startPos = 0;
         }
         for (int i = startIndex; i < (startIndex + 20); i++)
         {

@@ -21,6 +21,10 @@ public class GUI_SaP_Text : MonoBehaviour
 		{
 			baseFontSize = guiText.fontSize;
 		}
+		if (referenceObject && !referenceObject.adjusted)
+		{
+			referenceObject.AdjustGUI();
+		}
 		float factor = referenceObject ? referenceObject.scaleFactor : Screen.height / referenceHeight;
 		guiText.fontSize = Mathf.RoundToInt(baseFontSize * factor);
 	}

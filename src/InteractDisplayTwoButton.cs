@@ -73,7 +73,7 @@ public class InteractDisplayTwoButton : InteractDisplay
 
             updateTextPosition = gameObject.transform.position + OffsetVectorTT;
 
-            Tooltip.transform.position = Camera.main.WorldToScreenPoint(updateTextPosition);
+            Tooltip.transform.position = Camera.main.WorldToViewportPoint(updateTextPosition);
             updateText = true;
         }
         else
@@ -121,7 +121,7 @@ public class InteractDisplayTwoButton : InteractDisplay
 
             updateTextPosition = gameObject.transform.position + OffsetVectorTT;
 
-            Tooltip.transform.position = Camera.main.WorldToScreenPoint(updateTextPosition);
+            Tooltip.transform.position = Camera.main.WorldToViewportPoint(updateTextPosition);
             updateText = true;
         }
         else

@@ -79,6 +79,10 @@ public class MultiFunctionButton : MonoBehaviour
 				parentButton.keepParentOpen = false;
 			}
 		}
+		else if (function != Function.Direct && parentButton != null)
+		{
+			parentButton.keepParentOpen = false;
+		}
 	}
 
 	private void ShowChilds()

@@ -89,17 +89,17 @@ public class QuestManager : MonoBehaviour
 		case State.Fade:
 			timer += Time.deltaTime;
 			
-			panel.color = new Color(0.5f,0.5f,0.5f, 0.5f*(showTime-timer)/showTime);
-			titleText.color = new Color(titleColor.r,titleColor.g,titleColor.b, titleColor.a*(showTime-timer)/showTime);
-			messageText.color = new Color(messageColor.r,messageColor.g,messageColor.b, messageColor.a*(showTime-timer)/showTime);
+			panel.color = new Color(0.5f,0.5f,0.5f, 0.5f*(fadeTime-timer)/fadeTime);
+			titleText.color = new Color(titleColor.r,titleColor.g,titleColor.b, titleColor.a*(fadeTime-timer)/fadeTime);
+			messageText.color = new Color(messageColor.r,messageColor.g,messageColor.b, messageColor.a*(fadeTime-timer)/fadeTime);
 			
 			
 			if(_titleSymbolLeft)
-				titleSymbolLeft.color = new Color(0.5f,0.5f,0.5f, 0.5f*(showTime-timer)/showTime);
+				titleSymbolLeft.color = new Color(0.5f,0.5f,0.5f, 0.5f*(fadeTime-timer)/fadeTime);
 			if(_titleSymbolRight)
-				titleSymbolRight.color = new Color(0.5f,0.5f,0.5f, 0.5f*(showTime-timer)/showTime);
+				titleSymbolRight.color = new Color(0.5f,0.5f,0.5f, 0.5f*(fadeTime-timer)/fadeTime);
 			
-			if(timer > showTime)
+			if(timer > fadeTime)
 			{
 				timer = 0;
 				HideQuest();
@@ -167,8 +167,10 @@ public class QuestManager : MonoBehaviour
 		panel.gameObject.SetActive(false);
 		titleText.gameObject.SetActive(false);
 		messageText.gameObject.SetActive(false);
-		titleSymbolRight.gameObject.SetActive(false);
-		titleSymbolLeft.gameObject.SetActive(false);
+		if(_titleSymbolRight)
+			titleSymbolRight.gameObject.SetActive(false);
+		if(_titleSymbolLeft)
+			titleSymbolLeft.gameObject.SetActive(false);
 		lastState = state = State.Hidden;
 		
 	}
@@ -204,8 +206,10 @@ public class QuestManager : MonoBehaviour
 		
 		titleText.gameObject.SetActive(true);
 		messageText.gameObject.SetActive(true);
-		titleSymbolLeft.gameObject.SetActive(true);
-		titleSymbolRight.gameObject.SetActive(true);
+		if(_titleSymbolLeft)
+			titleSymbolLeft.gameObject.SetActive(true);
+		if(_titleSymbolRight)
+			titleSymbolRight.gameObject.SetActive(true);
 	}
 	
 	public void SetTextRight(GUIText text, string inputText, float width)
@@ -239,8 +243,10 @@ public class QuestManager : MonoBehaviour
 		panel.gameObject.SetActive(false);
 		titleText.gameObject.SetActive(false);
 		messageText.gameObject.SetActive(false);
-		titleSymbolRight.gameObject.SetActive(false);
-		titleSymbolLeft.gameObject.SetActive(false);
+		if(_titleSymbolRight)
+			titleSymbolRight.gameObject.SetActive(false);
+		if(_titleSymbolLeft)
+			titleSymbolLeft.gameObject.SetActive(false);
 		lastState = state = State.Hidden;
 	}
 
@@ -305,8 +311,10 @@ public class QuestManager : MonoBehaviour
 		this.panel.gameObject.SetActive(false);
 			titleText.gameObject.SetActive(false);
 			messageText.gameObject.SetActive(false);
-		titleSymbolRight.gameObject.SetActive(false);
-		titleSymbolLeft.gameObject.SetActive(false);
+		if(_titleSymbolRight)
+			titleSymbolRight.gameObject.SetActive(false);
+		if(_titleSymbolLeft)
+			titleSymbolLeft.gameObject.SetActive(false);
 	}
 	
 	public void Resume()
@@ -327,8 +335,10 @@ public class QuestManager : MonoBehaviour
 					titleText.gameObject.SetActive(true);
 					messageText.gameObject.SetActive(true);
 					panel.gameObject.SetActive(true);
-					titleSymbolRight.gameObject.SetActive(true);
-					titleSymbolLeft.gameObject.SetActive(true);
+					if(_titleSymbolRight)
+						titleSymbolRight.gameObject.SetActive(true);
+					if(_titleSymbolLeft)
+						titleSymbolLeft.gameObject.SetActive(true);
 				}
 			}
 		}

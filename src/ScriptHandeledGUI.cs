@@ -58,6 +58,7 @@ public class ScriptHandeledGUI : MonoBehaviour {
             }
         }
 
+        fadeTimerOut = 0;
         if (fade)
         {
             fadeTimerIn = 1;
@@ -65,13 +66,14 @@ public class ScriptHandeledGUI : MonoBehaviour {
         else
         {
             Color col = gameObject.GetComponent<GUITexture>().color;
-            col.a = 255;
+            col.a = 1;
             gameObject.GetComponent<GUITexture>().color = col;
         }
     }
 
     public void Hide(bool fade)
     {
+        fadeTimerIn = 0;
         if (fade)
         {
             fadeTimerOut = 1;

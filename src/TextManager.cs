@@ -613,6 +613,9 @@ public class TextManager : MonoBehaviour {
         fText.text = text;
         fText.theColor = fText.go.color;
 
+        if (flexTexts.ContainsKey(name)) {
+            RemoveFlexText(name);
+        }
         flexTexts.Add(name, fText);
     }
 
@@ -647,6 +650,9 @@ public class TextManager : MonoBehaviour {
         }
         fText.theColor = fText.go.color;
 
+        if (flexTexts.ContainsKey(name)) {
+            RemoveFlexText(name);
+        }
         flexTexts.Add(name, fText);
     }
 

@@ -41,7 +41,7 @@ public class TooltipManager : MonoBehaviour {
 		CreateTooltip(name,text,defaultSize,reference);
 	}
 	public void CreateTooltip(string name, string text, int _size = -1){
-		CreateTooltip(name,text,defaultSize,null);
+		CreateTooltip(name,text,Vector3.zero,_size,null);
 	}
 	public void CreateTooltip(string name, string text, int _size, GameObject reference){
 		Vector3 position = cam.WorldToViewportPoint(reference.transform.position);

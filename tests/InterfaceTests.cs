@@ -66,6 +66,17 @@ namespace Tests
         }
 
         [Fact]
+        public void AQuestManagerWithoutTitleSymbolsShowsAndHidesItsQuest()
+        {
+            string output = Game.Run(Office, "new Quests", "add Quests QuestManager", "set Quests QuestManager.panel QuestPanel",
+                "set Quests QuestManager.titleText QuestTitle", "set Quests QuestManager.messageText QuestMessage", "frames 2",
+                "clickon QuestButton", "frames 10", "screen", "frames 120", "screen");
+            string[] screens = Game.Screens(output);
+            Assert.Contains("text QuestTitle: \"Neue Aufgabe\"", screens[0]);
+            Assert.DoesNotContain("QuestTitle", screens[1]);
+        }
+
+        [Fact]
         public void ATutorialHintShowsOnceWhenTheTutorialOptionIsOff()
         {
             Game.InFolder(data =>
@@ -127,6 +138,19 @@ namespace Tests
             Assert.Contains("text TooltipText(Clone): \"Charakter wechseln\"", screens[0]);
             Assert.Contains("picture PlayerDisplay0", screens[1]);
             Assert.DoesNotContain("TooltipText", screens[1]);
+        }
+
+        [Fact]
+        public void AMultiFunctionButtonHidesItsChildrenAgainAfterAnActionChildWasHovered()
+        {
+            string output = Game.Run("frames 60", "new Parent 0.3 0.5 1", "add Parent GUITexture", "set Parent GUITexture.texture Images/ScriptRoom/Sign",
+                "set Parent Transform.localScale 0.1 0.1 1", "add Parent MultiFunctionButton", "set Parent MultiFunctionButton.function Direct",
+                "new Child 0.7 0.5 1", "add Child GUITexture", "set Child GUITexture.texture Images/ScriptRoom/Sign", "set Child Transform.localScale 0.1 0.1 1",
+                "add Child MultiFunctionButton", "set Child MultiFunctionButton.parentButton Parent", "set Parent MultiFunctionButton.childButtons Child", "frames 2",
+                "set Child GameObject.active true", "mouseon Child", "mouse 640 50", "mouseon Parent", "frames 2", "screen", "mouse 640 50", "frames 2", "screen");
+            string[] screens = Game.Screens(output);
+            Assert.Contains("picture Child", screens[0]);
+            Assert.DoesNotContain("picture Child", screens[1]);
         }
 
         [Fact]

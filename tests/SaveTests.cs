@@ -99,5 +99,15 @@ namespace Tests
                 Assert.Empty(Directory.GetFiles(Path.Combine(game, "Images", "SaveSlots")));
             });
         }
+
+        [Fact]
+        public void ATextScalesWithItsReferenceObjectWhicheverStartsFirst()
+        {
+            // the text starts before its frame: both scale to the screen's 720 rows (a 32 font becomes 30)
+            string output = Game.Run("frames 60", "new Label 0.5 0.5 1", "add Label GUIText", "set Label GUIText.text Hallo", "set Label GUIText.fontSize 32",
+                "add Label GUI_SaP_Text", "new Frame 0.5 0.5 1", "add Frame GUITexture", "add Frame GUI_SaP_ObjRelative",
+                "set Label GUI_SaP_Text.referenceObject Frame", "frames 2", "screen");
+            Assert.Contains("text Label: \"Hallo\" at (677.5, 342)", Game.LastScreen(output));
+        }
     }
 }

@@ -128,5 +128,45 @@ namespace Tests
             Assert.Contains("Eine Tafel erscheint.", screens[2]);
             Assert.DoesNotContain("picture", screens[3]);
         }
+
+        // the SignButton's script as a downloaded screenplay (ExternResources) has it
+        static void SignScript(string data, string script)
+        {
+            string sample = File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Resources", "Screenplays", "screenplay.txt"));
+            Directory.CreateDirectory(Path.Combine(data, "Documents", "ExternResources"));
+            File.WriteAllText(Path.Combine(data, "Documents", "ExternResources", "screenplay.txt"), sample.Replace("setGUI(show,46)#45#setGUI(hide,46,true)", script));
+        }
+
+        [Fact]
+        public void SetGuiWithoutFadeEndsARunningFade()
+        {
+            string[] sign = { "add Sign GUITexture", "set Sign GUITexture.texture Images/ScriptRoom/Sign", "set Sign GUITexture.color 1 1 1 0",
+                "set Sign Transform.position 0.5 0.6 0", "set Sign Transform.localScale 0.2 0.1 1", "add Sign ScriptHandeledGUI", "frames 2" };
+            // shown again while its hide fades: it stays
+            string again = Game.Run(Enter, sign, "clickon SignButton", "frames 75", "clickon SignButton", "frames 25", "screen");
+            Assert.Contains("picture 46: Sign", Game.LastScreen(again));
+            // hidden while its show fades in: it stays hidden
+            Game.InFolder(data =>
+            {
+                SignScript(data, "setGUI(show,46,true)#setGUI(hide,46)");
+                Assert.DoesNotContain("picture 46", Game.LastScreen(Game.RunIn(data, Enter, sign, "clickon SignButton", "frames 60", "screen")));
+            });
+        }
+
+        [Fact]
+        public void AFlexibleTextSetAgainUnderItsNameReplacesTheOne()
+        {
+            Game.InFolder(data =>
+            {
+                SignScript(data, "setFlexibleText(fade,Score,Punkte 1,0,0.5,0.5,1,0.5,2,0.5)#setFlexibleText(character,Score,Punkte 2,0,0.5,0.5,1,0.05,2,0.5)" +
+                    "#setFlexibleText(fade,Score,Punkte 3,0,0.5,0.5,1,0.5,2,0.5)");
+                string output = Game.RunIn(data, Enter, "new ScoreText", "add ScoreText GUIText", "set TextManager TextManager.textTemplates[0].GObject ScoreText",
+                    "frames 2", "clickon SignButton", "frames 60", "screen", "frames 200", "screen");
+                string[] screens = Game.Screens(output);
+                Assert.Single(Regex.Matches(screens[0], "text ScoreText"));
+                Assert.Contains("text ScoreText(Clone): \"Punkte 3\"", screens[0]);
+                Assert.DoesNotContain("ScoreText", screens[1]);
+            });
+        }
     }
 }
