@@ -275,7 +275,7 @@ public class SceneLoader : MonoBehaviour
 
             System.Collections.ArrayList tempList = new System.Collections.ArrayList();
 
-            int g = Data.aObj.Length / 15;
+            int g = Data.aObj.Length / 16;
             Data.objectSelectionScript.LoadSceneObjects();
 
             for (int f = int.Parse(Data.aObj[Data.currentSceneIndex, 15]); f < g; f++)
@@ -313,6 +313,7 @@ public class SceneLoader : MonoBehaviour
                             if (int.Parse(Data.aObj[h, 5]) == Data.MGS.playerIndex)
                             {
                                 Destroy(aktObj);
+                                aktObj.name = h.ToString();
                                 staticObjectLoad = false;
                                 Data.Player.gameObject.name = h.ToString();
                             }

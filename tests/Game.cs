@@ -27,6 +27,26 @@ namespace Tests
             finally { if (Directory.Exists(data)) Directory.Delete(data, true); }
         }
 
+        // runs with a file of the sample (Resources/Screenplays) changed (pairs of part and replacement), put where the
+        // game reads downloaded ones: the data folder's Documents/ExternResources
+        public static string RunWith(string file, string[] parts, params object[] lines)
+        {
+            string output = "";
+            InFolder(data =>
+            {
+                string text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Screenplays", file));
+                for (int i = 0; i < parts.Length; i += 2)
+                {
+                    Assert.Contains(parts[i], text);
+                    text = text.Replace(parts[i], parts[i + 1]);
+                }
+                Directory.CreateDirectory(Path.Combine(data, "Documents", "ExternResources"));
+                File.WriteAllText(Path.Combine(data, "Documents", "ExternResources", file), text);
+                output = RunIn(data, lines);
+            });
+            return output;
+        }
+
         // runs in the given data folder, which stays for the next run; no run may print an exception
         public static string RunIn(string data, params object[] lines)
         {

@@ -16,5 +16,25 @@ namespace Tests
             Assert.Contains("Du stehst in der Halle.", screen);
             Assert.Contains("Table at", screen);
         }
+
+        [Fact]
+        public void TheLastSceneOfAScreenplayWithoutAnEndRowLoads()
+        {
+            // the End row a variable: the Gatehouse's rows run to the end of the table
+            string output = Game.RunWith("screenplay.txt", new[] { "0\tEnd\t", "8\tEnd\t" },
+                "frames 60", "clickon CourtyardButton", "frames 150", "clickon GardenButton", "frames 150", "clickon AwayButton", "frames 150", "screen");
+            Assert.Contains("scene: Gatehouse (row 230)", Game.LastScreen(output));
+            Assert.Contains("state: Normal", Game.LastScreen(output));
+        }
+
+        [Fact]
+        public void ASceneHoldingTheActivePlayersOwnRowLoads()
+        {
+            // row 24 of the Hall: the active player (0) of a dynamic row; its copy in the scene goes and the player takes the row
+            string output = Game.RunWith("screenplay.txt", new[] { "\n8\t\t\t\t\t\t\t\t0\t0\t0\t\t\t\t\t\n0\tCellar", "\n10\tHero\t\ttrue\t\t0\t\t\t0\t0\t3\t\t\t\t\t\n0\tCellar" },
+                "frames 60", "clickon StartButton", "frames 120", "new Hero", "clickon Door", "clickon Door", "frames 150", "clickon Stairs", "clickon Stairs", "frames 150", "screen");
+            Assert.Contains("scene: Hall (row 15)", Game.LastScreen(output));
+            Assert.Contains("player 24 at", Game.LastScreen(output));
+        }
     }
 }
