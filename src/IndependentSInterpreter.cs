@@ -168,7 +168,7 @@ public class IndependentSInterpreter : MonoBehaviour
 						print ("not order found = " + order );}
 					}
   		}
-		if (aOrder.Count == 0)
+		if (aOrder.Count == 0 && interpreterWork == true)
 		{		
 			print("last");
 			if (loop == true)
@@ -318,12 +318,16 @@ public class IndependentSInterpreter : MonoBehaviour
 				{
 					print("Localization/" + LocalizationOptionsManager.GetAliasOfActiveContent("speech") + "/speech/" + paraMeter[1]);
 					string nameOfSpeaker = string.Empty;
-					AudioClip file = (AudioClip) Resources.Load("Localization/" + LocalizationOptionsManager.GetAliasOfActiveContent("speech") + "/speech/" + paraMeter[1] + ".ogg");
+					AudioClip file = (AudioClip) Resources.Load("Localization/" + LocalizationOptionsManager.GetAliasOfActiveContent("speech") + "/speech/" + paraMeter[1]);
 					activeSpeaker = Data.SoundM.Start2DSpeech(file);
 					StartTimer("speech", file.length);
 					interpreterWorkSpeech = false;
 					
 					Data.TM.SetText(paraMeter[0], file.length);
+				}
+				else
+				{
+					Data.TM.SetText(paraMeter[0]);
 				}
 			}
 			catch(System.Exception e)
@@ -483,7 +487,7 @@ public class IndependentSInterpreter : MonoBehaviour
 				{
 					print("Localization/" + LocalizationOptionsManager.GetAliasOfActiveContent("speech") + "/speech/" + text[1]);
 					print("Localization/" + LocalizationOptionsManager.GetAliasOfActiveContent("speech") + "/speech/" + text[1]);
-					AudioClip file = (AudioClip) Resources.Load("Localization/" + LocalizationOptionsManager.GetAliasOfActiveContent("speech") + "/speech/" + text[1] + ".ogg");
+					AudioClip file = (AudioClip) Resources.Load("Localization/" + LocalizationOptionsManager.GetAliasOfActiveContent("speech") + "/speech/" + text[1]);
 					string nameOfSpeaker = string.Empty;
 					
 					if(file != null)
@@ -493,10 +497,10 @@ public class IndependentSInterpreter : MonoBehaviour
 
 						if (paraMeter.Length > 2 && paraMeter[2]=="false")
 						{	print("false");
-		 					Data.TM.SetIndependentInterpreter(this);
 							interpreterWorkSpeech = false;
 							
 							Data.TM.SetText(text[0],file.length);
+		 					Data.TM.SetIndependentInterpreter(this);
 						}						
 						else
 						{

@@ -1547,10 +1547,12 @@ public class ScriptInterpreter : MonoBehaviour
         texts[1] = Data.aText[int.Parse(texts[1])];
         string[] speechs = texts[1].Split('|');
         speechs[0] = speechs[0].Replace('+', ',');
+        AudioClip _audio = null;
         if (speechs.Length > 1 && speechs[1] != string.Empty)
+            _audio = (AudioClip)Resources.Load("Localization/" + LocalizationOptionsManager.GetAliasOfActiveContent("speech") + "/speech/" + speechs[1]);
+        if (_audio != null)
         {
         	print("Localization/" + LocalizationOptionsManager.GetAliasOfActiveContent("speech") + "/speech/" + speechs[1]);
-            AudioClip _audio = (AudioClip)Resources.Load("Localization/" + LocalizationOptionsManager.GetAliasOfActiveContent("speech") + "/speech/" + speechs[1]);
             if (texts.Length > 3)
             {
                 activeSpeaker = Data.SoundM.Start3DSound((GameObject)Data.aSceneObj[texts[0]], _audio, 1);
@@ -1567,7 +1569,7 @@ public class ScriptInterpreter : MonoBehaviour
                 FacialBehavior fB = (Data.aSceneObj [texts [0]] as GameObject).GetComponent<FacialBehavior> ();
                 fB.startSpeechAnimation (activeSpeaker);
             } else {
-                print("Nicht vorhanden bei " + (Data.aSceneObj[texts[0]] as GameObject).name);
+                print("Nicht vorhanden bei " + texts[0]);
             }
 
             if (texts.Length > 2 && texts[2] == "false")
@@ -1985,7 +1987,7 @@ public class ScriptInterpreter : MonoBehaviour
             {
                 character.GetComponent<CharacterBehavior>().PlayInteraction(int.Parse(help[1]), 0, false);
             }
-            else if (help.Length > 2)
+            else if (help.Length > 3)
             {
                 if (help[3] == "false")
                 {

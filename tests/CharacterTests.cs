@@ -131,6 +131,11 @@ namespace Tests
             Assert.Contains("Interaction=2", Line(s[2], "Gardener"));
             Assert.DoesNotContain("Rosen geschnitten", s[2]);
             Assert.Contains("Der Gärtner hat die Rosen geschnitten.", s[3]);
+
+            // with a number as its third part the interaction takes it and does not hold the script
+            output = Game.RunWith("screenplay.txt", new[] { "playInteraction(211,3,false)", "playInteraction(211,3,0.5)" }, ToCourtyard, Guard, "clickon StretchButton", "frames 30", "screen");
+            Assert.Contains("Interaction2=0.5", Line(Game.LastScreen(output), "Guard"));
+            Assert.Contains("Die Wache hat sich gestreckt.", Game.LastScreen(output));
         }
 
         [Fact]

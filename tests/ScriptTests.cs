@@ -95,6 +95,33 @@ namespace Tests
         }
 
         [Fact]
+        public void ASequenceSpeaksWithItsVoiceWaitsForItAndItsLoopWaitsItsLastWait()
+        {
+            // the text sequence speaks the director's line with his voice and holds its next order until the line ends; the
+            // counting loop waits its last wait(4) before it starts again, so after 3 s the main script's if finds 1
+            string output = Game.RunWith("screenplay.txt", new[] { "wait(0.5)#41", "wait(0.5)#letSpeak(44,84,false)#41", "set(37,+1)#wait(0.5)", "set(37,+1)#wait(4)" },
+                Enter, "clickon SequenceButton", "frames 40", "screen", Watch(10, 25));
+            string[] screens = Game.Screens(output);
+            Assert.Contains("Ruhe bitte, wir drehen!", Texts(screens[0]));
+            Assert.Contains("sound Quiet on SoundObject", screens[0]);
+            Assert.DoesNotContain("Die Sequenz spricht nebenher.", screens[0]);
+            Assert.Contains("Die Sequenz spricht nebenher.", TextsInOrder(output));
+            Assert.Contains(Wrong, TextsInOrder(output));
+        }
+
+        [Fact]
+        public void LetSpeakSpeaksForASpeakerTheSceneDoesNotHoldAndShowsALineWhoseVoiceIsMissing()
+        {
+            // the studio's director speaks in the ScriptRoom, with his voice
+            string output = Game.RunWith("screenplay.txt", new[] { "letSpeak(44,40,false)", "letSpeak(137,84,false)" }, Enter, "clickon TextButton", Watch(8, 25));
+            Assert.Contains("Ruhe bitte, wir drehen!", TextsInOrder(output));
+            Assert.Contains("sound Quiet on SoundObject", output);
+            // the lamp's line names a voice that is not there: the line shows as text
+            output = Game.RunWith("loca_ge.txt", new[] { "Die Lampe spricht.", "Die Lampe spricht.|Lamp/Speaks" }, Enter, "clickon TextButton", Watch(8, 25));
+            Assert.Contains("Die Lampe spricht.", TextsInOrder(output));
+        }
+
+        [Fact]
         public void TheSystemLibraryPrintsDownloadsAndAnswersWithoutAStore()
         {
             Game.InFolder(data =>
