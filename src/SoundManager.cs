@@ -401,16 +401,16 @@ public class SoundManager : MonoBehaviour {
 
 	public void CountdownToMusic(string path, float time, string path2)
 	{
+		ChangeMusic(path);
 		musicCountDown = time;
 		nextMusic = path2;
 	}
 	
 	public void CountdownToMusic(string path, float time)
 	{
+		ChangeMusic(path);
 		musicCountDown = time;
 		nextMusic = null;
-		
-		ChangeMusic(path);
 	}
 
 	public void CountdownToMusic(string path, float time, float volume)
@@ -653,6 +653,8 @@ public class SoundManager : MonoBehaviour {
 	}
 
 	public void Start3DAtmo (GameObject obj, string name, string path){
+		if(Atmos.ContainsKey(name))
+			return;
 		AtmoData atmoData = new AtmoData();
 		AudioSource mySource = obj.AddComponent<AudioSource>();
 		mySource.clip = (AudioClip)Resources.Load("Sounds/Atmos/" + path);
@@ -666,6 +668,8 @@ public class SoundManager : MonoBehaviour {
 	}
 
 	public void Start3DAtmo (GameObject obj, string name, string path, float volume){
+		if(Atmos.ContainsKey(name))
+			return;
 		AtmoData atmoData = new AtmoData();
 		AudioSource mySource = obj.AddComponent<AudioSource>();
 		mySource.clip = (AudioClip)Resources.Load("Sounds/Atmos/" + path);
@@ -679,6 +683,8 @@ public class SoundManager : MonoBehaviour {
 	}
 
 	public void Start3DAtmo (GameObject obj, string name, AudioClip clip){
+		if(Atmos.ContainsKey(name))
+			return;
 		AtmoData atmoData = new AtmoData();
 		AudioSource mySource = obj.AddComponent<AudioSource>();
 		mySource.volume = overallSoundVolume;

@@ -320,6 +320,7 @@ public class VideoManager_v2 : MonoBehaviour {
 			print("######################-----VIDEO ERROR-----#########################");
 			print("CODE: " + code);
 			print("######################-----VIDEO ERROR-----#########################");
+			this.EndVideo();
 			break;
 		case MediaPlayerEvent.EventType.FinishedPlaying:
 			print ("FinishedPlaying!");

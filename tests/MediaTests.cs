@@ -40,6 +40,10 @@ namespace Tests
             Assert.Single(later.Split('\n'), l => l.StartsWith("sound Hum"));
             Assert.Single(later.Split('\n'), l => l.StartsWith("sound Rain"));
             Assert.DoesNotContain("sound ", stopped);
+
+            // without the stopAtmo(Hum) before it, a second play3DAtmo of the playing hum keeps the one
+            output = Game.RunWith("screenplay.txt", new[] { "#stopAtmo(Hum)#", "#" }, Cinema, "clickon Jukebox", "frames 55", "clickon Jukebox", "frames 5", "screen");
+            Assert.Single(Game.LastScreen(output).Split('\n'), l => l.StartsWith("sound Hum"));
         }
 
         [Fact]
@@ -56,6 +60,14 @@ namespace Tests
             Assert.DoesNotContain("video ", screens[2]);
             Assert.Contains("Die Vorschau ist angehalten.", screens[2]);
             Assert.Contains("state: Cutscene (overall Normal)", screens[2]);
+        }
+
+        [Fact]
+        public void AVideoFileThatIsMissingEndsItsCutsceneAndTheScriptGoesOn()
+        {
+            string output = Game.RunWith("screenplay.txt", new[] { "playVideo(Videos/Sample,full)", "playVideo(Videos/Missing,full)" }, Cinema, "clickon Projector", "frames 20", "screen");
+            Assert.DoesNotContain("video ", Game.LastScreen(output));
+            Assert.Contains("Der Film ist zu Ende.", Game.LastScreen(output));
         }
 
         [Fact]
