@@ -77,8 +77,10 @@ public class SIFunctions_System : SIFunctions
     }
     public IEnumerator LoadScreenPlay()
     {
-
+        WWW www = this.www;
         yield return www;
+        if (!string.IsNullOrEmpty(www.error))
+            yield break;
         string tempString = string.Empty;
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
         {
@@ -127,7 +129,10 @@ public class SIFunctions_System : SIFunctions
 
     public IEnumerator LoadLoca()
     {
+        WWW www = this.www;
         yield return www;
+        if (!string.IsNullOrEmpty(www.error))
+            yield break;
         string tempString = string.Empty;
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
         {

@@ -188,7 +188,7 @@ public class SaveGameManager : MonoBehaviour
         }
         string[] buffer;
         string filename = "saveGame_LH2_";
-        filename += DateTime.Now.Year + "" + DateTime.Now.Month + "" + DateTime.Now.Day + "" + DateTime.Now.Hour + "" + DateTime.Now.Minute + "" + DateTime.Now.Second;
+        filename += DateTime.Now.ToString("yyyyMMddHHmmss");
         string oldPrefix = string.Empty;
         oldPrefix = saveGames[index].filename;
         saveGames[index].filename =filename;
@@ -212,7 +212,7 @@ public class SaveGameManager : MonoBehaviour
         }
         WriteAllLines(path + "SaveGames/" + filename + ".txt", buffer);
 
-        if (oldPrefix != "a")
+        if (oldPrefix != "a" && oldPrefix != filename)
         {
             System.IO.File.Delete(path + "SaveGames/" + oldPrefix + ".txt");
             System.IO.File.Delete(path + "Images/SaveSlots/" + oldPrefix + ".png");
@@ -842,7 +842,7 @@ public class SaveGameManager : MonoBehaviour
             FileInfo[] fi = di.GetFiles();
             foreach (FileInfo file in fi)
             {
-                file.CopyTo(path + "SaveGames/" + prefix + file.Name);
+                file.CopyTo(path + "SaveGames/" + prefix + file.Name, true);
             }
         }
 
@@ -854,7 +854,7 @@ public class SaveGameManager : MonoBehaviour
         foreach (FileInfo file in mainFiles)
         {
             print(file.Name);
-            if ((file.Name.Length >= oldPrefix.Length) && (file.Name.Substring(0, oldPrefix.Length) == oldPrefix))
+            if (oldPrefix != prefix && (file.Name.Length >= oldPrefix.Length) && (file.Name.Substring(0, oldPrefix.Length) == oldPrefix))
             {
                 string testName=path + "SaveGames/" + prefix + file.Name.Substring(oldPrefix.Length, file.Name.Length - oldPrefix.Length);
                 if (!System.IO.File.Exists(testName))

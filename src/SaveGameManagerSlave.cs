@@ -24,5 +24,6 @@ public class SaveGameManagerSlave : MonoBehaviour
         {
             pictures[slot] = www.texture;
         }
+        www.Dispose();
     }
 }
