@@ -638,12 +638,12 @@ public class Data : MonoBehaviour
     /// <summary> Creates backup of aObj command array. </summary>
     public static void StoreFreshScript()
     {
-        Array.Copy(aObj, aObjReset, cellCount);
+        Array.Copy(aObj, aObjReset, aObj.Length);
     }
 
     /// <summary> Overrides complete aObj array with its original backup. </summary>
     public static void LoadFreshScript()
     {
-        Array.Copy(aObjReset, aObj, cellCount);
+        Array.Copy(aObjReset, aObj, aObj.Length);
     }
 }

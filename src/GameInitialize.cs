@@ -804,7 +804,7 @@ public class GameInitialize : MonoBehaviour
                 Data.aObj[j - 1, k] = cells[k];
         }
         Data.scriptLength = Data.aObj.GetLength(0);
-        Data.cellCount = Data.aObj.Length;
+        Data.cellCount = Data.aObj.GetLength(1);
         Data.StoreFreshScript();
     }
 }
