@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -12,6 +13,8 @@ namespace Tests
 
         // menu -> ScriptRoom, until its entry script has ended
         static readonly string[] Enter = Game.Enter("ScriptRoomButton", 520);
+        // the SignButton's script, which the tests of the picture's fades and of flexible texts change
+        const string SignScript = "setGUI(show,46)#45#setGUI(hide,46,true)";
 
         // a screen every `step` frames, `count` times
         static string[] Watch(int count, int step)
@@ -80,6 +83,11 @@ namespace Tests
             Assert.Contains("object 44 Lamp at", screens[2]);
             Assert.DoesNotContain("Lamp", screens[3]);
             Assert.Contains("object 44 Lamp at", screens[4]);
+
+            // back in the main menu the screenplay is fresh again: the ScriptRoom shows its lamp
+            output = Game.Run(Enter, "clickon StateButton", "frames 120", "key Escape", "frames 2", "clickon InGameMenuMainMenu", "frames 2",
+                "clickon RequesterYes", "frames 120", Enter.Skip(1), "screen");
+            Assert.Contains("object 44 Lamp at", Game.LastScreen(output));
         }
 
         [Fact]
@@ -157,13 +165,6 @@ namespace Tests
         }
 
         // the SignButton's script as a downloaded screenplay (ExternResources) has it
-        static void SignScript(string data, string script)
-        {
-            string sample = File.ReadAllText(Path.Combine(System.AppContext.BaseDirectory, "Resources", "Screenplays", "screenplay.txt"));
-            Directory.CreateDirectory(Path.Combine(data, "Documents", "ExternResources"));
-            File.WriteAllText(Path.Combine(data, "Documents", "ExternResources", "screenplay.txt"), sample.Replace("setGUI(show,46)#45#setGUI(hide,46,true)", script));
-        }
-
         [Fact]
         public void SetGuiWithoutFadeEndsARunningFade()
         {
@@ -173,27 +174,21 @@ namespace Tests
             string again = Game.Run(Enter, sign, "clickon SignButton", "frames 75", "clickon SignButton", "frames 25", "screen");
             Assert.Contains("picture 46: Sign", Game.LastScreen(again));
             // hidden while its show fades in: it stays hidden
-            Game.InFolder(data =>
-            {
-                SignScript(data, "setGUI(show,46,true)#setGUI(hide,46)");
-                Assert.DoesNotContain("picture 46", Game.LastScreen(Game.RunIn(data, Enter, sign, "clickon SignButton", "frames 60", "screen")));
-            });
+            string hidden = Game.RunWith("screenplay.txt", new[] { SignScript, "setGUI(show,46,true)#setGUI(hide,46)" }, Enter, sign, "clickon SignButton", "frames 60", "screen");
+            Assert.DoesNotContain("picture 46", Game.LastScreen(hidden));
         }
 
         [Fact]
         public void AFlexibleTextSetAgainUnderItsNameReplacesTheOne()
         {
-            Game.InFolder(data =>
-            {
-                SignScript(data, "setFlexibleText(fade,Score,Punkte 1,0,0.5,0.5,1,0.5,2,0.5)#setFlexibleText(character,Score,Punkte 2,0,0.5,0.5,1,0.05,2,0.5)" +
-                    "#setFlexibleText(fade,Score,Punkte 3,0,0.5,0.5,1,0.5,2,0.5)");
-                string output = Game.RunIn(data, Enter, "new ScoreText", "add ScoreText GUIText", "set TextManager TextManager.textTemplates[0].GObject ScoreText",
-                    "frames 2", "clickon SignButton", "frames 60", "screen", "frames 200", "screen");
-                string[] screens = Game.Screens(output);
-                Assert.Single(Regex.Matches(screens[0], "text ScoreText"));
-                Assert.Contains("text ScoreText(Clone): \"Punkte 3\"", screens[0]);
-                Assert.DoesNotContain("ScoreText", screens[1]);
-            });
+            string output = Game.RunWith("screenplay.txt", new[] { SignScript, "setFlexibleText(fade,Score,Punkte 1,0,0.5,0.5,1,0.5,2,0.5)" +
+                "#setFlexibleText(character,Score,Punkte 2,0,0.5,0.5,1,0.05,2,0.5)#setFlexibleText(fade,Score,Punkte 3,0,0.5,0.5,1,0.5,2,0.5)" },
+                Enter, "new ScoreText", "add ScoreText GUIText", "set TextManager TextManager.textTemplates[0].GObject ScoreText",
+                "frames 2", "clickon SignButton", "frames 60", "screen", "frames 200", "screen");
+            string[] screens = Game.Screens(output);
+            Assert.Single(Regex.Matches(screens[0], "text ScoreText"));
+            Assert.Contains("text ScoreText(Clone): \"Punkte 3\"", screens[0]);
+            Assert.DoesNotContain("ScoreText", screens[1]);
         }
     }
 }
