@@ -50,15 +50,7 @@ namespace Tests
         // runs in the given data folder, which stays for the next run; no run may print an exception
         public static string RunIn(string data, params object[] lines)
         {
-            ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\" --data \"" + data + "\"")
-            {
-                RedirectStandardInput = true,
-                StandardInputEncoding = new System.Text.UTF8Encoding(false),
-                RedirectStandardOutput = true,
-                UseShellExecute = false,
-                WorkingDirectory = AppContext.BaseDirectory
-            };
-            using (Process host = Process.Start(start))
+            using (Process host = Host(data))
             {
                 host.StandardInput.Write(string.Join("\n", lines.SelectMany(l => l as IEnumerable<string> ?? new[] { (string)l })) + "\nquit\n");
                 host.StandardInput.Close();
@@ -67,6 +59,22 @@ namespace Tests
                 Assert.DoesNotContain("Exception", output);
                 return output;
             }
+        }
+
+        // starts the host on a data folder, with the input files named after it (else it reads its standard input)
+        public static Process Host(string data, params string[] files)
+        {
+            ProcessStartInfo start = new ProcessStartInfo("dotnet")
+            {
+                RedirectStandardInput = true,
+                StandardInputEncoding = new System.Text.UTF8Encoding(false),
+                RedirectStandardOutput = true,
+                UseShellExecute = false,
+                WorkingDirectory = AppContext.BaseDirectory
+            };
+            foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "--data", data }.Concat(files))
+                start.ArgumentList.Add(arg);
+            return Process.Start(start);
         }
 
         // from the main menu into a room: its button, then the frames its entry takes

@@ -224,9 +224,7 @@ namespace Tests
             // the knob moves its holder, the dial turns its pivot (the dial's collider, half a unit right of it, shows the turn)
             output = Game.Run(Workbench, KnobAndRail, "new Holder 0 0 6", "set Knob Transform.parent Holder",
                 "set Knob DynamicInteraction_ScriptObject.influenceParentObject true", "new Pivot 1.5 1 12", "set Pivot Transform.localEulerAngles 0 0 30",
-                "set Dial1 Transform.parent Pivot", "set Dial1 BoxCollider.center 0.5 0 0", "set Dial1 Transform.tag DIO", "add Dial1 DynamicInteraction_ScriptObject",
-                "set Dial1 DynamicInteraction_ScriptObject.objectType Screw", "set Dial1 DynamicInteraction_ScriptObject.interactiveAxis Z",
-                "set Dial1 DynamicInteraction_ScriptObject.freeRotation true", "set Dial1 DynamicInteraction_ScriptObject.minActionDistance 0.05",
+                "set Dial1 Transform.parent Pivot", "set Dial1 BoxCollider.center 0.5 0 0", Dial("Dial1", "DynamicInteraction_ScriptObject"),
                 "set Dial1 DynamicInteraction_ScriptObject.influenceParentObject true", "clickon CloseUpButton", "frames 5", "drag 172 297 272 297 10", "frames 5",
                 "click 640 650", "frames 5", "drag 841 252 841 342 40", "frames 5", "screen", "click 640 650", "frames 5",
                 "clickon WorkbenchDoor", "frames 150", "clickon WorkbenchButton", "frames 150", "screen");

@@ -1,4 +1,3 @@
-using System;
 using System.Diagnostics;
 using System.IO;
 using Xunit;
@@ -28,11 +27,9 @@ namespace Tests
                 Directory.CreateDirectory(data);
                 File.WriteAllText(Path.Combine(data, "menu.txt"), "frames 60\nclickon StartButton");
                 File.WriteAllText(Path.Combine(data, "hall.txt"), "frames 120\nscreen\n");
-                ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, WorkingDirectory = AppContext.BaseDirectory };
-                foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "--data", data, Path.Combine(data, "menu.txt"), Path.Combine(data, "hall.txt") })
-                    start.ArgumentList.Add(arg);
-                using (Process host = Process.Start(start))
+                using (Process host = Game.Host(data, Path.Combine(data, "menu.txt"), Path.Combine(data, "hall.txt")))
                 {
+                    host.StandardInput.Close();
                     string output = host.StandardOutput.ReadToEnd();
                     host.WaitForExit();
                     Assert.Contains("scene: Hall (row 15)", Game.LastScreen(output));
