@@ -82,7 +82,7 @@ public class CharacterBehavior_v1 : CharacterBehavior
 	private bool resetInterpreter = false;
 
 
-	private GameObject[] walkPath2 = null;
+	private GameObject[] walkPath = null;
 	private int walkPathPointer = 0;
 
 	private UnityEngine.AI.NavMeshAgent navMeshAgent;
@@ -229,7 +229,7 @@ public class CharacterBehavior_v1 : CharacterBehavior
 				{
 					if(lastTask == CharacterBehaviorEnums.MovementTask.Cycle || lastTask == CharacterBehaviorEnums.MovementTask.Path )
 					{
-						FollowWalkPath(walkPath2, lastTask, lastStyle, scriptInterpreter, inCutscene, walkPathPointer);
+						FollowWalkPath(walkPath, lastTask, lastStyle, scriptInterpreter, inCutscene, walkPathPointer);
 					}
 				}
 			}
@@ -494,8 +494,7 @@ public class CharacterBehavior_v1 : CharacterBehavior
         #region SPECIAL_IDLE
         if (specialIdleTimer > timeToSpecialIdle && State == CharacterBehaviorEnums.Movements.Idle)
         {
-            int i = 0;
-            animator.SetInteger("SpecialIdle", i);
+            animator.SetInteger("SpecialIdle", 0);
             specialIdleTimer = 0;
         }
         else if (State == CharacterBehaviorEnums.Movements.Idle)
@@ -711,15 +710,15 @@ public class CharacterBehavior_v1 : CharacterBehavior
 
 				if(task == CharacterBehaviorEnums.MovementTask.Cycle || task == CharacterBehaviorEnums.MovementTask.Path)
 				{
-					if(Vector3.Distance (referenceWalkObject.transform.position, walkPath2[walkPathPointer].transform.position)<=walkPathSwitchDistance)
+					if(Vector3.Distance (referenceWalkObject.transform.position, walkPath[walkPathPointer].transform.position)<=walkPathSwitchDistance)
 					{
-						if(walkPathPointer<walkPath2.Length-1)
+						if(walkPathPointer<walkPath.Length-1)
 						{
-							if(walkPath2[walkPathPointer].GetComponent<WorkPoint>())
+							if(walkPath[walkPathPointer].GetComponent<WorkPoint>())
 							{
-								if(Vector3.Distance(referenceWalkObject.transform.position, walkPath2[walkPathPointer].transform.position) <= holdingDistance)
+								if(Vector3.Distance(referenceWalkObject.transform.position, walkPath[walkPathPointer].transform.position) <= holdingDistance)
 								{
-									externWaypoint = walkPath2[walkPathPointer];
+									externWaypoint = walkPath[walkPathPointer];
 									walkPathPointer++;
 									slide = true;
 								}
@@ -727,30 +726,30 @@ public class CharacterBehavior_v1 : CharacterBehavior
 							else
 							{
 								walkPathPointer++;
-								navMeshAgent.destination = walkPath2[walkPathPointer].transform.position;
+								navMeshAgent.destination = walkPath[walkPathPointer].transform.position;
 							}
 						}
 						else
 						{
-							if(Vector3.Distance(referenceWalkObject.transform.position, walkPath2[walkPathPointer].transform.position) <= holdingDistance)
+							if(Vector3.Distance(referenceWalkObject.transform.position, walkPath[walkPathPointer].transform.position) <= holdingDistance)
 							{
 								if(task == CharacterBehaviorEnums.MovementTask.Path)
 								{
-									externWaypoint = walkPath2[walkPathPointer];
+									externWaypoint = walkPath[walkPathPointer];
 									slide = true;
 								}
 								else
 								{
-									if(walkPath2[walkPathPointer].GetComponent<WorkPoint>())
+									if(walkPath[walkPathPointer].GetComponent<WorkPoint>())
 									{
-										externWaypoint = walkPath2[walkPathPointer];
+										externWaypoint = walkPath[walkPathPointer];
 										slide = true;
 									}
 									else
 									{
 										walkPathPointer = 0;
 
-										navMeshAgent.destination = walkPath2[walkPathPointer].transform.position;
+										navMeshAgent.destination = walkPath[walkPathPointer].transform.position;
 
 									}
 								}
@@ -893,7 +892,7 @@ public class CharacterBehavior_v1 : CharacterBehavior
 					//continue normal walkpath, which was interrupted by a distraction
 					else
 					{
-						FollowWalkPath(walkPath2, lastTask, lastStyle, scriptInterpreter, inCutscene, walkPathPointer);
+						FollowWalkPath(walkPath, lastTask, lastStyle, scriptInterpreter, inCutscene, walkPathPointer);
 					}
 				}
 				else
@@ -1518,7 +1517,7 @@ public class CharacterBehavior_v1 : CharacterBehavior
         //Start - Context for resuming afterwards coming back from workpoints etc.
 
         lastGameState = Data.overallGameState;
-        walkPath2 = path;
+        walkPath = path;
         walkPathPointer = startPoint;
 
         task = _task;
