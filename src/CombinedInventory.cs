@@ -411,10 +411,10 @@ public class CombinedInventory : MonoBehaviour
 	
 	public void ScrollToPercent(float percent)
 	{
-		int val = Mathf.FloorToInt(4.0f + (percent*((count*1.0f) - 8.0f)));
-		if(val!=scrollPointer && val >0)
+		int pointer = Mathf.FloorToInt(4.0f + (percent*((count*1.0f) - 8.0f)));
+		if(pointer!=scrollPointer && pointer >0)
 		{
-			ScrollTo(val,false);
+			ScrollTo(pointer,false);
 		}
 	}
 
@@ -928,15 +928,15 @@ public class CombinedInventory : MonoBehaviour
 			lastGameState = Data.overallGameState;
 			
 			print("Open!");
-			int temp=dragedItemListIndex;
-			if(temp!=-1)
+			int dragListIndex=dragedItemListIndex;
+			if(dragListIndex!=-1)
 			{
 				StopDrag();
 			}
 			ChangeState(State.Selection);
-			if(temp!=-1)
+			if(dragListIndex!=-1)
 			{
-				selectedItemListIndex=temp;
+				selectedItemListIndex=dragListIndex;
 				StartDrag();
 			}
 			
@@ -1099,11 +1099,11 @@ public class CombinedInventory : MonoBehaviour
 
 	public void ReportMouseOver(int index, Vector3 position){
 		selectedItemListIndex = index;
-		int tim=-1;
+		int textIndex=-1;
 		string displayStr=Data.aObj[selectedItemIndex,6];
-		if(int.TryParse(displayStr, out tim))
+		if(int.TryParse(displayStr, out textIndex))
 		{
-			displayStr=Data.aText[tim];
+			displayStr=Data.aText[textIndex];
 		}
 		if(Data.gameState == Data.GameState.Inventar){
 

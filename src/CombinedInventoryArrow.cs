@@ -27,7 +27,7 @@ public class CombinedInventoryArrow : MonoBehaviour {
 	void OnMouseOver(){
 			if(timer < 0 && Input.GetMouseButton(0)){
 				timer = waitTime;
-				OnMouseUp2();
+				ScrollOnce();
 			}
 	}
 	void  OnMouseEnter (){
@@ -42,7 +42,7 @@ public class CombinedInventoryArrow : MonoBehaviour {
 		inventory.IgnoreMouseUpOnce(true);
 	}
 	
-	void  OnMouseUp2 (){
+	void  ScrollOnce (){
 		if(scrollDirection == CombinedInventoryArrow.ScrollDirection.Left){
 			inventory.Scroll(-1);
 		}	
