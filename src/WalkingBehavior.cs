@@ -292,17 +292,17 @@ public class WalkingBehavior : MonoBehaviour {
             if (externWaypoint != null && externWaypoint.GetComponent<WorkPoint>() && externWaypoint.GetComponent<WorkPoint>().blockRotation ){
                 externMode = CharacterBehaviorEnums.externMovements.End;
             } else {
-                bool _single = false;
+                bool _turnLeft = false;
                 if (externRotationAngle < 0) {
                     externRotateCounter -= Time.timeScale * Time.deltaTime * endWalkRotateSpeed;
-                    _single = true;
+                    _turnLeft = true;
                 }else {
                     externRotateCounter += Time.timeScale * Time.deltaTime * endWalkRotateSpeed;
                 }
-                if ((!_single && externRotateCounter >= externRotationAngle) || (_single && externRotateCounter <= externRotationAngle)) {
+                if ((!_turnLeft && externRotateCounter >= externRotationAngle) || (_turnLeft && externRotateCounter <= externRotationAngle)) {
                     gameObject.transform.rotation = externRotateTarget;
                     externMode = CharacterBehaviorEnums.externMovements.End;
-                } else if (_single) {
+                } else if (_turnLeft) {
                     gameObject.transform.eulerAngles = new Vector3(gameObject.transform.eulerAngles.x, gameObject.transform.eulerAngles.y - Time.timeScale * Time.deltaTime * endWalkRotateSpeed, gameObject.transform.eulerAngles.z);
                 } else {
                     gameObject.transform.eulerAngles = new Vector3(gameObject.transform.eulerAngles.x, gameObject.transform.eulerAngles.y + Time.timeScale * Time.deltaTime * endWalkRotateSpeed, gameObject.transform.eulerAngles.z);
@@ -387,8 +387,6 @@ public class WalkingBehavior : MonoBehaviour {
 
                         if (drag > delta) {
                             _angle = lastAngle + delta;
-                        } else {
-                            _angle = _angle;
                         }
                         lastAngle = _angle;
                         rotateAmount = _angle;
@@ -525,8 +523,8 @@ public class WalkingBehavior : MonoBehaviour {
                 StartExternWalk(externWaypoint, _path);
             } else {
                 Vector3 targetDirection = navAgent.destination - gameObject.transform.position;
-                Vector3 targetDirection2 = externWaypoint.transform.position - gameObject.transform.position;
-                if (Vector3.Angle(targetDirection, targetDirection2) > 70) {
+                Vector3 newTargetDirection = externWaypoint.transform.position - gameObject.transform.position;
+                if (Vector3.Angle(targetDirection, newTargetDirection) > 70) {
                     print("Redirect");
                     switch(redirectStyle) {
                         case RedirectStyle.FastRotate:
@@ -828,7 +826,7 @@ public class WalkingBehavior : MonoBehaviour {
             return;
 
         Transform cameraTransform = Camera.main.transform;
-        float delta = direction.magnitude;
+        float magnitude = direction.magnitude;
         forward = cameraTransform.TransformDirection(direction);
         forward = new Vector3(forward.x, 0, forward.z );
 
@@ -855,7 +853,7 @@ public class WalkingBehavior : MonoBehaviour {
 
         print("run: " + run);
         string _style = "walk";
-        if (run || delta > runTreshold) {
+        if (run || magnitude > runTreshold) {
             switch(forcedWalkStyle) {
                 case CharacterBehaviorEnums.WalkStyle.Walk:
                     _style = "walk";
