@@ -83,17 +83,17 @@ public class DistractionTrigger : MonoBehaviour
         GameObject worldPoint = Instantiate(wayPointToCreate);
         worldPoint.transform.position = coll.transform.position;
 
-        foreach (CharacterBehavior cp in influencedCharacters)
+        foreach (CharacterBehavior character in influencedCharacters)
         {
-            if (Vector3.Distance(worldPoint.transform.position, cp.gameObject.transform.position) <= influenceDistance || influenceDistance == 0)
+            if (Vector3.Distance(worldPoint.transform.position, character.gameObject.transform.position) <= influenceDistance || influenceDistance == 0)
             {
                 if (returnAfterwards == true)
                 {
-                    cp.GiveDistraction(worldPoint, style, null, false);
+                    character.GiveDistraction(worldPoint, style, null, false);
                 }
                 else
                 {
-                    cp.GoTo(worldPoint, style, (IndependentSInterpreter)null, false);
+                    character.GoTo(worldPoint, style, null, false);
                 }
             }
         }
