@@ -97,7 +97,7 @@ public class InterfaceMenuButton : InterfaceButton
 		Data.inputManager.BlockClickOnce();
 		Data.Inventar.GetComponent<CombinedInventory>().Close();
 		ScriptInterpreter.ClearOrders();
-		if ((bool)Data.Player)
+		if (Data.Player)
 		{
 			Data.Player.GetComponent<CharacterBehavior_v2>().StopWalk();
 		}

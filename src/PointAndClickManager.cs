@@ -46,9 +46,8 @@ public class PointAndClickManager : MonoBehaviour
             if (sourcesToCalculateBetween != null)
             {
                 Vector3 destination = GetFirstBetween(sourcesToCalculateBetween, stepsPerWay, mask);
-                Vector3 destinationVector = new Vector3(destination.x, destination.y, destination.z);
                 ScriptInterpreter.ClearOrders();
-                Data.Player.GetComponent<CharacterBehavior>().GoToPlayerInput(destinationVector);
+                Data.Player.GetComponent<CharacterBehavior>().GoToPlayerInput(destination);
             }
         }
     }
