@@ -1075,12 +1075,12 @@ public class ObjectSelectionScript : MonoBehaviour
             case HighlightState.Highlight_Seen:
                 break;
             case HighlightState.Highlight_Selected:
-                int result;
-                if (!int.TryParse(obj.name, out result))
+                int objIndex;
+                if (!int.TryParse(obj.name, out objIndex))
                 {
                     throw new System.Exception("Das Objekt " + obj.name + " ist als Interaktives Objekt gekennzeichnet. Im Skript kommt dieses Objekt jedoch nicht vor, oder es gibt mehrere davon in der Szene. Um ein Objekt in der Szene mehrmals zu erkennen muss im Skript das Flag 'AllowDuplicates' gesetzt werden.");
                 }
-                if (Data.isHighlightable(result))
+                if (Data.isHighlightable(objIndex))
                 {
                     // Special Object -> Other Object
                     if (obj.GetComponent<SpecialSelectionObject>() && obj.GetComponent<SpecialSelectionObject>().otherObjects != null && obj.GetComponent<SpecialSelectionObject>().otherObjects.Length > 0)
@@ -1108,13 +1108,13 @@ public class ObjectSelectionScript : MonoBehaviour
                     int id;
                     if (int.TryParse(Data.aObj[int.Parse(obj.name), 6], out id))
                     {
-                        interactDisplay.Set(obj, Data.aText[id], GetInteractionTitle(result), 0, tooltipSizeNormal);
+                        interactDisplay.Set(obj, Data.aText[id], GetInteractionTitle(objIndex), 0, tooltipSizeNormal);
                     }
                     else
                     {
-                        interactDisplay.Set(obj, Data.aObj[int.Parse(obj.name), 6], GetInteractionTitle(result), 0, tooltipSizeNormal); // 0 für Mauselement
+                        interactDisplay.Set(obj, Data.aObj[int.Parse(obj.name), 6], GetInteractionTitle(objIndex), 0, tooltipSizeNormal); // 0 für Mauselement
                     }
-                    DetermineCursor(int.Parse(Data.aObj[result, 0]), result);// Maus anpassen;
+                    DetermineCursor(int.Parse(Data.aObj[objIndex, 0]), objIndex);// Maus anpassen;
 
                     Data.inputInterpreter.ActivateClickButton();
                 }
@@ -1122,13 +1122,13 @@ public class ObjectSelectionScript : MonoBehaviour
                 break;
 
             case HighlightState.Highlight_Side:
-                if (!int.TryParse(obj.name, out result))
+                if (!int.TryParse(obj.name, out objIndex))
                 {
                     throw new System.Exception("Das Objekt " + obj.name + " ist als Interaktives Objekt gekennzeichnet. Im Skript kommt dieses Objekt jedoch nicht vor, oder es gibt mehrere davon in der Szene. Um ein Objekt in der Szene mehrmals zu erkennen muss im Skript das Flag 'AllowDuplicates' gesetzt werden.");
                 }
 
 
-                if (Data.isHighlightable(result))
+                if (Data.isHighlightable(objIndex))
                 {
                     // Special Object -> Other Object
                     if (obj.GetComponent<SpecialSelectionObject>() && obj.GetComponent<SpecialSelectionObject>().otherObjects != null && obj.GetComponent<SpecialSelectionObject>().otherObjects.Length > 0)
@@ -1156,13 +1156,13 @@ public class ObjectSelectionScript : MonoBehaviour
                     int id;
                     if (int.TryParse(Data.aObj[int.Parse(obj.name), 6], out id))
                     {
-                        interactDisplay.Set(obj, "InSceneTT" + sideTooltipCount, Data.aText[id], GetInteractionTitle(result), 0, tooltipSizeSmall);
+                        interactDisplay.Set(obj, "InSceneTT" + sideTooltipCount, Data.aText[id], GetInteractionTitle(objIndex), 0, tooltipSizeSmall);
                     }
                     else
                     {
-                        interactDisplay.Set(obj, "InSceneTT" + sideTooltipCount, Data.aObj[int.Parse(obj.name), 6], GetInteractionTitle(result), 0, tooltipSizeSmall); // 0 für Mauselement
+                        interactDisplay.Set(obj, "InSceneTT" + sideTooltipCount, Data.aObj[int.Parse(obj.name), 6], GetInteractionTitle(objIndex), 0, tooltipSizeSmall); // 0 für Mauselement
                     }
-                    DetermineCursor(int.Parse(Data.aObj[result, 0]), result);// Maus anpassen;
+                    DetermineCursor(int.Parse(Data.aObj[objIndex, 0]), objIndex);// Maus anpassen;
                     Data.inputInterpreter.ActivateClickButton();
                 }
                 break;
