@@ -199,10 +199,10 @@ public class CombinedInventory : MonoBehaviour
 
 		activeImageChangesAwayFromCenter = imageChangesAwayFromCenter;
 
-		combinePanelSingle = Instantiate(prefabIconPanel, defaultPanelPosition, Quaternion.identity) as GameObject;
-		combinePanelOne = Instantiate(prefabIconPanel, defaultPanelPosition, Quaternion.identity) as GameObject;
-		combinePanelTwo = Instantiate(prefabIconPanel, defaultPanelPosition, Quaternion.identity) as GameObject;
-		takeOutPanel = Instantiate(prefabIconPanel, defaultPanelPosition, Quaternion.identity) as GameObject;
+		combinePanelSingle = Instantiate(prefabIconPanel, defaultPanelPosition, Quaternion.identity);
+		combinePanelOne = Instantiate(prefabIconPanel, defaultPanelPosition, Quaternion.identity);
+		combinePanelTwo = Instantiate(prefabIconPanel, defaultPanelPosition, Quaternion.identity);
+		takeOutPanel = Instantiate(prefabIconPanel, defaultPanelPosition, Quaternion.identity);
 		combinePanelSingle.transform.parent = rootPanel.transform;
 		combinePanelOne.transform.parent = rootPanel.transform;
 		combinePanelTwo.transform.parent = rootPanel.transform;
@@ -266,7 +266,7 @@ public class CombinedInventory : MonoBehaviour
 	
 	public void AddToScrollBar(int index)
 	{	
-		GameObject go = Instantiate(prefabIconPanel, defaultPanelPosition, Quaternion.identity) as GameObject;
+		GameObject go = Instantiate(prefabIconPanel, defaultPanelPosition, Quaternion.identity);
 		go.GetComponent<CombinedInventoryItem>().listIndex = index;
 		go.transform.parent = scrollParent.transform;
 		go.GetComponent<GUITexture>().texture = dataScript.inv[index].texture;
@@ -1202,7 +1202,7 @@ public class CombinedInventory : MonoBehaviour
 		dragedItemIndex=selectedItemIndex;
 		selectedItemListIndex=-1; //sets marker to -1 so that selection can be done, otherwise the marker would still be there while selecting another
 		Data.tooltipManager.DestroyTooltip("InvTopTT");
-		dragedObject = Instantiate(prefabIconPanel,new Vector3(Input.mousePosition.x / Screen.width,Input.mousePosition.y/ Screen.height) + dragedObjectOffset + new Vector3(0, 0, 3.5f), Quaternion.identity) as GameObject;
+		dragedObject = Instantiate(prefabIconPanel,new Vector3(Input.mousePosition.x / Screen.width,Input.mousePosition.y/ Screen.height) + dragedObjectOffset + new Vector3(0, 0, 3.5f), Quaternion.identity);
 		dragedObject.layer = 2;
 		dragedObject.transform.parent = rootPanel.transform;
 		dragedObject.GetComponent<GUITexture>().texture = dataScript.inv[dragedItemListIndex].texture;
@@ -1219,7 +1219,7 @@ public class CombinedInventory : MonoBehaviour
 		dragedItemIndex = index;
 		selectedItemListIndex =-1; //sets marker to -1 so that selection can be done, otherwise the marker would still be there while selecting another
 		Data.tooltipManager.DestroyTooltip("InvTopTT");
-		dragedObject = Instantiate(prefabIconPanel, new Vector3(Input.mousePosition.x / Screen.width, Input.mousePosition.y/ Screen.height) + dragedObjectOffset + new Vector3(0, 0, 3.5f), Quaternion.identity) as GameObject;
+		dragedObject = Instantiate(prefabIconPanel, new Vector3(Input.mousePosition.x / Screen.width, Input.mousePosition.y/ Screen.height) + dragedObjectOffset + new Vector3(0, 0, 3.5f), Quaternion.identity);
 		dragedObject.transform.parent = rootPanel.transform;
 		dragedObject.GetComponent<GUITexture>().texture = texture;
 		DestroyImmediate(dragedObject.GetComponent<CombinedInventoryItem>());

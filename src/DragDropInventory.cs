@@ -195,7 +195,7 @@ public class DragDropInventory : MonoBehaviour {
 	}
 	
 	public void AddToDisplay(int index){
-        GameObject panel = (GameObject)Instantiate(prefabIconPanel, originPosition2D, Quaternion.identity);
+        GameObject panel = Instantiate(prefabIconPanel, originPosition2D, Quaternion.identity);
         panel.transform.parent = panelRoot.transform;
         panel.GetComponent<GUITexture>().texture = dataScript.inv[index].texture;
         if (!panel.GetComponent<DragDropPanel>())
@@ -332,7 +332,7 @@ public class DragDropInventory : MonoBehaviour {
         selectedItemListIndex = -1;  
 		Data.tooltipManager.DestroyTooltip("InvTopTT");
         
-        dragedObject = (GameObject)Instantiate(prefabIconPanel, new Vector3(Input.mousePosition.x / Screen.width, Input.mousePosition.y / Screen.height, 0) + dragedObjectOffset, Quaternion.identity);
+        dragedObject = Instantiate(prefabIconPanel, new Vector3(Input.mousePosition.x / Screen.width, Input.mousePosition.y / Screen.height, 0) + dragedObjectOffset, Quaternion.identity);
         dragedObject.transform.parent = panelRoot.transform;
         dragedObject.GetComponent<GUITexture>().texture = dataScript.inv[dragedItemListIndex].texture;
 		ChangeState(State.Drag);
@@ -346,7 +346,7 @@ public class DragDropInventory : MonoBehaviour {
         selectedItemListIndex = -1;
         Data.tooltipManager.DestroyTooltip("InvTopTT");
 
-        dragedObject = (GameObject)Instantiate(prefabIconPanel, new Vector3(Input.mousePosition.x / Screen.width, Input.mousePosition.y / Screen.height, 0) + dragedObjectOffset, Quaternion.identity);
+        dragedObject = Instantiate(prefabIconPanel, new Vector3(Input.mousePosition.x / Screen.width, Input.mousePosition.y / Screen.height, 0) + dragedObjectOffset, Quaternion.identity);
         dragedObject.transform.parent = panelRoot.transform;
         dragedObject.GetComponent<GUITexture>().texture = texture;
         ChangeState(State.DragInScene);
