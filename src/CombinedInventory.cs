@@ -199,10 +199,10 @@ public class CombinedInventory : MonoBehaviour
 
 		activeImageChangesAwayFromCenter = imageChangesAwayFromCenter;
 
-		combinePanelSingle = Instantiate(prefabIconPanel, defaultPanelPosition, Quaternion.identity) as GameObject;
-		combinePanelOne = Instantiate(prefabIconPanel, defaultPanelPosition, Quaternion.identity) as GameObject;
-		combinePanelTwo = Instantiate(prefabIconPanel, defaultPanelPosition, Quaternion.identity) as GameObject;
-		takeOutPanel = Instantiate(prefabIconPanel, defaultPanelPosition, Quaternion.identity) as GameObject;
+		combinePanelSingle = Instantiate(prefabIconPanel, defaultPanelPosition, Quaternion.identity);
+		combinePanelOne = Instantiate(prefabIconPanel, defaultPanelPosition, Quaternion.identity);
+		combinePanelTwo = Instantiate(prefabIconPanel, defaultPanelPosition, Quaternion.identity);
+		takeOutPanel = Instantiate(prefabIconPanel, defaultPanelPosition, Quaternion.identity);
 		combinePanelSingle.transform.parent = rootPanel.transform;
 		combinePanelOne.transform.parent = rootPanel.transform;
 		combinePanelTwo.transform.parent = rootPanel.transform;
@@ -266,7 +266,7 @@ public class CombinedInventory : MonoBehaviour
 	
 	public void AddToScrollBar(int index)
 	{	
-		GameObject go = Instantiate(prefabIconPanel, defaultPanelPosition, Quaternion.identity) as GameObject;
+		GameObject go = Instantiate(prefabIconPanel, defaultPanelPosition, Quaternion.identity);
 		go.GetComponent<CombinedInventoryItem>().listIndex = index;
 		go.transform.parent = scrollParent.transform;
 		go.GetComponent<GUITexture>().texture = dataScript.inv[index].texture;
@@ -411,10 +411,10 @@ public class CombinedInventory : MonoBehaviour
 	
 	public void ScrollToPercent(float percent)
 	{
-		int val = Mathf.FloorToInt(4.0f + (percent*((count*1.0f) - 8.0f)));
-		if(val!=scrollPointer && val >0)
+		int pointer = Mathf.FloorToInt(4.0f + (percent*((count*1.0f) - 8.0f)));
+		if(pointer!=scrollPointer && pointer >0)
 		{
-			ScrollTo(val,false);
+			ScrollTo(pointer,false);
 		}
 	}
 
@@ -928,15 +928,15 @@ public class CombinedInventory : MonoBehaviour
 			lastGameState = Data.overallGameState;
 			
 			print("Open!");
-			int temp=dragedItemListIndex;
-			if(temp!=-1)
+			int dragListIndex=dragedItemListIndex;
+			if(dragListIndex!=-1)
 			{
 				StopDrag();
 			}
 			ChangeState(State.Selection);
-			if(temp!=-1)
+			if(dragListIndex!=-1)
 			{
-				selectedItemListIndex=temp;
+				selectedItemListIndex=dragListIndex;
 				StartDrag();
 			}
 			
@@ -1099,11 +1099,11 @@ public class CombinedInventory : MonoBehaviour
 
 	public void ReportMouseOver(int index, Vector3 position){
 		selectedItemListIndex = index;
-		int tim=-1;
+		int textIndex=-1;
 		string displayStr=Data.aObj[selectedItemIndex,6];
-		if(int.TryParse(displayStr, out tim))
+		if(int.TryParse(displayStr, out textIndex))
 		{
-			displayStr=Data.aText[tim];
+			displayStr=Data.aText[textIndex];
 		}
 		if(Data.gameState == Data.GameState.Inventar){
 
@@ -1202,7 +1202,7 @@ public class CombinedInventory : MonoBehaviour
 		dragedItemIndex=selectedItemIndex;
 		selectedItemListIndex=-1; //sets marker to -1 so that selection can be done, otherwise the marker would still be there while selecting another
 		Data.tooltipManager.DestroyTooltip("InvTopTT");
-		dragedObject = Instantiate(prefabIconPanel,new Vector3(Input.mousePosition.x / Screen.width,Input.mousePosition.y/ Screen.height) + dragedObjectOffset + new Vector3(0, 0, 3.5f), Quaternion.identity) as GameObject;
+		dragedObject = Instantiate(prefabIconPanel,new Vector3(Input.mousePosition.x / Screen.width,Input.mousePosition.y/ Screen.height) + dragedObjectOffset + new Vector3(0, 0, 3.5f), Quaternion.identity);
 		dragedObject.layer = 2;
 		dragedObject.transform.parent = rootPanel.transform;
 		dragedObject.GetComponent<GUITexture>().texture = dataScript.inv[dragedItemListIndex].texture;
@@ -1219,7 +1219,7 @@ public class CombinedInventory : MonoBehaviour
 		dragedItemIndex = index;
 		selectedItemListIndex =-1; //sets marker to -1 so that selection can be done, otherwise the marker would still be there while selecting another
 		Data.tooltipManager.DestroyTooltip("InvTopTT");
-		dragedObject = Instantiate(prefabIconPanel, new Vector3(Input.mousePosition.x / Screen.width, Input.mousePosition.y/ Screen.height) + dragedObjectOffset + new Vector3(0, 0, 3.5f), Quaternion.identity) as GameObject;
+		dragedObject = Instantiate(prefabIconPanel, new Vector3(Input.mousePosition.x / Screen.width, Input.mousePosition.y/ Screen.height) + dragedObjectOffset + new Vector3(0, 0, 3.5f), Quaternion.identity);
 		dragedObject.transform.parent = rootPanel.transform;
 		dragedObject.GetComponent<GUITexture>().texture = texture;
 		DestroyImmediate(dragedObject.GetComponent<CombinedInventoryItem>());
