@@ -132,17 +132,17 @@ public class ClickAction : MonoBehaviour {
                 switch (TimeDisplayDirection)
                 {
                     case TimeDirection.EmptyToFull:
-                        float c= Mathf.InverseLerp(0, timeSave, timer1);
+                        float remaining= Mathf.InverseLerp(0, timeSave, timer1);
                         foreach (ClickEvent ce in activeEvents)
                         {
-                            ce.timerDisplay.GetComponent<Renderer>().material.SetFloat("_Cutoff", c);
+                            ce.timerDisplay.GetComponent<Renderer>().material.SetFloat("_Cutoff", remaining);
                         }
                         break;
                     case TimeDirection.FullToEmpty:
-                        float check = Mathf.Lerp(1, 0, timer1 / timeSave);
+                        float elapsed = Mathf.Lerp(1, 0, timer1 / timeSave);
                         foreach (ClickEvent ce in activeEvents)
                         {
-                            ce.timerDisplay.GetComponent<Renderer>().material.SetFloat("_Cutoff", check);
+                            ce.timerDisplay.GetComponent<Renderer>().material.SetFloat("_Cutoff", elapsed);
                         }
                         break;
                 }
@@ -197,12 +197,12 @@ public class ClickAction : MonoBehaviour {
     
     public void VisualizeTap()
     {
-        float check = 1 - ((float)taps / (float)neededTaps);
-        check = Mathf.Clamp(check, 0.01f, 0.999f);
-        print(check);
+        float cutoff = 1 - ((float)taps / (float)neededTaps);
+        cutoff = Mathf.Clamp(cutoff, 0.01f, 0.999f);
+        print(cutoff);
         foreach (ClickEvent ce in activeEvents)
         {
-            ce.timerDisplay.GetComponent<Renderer>().material.SetFloat("_Cutoff", check);
+            ce.timerDisplay.GetComponent<Renderer>().material.SetFloat("_Cutoff", cutoff);
         }
     }
 
