@@ -108,7 +108,7 @@ public class LikeAHeroScr : MonoBehaviour{
 		//-----<
 		
 		//Variablenvorbereitung ---->
-		hero = Instantiate(heroPrefab) as GameObject;
+		hero = Instantiate(heroPrefab);
 		morseLayer = hero.transform.Find("morse_layer");
 		morser = hero.transform.Find("morsermask").gameObject;
 		pressLine = hero.transform.Find("pressLine");
@@ -144,9 +144,9 @@ public class LikeAHeroScr : MonoBehaviour{
 		if (lives.Count > 0){ClearLives();}
 		lives = new List<GameObject>();
 		for (int i = 0; i < acceptedFails; i++){
-			GameObject help = (GameObject)Instantiate(liveDisplay);
-			help.transform.position = liveDisplayStart + (liveDisplayOffset * i);
-			lives.Add(help);
+			GameObject live = Instantiate(liveDisplay);
+			live.transform.position = liveDisplayStart + (liveDisplayOffset * i);
+			lives.Add(live);
 		}
 	}
 	
@@ -347,9 +347,9 @@ public class LikeAHeroScr : MonoBehaviour{
 		}
 	}
 	
-	void IsPointOver(bool val, int i){
+	void IsPointOver(bool isPressed, int i){
 		if (points[i][nextActive[i]].transform.position.x + pointWidth[i][nextActive[i]] < pressLine.position.x - tolerance){
-			if (val && pressTime[i] < 0){
+			if (isPressed && pressTime[i] < 0){
 				setActivePointTrue(i);
 				pressed[i] = false;
 			}
@@ -392,7 +392,7 @@ public class LikeAHeroScr : MonoBehaviour{
 	}
 	
 	void SetLiveToFail(int index){
-		GameObject newLive = (GameObject)Instantiate(noLiveDisplay);
+		GameObject newLive = Instantiate(noLiveDisplay);
 		newLive.transform.position = lives[index].transform.position;
 		Destroy(lives[index].gameObject);
 		lives[index] = newLive;
