@@ -29,7 +29,7 @@ public class WipeMiniGame : MiniGame
 	Vector2 pre_drag;
 	public Eraser eraser;
 
-	public static float i = 0;
+	public static float wipedAmount = 0;
 
 	[System.Serializable]
 	public class Eraser
@@ -405,7 +405,7 @@ public class WipeMiniGame : MiniGame
 
 				if (_a > 0.005 && _r > 0.05 && _g > 0.05 && _b > 0.05)
 				{
-					i = i + (radius*sharp);
+					wipedAmount = wipedAmount + (radius*sharp);
 				}
 			}
 		}
@@ -525,11 +525,11 @@ public class WipeMiniGame : MiniGame
 				j < Border.y;
 				j += (int)(Border.y / 10.0f))
 			{
-				float temp = texture.GetPixel(i, j).a * 100;
-				temp = Mathf.Round(temp);
-				temp = temp / 100;
+				float alpha = texture.GetPixel(i, j).a * 100;
+				alpha = Mathf.Round(alpha);
+				alpha = alpha / 100;
 
-				if (temp <= 0.2)
+				if (alpha <= 0.2)
 				{
 					counter++;
 				}
@@ -663,14 +663,14 @@ public class WipeMiniGame : MiniGame
 						file.Name.Substring(0, para1.Length).Trim() == para1.Trim())
 					{
 						print("edit");
-						int length2 = file.FullName.LastIndexOf(".");
-						print(length2 + " - " + file.FullName.Length);
-						string save = file.FullName.Substring(length2, file.FullName.Length - length2);
+						int extensionStart = file.FullName.LastIndexOf(".");
+						print(extensionStart + " - " + file.FullName.Length);
+						string extension = file.FullName.Substring(extensionStart, file.FullName.Length - extensionStart);
 
 						print(path);
 
 						//rename freshly saved file
-						file.CopyTo(path + para2 + save);
+						file.CopyTo(path + para2 + extension);
 						file.Delete();
 					}
 				}
