@@ -81,9 +81,9 @@ public class frequencyGame : MonoBehaviour {
 	}
 	
 	public void horizontalUpdate(float value, bool overwrite){
-		int val = Mathf.FloorToInt(value);
-		if (overwrite || horizontalDegree != val){
-			horizontalDegree = val;
+		int degree = Mathf.FloorToInt(value);
+		if (overwrite || horizontalDegree != degree){
+			horizontalDegree = degree;
 			frequences[frequency].transform.localScale = new Vector3(frequences[frequency].transform.localScale.x, 0.125f * ((value/25) + 1), frequences[frequency].transform.localScale.z);
 			updatePersonalScreen();
 			positionUpdated = true;
@@ -97,9 +97,9 @@ public class frequencyGame : MonoBehaviour {
 	}
 	
 	public void verticalUpdate(float value, bool overwrite){
-		int val = Mathf.FloorToInt(value);
-		if (overwrite || verticalDegree != val){
-			verticalDegree = val;
+		int degree = Mathf.FloorToInt(value);
+		if (overwrite || verticalDegree != degree){
+			verticalDegree = degree;
 			frequences[frequency].GetComponent<MeshRenderer>().GetComponent<Renderer>().material.mainTextureScale = new Vector2(value/100 , 1);
 			updatePersonalScreen();
 			positionUpdated = true;
@@ -118,15 +118,15 @@ public class frequencyGame : MonoBehaviour {
 	}
 	
 	private void ClearAllLamps(){
-		foreach (GameObject key in lamps){
-			key.GetComponent<Renderer>().material = lampOff;
+		foreach (GameObject lamp in lamps){
+			lamp.GetComponent<Renderer>().material = lampOff;
 		}
 	}
 	
-	private void SetLamps(bool[] ar){
+	private void SetLamps(bool[] lampsOn){
 		if (foundFrequenz){return;}
-		for (int i = 0; i < ar.Length; i++){
-			if (ar[i]){
+		for (int i = 0; i < lampsOn.Length; i++){
+			if (lampsOn[i]){
 				lamps[i].GetComponent<Renderer>().material = lampOn;
 			}
 			else{
