@@ -325,11 +325,11 @@ public class DynamicInteraction_Manager : MonoBehaviour
                     {
                         GameObject posObj = obj.transform.Find("DisplayPos").gameObject;
                         print("DisplayPositionFound");
-                        stars.Add(new HighlightPointer(Instantiate(highlight2D, CameraManager.ActiveCamSetting.GetComponent<Camera>().WorldToViewportPoint(posObj.transform.position), Quaternion.identity) as GameObject, posObj));
+                        stars.Add(new HighlightPointer(Instantiate(highlight2D, CameraManager.ActiveCamSetting.GetComponent<Camera>().WorldToViewportPoint(posObj.transform.position), Quaternion.identity), posObj));
                     }
                     else
                     {
-                        stars.Add(new HighlightPointer(Instantiate(highlight2D, CameraManager.ActiveCamSetting.GetComponent<Camera>().WorldToViewportPoint(obj.transform.position), Quaternion.identity) as GameObject, obj));
+                        stars.Add(new HighlightPointer(Instantiate(highlight2D, CameraManager.ActiveCamSetting.GetComponent<Camera>().WorldToViewportPoint(obj.transform.position), Quaternion.identity), obj));
                     }
                     break;
                 }

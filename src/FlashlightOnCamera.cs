@@ -22,7 +22,7 @@ public class FlashlightOnCamera : MonoBehaviour
 	public void SetNewFlashLight(GameObject cam) 
 	{
 		SubFlashLight ();
-		instantiatedFlashlight = (GameObject)Instantiate (FlashlightOnCam);
+		instantiatedFlashlight = Instantiate (FlashlightOnCam);
 		instantiatedFlashlight.transform.parent = cam.transform;
 		instantiatedFlashlight.transform.localPosition = Vector3.zero;
 		instantiatedFlashlight.transform.localRotation = Quaternion.identity;
