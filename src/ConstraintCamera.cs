@@ -144,30 +144,30 @@ public class ConstraintCamera : MonoBehaviour {
 			
 			//Do target rotation constraints
 			if (xRotation.constraint == ConstraintStyle.Lock) {
-				targetPos = new Vector3(targetPos.x,transform.transform.position.y,targetPos.z);
+				targetPos = new Vector3(targetPos.x,transform.position.y,targetPos.z);
 			}
 			if (yRotation.constraint == ConstraintStyle.Lock) {
-				targetPos = new Vector3(transform.transform.position.x, targetPos.y,transform.transform.position.z);
+				targetPos = new Vector3(transform.position.x, targetPos.y,transform.position.z);
 			}
 			
 			//Calculate distance
-			float diff = Mathf.Abs(Vector3.Distance (transform.transform.position, targetObject.transform.position));
+			float diff = Mathf.Abs(Vector3.Distance (transform.position, targetObject.transform.position));
 			
 			//Move towards the proper distance
 			if (diff > desiredDistance) {
-				Vector3 pos = targetObject.transform.position + (transform.transform.position - targetObject.transform.position).normalized*desiredDistance;
+				Vector3 pos = targetObject.transform.position + (transform.position - targetObject.transform.position).normalized*desiredDistance;
 				desiredPosition = transform.parent.InverseTransformPoint(pos);
 			} else if (diff < desiredDistance) {
-				Vector3 pos = targetObject.transform.position + (transform.transform.position - targetObject.transform.position).normalized*desiredDistance;
-				pos = new Vector3(transform.transform.position.x,pos.y,pos.z);
+				Vector3 pos = targetObject.transform.position + (transform.position - targetObject.transform.position).normalized*desiredDistance;
+				pos = new Vector3(transform.position.x,pos.y,pos.z);
 				desiredPosition = transform.parent.InverseTransformPoint(pos);
 			}
 			
 			
 			if (xRotation.constraint != ConstraintStyle.Lock || yRotation.constraint != ConstraintStyle.Lock) {
-				desiredRotation = Quaternion.LookRotation(targetPos - transform.transform.position);
+				desiredRotation = Quaternion.LookRotation(targetPos - transform.position);
 			} else {
-				desiredRotation = transform.transform.rotation; 
+				desiredRotation = transform.rotation; 
 			}
 			
 			if (xMovement.constraint == ConstraintStyle.Lock) {
