@@ -181,20 +181,20 @@ public class A3MCScroll : MonoBehaviour
 				if (meshHiding.hideAllChildMesh) {
 					rends = meshHiding.meshObject.GetComponentsInChildren (typeof(Renderer));
 					foreach (Renderer rend in rends) {
-						rend.GetComponent<Renderer> ().enabled = false;
+						rend.enabled = false;
 					}
 				} else {
-					meshHiding.meshObject.GetComponent<Renderer> ().GetComponent<Renderer> ().enabled = false;
+					meshHiding.meshObject.GetComponent<Renderer> ().enabled = false;
 				}
 			} else {
 				if (meshHiding.hideAllChildMesh) {
 					rends = meshHiding.meshObject.GetComponentsInChildren (typeof(Renderer));
 					foreach (Renderer rend in rends) {
-						rend.GetComponent<Renderer> ().enabled = true;
+						rend.enabled = true;
 
 					}
 				} else {
-					meshHiding.meshObject.GetComponent<Renderer> ().GetComponent<Renderer> ().enabled = true;
+					meshHiding.meshObject.GetComponent<Renderer> ().enabled = true;
 				}
 			}
 
