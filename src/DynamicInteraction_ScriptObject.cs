@@ -62,7 +62,7 @@ public class DynamicInteraction_ScriptObject : DynamicInteraction_Object {
                     {
                         for (int i = 0; i < multipleActionBorders.Length; i++)
                         {
-                            string s = Data.aObj[index, 3];
+                            string beforeValue = Data.aObj[index, 3];
                             if (lastState < multipleActionBorders[i] && rotationMade > multipleActionBorders[i])
                             {
                                 Data.aObj[index, 3] = "0";
@@ -76,7 +76,7 @@ public class DynamicInteraction_ScriptObject : DynamicInteraction_Object {
                                 break;
                             }
 
-                            Data.aObj[index, 3] = s;
+                            Data.aObj[index, 3] = beforeValue;
                         }
 
                         lastState = rotationMade;
