@@ -1069,9 +1069,9 @@ zoomToPointSpeed = 0.002f * (fac * 10) / zoomTime;
 
 			tempMat = cam.projectionMatrix;
 			cam.projectionMatrix = startMatrix;
-			Vector3 vector3 = cam.WorldToViewportPoint (obj.transform.position);
-			float t_x = Mathf.Clamp ((vector3.x - 0.5f) * 2, -1.0f / (camAspect / 2 / scrollAspect) - 1, 1.0f / (camAspect / 2 / scrollAspect) + 1);
-			float t_y = Mathf.Clamp ((vector3.y - 0.5f) * 2, -1, 1);
+			Vector3 targetViewport = cam.WorldToViewportPoint (obj.transform.position);
+			float t_x = Mathf.Clamp ((targetViewport.x - 0.5f) * 2, -1.0f / (camAspect / 2 / scrollAspect) - 1, 1.0f / (camAspect / 2 / scrollAspect) + 1);
+			float t_y = Mathf.Clamp ((targetViewport.y - 0.5f) * 2, -1, 1);
 
 			cam.projectionMatrix = tempMat;
 
@@ -1115,9 +1115,9 @@ zoomToPointSpeed = 0.002f * (fac * 10) / zoomTime;
 
 			tempMat = cam.projectionMatrix;
 			cam.projectionMatrix = startMatrix;
-			Vector3 vector3 = cam.WorldToViewportPoint (obj.transform.position);
-			float t_x = Mathf.Clamp ((vector3.x - 0.5f) * 2, -1.0f / (camAspect / 2 / scrollAspect) - 1, 1.0f / (camAspect / 2 / scrollAspect) + 1);
-			float t_y = Mathf.Clamp ((vector3.y - 0.5f) * 2, -1, 1);
+			Vector3 targetViewport = cam.WorldToViewportPoint (obj.transform.position);
+			float t_x = Mathf.Clamp ((targetViewport.x - 0.5f) * 2, -1.0f / (camAspect / 2 / scrollAspect) - 1, 1.0f / (camAspect / 2 / scrollAspect) + 1);
+			float t_y = Mathf.Clamp ((targetViewport.y - 0.5f) * 2, -1, 1);
 
 			cam.projectionMatrix = tempMat;
 
