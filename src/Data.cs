@@ -376,7 +376,7 @@ public class Data : MonoBehaviour
         if (sceneInfos && sceneInfos.blockPause) return;
 
         inGameMenu.SetActive(true);
-        menuSystem = inGameMenu.GetComponent<MenuSystem>() as MenuSystemInterface;
+        menuSystem = inGameMenu.GetComponent<MenuSystem>();
 
         menuSystem.isActive = true;
 

@@ -475,8 +475,8 @@ public class IndependentSInterpreter : MonoBehaviour
 		
 			string[] text;
 			
-			if (paraMeter.Length>1) text = ((string)Data.aText[int.Parse(paraMeter[1])]).Split ('|');
-			else text = ((string)Data.aText[int.Parse(paraMeter[0])]).Split ('|');
+			if (paraMeter.Length>1) text = Data.aText[int.Parse(paraMeter[1])].Split ('|');
+			else text = Data.aText[int.Parse(paraMeter[0])].Split ('|');
 
 			//Workaround for talks "," ConversationCreator uses "+" instead ","
 			text[0] = text[0].Replace('+',',');

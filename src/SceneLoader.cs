@@ -127,7 +127,7 @@ public class SceneLoader : MonoBehaviour
             ScriptInterpreter.Reset();
             CameraManager.DestroyCamSettingSwitchToNormal();
             LocalizationOptionsManager.ClearTemporaryObjects();
-            if ((bool)Data.materialManager)
+            if (Data.materialManager)
             {
                 Data.materialManager.isActive = false;
             }
@@ -560,7 +560,7 @@ public class SceneLoader : MonoBehaviour
                     CameraManager.nextExplicitCam = string.Empty;
                 }
             }
-            if ((bool) Data.materialManager) {
+            if (Data.materialManager) {
                 Data.materialManager.WaitToActivate(1f);
             }
             Data.speechManager.SetSystem(SpeechManager.SpeechSystem.BoneRotation);

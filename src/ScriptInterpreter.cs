@@ -1261,7 +1261,7 @@ public class ScriptInterpreter : MonoBehaviour
             {
                 char_setGestic = ((GameObject)Data.aSceneObj[parameter[1]]).GetComponent<CharacterBehavior_v2>();
             }
-            (char_setGestic as CharacterBehavior_v2).gesticBeh.SetCategoryManuell(parameter[2]);
+            char_setGestic.gesticBeh.SetCategoryManuell(parameter[2]);
             break;
     }
 
@@ -1473,7 +1473,7 @@ public class ScriptInterpreter : MonoBehaviour
                     {
                         print("SPEAKER gefunden");
                         GameObject obj = (Data.speakerTable[speaker] as GameObject);
-                        lastCharacter = (obj.GetComponent<CharacterBehavior_v2>() as CharacterBehavior_v2);
+                        lastCharacter = obj.GetComponent<CharacterBehavior_v2>();
                         if (speechs[2] == "s" && lastCharacter != null)
                         {
                             print("SPEAKER speakt!");
@@ -1564,7 +1564,7 @@ public class ScriptInterpreter : MonoBehaviour
             }
 
             print (texts[0]);
-            if ((Data.aSceneObj.ContainsKey (texts [0])) && (bool)(Data.aSceneObj [texts [0]] as GameObject).GetComponent<FacialBehavior> ()) {
+            if ((Data.aSceneObj.ContainsKey (texts [0])) && (Data.aSceneObj [texts [0]] as GameObject).GetComponent<FacialBehavior> ()) {
                 print ("FacialBehavior gefunden");
                 FacialBehavior fB = (Data.aSceneObj [texts [0]] as GameObject).GetComponent<FacialBehavior> ();
                 fB.startSpeechAnimation (activeSpeaker);
@@ -2411,7 +2411,7 @@ public class ScriptInterpreter : MonoBehaviour
         if (help[1] == "true")
         {
             (Data.aSceneObj[help[0]] as GameObject).GetComponent<Light>().enabled = true;
-            if((bool)(Data.aSceneObj[help[0]] as GameObject).GetComponent<Projector>())
+            if((Data.aSceneObj[help[0]] as GameObject).GetComponent<Projector>())
             {
                 (Data.aSceneObj[help[0]] as GameObject).GetComponent<Projector>().enabled = true;
             }
@@ -2419,7 +2419,7 @@ public class ScriptInterpreter : MonoBehaviour
         else
         {
             (Data.aSceneObj[help[0]] as GameObject).GetComponent<Light>().enabled = false;
-            if ((bool)(Data.aSceneObj[help[0]] as GameObject).GetComponent<Projector>())
+            if ((Data.aSceneObj[help[0]] as GameObject).GetComponent<Projector>())
             {
                 (Data.aSceneObj[help[0]] as GameObject).GetComponent<Projector>().enabled = false;
             }
@@ -2896,7 +2896,7 @@ public class ScriptInterpreter : MonoBehaviour
         print("StartMINIGame");
         para = para.Substring(0, para.Length - 1);
         help = para.Split(',');
-        if ((bool)(Data.aSceneObj[help[0]] as GameObject).GetComponent<LikeAHeroScr>())
+        if ((Data.aSceneObj[help[0]] as GameObject).GetComponent<LikeAHeroScr>())
         {
             (Data.aSceneObj[help[0]] as GameObject).GetComponent<LikeAHeroScr>().letsStart();
         }
@@ -3014,7 +3014,7 @@ public class ScriptInterpreter : MonoBehaviour
             help2 = help[2];
         }
 
-        if ((bool)Data.Player && !samePlayer)
+        if (Data.Player && !samePlayer)
         {
             Data.MGS.PlayableCharacters[Data.MGS.playerIndex].components = Data.Player.GetComponent<CharacterSetup>().GetComponentsToSaveBool();
             Data.MGS.PlayableCharacters[Data.MGS.playerIndex].position = Data.Player.transform.position;
@@ -4396,7 +4396,7 @@ public class ScriptInterpreter : MonoBehaviour
     {
         print("SKIP!");
         SI_Update.StartTimer("speech", -2);
-        if ((bool)activeSpeaker)
+        if (activeSpeaker)
         {
             print("SKIP - ACTIVESPEAKER!");
             activeSpeaker.enabled = false;
