@@ -28,7 +28,7 @@ public class LocalizedGraphic : LocalizedObject
 		print("Localization/"+locaPath+"/graphic/"+ path);
 		switch (kind) {
 		case GraphicKind.Sprite:
-			GetComponent<SpriteRenderer>().sprite = (Sprite)Resources.Load<Sprite>("Localization/"+locaPath+"/graphic/"+ path);
+			GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Localization/"+locaPath+"/graphic/"+ path);
 			break;
 		case GraphicKind.SpriteChild:
 			Sprite[] loadedSprite = Resources.LoadAll<Sprite>("Localization/"+locaPath+"/graphic/"+ path);

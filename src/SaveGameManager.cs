@@ -66,7 +66,7 @@ public class SaveGameManager : MonoBehaviour
             Data.blend.startBlend(1.5f, "Geladen");
             Data.aObj = (string[,])quickSaveData.Clone();
             UnityEngine.Object.Destroy(Data.Player);
-            Data.Player = (GameObject)UnityEngine.Object.Instantiate(Data.MGS.ActivePlayerPrefab);
+            Data.Player = UnityEngine.Object.Instantiate(Data.MGS.ActivePlayerPrefab);
             Data.Player.transform.position = position;
             Data.Player.name = Data.MGS.ActivePlayerPrefab.name;
             Data.SoundM.ClearSounds();

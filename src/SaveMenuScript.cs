@@ -92,7 +92,7 @@ public class SaveMenuScript : MenuSystemInterface
 			{
 				print(i);
 				GameObject temp = Buttons[i].gameObject;
-				MenuSaveLoadButton button = (MenuSaveLoadButton) temp.GetComponent<MenuSaveLoadButton>();
+				MenuSaveLoadButton button = temp.GetComponent<MenuSaveLoadButton>();
 				button.action = MenuSaveLoadButton.ActionType.SaveButton;
 			}
 			
@@ -103,7 +103,7 @@ public class SaveMenuScript : MenuSystemInterface
 				
 				tempButton.gameObject.SetActive(true);
 				
-				GUIText temp = (GUIText) Instantiate(buttonTextPrefab, tempButton.gameObject.transform.position + buttonTextOffset, Quaternion.identity); 
+				GUIText temp = Instantiate(buttonTextPrefab, tempButton.gameObject.transform.position + buttonTextOffset, Quaternion.identity); 
 				
 				 if (tempButton.GetComponent<GUI_SaP_ObjRelative>())
 				{	
@@ -147,7 +147,7 @@ public class SaveMenuScript : MenuSystemInterface
 				MenuButton tempButton = Buttons[j];
 				tempButton.gameObject.SetActive(true);
 				
-				GUIText temp = (GUIText) Instantiate(buttonTextPrefab, tempButton.gameObject.transform.position + buttonTextOffset, Quaternion.identity); 
+				GUIText temp = Instantiate(buttonTextPrefab, tempButton.gameObject.transform.position + buttonTextOffset, Quaternion.identity); 
 				
 				 if (tempButton.GetComponent<GUI_SaP_ObjRelative>())
 				{	
@@ -182,7 +182,7 @@ public class SaveMenuScript : MenuSystemInterface
 		if ((!infoForNextMenu)&&showAutoSave&&(SaveGameManager.autoSaveGameInfos != null))
 		{
 			autoSaveButton.SetActive(true);
-			GUIText temp = (GUIText) Instantiate(autoSaveButtonTextPrefab, autoSaveButton.gameObject.transform.localPosition + buttonTextOffset, Quaternion.identity); 
+			GUIText temp = Instantiate(autoSaveButtonTextPrefab, autoSaveButton.gameObject.transform.localPosition + buttonTextOffset, Quaternion.identity); 
 			
 			if (autoSaveButton.GetComponent<GUI_SaP_ObjRelative>())
 			{	

@@ -168,7 +168,7 @@ public class VideoManager_v2 : MonoBehaviour {
 
 		QualitySettings.blendWeights = BlendWeights.OneBone;
 		QualitySettings.pixelLightCount = 0;
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		AdjustPlaneToScreen ();
 		print ("TIME SCALE: " + Time.timeScale);
 
@@ -279,7 +279,7 @@ public class VideoManager_v2 : MonoBehaviour {
 
 		QualitySettings.blendWeights = BlendWeights.FourBones;
 		QualitySettings.pixelLightCount = 4;
-		Screen.sleepTimeout = (int)SleepTimeout.SystemSetting;
+		Screen.sleepTimeout = SleepTimeout.SystemSetting;
 		Data.SoundM.StopAtmo ("Video");
 		videoState = VideoState.Off;
 		this.videoCam.enabled = false;
