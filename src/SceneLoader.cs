@@ -53,36 +53,35 @@ public class SceneLoader : MonoBehaviour
 
         gameWasLoaded = loaded;
         playerWasSwitched = playerSwitched;
-        string[] tempString = null;
-        tempString = para.Split(","[0]);
+        string[] parameters = para.Split(","[0]);
 
-        if (tempString.Length > 1)
+        if (parameters.Length > 1)
         {
-            nextWayPoint = tempString[1];
+            nextWayPoint = parameters[1];
         }
         else
         {
             nextWayPoint = string.Empty;
         }
-        if (tempString.Length > 2)
+        if (parameters.Length > 2)
         {
-            nextWayPointTarget = tempString[2];
+            nextWayPointTarget = parameters[2];
         }
         else
         {
             nextWayPointTarget = string.Empty;
         }
-        print(tempString[0]);
-        int i = int.Parse(tempString[0]);
-        Data.aObj[Data.MGS.currentSceneScreenplay, 3] = Data.aObj[i, 1];
-        string j = Data.aObj[i, 2];
-        if (j == string.Empty)
+        print(parameters[0]);
+        int sceneIndex = int.Parse(parameters[0]);
+        Data.aObj[Data.MGS.currentSceneScreenplay, 3] = Data.aObj[sceneIndex, 1];
+        string unitySceneName = Data.aObj[sceneIndex, 2];
+        if (unitySceneName == string.Empty)
         {
             throw new System.Exception("Der Szene wurde keine Unity_Szene zugewiesen! Trage den namen im Online-Tool ein.");
         }
         if (forceName != string.Empty)
         {
-            j = forceName;
+            unitySceneName = forceName;
         }
         nextGameState = Data.gameState;
         print("GameState vor weshsel " + Data.gameState);
@@ -92,7 +91,7 @@ public class SceneLoader : MonoBehaviour
         }
         Data.ChangeGameState(Data.GameState.Loading);
         CameraManager.StoreCamHandler();
-        Data.currentSceneIndex = i;
+        Data.currentSceneIndex = sceneIndex;
         levelWasLoaded = true;
         Data.SoundM.ClearSounds();
         Data.ResetInput();
@@ -107,12 +106,12 @@ public class SceneLoader : MonoBehaviour
             Destroy(Data.Player);
         }
 
-        print(j);
+        print(unitySceneName);
 
         ScriptInterpreter.ClearTemporaryLibrarys();
         Data.SoundM.StoreSoundObject();
         Data.assetBundleHandler.ClearAllBundles();
-        SceneManager.LoadSceneAsync(j);
+        SceneManager.LoadSceneAsync(unitySceneName);
     }
 
     void OnLevelWasLoaded()
@@ -146,11 +145,11 @@ public class SceneLoader : MonoBehaviour
                 sceneInfos = null;
             }
 
-            GameObject[] temp = GameObject.FindGameObjectsWithTag("WayPoint");
-            foreach (GameObject tmp in temp)
+            GameObject[] wayPoints = GameObject.FindGameObjectsWithTag("WayPoint");
+            foreach (GameObject wayPoint in wayPoints)
             {
-                Data.Waypoints.Add(tmp.name, tmp);
-                tmp.GetComponent<Renderer>().enabled = false;
+                Data.Waypoints.Add(wayPoint.name, wayPoint);
+                wayPoint.GetComponent<Renderer>().enabled = false;
             }
             if ((!gameWasLoaded) && (!playerWasSwitched) && nextWayPoint == string.Empty && sceneInfos && sceneInfos.defaultWayPoint)
             {
@@ -273,49 +272,47 @@ public class SceneLoader : MonoBehaviour
                 }
             }
 
-            System.Collections.ArrayList tempList = new System.Collections.ArrayList();
+            System.Collections.ArrayList sceneObjects = new System.Collections.ArrayList();
 
-            int g = Data.aObj.Length / 16;
+            int rowCount = Data.aObj.Length / 16;
             Data.objectSelectionScript.LoadSceneObjects();
 
-            for (int f = int.Parse(Data.aObj[Data.currentSceneIndex, 15]); f < g; f++)
+            for (int f = int.Parse(Data.aObj[Data.currentSceneIndex, 15]); f < rowCount; f++)
             {
-                int h = Data.screenplayOrder[f];
+                int objIndex = Data.screenplayOrder[f];
 
-                string ml = Data.aObj[h, 1];
+                string objName = Data.aObj[objIndex, 1];
                 bool move = true;
 
-                bool dynamic = int.Parse(Data.aObj[h, 10]) == 3;
-
-                string tempMLName = ml;
+                bool dynamic = int.Parse(Data.aObj[objIndex, 10]) == 3;
 
 
                 while (move)
                 {
-                    print(ml);
-                    GameObject aktObj = GameObject.Find(ml.Trim());
+                    print(objName);
+                    GameObject aktObj = GameObject.Find(objName.Trim());
 
                     //OBJEKY SUCHEN
 
 
                     if (aktObj == null && Data.sceneInfos && Data.sceneInfos.speakerTable)
                     {
-                        aktObj = Data.sceneInfos.speakerTable.GetObject(ml);
+                        aktObj = Data.sceneInfos.speakerTable.GetObject(objName);
                     }
 
                     if (aktObj != null)
                     {
                         bool staticObjectLoad = true;
 
-                        if (int.Parse(Data.aObj[h, 0]) == 10)
+                        if (int.Parse(Data.aObj[objIndex, 0]) == 10)
                         {
                             Data.objectSelectionScript.ObjectCandidates.Remove(aktObj);
-                            if (int.Parse(Data.aObj[h, 5]) == Data.MGS.playerIndex)
+                            if (int.Parse(Data.aObj[objIndex, 5]) == Data.MGS.playerIndex)
                             {
                                 Destroy(aktObj);
-                                aktObj.name = h.ToString();
+                                aktObj.name = objIndex.ToString();
                                 staticObjectLoad = false;
-                                Data.Player.gameObject.name = h.ToString();
+                                Data.Player.gameObject.name = objIndex.ToString();
                             }
                         }
 
@@ -323,8 +320,8 @@ public class SceneLoader : MonoBehaviour
                         {
                             Data.objectSelectionScript.CheckSceneObject(aktObj);
 
-                            tempList.Add(aktObj);
-                            print(Data.aObj[h, 1]);
+                            sceneObjects.Add(aktObj);
+                            print(Data.aObj[objIndex, 1]);
                             if (!aktObj.GetComponent<Collider>())
                             {
                                 aktObj.AddComponent<BoxCollider>();
@@ -333,7 +330,7 @@ public class SceneLoader : MonoBehaviour
                             {
                                 aktObj.AddComponent<MeshRenderer>();
                             }
-                            if (Data.aObj[h, 3] == "true")
+                            if (Data.aObj[objIndex, 3] == "true")
                             {
                                 aktObj.SetActive(true);
                                 if (aktObj.gameObject.GetComponent<Collider>())
@@ -346,7 +343,7 @@ public class SceneLoader : MonoBehaviour
                                 }
                                 aktObj.gameObject.GetComponent<Renderer>().enabled = true;
                             }
-                            else if (Data.aObj[h, 3] == "false")
+                            else if (Data.aObj[objIndex, 3] == "false")
                             {
                                 if (aktObj.gameObject.GetComponent<Collider>())
                                 {
@@ -359,7 +356,7 @@ public class SceneLoader : MonoBehaviour
                                 aktObj.gameObject.GetComponent<Renderer>().enabled = false;
                                 aktObj.SetActive(false);
                             }
-                            else if (Data.aObj[h, 3] == "show")
+                            else if (Data.aObj[objIndex, 3] == "show")
                             {
                                 aktObj.SetActive(true);
                                 if (aktObj.gameObject.GetComponent<Collider>())
@@ -372,7 +369,7 @@ public class SceneLoader : MonoBehaviour
                                 }
                                 aktObj.gameObject.GetComponent<Renderer>().enabled = true;
                             }
-                            else if (Data.aObj[h, 3] == "hide")
+                            else if (Data.aObj[objIndex, 3] == "hide")
                             {
                                 aktObj.SetActive(true);
                                 if (aktObj.gameObject.GetComponent<Collider>())
@@ -387,12 +384,12 @@ public class SceneLoader : MonoBehaviour
                             }
                             if (aktObj.activeSelf)
                             {
-                                if (Data.aObj[h, 12] != null && Data.aObj[h, 12] != string.Empty)
+                                if (Data.aObj[objIndex, 12] != null && Data.aObj[objIndex, 12] != string.Empty)
                                 {
-                                    print(h);
-                                    if (Data.aObj[h, 12] != string.Empty)
+                                    print(objIndex);
+                                    if (Data.aObj[objIndex, 12] != string.Empty)
                                     {
-                                        string[] pos = Data.aObj[h, 12].Split("$"[0]);
+                                        string[] pos = Data.aObj[objIndex, 12].Split("$"[0]);
 
                                         // [0] = Animation, [1] = waypoint
                                         if (pos[0] == "dio")
@@ -425,8 +422,8 @@ public class SceneLoader : MonoBehaviour
                                     }
                                 }
                             }
-                            aktObj.gameObject.name = h.ToString();
-                            Data.speakerTable[tempMLName.Trim().ToLower()] = aktObj;
+                            aktObj.gameObject.name = objIndex.ToString();
+                            Data.speakerTable[objName.Trim().ToLower()] = aktObj;
 
                             if (!dynamic)
                             {
@@ -446,9 +443,9 @@ public class SceneLoader : MonoBehaviour
                     }
                 }
 
-                if ((h != Data.currentSceneIndex && int.Parse(Data.aObj[h, 0]) == 0) || f == g - 3)
+                if ((objIndex != Data.currentSceneIndex && int.Parse(Data.aObj[objIndex, 0]) == 0) || f == rowCount - 3)
                 {
-                    f = g + 1;
+                    f = rowCount + 1;
                 }
 
             }
@@ -457,19 +454,19 @@ public class SceneLoader : MonoBehaviour
 
 
             print("GLOBAL");
-            for (int u = Data.MGS.globalScene + 1; u < g; u++)
+            for (int u = Data.MGS.globalScene + 1; u < rowCount; u++)
             {
-                string ml = Data.aObj[u, 1];
-                GameObject aktObj = GameObject.Find(ml);
+                string objName = Data.aObj[u, 1];
+                GameObject aktObj = GameObject.Find(objName);
                 if ((u != Data.currentSceneIndex) && int.Parse(Data.aObj[u, 0]) == 0)
                 {
-                    u = g + 1;
+                    u = rowCount + 1;
                     break;
                 }
 
                 if (aktObj != null)
                 {
-                    tempList.Add(aktObj);
+                    sceneObjects.Add(aktObj);
 
                     if (!aktObj.GetComponent<Collider>())
                     {
@@ -511,11 +508,11 @@ public class SceneLoader : MonoBehaviour
             int id = -1;
             string tempName = string.Empty;
 
-            for (int u = 0; u < tempList.Count; u++)
+            for (int u = 0; u < sceneObjects.Count; u++)
             {
-                if (tempName != ((GameObject)tempList[u]).name)
+                if (tempName != ((GameObject)sceneObjects[u]).name)
                 {
-                    tempName = ((GameObject)tempList[u]).name;
+                    tempName = ((GameObject)sceneObjects[u]).name;
                     id = -1;
                 }
                 else
@@ -524,11 +521,11 @@ public class SceneLoader : MonoBehaviour
                 }
                 if (id == -1)
                 {
-                    Data.aSceneObj.Add(tempName, (GameObject)tempList[u]);
+                    Data.aSceneObj.Add(tempName, (GameObject)sceneObjects[u]);
                 }
                 else
                 {
-                    Data.aSceneObj.Add(tempName + "_" + id.ToString(), (GameObject)tempList[u]);
+                    Data.aSceneObj.Add(tempName + "_" + id.ToString(), (GameObject)sceneObjects[u]);
                 }
             }
 
