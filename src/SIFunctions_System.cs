@@ -13,17 +13,17 @@ public class SIFunctions_System : SIFunctions
 
     public override bool SetOrder(string para)
     {
-        string[] tempString = para.Split("("[0]);
-        switch (tempString[0])
+        string[] orderParts = para.Split("("[0]);
+        switch (orderParts[0])
         {
             case "system":
-                SystemAction(tempString[1]);
+                SystemAction(orderParts[1]);
                 return true;
             case "print":
-                MyPrint(tempString[1]);
+                MyPrint(orderParts[1]);
                 return true;
             case "rating":
-                Rating(tempString[1]);
+                Rating(orderParts[1]);
                 return true;
             default:
                 return false;
@@ -36,8 +36,8 @@ public class SIFunctions_System : SIFunctions
     {
 
         para = para.Substring(0, para.Length - 1);
-        string[] tempString = para.Split(","[0]);
-        switch (tempString[0])
+        string[] parameters = para.Split(","[0]);
+        switch (parameters[0])
         {
             case "clearPlayerPrefs":
                 PlayerPrefs.DeleteAll();
@@ -81,50 +81,49 @@ public class SIFunctions_System : SIFunctions
         yield return www;
         if (!string.IsNullOrEmpty(www.error))
             yield break;
-        string tempString = string.Empty;
+        string filePath = string.Empty;
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            tempString = Application.persistentDataPath + "/";
+            filePath = Application.persistentDataPath + "/";
         }
         else
         {
-            tempString = Application.dataPath.Substring(0, Application.dataPath.Length - 5);
-            tempString = tempString.Substring(0, tempString.LastIndexOf('/')) + "/Documents/ExternResources/";
+            filePath = Application.dataPath.Substring(0, Application.dataPath.Length - 5);
+            filePath = filePath.Substring(0, filePath.LastIndexOf('/')) + "/Documents/ExternResources/";
         }
 
-        string temp = Encoding.Unicode.GetString(www.bytes);
-        if (!Directory.Exists(tempString))
+        string screenplay = Encoding.Unicode.GetString(www.bytes);
+        if (!Directory.Exists(filePath))
         {
-            Directory.CreateDirectory(tempString);
+            Directory.CreateDirectory(filePath);
         }
-        File.WriteAllText(tempString + "screenplay.txt", temp);
-        string[] texts = temp.Split("\n"[0]);
-        string[] tempColumn = texts[0].Split(","[0]);
-        string[] tempArray = texts[0].Split(","[0]);
-        Data.screenplayOrder = new int[tempArray.Length];
-        for (int j = 0; j < tempArray.Length; j++)
+        File.WriteAllText(filePath + "screenplay.txt", screenplay);
+        string[] texts = screenplay.Split("\n"[0]);
+        string[] orderEntries = texts[0].Split(","[0]);
+        Data.screenplayOrder = new int[orderEntries.Length];
+        for (int j = 0; j < orderEntries.Length; j++)
         {
-            if (tempArray[j].Trim() != string.Empty)
+            if (orderEntries[j].Trim() != string.Empty)
             {
-                Data.screenplayOrder[j] = int.Parse(tempArray[j].Trim());
+                Data.screenplayOrder[j] = int.Parse(orderEntries[j].Trim());
             }
             else
             {
                 Data.screenplayOrder[j] = j;
             }
         }
-        string[,] tempString2 = new string[texts.Length - 1, 16];
+        string[,] table = new string[texts.Length - 1, 16];
         for (int j = 1; j < texts.Length; j++)
         {
-            string[] tempArray2 = texts[j].Split("\t"[0]);
-            for (int k = 0; k < tempArray2.Length; k++)
+            string[] cells = texts[j].Split("\t"[0]);
+            for (int k = 0; k < cells.Length; k++)
             {
-                tempString2[j - 1, k] = tempArray2[k];
+                table[j - 1, k] = cells[k];
             }
-            Data.aObj[j - 1, 11] = tempString2[j - 1, 11];
-            Data.aObj[j - 1, 13] = tempString2[j - 1, 13];
+            Data.aObj[j - 1, 11] = table[j - 1, 11];
+            Data.aObj[j - 1, 13] = table[j - 1, 13];
         }
-        System.Array.Copy(tempString2, Data.aObjReset, tempString2.Length);
+        System.Array.Copy(table, Data.aObjReset, table.Length);
     }
 
     public IEnumerator LoadLoca()
@@ -133,24 +132,24 @@ public class SIFunctions_System : SIFunctions
         yield return www;
         if (!string.IsNullOrEmpty(www.error))
             yield break;
-        string tempString = string.Empty;
+        string filePath = string.Empty;
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            tempString = Application.persistentDataPath + "/";
+            filePath = Application.persistentDataPath + "/";
         }
         else
         {
-            tempString = Application.dataPath.Substring(0, Application.dataPath.Length - 5);
-            tempString = tempString.Substring(0, tempString.LastIndexOf('/')) + "/Documents/ExternResources/";
+            filePath = Application.dataPath.Substring(0, Application.dataPath.Length - 5);
+            filePath = filePath.Substring(0, filePath.LastIndexOf('/')) + "/Documents/ExternResources/";
         }
-        string temp = Encoding.Unicode.GetString(www.bytes);
-        if (!Directory.Exists(tempString))
+        string loca = Encoding.Unicode.GetString(www.bytes);
+        if (!Directory.Exists(filePath))
         {
-            Directory.CreateDirectory(tempString);
+            Directory.CreateDirectory(filePath);
         }
 
-        File.WriteAllText(tempString + "loca_ge.txt", temp);
-        string[] texts = temp.Split("\n"[0]);
+        File.WriteAllText(filePath + "loca_ge.txt", loca);
+        string[] texts = loca.Split("\n"[0]);
         Data.aText = texts;
     }
 
@@ -158,12 +157,11 @@ public class SIFunctions_System : SIFunctions
     public void MyPrint(string para)
     {
         para = para.Substring(0, para.Length - 1);
-        string[] tempString = para.Split(","[0]);
 
-        int test = -1;
-        if (int.TryParse(para, out test))
+        int variableIndex = -1;
+        if (int.TryParse(para, out variableIndex))
         {
-            print("VariablenAusgabe: " + Data.aObj[test, 1] + " = " + Data.aObj[test, 3]);
+            print("VariablenAusgabe: " + Data.aObj[variableIndex, 1] + " = " + Data.aObj[variableIndex, 3]);
         }
         else
         {
