@@ -332,16 +332,15 @@ public class Data : MonoBehaviour
         else
         {
             print("INTERN");
-            TextAsset tmp2 = (TextAsset)Resources.Load("Screenplays/loca_" + LocalizationOptionsManager.GetAliasOfActiveContent("text"), typeof(TextAsset));
-            var tempString1 = Encoding.UTF8.GetString(tmp2.bytes);
-            aText = tempString1.Split(("\n")[0]);
+            TextAsset locaFile = (TextAsset)Resources.Load("Screenplays/loca_" + LocalizationOptionsManager.GetAliasOfActiveContent("text"), typeof(TextAsset));
+            var locaText = Encoding.UTF8.GetString(locaFile.bytes);
+            aText = locaText.Split(("\n")[0]);
         }
     }
 
     public static void LoadLocalizedTexts(string text)
     {
-        string tmp3 = text;
-        aText = tmp3.Split(("\n")[0]);
+        aText = text.Split(("\n")[0]);
     }
 
     /// <summary> Best effort, to print error infos in file </summary>
@@ -452,7 +451,7 @@ public class Data : MonoBehaviour
                 for(int i=0; i<order.Length; i++)
 				{
                     Data.print(order[i]);
-                    int index = int.Parse(order[i]); ;
+                    int index = int.Parse(order[i]);
                     print("Index: " + index + " Kombi: " + aObj[index, 12]);
                     if (int.Parse(aObj[index, 12]) == obj2)
 					{

@@ -19,12 +19,12 @@ public static class LocalizationOptionsManager
 		{
 			if(data != string.Empty)
 			{
-				string[] tmpData = data.Split("$"[0]);
+				string[] contentEntries = data.Split("$"[0]);
 				contents = new Dictionary<string, ActiveContent>();
 				
-				for(int i = 0; i < tmpData.Length; i++)
+				for(int i = 0; i < contentEntries.Length; i++)
 				{
-					string[] contentData = tmpData[i].Split(","[0]);
+					string[] contentData = contentEntries[i].Split(","[0]);
 					string name = contentData[0];
 					LocaLanguage language = LocalizationOptionsManager.GetLanguageFromAlias(contentData[1]);
 					
