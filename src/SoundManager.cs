@@ -399,11 +399,11 @@ public class SoundManager : MonoBehaviour {
 		musicFadeTimer2 = time * musicSource2.volume;
 	}
 
-	public void CountdownToMusic(string path, float time, string path2)
+	public void CountdownToMusic(string path, float time, string nextPath)
 	{
 		ChangeMusic(path);
 		musicCountDown = time;
-		nextMusic = path2;
+		nextMusic = nextPath;
 	}
 	
 	public void CountdownToMusic(string path, float time)
@@ -645,11 +645,11 @@ public class SoundManager : MonoBehaviour {
 		tempSource.volume = volume * overallSoundVolume;
 	}
 
-	public void ChangePitchAndVolumeOfAtmo(string name, float pitch, float volume, float maxChange, float maxChange2)
+	public void ChangePitchAndVolumeOfAtmo(string name, float pitch, float volume, float maxPitchChange, float maxVolumeChange)
 	{
 		AudioSource tempSource = (Atmos[name] as AtmoData).source;
-		tempSource.pitch = Mathf.Clamp(pitch,tempSource.pitch - maxChange, tempSource.pitch + maxChange);
-		tempSource.volume = Mathf.Clamp(volume * overallSoundVolume, tempSource.volume - maxChange2, tempSource.volume + maxChange2);
+		tempSource.pitch = Mathf.Clamp(pitch,tempSource.pitch - maxPitchChange, tempSource.pitch + maxPitchChange);
+		tempSource.volume = Mathf.Clamp(volume * overallSoundVolume, tempSource.volume - maxVolumeChange, tempSource.volume + maxVolumeChange);
 	}
 
 	public void Start3DAtmo (GameObject obj, string name, string path){

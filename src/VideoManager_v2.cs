@@ -180,9 +180,9 @@ public class VideoManager_v2 : MonoBehaviour {
 		this.mediaPlayer.Play ();
 
 		int posOflastSlash = videoName.LastIndexOf ("/"[0])+1;
-		string test8 = videoName.Substring (posOflastSlash, videoName.Length-posOflastSlash);
+		string audioName = videoName.Substring (posOflastSlash, videoName.Length-posOflastSlash);
 
-		AudioClip clip = Resources.Load<AudioClip> ("VideoAudios/" + test8);
+		AudioClip clip = Resources.Load<AudioClip> ("VideoAudios/" + audioName);
 
 		if(clip != null)
 			{
