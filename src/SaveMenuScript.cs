@@ -67,10 +67,10 @@ public class SaveMenuScript : MenuSystemInterface
 		if (abortAdded)
 		{
 			definedButtons = Buttons;
-			int temp = Buttons.Length-1;
-			Buttons = new MenuButton[temp];
+			int buttonCount = Buttons.Length-1;
+			Buttons = new MenuButton[buttonCount];
 			
-			for (int i = 0; i < temp; i++)
+			for (int i = 0; i < buttonCount; i++)
 			{
 				Buttons[i] = definedButtons[i];
 			}
@@ -91,8 +91,7 @@ public class SaveMenuScript : MenuSystemInterface
 			for (int i = 0; i < (Buttons.Length-1); i++)
 			{
 				print(i);
-				GameObject temp = Buttons[i].gameObject;
-				MenuSaveLoadButton button = temp.GetComponent<MenuSaveLoadButton>();
+				MenuSaveLoadButton button = Buttons[i].gameObject.GetComponent<MenuSaveLoadButton>();
 				button.action = MenuSaveLoadButton.ActionType.SaveButton;
 			}
 			
@@ -103,7 +102,7 @@ public class SaveMenuScript : MenuSystemInterface
 				
 				tempButton.gameObject.SetActive(true);
 				
-				GUIText temp = Instantiate(buttonTextPrefab, tempButton.gameObject.transform.position + buttonTextOffset, Quaternion.identity); 
+				GUIText buttonText = Instantiate(buttonTextPrefab, tempButton.gameObject.transform.position + buttonTextOffset, Quaternion.identity); 
 				
 				 if (tempButton.GetComponent<GUI_SaP_ObjRelative>())
 				{	
@@ -113,20 +112,20 @@ public class SaveMenuScript : MenuSystemInterface
 					{
 						tempButton.GetComponent<GUI_SaP_ObjRelative>().AdjustGUI();
 					}
-					temp.GetComponent<GUI_SaP_Text>().referenceObject = tempButton.gameObject.GetComponent<GUI_SaP_ObjRelative>();
-					temp.GetComponent<GUI_SaP_Text>().Adjust();
+					buttonText.GetComponent<GUI_SaP_Text>().referenceObject = tempButton.gameObject.GetComponent<GUI_SaP_ObjRelative>();
+					buttonText.GetComponent<GUI_SaP_Text>().Adjust();
 				}
 				
-				temp.gameObject.SetActive(true);
+				buttonText.gameObject.SetActive(true);
 				
-				temp.text = newSaveGameText;
+				buttonText.text = newSaveGameText;
 				
 				tempButton.GetComponent<MenuSaveLoadButton>().index = SaveGameManager.saveGameCount;
 				tempButton.gameObject.GetComponent<MenuSaveLoadButton>().action = MenuSaveLoadButton.ActionType.NewSave;
 				
 				tempButton.gameObject.GetComponent<MenuSaveLoadButton>().index = -1;
 				
-				texts.Add(temp);
+				texts.Add(buttonText);
 				j++;
 				
 				alreadyOne = 1;
@@ -147,7 +146,7 @@ public class SaveMenuScript : MenuSystemInterface
 				MenuButton tempButton = Buttons[j];
 				tempButton.gameObject.SetActive(true);
 				
-				GUIText temp = Instantiate(buttonTextPrefab, tempButton.gameObject.transform.position + buttonTextOffset, Quaternion.identity); 
+				GUIText buttonText = Instantiate(buttonTextPrefab, tempButton.gameObject.transform.position + buttonTextOffset, Quaternion.identity); 
 				
 				 if (tempButton.GetComponent<GUI_SaP_ObjRelative>())
 				{	
@@ -157,18 +156,18 @@ public class SaveMenuScript : MenuSystemInterface
 					{
 						tempButton.GetComponent<GUI_SaP_ObjRelative>().AdjustGUI();
 					}
-					temp.GetComponent<GUI_SaP_Text>().referenceObject = tempButton.gameObject.GetComponent<GUI_SaP_ObjRelative>();
-					temp.GetComponent<GUI_SaP_Text>().Adjust();
+					buttonText.GetComponent<GUI_SaP_Text>().referenceObject = tempButton.gameObject.GetComponent<GUI_SaP_ObjRelative>();
+					buttonText.GetComponent<GUI_SaP_Text>().Adjust();
 				}
 				
-				temp.gameObject.SetActive(true);
+				buttonText.gameObject.SetActive(true);
 				
-				temp.text = SaveGameManager.saveGames[i].title;
+				buttonText.text = SaveGameManager.saveGames[i].title;
 				subtitle.text = SaveGameManager.saveGames[i].date;
 				
 				Buttons[j].GetComponent<MenuSaveLoadButton>().index = i;
 				
-				texts.Add(temp);
+				texts.Add(buttonText);
 				j++;
 			}
 		}
@@ -182,7 +181,7 @@ public class SaveMenuScript : MenuSystemInterface
 		if ((!infoForNextMenu)&&showAutoSave&&(SaveGameManager.autoSaveGameInfos != null))
 		{
 			autoSaveButton.SetActive(true);
-			GUIText temp = Instantiate(autoSaveButtonTextPrefab, autoSaveButton.gameObject.transform.localPosition + buttonTextOffset, Quaternion.identity); 
+			GUIText buttonText = Instantiate(autoSaveButtonTextPrefab, autoSaveButton.gameObject.transform.localPosition + buttonTextOffset, Quaternion.identity); 
 			
 			if (autoSaveButton.GetComponent<GUI_SaP_ObjRelative>())
 			{	
@@ -190,16 +189,16 @@ public class SaveMenuScript : MenuSystemInterface
 				{
 					autoSaveButton.GetComponent<GUI_SaP_ObjRelative>().AdjustGUI();
 				}
-				temp.GetComponent<GUI_SaP_Text>().referenceObject = autoSaveButton.gameObject.GetComponent<GUI_SaP_ObjRelative>();
-				temp.GetComponent<GUI_SaP_Text>().Adjust();
+				buttonText.GetComponent<GUI_SaP_Text>().referenceObject = autoSaveButton.gameObject.GetComponent<GUI_SaP_ObjRelative>();
+				buttonText.GetComponent<GUI_SaP_Text>().Adjust();
 			}
 			
-			temp.gameObject.SetActive(true);
+			buttonText.gameObject.SetActive(true);
 			
-			temp.text = SaveGameManager.autoSaveGameInfos.title;
+			buttonText.text = SaveGameManager.autoSaveGameInfos.title;
 			subtitle.text = SaveGameManager.autoSaveGameInfos.date;
 			
-			texts.Add(temp);
+			texts.Add(buttonText);
 			
 			if(autoSaveButtonTextHeaderPrefab){
 			
@@ -213,15 +212,15 @@ public class SaveMenuScript : MenuSystemInterface
 		if (abortButton != null)
 		{
 			definedButtons = Buttons;
-			int temp = Buttons.Length + 1;
-			Buttons = new MenuButton[temp];
-			for (int i = 0; i < (temp-1); i++)
+			int buttonCount = Buttons.Length + 1;
+			Buttons = new MenuButton[buttonCount];
+			for (int i = 0; i < (buttonCount-1); i++)
 			{
 				Buttons[i] = definedButtons[i];
 			}
 			
-			Buttons[temp-1] = abortButton;
-			abortButton.index = temp-1;
+			Buttons[buttonCount-1] = abortButton;
+			abortButton.index = buttonCount-1;
 			abortButton.gameObject.SetActive(true);
 			
 			abortAdded = true;
