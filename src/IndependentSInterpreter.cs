@@ -126,9 +126,9 @@ public class IndependentSInterpreter : MonoBehaviour
 		{	//Part 1: Code; Part 2: ObjList; Part 3: Awnser	
 			//get number
 			string order;
-			string temp = aOrder.Dequeue() as string;
-			string[] q = temp.Split ('#');
-			order = q[3];
+			string queuedOrder = aOrder.Dequeue() as string;
+			string[] orderParts = queuedOrder.Split ('#');
+			order = orderParts[3];
 			
 			if (orderActive == true)
 			{
@@ -190,21 +190,21 @@ public class IndependentSInterpreter : MonoBehaviour
 		para = para.Substring(0, para.Length -1);
 		parameter = para.Split (',');
 		
-		GameObject tempGameObject = (GameObject) Data.aSceneObj[parameter[1]];
+		GameObject obj = (GameObject) Data.aSceneObj[parameter[1]];
 		
 		if (parameter.Length < 3 || (parameter.Length >= 3 && parameter[2] == "false"))
 		{
 			if (parameter[0] == "show")
-				{tempGameObject.GetComponent<ScriptHandeledGUI>().Show(false);}	
+				{obj.GetComponent<ScriptHandeledGUI>().Show(false);}	
 			else 
-				{tempGameObject.GetComponent<ScriptHandeledGUI>().Hide(false);}						
+				{obj.GetComponent<ScriptHandeledGUI>().Hide(false);}						
 		}
 		else
 		{
 			if (parameter[0] == "show")
-				{tempGameObject.GetComponent<ScriptHandeledGUI>().Show(true);}	
+				{obj.GetComponent<ScriptHandeledGUI>().Show(true);}	
 			else 
-				{tempGameObject.GetComponent<ScriptHandeledGUI>().Hide(true);}	
+				{obj.GetComponent<ScriptHandeledGUI>().Hide(true);}	
 		}
 	}
 	
@@ -264,12 +264,12 @@ public class IndependentSInterpreter : MonoBehaviour
 		cut = true;
 		}
 
-		GameObject tempObject;
+		GameObject character;
 		
 		if (paraMeter[0] == "player")
-		{tempObject = Data.Player;}
+		{character = Data.Player;}
 		else
-		{tempObject = (GameObject) Data.aSceneObj[paraMeter[0]];}		
+		{character = (GameObject) Data.aSceneObj[paraMeter[0]];}		
 			
 		
 		if(paraMeter.Length > 3 && paraMeter[3] == "false")
@@ -277,23 +277,23 @@ public class IndependentSInterpreter : MonoBehaviour
 			interpreterWorkAnimation = false;
 		}
 
-		GameObject[] ttemp = GameObject.FindGameObjectsWithTag("WayPoint");
+		GameObject[] gos = GameObject.FindGameObjectsWithTag("WayPoint");
 		
-		foreach (GameObject go in ttemp)
+		foreach (GameObject go in gos)
 		{
 			if (type == "path")
 			{
 				print("walkPath!");
-				tempObject.GetComponent<CharacterBehavior>().FollowWalkPath(aWayPoints, CharacterBehaviorEnums.MovementTask.Path, paraMeter[2], null, cut);
+				character.GetComponent<CharacterBehavior>().FollowWalkPath(aWayPoints, CharacterBehaviorEnums.MovementTask.Path, paraMeter[2], null, cut);
 			}
 			else if(type == "cycle")
 			{
 				print("walkCycle!");
-				tempObject.GetComponent<CharacterBehavior>().FollowWalkPath(aWayPoints, CharacterBehaviorEnums.MovementTask.Cycle, paraMeter[2], null, cut);
+				character.GetComponent<CharacterBehavior>().FollowWalkPath(aWayPoints, CharacterBehaviorEnums.MovementTask.Cycle, paraMeter[2], null, cut);
 			}
 			else if(go.name == paraMeter[1] || paraMeter[1] == string.Empty)
 			{
-				tempObject.GetComponent<CharacterBehavior>().GoTo(go, paraMeter[2], this, cut);
+				character.GetComponent<CharacterBehavior>().GoTo(go, paraMeter[2], this, cut);
 				break;
 			}
 		}
@@ -350,34 +350,34 @@ public class IndependentSInterpreter : MonoBehaviour
 		//paraMeter[0] == Index
 		//paraMeter[1] == set Stuff
 		
-		int tempIndex = int.Parse(paraMeter[0]);
+		int objNumber = int.Parse(paraMeter[0]);
 
 		//Change value of action
 		if (paraMeter[1][0] == '+')
 		{
 			paraMeter[1] = paraMeter[1].Substring(1,paraMeter[1].Length-1);
-			Data.aObj[tempIndex,3] = (int.Parse(Data.aObj[tempIndex,3]) + int.Parse(paraMeter[1])).ToString();
+			Data.aObj[objNumber,3] = (int.Parse(Data.aObj[objNumber,3]) + int.Parse(paraMeter[1])).ToString();
 		}
 		else if (paraMeter[1][0] == '-')
 		{
 			paraMeter[1] = paraMeter[1].Substring(1,paraMeter[1].Length-1);
-			Data.aObj[tempIndex,3] = (int.Parse(Data.aObj[tempIndex,3]) - int.Parse(paraMeter[1])).ToString();
+			Data.aObj[objNumber,3] = (int.Parse(Data.aObj[objNumber,3]) - int.Parse(paraMeter[1])).ToString();
 		}
 		else if (paraMeter[1][0] == '>')
 		{
 			paraMeter[1] = paraMeter[1].Substring(1,paraMeter[1].Length-1);			
-			Data.aObj[tempIndex,3] = Data.aObj[tempIndex,3] + paraMeter[1];
+			Data.aObj[objNumber,3] = Data.aObj[objNumber,3] + paraMeter[1];
 		} 
 						
 		else
-		{Data.aObj[tempIndex,3] = paraMeter[1];
+		{Data.aObj[objNumber,3] = paraMeter[1];
 		
 		
-		int aType = int.Parse(Data.aObj[tempIndex,0]);
+		int aType = int.Parse(Data.aObj[objNumber,0]);
 		if ( aType == 2 ||  aType == 1 || aType == 4)
 		{
 			bool clone;
-			if (int.Parse(Data.aObj[tempIndex,10]) == 3)
+			if (int.Parse(Data.aObj[objNumber,10]) == 3)
 				{clone = true;}
 			else
 				{clone = false;}
@@ -386,69 +386,69 @@ public class IndependentSInterpreter : MonoBehaviour
 			int counter = 0;
 			while (go_on == true)
 			{
-				GameObject temp;
+				GameObject objekt;
 				if (counter == 0)
-					temp = Data.aSceneObj[paraMeter[0]] as GameObject;
+					objekt = Data.aSceneObj[paraMeter[0]] as GameObject;
 				else
-					temp = Data.aSceneObj[paraMeter[0] + "_" + counter.ToString()] as GameObject;
+					objekt = Data.aSceneObj[paraMeter[0] + "_" + counter.ToString()] as GameObject;
 				
-				if (temp != null)
+				if (objekt != null)
 				{
 					if (paraMeter[1]=="true")
 					{
-						temp.SetActive(true);
+						objekt.SetActive(true);
 						
-						if (temp.GetComponent<Collider>())
-						{temp.GetComponent<Collider>().enabled = true;}
+						if (objekt.GetComponent<Collider>())
+						{objekt.GetComponent<Collider>().enabled = true;}
 						else
-						{temp.GetComponent<Collider2D>().enabled = true;}
-						temp.GetComponent<Renderer>().enabled = true;
+						{objekt.GetComponent<Collider2D>().enabled = true;}
+						objekt.GetComponent<Renderer>().enabled = true;
 						
-						if(temp.GetComponent<Background>())
+						if(objekt.GetComponent<Background>())
 						{
-							temp.GetComponent<Background>().createBackground();
+							objekt.GetComponent<Background>().createBackground();
 						}
 					}
 					else if (paraMeter[1]=="show")
 					{
-						temp.SetActive(true);
+						objekt.SetActive(true);
 						
-						if (temp.GetComponent<Collider>())
-						{temp.GetComponent<Collider>().enabled = false;}
+						if (objekt.GetComponent<Collider>())
+						{objekt.GetComponent<Collider>().enabled = false;}
 						else
-						{temp.GetComponent<Collider2D>().enabled = false;}
-						temp.GetComponent<Renderer>().enabled = true;
+						{objekt.GetComponent<Collider2D>().enabled = false;}
+						objekt.GetComponent<Renderer>().enabled = true;
 						
-						if (Data.objectSelectionScript.SelectedObject == temp)
-							Data.objectSelectionScript.RemoveFromSelection(temp);
-						if(temp.GetComponent<Background>())
+						if (Data.objectSelectionScript.SelectedObject == objekt)
+							Data.objectSelectionScript.RemoveFromSelection(objekt);
+						if(objekt.GetComponent<Background>())
 						{
-							temp.GetComponent<Background>().createBackground();
+							objekt.GetComponent<Background>().createBackground();
 						}
 					}
 					else if (paraMeter[1]=="hide")
 					{
-						temp.SetActive(true);
+						objekt.SetActive(true);
 						
-						if (temp.GetComponent<Collider>())
-						{temp.GetComponent<Collider>().enabled = true;}
+						if (objekt.GetComponent<Collider>())
+						{objekt.GetComponent<Collider>().enabled = true;}
 						else
-						{temp.GetComponent<Collider2D>().enabled = true;}
-						temp.GetComponent<Renderer>().enabled = false;
+						{objekt.GetComponent<Collider2D>().enabled = true;}
+						objekt.GetComponent<Renderer>().enabled = false;
 					}
 					else if (paraMeter[1]=="false")
 					{
-						temp.SetActive(false);
+						objekt.SetActive(false);
 						
-						if (temp.GetComponent<Collider>())
-						{temp.GetComponent<Collider>().enabled = false;}
+						if (objekt.GetComponent<Collider>())
+						{objekt.GetComponent<Collider>().enabled = false;}
 						else
-						{temp.GetComponent<Collider2D>().enabled = false;}
-						temp.GetComponent<Renderer>().enabled = false;
+						{objekt.GetComponent<Collider2D>().enabled = false;}
+						objekt.GetComponent<Renderer>().enabled = false;
 						
 						
-						if (Data.objectSelectionScript.SelectedObject == temp)
-							Data.objectSelectionScript.RemoveFromSelection(temp);
+						if (Data.objectSelectionScript.SelectedObject == objekt)
+							Data.objectSelectionScript.RemoveFromSelection(objekt);
 					}
 					if (clone == false)
 						go_on = false;
