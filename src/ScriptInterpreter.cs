@@ -1861,11 +1861,9 @@ public class ScriptInterpreter : MonoBehaviour
         }
         if (help.Length == 1)
         {
-            string character_help = help[0];
-            string help_help = character.GetComponent<Animation>().clip.name;
             help = new string[2] {
-				character_help,
-				help_help
+				help[0],
+				character.GetComponent<Animation>().clip.name
 			};
         }
         if (help.Length > 2)
@@ -3007,11 +3005,11 @@ public class ScriptInterpreter : MonoBehaviour
         para = para.Substring(0, para.Length - 1);
         print(para);
         help = para.Split(',');
-        string help2 = string.Empty;
+        string nextPlayer = string.Empty;
         if (help.Length > 2)
         {
             print(help[2]);
-            help2 = help[2];
+            nextPlayer = help[2];
         }
 
         if (Data.Player && !samePlayer)
@@ -3051,7 +3049,7 @@ public class ScriptInterpreter : MonoBehaviour
         }
         if (help.Length > 2)
         {
-            Data.MGS.SwitchPlayer(int.Parse(help2), true);
+            Data.MGS.SwitchPlayer(int.Parse(nextPlayer), true);
         }
         aOrderActive[layerCounter] = true;
         CameraManager.SetMasterCam();
@@ -3362,34 +3360,34 @@ public class ScriptInterpreter : MonoBehaviour
         {
             bool found = false;
             int j = 0;
-            int help_int = 0;
+            int kombiIndex = 0;
             string[] kombinationen = Data.aObj[int.Parse(parameter[0]), 14].Split(',');
             for (; j > -1; j++)
             {
-                help_int = int.Parse(kombinationen[j]);
-                print("Still Looking for Kombination: " + help_int);
-                if (int.Parse(Data.aObj[help_int, 0]) != 20 && int.Parse(Data.aObj[help_int, 0]) != 21)
+                kombiIndex = int.Parse(kombinationen[j]);
+                print("Still Looking for Kombination: " + kombiIndex);
+                if (int.Parse(Data.aObj[kombiIndex, 0]) != 20 && int.Parse(Data.aObj[kombiIndex, 0]) != 21)
                 {
                     j = -2;
                 }
                 else
                 {
-                    if (Data.aObj[help_int, 12] == parameter[2])
+                    if (Data.aObj[kombiIndex, 12] == parameter[2])
                     {
                         if (parameter[3] == "true")
                         {
-                            Data.aObj[help_int, 3] = string.Empty;
+                            Data.aObj[kombiIndex, 3] = string.Empty;
                         }
                         else
                         {
-                            Data.aObj[help_int, 3] = "1";
+                            Data.aObj[kombiIndex, 3] = "1";
                         }
                         j = -2;
                         found = true;
                     }
                     else
                     {
-                        print(Data.aObj[help_int, 12] + " != " + parameter[2]);
+                        print(Data.aObj[kombiIndex, 12] + " != " + parameter[2]);
                     }
                 }
             }
