@@ -374,10 +374,10 @@ public class IndependentSInterpreter : MonoBehaviour
 		
 		
 		int aType = int.Parse(Data.aObj[objNumber,0]);
-		if ( aType == 2 ||  aType == 1 || aType == 4)
+		if ( aType == (int)Data.ObjTypes.Object ||  aType == (int)Data.ObjTypes.Button || aType == (int)Data.ObjTypes.Door)
 		{
 			bool clone;
-			if (int.Parse(Data.aObj[objNumber,10]) == 3)
+			if (int.Parse(Data.aObj[objNumber,10]) == (int)Data.SpecialFlags.AllowDuplicates)
 				{clone = true;}
 			else
 				{clone = false;}

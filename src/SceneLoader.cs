@@ -284,7 +284,7 @@ public class SceneLoader : MonoBehaviour
                 string objName = Data.aObj[objIndex, 1];
                 bool move = true;
 
-                bool dynamic = int.Parse(Data.aObj[objIndex, 10]) == 3;
+                bool dynamic = int.Parse(Data.aObj[objIndex, 10]) == (int)Data.SpecialFlags.AllowDuplicates;
 
 
                 while (move)
@@ -304,7 +304,7 @@ public class SceneLoader : MonoBehaviour
                     {
                         bool staticObjectLoad = true;
 
-                        if (int.Parse(Data.aObj[objIndex, 0]) == 10)
+                        if (int.Parse(Data.aObj[objIndex, 0]) == (int)Data.ObjTypes.Player)
                         {
                             Data.objectSelectionScript.ObjectCandidates.Remove(aktObj);
                             if (int.Parse(Data.aObj[objIndex, 5]) == Data.MGS.playerIndex)
@@ -443,7 +443,7 @@ public class SceneLoader : MonoBehaviour
                     }
                 }
 
-                if ((objIndex != Data.currentSceneIndex && int.Parse(Data.aObj[objIndex, 0]) == 0) || f == rowCount - 3)
+                if ((objIndex != Data.currentSceneIndex && int.Parse(Data.aObj[objIndex, 0]) == (int)Data.ObjTypes.Scene) || f == rowCount - 3)
                 {
                     f = rowCount + 1;
                 }
@@ -458,7 +458,7 @@ public class SceneLoader : MonoBehaviour
             {
                 string objName = Data.aObj[u, 1];
                 GameObject aktObj = GameObject.Find(objName);
-                if ((u != Data.currentSceneIndex) && int.Parse(Data.aObj[u, 0]) == 0)
+                if ((u != Data.currentSceneIndex) && int.Parse(Data.aObj[u, 0]) == (int)Data.ObjTypes.Scene)
                 {
                     u = rowCount + 1;
                     break;

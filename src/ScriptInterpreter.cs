@@ -2975,12 +2975,12 @@ public class ScriptInterpreter : MonoBehaviour
         for (int i = dialogIndex; i < dialogIndex + 20; i++)
         {
             int number = int.Parse(Data.aObj[i, 0]);
-            if (number == 6 || number == 7)
+            if (number == (int)Data.ObjTypes.Dialog || number == (int)Data.ObjTypes.DialogEnd)
             {
                 if (Data.aObj[i, 3] == "true")
                 {
                     activeOptions++;
-                    if (int.Parse(Data.aObj[i, 0]) == 7)
+                    if (int.Parse(Data.aObj[i, 0]) == (int)Data.ObjTypes.DialogEnd)
                     {
                         break;
                     }
@@ -3240,9 +3240,9 @@ public class ScriptInterpreter : MonoBehaviour
             Data.aObj[objNumber, 3] = help[1];
 
             int objTyp = int.Parse(Data.aObj[objNumber, 0]);
-            if (objTyp == 2 || objTyp == 1 || objTyp == 4)
+            if (objTyp == (int)Data.ObjTypes.Object || objTyp == (int)Data.ObjTypes.Button || objTyp == (int)Data.ObjTypes.Door)
             {
-                bool joinSameNamedObjects = (int.Parse(Data.aObj[objNumber, 10]) == 3);
+                bool joinSameNamedObjects = (int.Parse(Data.aObj[objNumber, 10]) == (int)Data.SpecialFlags.AllowDuplicates);
                 bool repeat = true;
                 int count = 0;
                 while (repeat)
@@ -3366,7 +3366,7 @@ public class ScriptInterpreter : MonoBehaviour
             {
                 kombiIndex = int.Parse(kombinationen[j]);
                 print("Still Looking for Kombination: " + kombiIndex);
-                if (int.Parse(Data.aObj[kombiIndex, 0]) != 20 && int.Parse(Data.aObj[kombiIndex, 0]) != 21)
+                if (int.Parse(Data.aObj[kombiIndex, 0]) != (int)Data.ObjTypes.SceneKombination && int.Parse(Data.aObj[kombiIndex, 0]) != (int)Data.ObjTypes.InvKombination)
                 {
                     j = -2;
                 }
