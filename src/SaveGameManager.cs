@@ -652,22 +652,22 @@ public class SaveGameManager : MonoBehaviour
 
         public void LoadFromString(string text)
         {
-            string[] seperators = text.Split("?"[0]);
+            string[] values = text.Split("?"[0]);
 
-            filename = seperators[0];
+            filename = values[0];
 
-            if (seperators[1].Trim() == string.Empty)
+            if (values[1].Trim() == string.Empty)
             {
                 title = "- - - Kein Name - - -";
             }
             else
             {
-                title = seperators[1];
+                title = values[1];
             }
 
             int noSaveInt = 0;
 
-            if (int.TryParse(seperators[6], out noSaveInt))
+            if (int.TryParse(values[6], out noSaveInt))
             {
                 _noSaveAllowed = noSaveInt;
             }
@@ -678,16 +678,16 @@ public class SaveGameManager : MonoBehaviour
 
 
 
-            screenshotFile = seperators[3];
-            date = seperators[7];
-            walkMeshes = seperators[8];
-            diaryInfos = seperators[9];
+            screenshotFile = values[3];
+            date = values[7];
+            walkMeshes = values[8];
+            diaryInfos = values[9];
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
 
-            print(seperators[10]);
+            print(values[10]);
             try
             {
-                dateReal = Convert.ToDateTime(seperators[10]).ToLocalTime();
+                dateReal = Convert.ToDateTime(values[10]).ToLocalTime();
             }
             catch (Exception)
             {
@@ -695,7 +695,7 @@ public class SaveGameManager : MonoBehaviour
 
             }
 
-            timePlayed = float.Parse(seperators[4]);
+            timePlayed = float.Parse(values[4]);
         }
 
         public bool NoSaveAllowed
