@@ -1261,7 +1261,7 @@ public class ScriptInterpreter : MonoBehaviour
             {
                 char_setGestic = ((GameObject)Data.aSceneObj[parameter[1]]).GetComponent<CharacterBehavior_v2>();
             }
-            (char_setGestic as CharacterBehavior_v2).gesticBeh.SetCategoryManuell(parameter[2]);
+            char_setGestic.gesticBeh.SetCategoryManuell(parameter[2]);
             break;
     }
 
@@ -1473,7 +1473,7 @@ public class ScriptInterpreter : MonoBehaviour
                     {
                         print("SPEAKER gefunden");
                         GameObject obj = (Data.speakerTable[speaker] as GameObject);
-                        lastCharacter = (obj.GetComponent<CharacterBehavior_v2>() as CharacterBehavior_v2);
+                        lastCharacter = obj.GetComponent<CharacterBehavior_v2>();
                         if (speechs[2] == "s" && lastCharacter != null)
                         {
                             print("SPEAKER speakt!");
@@ -1564,7 +1564,7 @@ public class ScriptInterpreter : MonoBehaviour
             }
 
             print (texts[0]);
-            if ((Data.aSceneObj.ContainsKey (texts [0])) && (bool)(Data.aSceneObj [texts [0]] as GameObject).GetComponent<FacialBehavior> ()) {
+            if ((Data.aSceneObj.ContainsKey (texts [0])) && (Data.aSceneObj [texts [0]] as GameObject).GetComponent<FacialBehavior> ()) {
                 print ("FacialBehavior gefunden");
                 FacialBehavior fB = (Data.aSceneObj [texts [0]] as GameObject).GetComponent<FacialBehavior> ();
                 fB.startSpeechAnimation (activeSpeaker);
@@ -1861,11 +1861,9 @@ public class ScriptInterpreter : MonoBehaviour
         }
         if (help.Length == 1)
         {
-            string character_help = help[0];
-            string help_help = character.GetComponent<Animation>().clip.name;
             help = new string[2] {
-				character_help,
-				help_help
+				help[0],
+				character.GetComponent<Animation>().clip.name
 			};
         }
         if (help.Length > 2)
@@ -2411,7 +2409,7 @@ public class ScriptInterpreter : MonoBehaviour
         if (help[1] == "true")
         {
             (Data.aSceneObj[help[0]] as GameObject).GetComponent<Light>().enabled = true;
-            if((bool)(Data.aSceneObj[help[0]] as GameObject).GetComponent<Projector>())
+            if((Data.aSceneObj[help[0]] as GameObject).GetComponent<Projector>())
             {
                 (Data.aSceneObj[help[0]] as GameObject).GetComponent<Projector>().enabled = true;
             }
@@ -2419,7 +2417,7 @@ public class ScriptInterpreter : MonoBehaviour
         else
         {
             (Data.aSceneObj[help[0]] as GameObject).GetComponent<Light>().enabled = false;
-            if ((bool)(Data.aSceneObj[help[0]] as GameObject).GetComponent<Projector>())
+            if ((Data.aSceneObj[help[0]] as GameObject).GetComponent<Projector>())
             {
                 (Data.aSceneObj[help[0]] as GameObject).GetComponent<Projector>().enabled = false;
             }
@@ -2896,7 +2894,7 @@ public class ScriptInterpreter : MonoBehaviour
         print("StartMINIGame");
         para = para.Substring(0, para.Length - 1);
         help = para.Split(',');
-        if ((bool)(Data.aSceneObj[help[0]] as GameObject).GetComponent<LikeAHeroScr>())
+        if ((Data.aSceneObj[help[0]] as GameObject).GetComponent<LikeAHeroScr>())
         {
             (Data.aSceneObj[help[0]] as GameObject).GetComponent<LikeAHeroScr>().letsStart();
         }
@@ -2977,12 +2975,12 @@ public class ScriptInterpreter : MonoBehaviour
         for (int i = dialogIndex; i < dialogIndex + 20; i++)
         {
             int number = int.Parse(Data.aObj[i, 0]);
-            if (number == 6 || number == 7)
+            if (number == (int)Data.ObjTypes.Dialog || number == (int)Data.ObjTypes.DialogEnd)
             {
                 if (Data.aObj[i, 3] == "true")
                 {
                     activeOptions++;
-                    if (int.Parse(Data.aObj[i, 0]) == 7)
+                    if (int.Parse(Data.aObj[i, 0]) == (int)Data.ObjTypes.DialogEnd)
                     {
                         break;
                     }
@@ -3007,14 +3005,14 @@ public class ScriptInterpreter : MonoBehaviour
         para = para.Substring(0, para.Length - 1);
         print(para);
         help = para.Split(',');
-        string help2 = string.Empty;
+        string nextPlayer = string.Empty;
         if (help.Length > 2)
         {
             print(help[2]);
-            help2 = help[2];
+            nextPlayer = help[2];
         }
 
-        if ((bool)Data.Player && !samePlayer)
+        if (Data.Player && !samePlayer)
         {
             Data.MGS.PlayableCharacters[Data.MGS.playerIndex].components = Data.Player.GetComponent<CharacterSetup>().GetComponentsToSaveBool();
             Data.MGS.PlayableCharacters[Data.MGS.playerIndex].position = Data.Player.transform.position;
@@ -3051,7 +3049,7 @@ public class ScriptInterpreter : MonoBehaviour
         }
         if (help.Length > 2)
         {
-            Data.MGS.SwitchPlayer(int.Parse(help2), true);
+            Data.MGS.SwitchPlayer(int.Parse(nextPlayer), true);
         }
         aOrderActive[layerCounter] = true;
         CameraManager.SetMasterCam();
@@ -3242,9 +3240,9 @@ public class ScriptInterpreter : MonoBehaviour
             Data.aObj[objNumber, 3] = help[1];
 
             int objTyp = int.Parse(Data.aObj[objNumber, 0]);
-            if (objTyp == 2 || objTyp == 1 || objTyp == 4)
+            if (objTyp == (int)Data.ObjTypes.Object || objTyp == (int)Data.ObjTypes.Button || objTyp == (int)Data.ObjTypes.Door)
             {
-                bool joinSameNamedObjects = (int.Parse(Data.aObj[objNumber, 10]) == 3);
+                bool joinSameNamedObjects = (int.Parse(Data.aObj[objNumber, 10]) == (int)Data.SpecialFlags.AllowDuplicates);
                 bool repeat = true;
                 int count = 0;
                 while (repeat)
@@ -3362,34 +3360,34 @@ public class ScriptInterpreter : MonoBehaviour
         {
             bool found = false;
             int j = 0;
-            int help_int = 0;
+            int kombiIndex = 0;
             string[] kombinationen = Data.aObj[int.Parse(parameter[0]), 14].Split(',');
             for (; j > -1; j++)
             {
-                help_int = int.Parse(kombinationen[j]);
-                print("Still Looking for Kombination: " + help_int);
-                if (int.Parse(Data.aObj[help_int, 0]) != 20 && int.Parse(Data.aObj[help_int, 0]) != 21)
+                kombiIndex = int.Parse(kombinationen[j]);
+                print("Still Looking for Kombination: " + kombiIndex);
+                if (int.Parse(Data.aObj[kombiIndex, 0]) != (int)Data.ObjTypes.SceneKombination && int.Parse(Data.aObj[kombiIndex, 0]) != (int)Data.ObjTypes.InvKombination)
                 {
                     j = -2;
                 }
                 else
                 {
-                    if (Data.aObj[help_int, 12] == parameter[2])
+                    if (Data.aObj[kombiIndex, 12] == parameter[2])
                     {
                         if (parameter[3] == "true")
                         {
-                            Data.aObj[help_int, 3] = string.Empty;
+                            Data.aObj[kombiIndex, 3] = string.Empty;
                         }
                         else
                         {
-                            Data.aObj[help_int, 3] = "1";
+                            Data.aObj[kombiIndex, 3] = "1";
                         }
                         j = -2;
                         found = true;
                     }
                     else
                     {
-                        print(Data.aObj[help_int, 12] + " != " + parameter[2]);
+                        print(Data.aObj[kombiIndex, 12] + " != " + parameter[2]);
                     }
                 }
             }
@@ -4396,7 +4394,7 @@ public class ScriptInterpreter : MonoBehaviour
     {
         print("SKIP!");
         SI_Update.StartTimer("speech", -2);
-        if ((bool)activeSpeaker)
+        if (activeSpeaker)
         {
             print("SKIP - ACTIVESPEAKER!");
             activeSpeaker.enabled = false;

@@ -168,7 +168,7 @@ public class VideoManager_v2 : MonoBehaviour {
 
 		QualitySettings.blendWeights = BlendWeights.OneBone;
 		QualitySettings.pixelLightCount = 0;
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		AdjustPlaneToScreen ();
 		print ("TIME SCALE: " + Time.timeScale);
 
@@ -180,9 +180,9 @@ public class VideoManager_v2 : MonoBehaviour {
 		this.mediaPlayer.Play ();
 
 		int posOflastSlash = videoName.LastIndexOf ("/"[0])+1;
-		string test8 = videoName.Substring (posOflastSlash, videoName.Length-posOflastSlash);
+		string audioName = videoName.Substring (posOflastSlash, videoName.Length-posOflastSlash);
 
-		AudioClip clip = Resources.Load<AudioClip> ("VideoAudios/" + test8);
+		AudioClip clip = Resources.Load<AudioClip> ("VideoAudios/" + audioName);
 
 		if(clip != null)
 			{
@@ -279,7 +279,7 @@ public class VideoManager_v2 : MonoBehaviour {
 
 		QualitySettings.blendWeights = BlendWeights.FourBones;
 		QualitySettings.pixelLightCount = 4;
-		Screen.sleepTimeout = (int)SleepTimeout.SystemSetting;
+		Screen.sleepTimeout = SleepTimeout.SystemSetting;
 		Data.SoundM.StopAtmo ("Video");
 		videoState = VideoState.Off;
 		this.videoCam.enabled = false;
