@@ -141,7 +141,7 @@ public class InterfaceManager : MonoBehaviour
 			switch (directionInv)
 			{
 			case Direction.Top:
-				if (Input.mousePosition.y / (float)Screen.height < screenPercentToHideInv)
+				if (Input.mousePosition.y / Screen.height < screenPercentToHideInv)
 				{
 					if (Data.Inventar.GetComponent<CombinedInventory>().state != CombinedInventory.State.Drag)
 					{
@@ -166,13 +166,13 @@ public class InterfaceManager : MonoBehaviour
 			switch (direction)
 			{
 			case Direction.Top:
-				if (Input.mousePosition.y / (float)Screen.height > screenPercentToShow && (((bool)Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos))
+				if (Input.mousePosition.y / Screen.height > screenPercentToShow && ((Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos))
 				{
 					ShowPanel();
 				}
 				break;
 			case Direction.Bottom:
-				if (Input.mousePosition.y / (float)Screen.height < screenPercentToShow && (((bool)Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos))
+				if (Input.mousePosition.y / Screen.height < screenPercentToShow && ((Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos))
 				{
 					ShowPanel();
 				}
@@ -181,20 +181,20 @@ public class InterfaceManager : MonoBehaviour
 		}
 		else
 		{
-			if (!(Data.dynInteractManager.hitObject == null))
+			if (Data.dynInteractManager.hitObject != null)
 			{
 				return;
 			}
 			switch (direction)
 			{
 			case Direction.Top:
-				if (Input.mousePosition.y / (float)Screen.height < screenPercentToHide)
+				if (Input.mousePosition.y / Screen.height < screenPercentToHide)
 				{
 					HidePanel();
 				}
 				break;
 			case Direction.Bottom:
-				if (Input.mousePosition.y / (float)Screen.height > screenPercentToHide)
+				if (Input.mousePosition.y / Screen.height > screenPercentToHide)
 				{
 					HidePanel();
 				}
@@ -205,21 +205,21 @@ public class InterfaceManager : MonoBehaviour
 
 	public void ShowPanel()
 	{
-		panel.SetActive(value: true);
+		panel.SetActive(true);
 		panelState = PanelState.Show;
 		switch (panelBehavior)
 		{
 		case PanelBehavior.AlwaysLocked:
-			lockedButton.gameObject.SetActive(value: false);
-			unlockedButton.gameObject.SetActive(value: false);
+			lockedButton.gameObject.SetActive(false);
+			unlockedButton.gameObject.SetActive(false);
 			break;
 		case PanelBehavior.Free:
-			lockedButton.gameObject.SetActive(value: false);
-			unlockedButton.gameObject.SetActive(value: true);
+			lockedButton.gameObject.SetActive(false);
+			unlockedButton.gameObject.SetActive(true);
 			break;
 		case PanelBehavior.Locked:
-			lockedButton.gameObject.SetActive(value: true);
-			unlockedButton.gameObject.SetActive(value: false);
+			lockedButton.gameObject.SetActive(true);
+			unlockedButton.gameObject.SetActive(false);
 			break;
 		}
 	}
@@ -234,7 +234,7 @@ public class InterfaceManager : MonoBehaviour
 		if (panelBehavior == PanelBehavior.Free || force)
 		{
 			Data.UI_MouseOver = false;
-			panel.SetActive(value: false);
+			panel.SetActive(false);
 			panelState = PanelState.Hide;
 		}
 	}
@@ -242,7 +242,7 @@ public class InterfaceManager : MonoBehaviour
 	public void LockPanel()
 	{
 		panelBehavior = PanelBehavior.Locked;
-		if (((bool)Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos)
+		if ((Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos)
 		{
 			ShowPanel();
 		}
@@ -251,7 +251,7 @@ public class InterfaceManager : MonoBehaviour
 	public void UnlockPanel()
 	{
 		panelBehavior = PanelBehavior.Free;
-		if (((bool)Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos)
+		if ((Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos)
 		{
 			ShowPanel();
 		}
@@ -263,7 +263,7 @@ public class InterfaceManager : MonoBehaviour
 		isActive = true;
 		if (panelBehavior == PanelBehavior.AlwaysLocked || panelBehavior == PanelBehavior.Locked)
 		{
-			if (Data.Inventar.GetComponent<CombinedInventory>().state != CombinedInventory.State.Selection && (((bool)Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos))
+			if (Data.Inventar.GetComponent<CombinedInventory>().state != CombinedInventory.State.Selection && ((Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos))
 			{
 				ShowPanel();
 			}
@@ -283,19 +283,19 @@ public class InterfaceManager : MonoBehaviour
 		InterfaceState[] array = permanentAdditionalInterfaceObjects;
 		for (int i = 0; i < array.Length; i++)
 		{
-			array[i]._interface.SetActive(value: false);
+			array[i]._interface.SetActive(false);
 		}
 		using (Dictionary<string, InterfaceState>.ValueCollection.Enumerator enumerator2 = temporaryAdditionalInterfaceObjects.Values.GetEnumerator())
 		{
 			while (enumerator2.MoveNext())
 			{
-				enumerator2.Current._interface.SetActive(value: false);
+				enumerator2.Current._interface.SetActive(false);
 			}
 		}
 		GameObject[] array2 = playerDisplays;
 		for (int i = 0; i < array2.Length; i++)
 		{
-			array2[i].SetActive(value: false);
+			array2[i].SetActive(false);
 		}
 		DeletePlayerSwitchTooltip();
 	}
@@ -309,12 +309,12 @@ public class InterfaceManager : MonoBehaviour
 			InterfaceState interfaceState = array[i];
 			if (interfaceState.state)
 			{
-				interfaceState._interface.SetActive(value: true);
+				interfaceState._interface.SetActive(true);
 				print("!!!" + interfaceState._interface.name);
 			}
 			else
 			{
-				interfaceState._interface.SetActive(value: false);
+				interfaceState._interface.SetActive(false);
 			}
 		}
 		using (Dictionary<string, InterfaceState>.ValueCollection.Enumerator enumerator2 = temporaryAdditionalInterfaceObjects.Values.GetEnumerator())
@@ -326,11 +326,11 @@ public class InterfaceManager : MonoBehaviour
 				AdditionalInterface component = current._interface.GetComponent<AdditionalInterface>();
 				if (current.state && (component.dependancy == AdditionalInterface.InputDependent.Both || (component.dependancy == AdditionalInterface.InputDependent.Direct && Options.DirectControl) || (component.dependancy == AdditionalInterface.InputDependent.Indirect && !Options.DirectControl)))
 				{
-					current._interface.SetActive(value: true);
+					current._interface.SetActive(true);
 				}
 				else
 				{
-					current._interface.SetActive(value: false);
+					current._interface.SetActive(false);
 				}
 			}
 		}
@@ -343,7 +343,7 @@ public class InterfaceManager : MonoBehaviour
 		if (switchKind == PlayerSwitchKind.Slide)
 		{
 			playerDisplays[Data.MGS.playerIndex].transform.position = playerDisplayStart;
-			playerDisplays[Data.MGS.playerIndex].SetActive(value: true);
+			playerDisplays[Data.MGS.playerIndex].SetActive(true);
 			playerDisplays[Data.MGS.playerIndex].GetComponent<PlayerSwitchButton>().action = PlayerSwitchButton.Action.OpenOthers;
 			num = 1;
 		}
@@ -355,7 +355,7 @@ public class InterfaceManager : MonoBehaviour
 				playerDisplays[j].GetComponent<PlayerSwitchButton>().action = PlayerSwitchButton.Action.Switch;
 				if (switchKind == PlayerSwitchKind.Klick)
 				{
-					playerDisplays[j].SetActive(value: true);
+					playerDisplays[j].SetActive(true);
 				}
 				num++;
 			}
@@ -369,7 +369,7 @@ public class InterfaceManager : MonoBehaviour
 		{
 			if (Data.MGS.PlayableCharacters[i].chooseable)
 			{
-				playerDisplays[i].SetActive(value: true);
+				playerDisplays[i].SetActive(true);
 			}
 		}
 	}
@@ -381,7 +381,7 @@ public class InterfaceManager : MonoBehaviour
 		{
 			if (i != Data.MGS.playerIndex && Data.MGS.PlayableCharacters[i].chooseable)
 			{
-				playerDisplays[i].SetActive(value: false);
+				playerDisplays[i].SetActive(false);
 			}
 		}
 	}
@@ -415,7 +415,7 @@ public class InterfaceManager : MonoBehaviour
 
 	public void DeleteTemporaryAdditionalInterface(string name)
 	{
-		temporaryAdditionalInterfaceObjects[name]._interface.SetActive(value: false);
+		temporaryAdditionalInterfaceObjects[name]._interface.SetActive(false);
 		temporaryAdditionalInterfaceObjects.Remove(name);
 	}
 
@@ -443,7 +443,7 @@ public class InterfaceManager : MonoBehaviour
 	{
 		if (pausePanel != null)
 		{
-			pausePanel.SetActive(value: true);
+			pausePanel.SetActive(true);
 		}
 	}
 
@@ -451,7 +451,7 @@ public class InterfaceManager : MonoBehaviour
 	{
 		if (pausePanel != null)
 		{
-			pausePanel.SetActive(value: false);
+			pausePanel.SetActive(false);
 		}
 	}
 
