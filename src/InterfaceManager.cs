@@ -280,22 +280,17 @@ public class InterfaceManager : MonoBehaviour
 	{
 		print("HideAll");
 		Deactivate();
-		InterfaceState[] array = permanentAdditionalInterfaceObjects;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < permanentAdditionalInterfaceObjects.Length; i++)
 		{
-			array[i]._interface.SetActive(false);
+			permanentAdditionalInterfaceObjects[i]._interface.SetActive(false);
 		}
-		using (Dictionary<string, InterfaceState>.ValueCollection.Enumerator enumerator2 = temporaryAdditionalInterfaceObjects.Values.GetEnumerator())
+		foreach (InterfaceState interfaceState in temporaryAdditionalInterfaceObjects.Values)
 		{
-			while (enumerator2.MoveNext())
-			{
-				enumerator2.Current._interface.SetActive(false);
-			}
+			interfaceState._interface.SetActive(false);
 		}
-		GameObject[] array2 = playerDisplays;
-		for (int i = 0; i < array2.Length; i++)
+		for (int i = 0; i < playerDisplays.Length; i++)
 		{
-			array2[i].SetActive(false);
+			playerDisplays[i].SetActive(false);
 		}
 		DeletePlayerSwitchTooltip();
 	}
@@ -303,10 +298,9 @@ public class InterfaceManager : MonoBehaviour
 	public void ResumeAll()
 	{
 		Activate();
-		InterfaceState[] array = permanentAdditionalInterfaceObjects;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < permanentAdditionalInterfaceObjects.Length; i++)
 		{
-			InterfaceState interfaceState = array[i];
+			InterfaceState interfaceState = permanentAdditionalInterfaceObjects[i];
 			if (interfaceState.state)
 			{
 				interfaceState._interface.SetActive(true);
@@ -317,21 +311,17 @@ public class InterfaceManager : MonoBehaviour
 				interfaceState._interface.SetActive(false);
 			}
 		}
-		using (Dictionary<string, InterfaceState>.ValueCollection.Enumerator enumerator2 = temporaryAdditionalInterfaceObjects.Values.GetEnumerator())
+		foreach (InterfaceState current in temporaryAdditionalInterfaceObjects.Values)
 		{
-			while (enumerator2.MoveNext())
+			print(current.name);
+			AdditionalInterface additionalInterface = current._interface.GetComponent<AdditionalInterface>();
+			if (current.state && (additionalInterface.dependancy == AdditionalInterface.InputDependent.Both || (additionalInterface.dependancy == AdditionalInterface.InputDependent.Direct && Options.DirectControl) || (additionalInterface.dependancy == AdditionalInterface.InputDependent.Indirect && !Options.DirectControl)))
 			{
-				InterfaceState current = enumerator2.Current;
-				print(current.name);
-				AdditionalInterface component = current._interface.GetComponent<AdditionalInterface>();
-				if (current.state && (component.dependancy == AdditionalInterface.InputDependent.Both || (component.dependancy == AdditionalInterface.InputDependent.Direct && Options.DirectControl) || (component.dependancy == AdditionalInterface.InputDependent.Indirect && !Options.DirectControl)))
-				{
-					current._interface.SetActive(true);
-				}
-				else
-				{
-					current._interface.SetActive(false);
-				}
+				current._interface.SetActive(true);
+			}
+			else
+			{
+				current._interface.SetActive(false);
 			}
 		}
 		print("Check");
@@ -339,25 +329,25 @@ public class InterfaceManager : MonoBehaviour
 		{
 			return;
 		}
-		int num = 0;
+		int slot = 0;
 		if (switchKind == PlayerSwitchKind.Slide)
 		{
 			playerDisplays[Data.MGS.playerIndex].transform.position = playerDisplayStart;
 			playerDisplays[Data.MGS.playerIndex].SetActive(true);
 			playerDisplays[Data.MGS.playerIndex].GetComponent<PlayerSwitchButton>().action = PlayerSwitchButton.Action.OpenOthers;
-			num = 1;
+			slot = 1;
 		}
 		for (int j = 0; j < Data.MGS.PlayableCharacters.Length; j++)
 		{
 			if (j != Data.MGS.playerIndex && Data.MGS.PlayableCharacters[j].chooseable)
 			{
-				playerDisplays[j].transform.position = playerDisplayStart + playerDisplayOffset * num;
+				playerDisplays[j].transform.position = playerDisplayStart + playerDisplayOffset * slot;
 				playerDisplays[j].GetComponent<PlayerSwitchButton>().action = PlayerSwitchButton.Action.Switch;
 				if (switchKind == PlayerSwitchKind.Klick)
 				{
 					playerDisplays[j].SetActive(true);
 				}
-				num++;
+				slot++;
 			}
 		}
 	}
@@ -394,7 +384,7 @@ public class InterfaceManager : MonoBehaviour
 
 	public void AddTemporaryAdditionalInterface(string name, GameObject iFace, bool startState)
 	{
-		InterfaceState value = new InterfaceState
+		InterfaceState interfaceState = new InterfaceState
 		{
 			_interface = iFace,
 			state = startState,
@@ -402,7 +392,7 @@ public class InterfaceManager : MonoBehaviour
 		};
 		if (!temporaryAdditionalInterfaceObjects.ContainsKey(name))
 		{
-			temporaryAdditionalInterfaceObjects.Add(name, value);
+			temporaryAdditionalInterfaceObjects.Add(name, interfaceState);
 		}
 		SetTemporaryAdditionalInterface(name, startState);
 	}
@@ -421,21 +411,17 @@ public class InterfaceManager : MonoBehaviour
 
 	public void DeleteOnSceneSwitch()
 	{
-		List<string> list = new List<string>();
-		using (Dictionary<string, InterfaceState>.ValueCollection.Enumerator enumerator = temporaryAdditionalInterfaceObjects.Values.GetEnumerator())
+		List<string> namesToDelete = new List<string>();
+		foreach (InterfaceState current in temporaryAdditionalInterfaceObjects.Values)
 		{
-			while (enumerator.MoveNext())
+			if (!current._interface.GetComponent<NoDestroy>())
 			{
-				InterfaceState current = enumerator.Current;
-				if (!current._interface.GetComponent<NoDestroy>())
-				{
-					list.Add(current.name);
-				}
+				namesToDelete.Add(current.name);
 			}
 		}
-		foreach (string item in list)
+		foreach (string interfaceName in namesToDelete)
 		{
-			DeleteTemporaryAdditionalInterface(item);
+			DeleteTemporaryAdditionalInterface(interfaceName);
 		}
 	}
 
