@@ -15,6 +15,6 @@ public class GUI_ScriptButton : MonoBehaviour
     {
         Data.ChangeOverallGameState(Data.GameState.Normal);
         Data.inputManager.BlockClickOnce();
-        ScriptInterpreter.SetAction(int.Parse(base.name));
+        ScriptInterpreter.SetAction(int.Parse(name));
     }
 }

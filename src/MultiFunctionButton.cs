@@ -29,7 +29,7 @@ public class MultiFunctionButton : MonoBehaviour
 	{
 		if (parentButton != null)
 		{
-			base.gameObject.SetActive(value: false);
+			gameObject.SetActive(false);
 		}
 	}
 
@@ -87,19 +87,17 @@ public class MultiFunctionButton : MonoBehaviour
 
 	private void ShowChilds()
 	{
-		MultiFunctionButton[] array = childButtons;
-		foreach (MultiFunctionButton multiFunctionButton in array)
+		foreach (MultiFunctionButton childButton in childButtons)
 		{
-			multiFunctionButton.gameObject.SetActive(value: true);
+			childButton.gameObject.SetActive(true);
 		}
 	}
 
 	private void HideChilds()
 	{
-		MultiFunctionButton[] array = childButtons;
-		foreach (MultiFunctionButton multiFunctionButton in array)
+		foreach (MultiFunctionButton childButton in childButtons)
 		{
-			multiFunctionButton.gameObject.SetActive(value: false);
+			childButton.gameObject.SetActive(false);
 		}
 	}
 
