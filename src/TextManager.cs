@@ -86,7 +86,7 @@ public class TextManager : MonoBehaviour {
                         timer3 -= Time.deltaTime;
                         if (timer3 < 0f) {
                             timer3 = 0f;
-                            ((TextManager)Data.TM).deleteNames.Add(name);
+                            Data.TM.deleteNames.Add(name);
                         }
 
                         go.color = new Color(theColor.r,
@@ -95,7 +95,7 @@ public class TextManager : MonoBehaviour {
                             timer3 / time3);
                     }
                     else {
-                        ((TextManager)Data.TM).deleteNames.Add(name);
+                        Data.TM.deleteNames.Add(name);
                     }
                     break;
                 case FlexibleTextStyle.Character:
@@ -114,8 +114,8 @@ public class TextManager : MonoBehaviour {
                                 timer1 = -1f;
                             }
 
-                            if (((TextManager)Data.TM).textTemplates[template].clip != null) {
-                                Data.SoundM.Start2DSound(((TextManager)Data.TM).textTemplates[template].clip);
+                            if (Data.TM.textTemplates[template].clip != null) {
+                                Data.SoundM.Start2DSound(Data.TM.textTemplates[template].clip);
                             }
                         }
                     }
@@ -129,7 +129,7 @@ public class TextManager : MonoBehaviour {
                         timer3 -= Time.deltaTime;
                         if (timer3 < 0f) {
                             timer3 = 0f;
-                            ((TextManager)Data.TM).deleteNames.Add(name);
+                            Data.TM.deleteNames.Add(name);
                         }
 
                         go.color = new Color(theColor.r,
