@@ -143,17 +143,17 @@ public class DialogManager : MonoBehaviour {
 		
 		//RICHTIGEN START SUCHEN WENN CHOICES IN CHOICE NOCH ENTHALTEN
 		int firstIndex = -1;
-		string[] chars = Data.aObj[Data.currentSceneIndex, 14].Split(',');
-		for(int i = 0; i < chars.Length; i++)
+		string[] sceneRows = Data.aObj[Data.currentSceneIndex, 14].Split(',');
+		for(int i = 0; i < sceneRows.Length; i++)
 		{
-			if(startIndex == int.Parse(chars[i])) {
+			if(startIndex == int.Parse(sceneRows[i])) {
 				firstIndex = i;
 				break;
 			}
 		}
-		for(int i = firstIndex; i < chars.Length; i++)
+		for(int i = firstIndex; i < sceneRows.Length; i++)
 		{
-			int index = int.Parse(chars[i]);
+			int index = int.Parse(sceneRows[i]);
 			int action = int.Parse(Data.aObj[index, 0]);
 			MonoBehaviour.print(index + " - " + Data.aObj[index, 3]);
 			

@@ -181,9 +181,9 @@ public class DiaryModule : MonoBehaviour
 
     public void LoadFromSaveData(string data)
     {
-        string[] lengs = data.Split("," [0]);
-        realBook.NumPages = int.Parse(lengs[0]);
-        lastPage = int.Parse(lengs[1]);
+        string[] values = data.Split("," [0]);
+        realBook.NumPages = int.Parse(values[0]);
+        lastPage = int.Parse(values[1]);
         realBook.rebuild = true;
     }
 }
