@@ -141,7 +141,7 @@ public class InterfaceManager : MonoBehaviour
 			switch (directionInv)
 			{
 			case Direction.Top:
-				if (Input.mousePosition.y / (float)Screen.height < screenPercentToHideInv)
+				if (Input.mousePosition.y / Screen.height < screenPercentToHideInv)
 				{
 					if (Data.Inventar.GetComponent<CombinedInventory>().state != CombinedInventory.State.Drag)
 					{
@@ -166,13 +166,13 @@ public class InterfaceManager : MonoBehaviour
 			switch (direction)
 			{
 			case Direction.Top:
-				if (Input.mousePosition.y / (float)Screen.height > screenPercentToShow && (((bool)Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos))
+				if (Input.mousePosition.y / Screen.height > screenPercentToShow && ((Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos))
 				{
 					ShowPanel();
 				}
 				break;
 			case Direction.Bottom:
-				if (Input.mousePosition.y / (float)Screen.height < screenPercentToShow && (((bool)Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos))
+				if (Input.mousePosition.y / Screen.height < screenPercentToShow && ((Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos))
 				{
 					ShowPanel();
 				}
@@ -181,20 +181,20 @@ public class InterfaceManager : MonoBehaviour
 		}
 		else
 		{
-			if (!(Data.dynInteractManager.hitObject == null))
+			if (Data.dynInteractManager.hitObject != null)
 			{
 				return;
 			}
 			switch (direction)
 			{
 			case Direction.Top:
-				if (Input.mousePosition.y / (float)Screen.height < screenPercentToHide)
+				if (Input.mousePosition.y / Screen.height < screenPercentToHide)
 				{
 					HidePanel();
 				}
 				break;
 			case Direction.Bottom:
-				if (Input.mousePosition.y / (float)Screen.height > screenPercentToHide)
+				if (Input.mousePosition.y / Screen.height > screenPercentToHide)
 				{
 					HidePanel();
 				}
@@ -205,21 +205,21 @@ public class InterfaceManager : MonoBehaviour
 
 	public void ShowPanel()
 	{
-		panel.SetActive(value: true);
+		panel.SetActive(true);
 		panelState = PanelState.Show;
 		switch (panelBehavior)
 		{
 		case PanelBehavior.AlwaysLocked:
-			lockedButton.gameObject.SetActive(value: false);
-			unlockedButton.gameObject.SetActive(value: false);
+			lockedButton.gameObject.SetActive(false);
+			unlockedButton.gameObject.SetActive(false);
 			break;
 		case PanelBehavior.Free:
-			lockedButton.gameObject.SetActive(value: false);
-			unlockedButton.gameObject.SetActive(value: true);
+			lockedButton.gameObject.SetActive(false);
+			unlockedButton.gameObject.SetActive(true);
 			break;
 		case PanelBehavior.Locked:
-			lockedButton.gameObject.SetActive(value: true);
-			unlockedButton.gameObject.SetActive(value: false);
+			lockedButton.gameObject.SetActive(true);
+			unlockedButton.gameObject.SetActive(false);
 			break;
 		}
 	}
@@ -234,7 +234,7 @@ public class InterfaceManager : MonoBehaviour
 		if (panelBehavior == PanelBehavior.Free || force)
 		{
 			Data.UI_MouseOver = false;
-			panel.SetActive(value: false);
+			panel.SetActive(false);
 			panelState = PanelState.Hide;
 		}
 	}
@@ -242,7 +242,7 @@ public class InterfaceManager : MonoBehaviour
 	public void LockPanel()
 	{
 		panelBehavior = PanelBehavior.Locked;
-		if (((bool)Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos)
+		if ((Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos)
 		{
 			ShowPanel();
 		}
@@ -251,7 +251,7 @@ public class InterfaceManager : MonoBehaviour
 	public void UnlockPanel()
 	{
 		panelBehavior = PanelBehavior.Free;
-		if (((bool)Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos)
+		if ((Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos)
 		{
 			ShowPanel();
 		}
@@ -263,7 +263,7 @@ public class InterfaceManager : MonoBehaviour
 		isActive = true;
 		if (panelBehavior == PanelBehavior.AlwaysLocked || panelBehavior == PanelBehavior.Locked)
 		{
-			if (Data.Inventar.GetComponent<CombinedInventory>().state != CombinedInventory.State.Selection && (((bool)Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos))
+			if (Data.Inventar.GetComponent<CombinedInventory>().state != CombinedInventory.State.Selection && ((Data.sceneInfos && !Data.sceneInfos.blockInterface) || !Data.sceneInfos))
 			{
 				ShowPanel();
 			}
@@ -280,22 +280,17 @@ public class InterfaceManager : MonoBehaviour
 	{
 		print("HideAll");
 		Deactivate();
-		InterfaceState[] array = permanentAdditionalInterfaceObjects;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < permanentAdditionalInterfaceObjects.Length; i++)
 		{
-			array[i]._interface.SetActive(value: false);
+			permanentAdditionalInterfaceObjects[i]._interface.SetActive(false);
 		}
-		using (Dictionary<string, InterfaceState>.ValueCollection.Enumerator enumerator2 = temporaryAdditionalInterfaceObjects.Values.GetEnumerator())
+		foreach (InterfaceState interfaceState in temporaryAdditionalInterfaceObjects.Values)
 		{
-			while (enumerator2.MoveNext())
-			{
-				enumerator2.Current._interface.SetActive(value: false);
-			}
+			interfaceState._interface.SetActive(false);
 		}
-		GameObject[] array2 = playerDisplays;
-		for (int i = 0; i < array2.Length; i++)
+		for (int i = 0; i < playerDisplays.Length; i++)
 		{
-			array2[i].SetActive(value: false);
+			playerDisplays[i].SetActive(false);
 		}
 		DeletePlayerSwitchTooltip();
 	}
@@ -303,35 +298,30 @@ public class InterfaceManager : MonoBehaviour
 	public void ResumeAll()
 	{
 		Activate();
-		InterfaceState[] array = permanentAdditionalInterfaceObjects;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < permanentAdditionalInterfaceObjects.Length; i++)
 		{
-			InterfaceState interfaceState = array[i];
+			InterfaceState interfaceState = permanentAdditionalInterfaceObjects[i];
 			if (interfaceState.state)
 			{
-				interfaceState._interface.SetActive(value: true);
+				interfaceState._interface.SetActive(true);
 				print("!!!" + interfaceState._interface.name);
 			}
 			else
 			{
-				interfaceState._interface.SetActive(value: false);
+				interfaceState._interface.SetActive(false);
 			}
 		}
-		using (Dictionary<string, InterfaceState>.ValueCollection.Enumerator enumerator2 = temporaryAdditionalInterfaceObjects.Values.GetEnumerator())
+		foreach (InterfaceState current in temporaryAdditionalInterfaceObjects.Values)
 		{
-			while (enumerator2.MoveNext())
+			print(current.name);
+			AdditionalInterface additionalInterface = current._interface.GetComponent<AdditionalInterface>();
+			if (current.state && (additionalInterface.dependancy == AdditionalInterface.InputDependent.Both || (additionalInterface.dependancy == AdditionalInterface.InputDependent.Direct && Options.DirectControl) || (additionalInterface.dependancy == AdditionalInterface.InputDependent.Indirect && !Options.DirectControl)))
 			{
-				InterfaceState current = enumerator2.Current;
-				print(current.name);
-				AdditionalInterface component = current._interface.GetComponent<AdditionalInterface>();
-				if (current.state && (component.dependancy == AdditionalInterface.InputDependent.Both || (component.dependancy == AdditionalInterface.InputDependent.Direct && Options.DirectControl) || (component.dependancy == AdditionalInterface.InputDependent.Indirect && !Options.DirectControl)))
-				{
-					current._interface.SetActive(value: true);
-				}
-				else
-				{
-					current._interface.SetActive(value: false);
-				}
+				current._interface.SetActive(true);
+			}
+			else
+			{
+				current._interface.SetActive(false);
 			}
 		}
 		print("Check");
@@ -339,25 +329,25 @@ public class InterfaceManager : MonoBehaviour
 		{
 			return;
 		}
-		int num = 0;
+		int slot = 0;
 		if (switchKind == PlayerSwitchKind.Slide)
 		{
 			playerDisplays[Data.MGS.playerIndex].transform.position = playerDisplayStart;
-			playerDisplays[Data.MGS.playerIndex].SetActive(value: true);
+			playerDisplays[Data.MGS.playerIndex].SetActive(true);
 			playerDisplays[Data.MGS.playerIndex].GetComponent<PlayerSwitchButton>().action = PlayerSwitchButton.Action.OpenOthers;
-			num = 1;
+			slot = 1;
 		}
 		for (int j = 0; j < Data.MGS.PlayableCharacters.Length; j++)
 		{
 			if (j != Data.MGS.playerIndex && Data.MGS.PlayableCharacters[j].chooseable)
 			{
-				playerDisplays[j].transform.position = playerDisplayStart + playerDisplayOffset * num;
+				playerDisplays[j].transform.position = playerDisplayStart + playerDisplayOffset * slot;
 				playerDisplays[j].GetComponent<PlayerSwitchButton>().action = PlayerSwitchButton.Action.Switch;
 				if (switchKind == PlayerSwitchKind.Klick)
 				{
-					playerDisplays[j].SetActive(value: true);
+					playerDisplays[j].SetActive(true);
 				}
-				num++;
+				slot++;
 			}
 		}
 	}
@@ -369,7 +359,7 @@ public class InterfaceManager : MonoBehaviour
 		{
 			if (Data.MGS.PlayableCharacters[i].chooseable)
 			{
-				playerDisplays[i].SetActive(value: true);
+				playerDisplays[i].SetActive(true);
 			}
 		}
 	}
@@ -381,7 +371,7 @@ public class InterfaceManager : MonoBehaviour
 		{
 			if (i != Data.MGS.playerIndex && Data.MGS.PlayableCharacters[i].chooseable)
 			{
-				playerDisplays[i].SetActive(value: false);
+				playerDisplays[i].SetActive(false);
 			}
 		}
 	}
@@ -394,7 +384,7 @@ public class InterfaceManager : MonoBehaviour
 
 	public void AddTemporaryAdditionalInterface(string name, GameObject iFace, bool startState)
 	{
-		InterfaceState value = new InterfaceState
+		InterfaceState interfaceState = new InterfaceState
 		{
 			_interface = iFace,
 			state = startState,
@@ -402,7 +392,7 @@ public class InterfaceManager : MonoBehaviour
 		};
 		if (!temporaryAdditionalInterfaceObjects.ContainsKey(name))
 		{
-			temporaryAdditionalInterfaceObjects.Add(name, value);
+			temporaryAdditionalInterfaceObjects.Add(name, interfaceState);
 		}
 		SetTemporaryAdditionalInterface(name, startState);
 	}
@@ -415,27 +405,23 @@ public class InterfaceManager : MonoBehaviour
 
 	public void DeleteTemporaryAdditionalInterface(string name)
 	{
-		temporaryAdditionalInterfaceObjects[name]._interface.SetActive(value: false);
+		temporaryAdditionalInterfaceObjects[name]._interface.SetActive(false);
 		temporaryAdditionalInterfaceObjects.Remove(name);
 	}
 
 	public void DeleteOnSceneSwitch()
 	{
-		List<string> list = new List<string>();
-		using (Dictionary<string, InterfaceState>.ValueCollection.Enumerator enumerator = temporaryAdditionalInterfaceObjects.Values.GetEnumerator())
+		List<string> namesToDelete = new List<string>();
+		foreach (InterfaceState current in temporaryAdditionalInterfaceObjects.Values)
 		{
-			while (enumerator.MoveNext())
+			if (!current._interface.GetComponent<NoDestroy>())
 			{
-				InterfaceState current = enumerator.Current;
-				if (!current._interface.GetComponent<NoDestroy>())
-				{
-					list.Add(current.name);
-				}
+				namesToDelete.Add(current.name);
 			}
 		}
-		foreach (string item in list)
+		foreach (string interfaceName in namesToDelete)
 		{
-			DeleteTemporaryAdditionalInterface(item);
+			DeleteTemporaryAdditionalInterface(interfaceName);
 		}
 	}
 
@@ -443,7 +429,7 @@ public class InterfaceManager : MonoBehaviour
 	{
 		if (pausePanel != null)
 		{
-			pausePanel.SetActive(value: true);
+			pausePanel.SetActive(true);
 		}
 	}
 
@@ -451,7 +437,7 @@ public class InterfaceManager : MonoBehaviour
 	{
 		if (pausePanel != null)
 		{
-			pausePanel.SetActive(value: false);
+			pausePanel.SetActive(false);
 		}
 	}
 
