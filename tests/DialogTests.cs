@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Dialogs and menus (issue 8): the Library's librarian (rows 91, 93-96), the student's timed question (rows 92,
+    // Dialogs and menus: the Library's librarian (rows 91, 93-96), the student's timed question (rows 92,
     // 100-101), the old DialogMenu where a scene holds it (rows 106-108), the in-game menu, the pause and the menu buttons.
     public class DialogTests
     {

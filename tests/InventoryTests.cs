@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Issue 7: the inventory in the Workshop (rows 60-81): the toolbox gives a battery and a flashlight, the workbench a
+    // The inventory in the Workshop (rows 60-81): the toolbox gives a battery and a flashlight, the workbench a
     // screw; battery + flashlight make the shining flashlight, which lights the cupboard
     public class InventoryTests
     {

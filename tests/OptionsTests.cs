@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Options and language (issue 10): the options menu of the in-game menu (Options.optionTable through
+    // Options and language: the options menu of the in-game menu (Options.optionTable through
     // MenuOptionSelection and MenuOptionBar, the ChangeLocaButton), Options.txt in the data folder, a restart.
     public class OptionsTests
     {

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Issue 6: point and click in the Hall (rows 15-21) with mouse and keyboard
+    // Point and click in the Hall (rows 15-21) with mouse and keyboard
     public class PointAndClickTests
     {
         static readonly string[] Hall = Game.Enter("StartButton");

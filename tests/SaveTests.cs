@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Save games (issue 9): the save menu of the in-game menu, loading after a restart (the save point's script, row 102,
+    // Save games: the save menu of the in-game menu, loading after a restart (the save point's script, row 102,
     // tells the book and the loan), the scene stack (Library <-> ReadingRoom, rows 111-114), the autosave (Hourglass,
     // Mirror), the quick save (F4/F9) and the deletes (the Shredder's system(deleteSaveGames); Backspace only outside a Release).
     public class SaveTests
