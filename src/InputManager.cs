@@ -11,10 +11,10 @@ public class InputManager : MonoBehaviour
 
 		public float angle;
 
-		public Angle(string n, float i)
+		public Angle(string direction, float degrees)
 		{
-			angle = i;
-			name = n;
+			angle = degrees;
+			name = direction;
 		}
 	}
 
@@ -108,26 +108,26 @@ public class InputManager : MonoBehaviour
 	public List<Angle> MapCameraToPlayerDirection(Vector3 vector)
 	{
 		List<Angle> list = new List<Angle>();
-		float val = Vector3.Angle(vector, Data.Player.transform.up);
-		float val2 = Vector3.Angle(vector, -Data.Player.transform.up);
-		float val3 = Vector3.Angle(vector, -Data.Player.transform.right);
-		float val4 = Vector3.Angle(vector, Data.Player.transform.right);
-		float val5 = Vector3.Angle(vector, Data.Player.transform.forward);
-		float val6 = Vector3.Angle(vector, -Data.Player.transform.forward);
-		float val7 = Vector3.Angle(vector, -Data.Player.transform.right + Data.Player.transform.up);
-		float val8 = Vector3.Angle(vector, -Data.Player.transform.right - Data.Player.transform.up);
-		float val9 = Vector3.Angle(vector, Data.Player.transform.right + Data.Player.transform.up);
-		float val10 = Vector3.Angle(vector, Data.Player.transform.right - Data.Player.transform.up);
-		list.Add(new Angle("up", val));
-		list.Add(new Angle("down", val2));
-		list.Add(new Angle("left", val3));
-		list.Add(new Angle("right", val4));
-		list.Add(new Angle("forward", val5));
-		list.Add(new Angle("back", val6));
-		list.Add(new Angle("leftUp", val7));
-		list.Add(new Angle("leftDown", val8));
-		list.Add(new Angle("rightUp", val9));
-		list.Add(new Angle("rightDown", val10));
+		float angleUp = Vector3.Angle(vector, Data.Player.transform.up);
+		float angleDown = Vector3.Angle(vector, -Data.Player.transform.up);
+		float angleLeft = Vector3.Angle(vector, -Data.Player.transform.right);
+		float angleRight = Vector3.Angle(vector, Data.Player.transform.right);
+		float angleForward = Vector3.Angle(vector, Data.Player.transform.forward);
+		float angleBack = Vector3.Angle(vector, -Data.Player.transform.forward);
+		float angleLeftUp = Vector3.Angle(vector, -Data.Player.transform.right + Data.Player.transform.up);
+		float angleLeftDown = Vector3.Angle(vector, -Data.Player.transform.right - Data.Player.transform.up);
+		float angleRightUp = Vector3.Angle(vector, Data.Player.transform.right + Data.Player.transform.up);
+		float angleRightDown = Vector3.Angle(vector, Data.Player.transform.right - Data.Player.transform.up);
+		list.Add(new Angle("up", angleUp));
+		list.Add(new Angle("down", angleDown));
+		list.Add(new Angle("left", angleLeft));
+		list.Add(new Angle("right", angleRight));
+		list.Add(new Angle("forward", angleForward));
+		list.Add(new Angle("back", angleBack));
+		list.Add(new Angle("leftUp", angleLeftUp));
+		list.Add(new Angle("leftDown", angleLeftDown));
+		list.Add(new Angle("rightUp", angleRightUp));
+		list.Add(new Angle("rightDown", angleRightDown));
 		list.Sort(CompareAngles);
 		return list;
 	}
