@@ -28,14 +28,14 @@ public class InputManager : MonoBehaviour
 
 	public float _globalMouseSpeedFactor = 3.5f;
 
-	public float _globalGamePadSpeedFactor = 0.4000000059604645f;
+	public float _globalGamePadSpeedFactor = 0.4f;
 
 	[HideInInspector]
 	public float globalMouseSpeedFactor = 3f;
 
 	public float doubleClickTimer = -1f;
 
-	public float doubleClickTime = 0.4000000059604645f;
+	public float doubleClickTime = 0.4f;
 
 	public int selectionIndex = -1;
 
