@@ -142,7 +142,7 @@ public class InputManager_LH2 : InputManager
                     }
                     else if (Data.menuSystem.abortMenu == null)
                     {
-                        if(Data.inGameMenu.GetComponent<MenuSystemInterface>() == (UnityEngine.Object)Data.menuSystem)
+                        if(Data.inGameMenu.GetComponent<MenuSystemInterface>() == Data.menuSystem)
                         {
                             Data.ChangeOverallGameState(Data.overallGameState);
                             Data.inGameMenu.SetActive(false);
