@@ -478,33 +478,33 @@ public class InputManager_LH2 : InputManager
                     {
                         if (Options.DirectControl && Data.Inventar.GetComponent<CombinedInventory>().state == CombinedInventory.State.InSceneUse)
                         {
-                            int n = -1;
+                            int kombi = -1;
 
                             if (Data.Inventar.GetComponent<CombinedInventory>().dragFromOutside)
                             {
-                                n = Data.GetKombination(Data.Inventar.GetComponent<CombinedInventory>().dragedItemIndex, int.Parse(Data.objectSelectionScript.SelectedObject.name));
+                                kombi = Data.GetKombination(Data.Inventar.GetComponent<CombinedInventory>().dragedItemIndex, int.Parse(Data.objectSelectionScript.SelectedObject.name));
                             }
                             else
                             {
-                                n = Data.GetKombination(Data.Inventar.GetComponent<CombinedInventory>().Fokus, int.Parse(Data.objectSelectionScript.SelectedObject.name));
+                                kombi = Data.GetKombination(Data.Inventar.GetComponent<CombinedInventory>().Fokus, int.Parse(Data.objectSelectionScript.SelectedObject.name));
                             }
 
                             //Beides leer
-                            if(n == -2)
+                            if(kombi == -2)
                             {
                                 if(Options.isTouchControl() && Data.Inventar.GetComponent<DragDropInventory>().behavior == DragDropInventory.Behavior.Touch)
                                 {
                                     Data.Inventar.GetComponent<DragDropInventory>().Close();
                                 }
                             }
-                            else if (n != -1)
+                            else if (kombi != -1)
                             {
                                 print("Kombi!");
 
                                 if (Data.isCombineable(int.Parse(Data.objectSelectionScript.SelectedObject.name)))
                                 {
                                     Data.Inventar.GetComponent<CombinedInventory>().Close();
-                                    ScriptInterpreter.SetAction(n);
+                                    ScriptInterpreter.SetAction(kombi);
                                 }
                             }
                             else
@@ -519,11 +519,11 @@ public class InputManager_LH2 : InputManager
                         }
                         else if (!Options.DirectControl && Data.Inventar.GetComponent<CombinedInventory>().state == CombinedInventory.State.DragInScene)
                         {
-                            int thirdIndex = int.Parse(Data.objectSelectionScript.SelectedObject.name);
-                            int n = Data.GetKombination(Data.Inventar.GetComponent<CombinedInventory>().dragedItemIndex, thirdIndex);
+                            int selectedObjectIndex = int.Parse(Data.objectSelectionScript.SelectedObject.name);
+                            int kombi = Data.GetKombination(Data.Inventar.GetComponent<CombinedInventory>().dragedItemIndex, selectedObjectIndex);
 
                             //Beides leer
-                            if (n == -2)
+                            if (kombi == -2)
                             {
                                 if (Options.isTouchControl())
                                 {
@@ -531,17 +531,17 @@ public class InputManager_LH2 : InputManager
                                     Data.Inventar.GetComponent<CombinedInventory>().Close();
                                 }
                             }
-                            else if (n != -1)
+                            else if (kombi != -1)
                             {
-                                if (Data.isCombineable(thirdIndex))
+                                if (Data.isCombineable(selectedObjectIndex))
                                 {
                                     Data.Inventar.GetComponent<CombinedInventory>().Close();
                                     ScriptInterpreter.ClearOrders();
 
-                                    if (Data.GetNeedToWalk(n, thirdIndex, true) && !Data.skipRunning)
+                                    if (Data.GetNeedToWalk(kombi, selectedObjectIndex, true) && !Data.skipRunning)
                                     {
-                                        ScriptInterpreter.GoTo("player," + Data.aObj[thirdIndex, 4] + ",dynamic,false)");
-                                        ScriptInterpreter.SetAction(n, true);
+                                        ScriptInterpreter.GoTo("player," + Data.aObj[selectedObjectIndex, 4] + ",dynamic,false)");
+                                        ScriptInterpreter.SetAction(kombi, true);
                                     }
                                     else
                                     {
@@ -550,7 +550,7 @@ public class InputManager_LH2 : InputManager
                                             Data.Player.GetComponent<CharacterBehavior>().StopWalk();
                                         }
 
-                                        ScriptInterpreter.SetAction(n, true);
+                                        ScriptInterpreter.SetAction(kombi, true);
                                     }
                                 }
                                 else
@@ -797,9 +797,9 @@ public class InputManager_LH2 : InputManager
                             }
                             else if (Data.Inventar.GetComponent<CombinedInventory>().inSceneSelectedObject != -1)
                             {
-                                int n = Data.GetKombination(Data.Inventar.GetComponent<CombinedInventory>().Fokus,
+                                int kombi = Data.GetKombination(Data.Inventar.GetComponent<CombinedInventory>().Fokus,
                                                             Data.Inventar.GetComponent<CombinedInventory>().inSceneSelectedObject);
-                                if (n != -1)
+                                if (kombi != -1)
                                 {
 
 
@@ -815,7 +815,7 @@ public class InputManager_LH2 : InputManager
 
                                         Data.ChangeOverallGameState(Data.Inventar.GetComponent<CombinedInventory>().lastGameState);
 
-                                        ScriptInterpreter.SetAction(n);
+                                        ScriptInterpreter.SetAction(kombi);
                                     }
                                 }
                                 else
@@ -836,16 +836,16 @@ public class InputManager_LH2 : InputManager
                         else if (Data.Inventar.GetComponent<CombinedInventory>().state == CombinedInventory.State.Combine &&
                                  Data.Inventar.GetComponent<CombinedInventory>().CombineIndexTwo != -1)
                         {
-                            int n = Data.GetKombination(Data.Inventar.GetComponent<CombinedInventory>().CombineIndexOne,
+                            int kombi = Data.GetKombination(Data.Inventar.GetComponent<CombinedInventory>().CombineIndexOne,
                                                         Data.Inventar.GetComponent<CombinedInventory>().CombineIndexTwo);
-                            if (n != -1)
+                            if (kombi != -1)
                             {
                                 if (Data.Player != null)
                                 {
                                     Data.Player.GetComponent<CharacterBehavior_v2>().StopWalk();
                                 }
                                 print("HoldActive");
-                                ScriptInterpreter.SetAction(n);
+                                ScriptInterpreter.SetAction(kombi);
 
                                 Data.Inventar.GetComponent<CombinedInventory>().AfterCombine();
                                 Data.Inventar.GetComponent<CombinedInventory>().StopDrag();
@@ -1052,15 +1052,15 @@ public class InputManager_LH2 : InputManager
                     {
                         if (Options.DirectControl && Data.Inventar.GetComponent<CombinedInventory>().state == CombinedInventory.State.InSceneUse)
                         {
-                            int n = Data.GetKombination(Data.Inventar.GetComponent<CombinedInventory>().Fokus,
+                            int kombi = Data.GetKombination(Data.Inventar.GetComponent<CombinedInventory>().Fokus,
                                                         int.Parse(Data.objectSelectionScript.SelectedObject.name));
-                            if (n != -1)
+                            if (kombi != -1)
                             {
 
                                 if (Data.isCombineable(int.Parse(Data.objectSelectionScript.SelectedObject.name)))
                                 {
                                     Data.Inventar.GetComponent<CombinedInventory>().Close();
-                                    ScriptInterpreter.SetAction(n);
+                                    ScriptInterpreter.SetAction(kombi);
                                     Data.dynInteractManager.Activate();
                                 }
                             }
@@ -1077,14 +1077,14 @@ public class InputManager_LH2 : InputManager
                         }
                         else if (!Options.DirectControl && Data.Inventar.GetComponent<CombinedInventory>().state == CombinedInventory.State.DragInScene)
                         {
-                            int n = Data.GetKombination(Data.Inventar.GetComponent<CombinedInventory>().dragedItemIndex,
+                            int kombi = Data.GetKombination(Data.Inventar.GetComponent<CombinedInventory>().dragedItemIndex,
                                                         int.Parse(Data.objectSelectionScript.SelectedObject.name));
-                            if (n != -1)
+                            if (kombi != -1)
                             {
                                 if (Data.isCombineable(int.Parse(Data.objectSelectionScript.SelectedObject.name)))
                                 {
                                     Data.Inventar.GetComponent<CombinedInventory>().Close();
-                                    ScriptInterpreter.SetAction(n);
+                                    ScriptInterpreter.SetAction(kombi);
                                     Data.dynInteractManager.Activate();
                                 }
                             }
