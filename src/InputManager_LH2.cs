@@ -592,7 +592,7 @@ public class InputManager_LH2 : InputManager
                                     Data.objectSelectionScript.InteractWithObj(true, true);
                                     selectionIndex = -1;
                                 }
-                                else if (int.Parse(Data.aObj[selectionIndex, 0]) == 4)
+                                else if (int.Parse(Data.aObj[selectionIndex, 0]) == (int)Data.ObjTypes.Door)
                                 {
                                     doubleClickTimer = doubleClickTime;
                                     Data.objectSelectionScript.InteractWithObj(true, false);
@@ -784,12 +784,12 @@ public class InputManager_LH2 : InputManager
                                 Data.Player.GetComponent<CharacterBehavior_v2>().StopWalk();
                             }
 
-                            ScriptInterpreter.SetAction(Data.Inventar.GetComponent<CombinedInventory>().Fokus, 11);
+                            ScriptInterpreter.SetAction(Data.Inventar.GetComponent<CombinedInventory>().Fokus, (int)Data.ObjColumns.look);
                         }
                         else if (Data.Inventar.GetComponent<CombinedInventory>().state == CombinedInventory.State.ActionSelection &&
                                  Data.Inventar.GetComponent<CombinedInventory>().actionSelection == CombinedInventory.ActionSelection.Use)
                         {
-                            if (int.Parse(Data.aObj[Data.Inventar.GetComponent<CombinedInventory>().Fokus, 8]) == 1)
+                            if (int.Parse(Data.aObj[Data.Inventar.GetComponent<CombinedInventory>().Fokus, 8]) == (int)Data.SpecialFlags.DirectUse)
                             {
                                 Data.Inventar.GetComponent<CombinedInventory>().Close();
                                 Data.ChangeOverallGameState(Data.Inventar.GetComponent<CombinedInventory>().lastGameState);
