@@ -920,21 +920,21 @@ public class InputInterpreter : MonoBehaviour {
 	//Swipevektor-überprüfung
 	void CheckGestureMovement()
 	{
-		Vector2 point = dynamicTouchPosition - startTouchPosition;
+		Vector2 swipe = dynamicTouchPosition - startTouchPosition;
 		
-		if (point.x < -gestureDistance){
+		if (swipe.x < -gestureDistance){
 			touchGesture = Gesture.DoubleLeft;
 			gestureActionTriggered = true;
 		}
-		else if (point.x > gestureDistance) {
+		else if (swipe.x > gestureDistance) {
 			touchGesture = Gesture.DoubleRight;
 			gestureActionTriggered = true;
 		}
-		else if (point.y < -gestureDistance) {
+		else if (swipe.y < -gestureDistance) {
 			touchGesture = Gesture.DoubleDown;
 			gestureActionTriggered = true;
 		}
-		else if (point.y > gestureDistance) {
+		else if (swipe.y > gestureDistance) {
 			touchGesture = Gesture.DoubleUp;
 			gestureActionTriggered = true;
 		}
