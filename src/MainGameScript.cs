@@ -62,10 +62,10 @@ public class MainGameScript : MonoBehaviour {
 			//Save Scene-Stack
 			if(sceneStack.Count > 0)
 			{
-				PlayerPosition[] temp = sceneStack.ToArray();
-				for(int cursor = 0; cursor < temp.Length; cursor++)
+				PlayerPosition[] positions = sceneStack.ToArray();
+				for(int cursor = 0; cursor < positions.Length; cursor++)
 				{
-					saveComponents += "~" + temp[cursor].position.x + "+" + temp[cursor].position.y + "+" + temp[cursor].position.z + "+" + temp[cursor].eulerY + "+" + temp[cursor].sceneIndex;
+					saveComponents += "~" + positions[cursor].position.x + "+" + positions[cursor].position.y + "+" + positions[cursor].position.z + "+" + positions[cursor].eulerY + "+" + positions[cursor].sceneIndex;
 				}
 			}
 			
@@ -364,20 +364,20 @@ public class MainGameScript : MonoBehaviour {
 	public void SetPlayerWalkMeshes()
 	{
 		if(Data.Player != null)
-		{UnityEngine.AI.NavMeshAgent temp = Data.Player.GetComponent<UnityEngine.AI.NavMeshAgent>();
+		{UnityEngine.AI.NavMeshAgent agent = Data.Player.GetComponent<UnityEngine.AI.NavMeshAgent>();
 		
 		foreach(int MeshLayer in walkMeshLayers)
-			temp.walkableMask |= 1 << MeshLayer;
+			agent.walkableMask |= 1 << MeshLayer;
 		}
 	}
 	
 	public void ClearWalkMeshes()
 	{
 		if(Data.Player != null)
-		{UnityEngine.AI.NavMeshAgent temp = Data.Player.GetComponent<UnityEngine.AI.NavMeshAgent>();
+		{UnityEngine.AI.NavMeshAgent agent = Data.Player.GetComponent<UnityEngine.AI.NavMeshAgent>();
 		
 		foreach(int MeshLayer in walkMeshLayers)
-			temp.walkableMask &= ~(1 << MeshLayer);
+			agent.walkableMask &= ~(1 << MeshLayer);
 		}
 		//Clear List
 		walkMeshLayers = new ArrayList();
