@@ -163,31 +163,31 @@ public class Main : MonoBehaviour
     }
 	}
   
-  GameObject Scan (Vector3 dir, GameObject obj)
+  GameObject Scan (Vector3 dir, GameObject arrow)
   {
-    GameObject temp = null;
+    GameObject found = null;
     dir *= 10;
     
     if (Physics.Raycast (transform.position, dir, out hit, 100.0f))
     {
       if (hit.collider.gameObject.name != "Border" && hit.distance > distance)
       {
-        obj.GetComponent <Renderer>().enabled = true;
-        temp = hit.collider.gameObject;
+        arrow.GetComponent <Renderer>().enabled = true;
+        found = hit.collider.gameObject;
         Debug.DrawRay (transform.position, dir, Color.red);
       }
       else
       {
-        obj.GetComponent <Renderer>().enabled = false;
+        arrow.GetComponent <Renderer>().enabled = false;
       }
     }
     
-    return temp;
+    return found;
   }
   
-  public void SetMode (int para)
+  public void SetMode (int newMode)
   {
-    mode = para;
+    mode = newMode;
   }
   
   public void Save ()
@@ -207,17 +207,17 @@ public class Main : MonoBehaviour
   {
     if (PlayerPrefs.HasKey ("PlayerPosX"))
     {
-      float tempX = PlayerPrefs.GetFloat ("PlayerPosX");
-      float tempY = PlayerPrefs.GetFloat ("PlayerPosY");
-      float tempZ = PlayerPrefs.GetFloat ("PlayerPosZ");
+      float playerX = PlayerPrefs.GetFloat ("PlayerPosX");
+      float playerY = PlayerPrefs.GetFloat ("PlayerPosY");
+      float playerZ = PlayerPrefs.GetFloat ("PlayerPosZ");
       
-      player.transform.position = new Vector3 (tempX, tempY, tempZ);
+      player.transform.position = new Vector3 (playerX, playerY, playerZ);
       
-      float tempX2 = PlayerPrefs.GetFloat ("FerryPosX");
-      float tempY2 = PlayerPrefs.GetFloat ("FerryPosY");
-      float tempZ2 = PlayerPrefs.GetFloat ("FerryPosZ");
+      float ferryX = PlayerPrefs.GetFloat ("FerryPosX");
+      float ferryY = PlayerPrefs.GetFloat ("FerryPosY");
+      float ferryZ = PlayerPrefs.GetFloat ("FerryPosZ");
       
-      transform.position = new Vector3(tempX2, tempY2, tempZ2);
+      transform.position = new Vector3(ferryX, ferryY, ferryZ);
       
       target = transform.position;
       playerTarget = new Vector3 (transform.position.x, transform.position.y + playerOffset, transform.position.z);
