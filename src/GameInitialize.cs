@@ -779,19 +779,19 @@ public class GameInitialize : MonoBehaviour
             filePath = Application.dataPath.Substring(0, Application.dataPath.Length - 5);
             filePath = filePath.Substring(0, filePath.LastIndexOf('/')) + "/Documents/ExternResources/";
         }
-        string temp;
+        string screenplay;
         if (File.Exists(filePath + "screenplay.txt"))
-            temp = File.ReadAllText(filePath + "screenplay.txt");
+            screenplay = File.ReadAllText(filePath + "screenplay.txt");
         else
-            temp = Encoding.UTF8.GetString(((TextAsset)Resources.Load("Screenplays/screenplay", typeof(TextAsset))).bytes);
+            screenplay = Encoding.UTF8.GetString(((TextAsset)Resources.Load("Screenplays/screenplay", typeof(TextAsset))).bytes);
 
-        string[] texts = temp.Split("\n"[0]);
-        string[] tempArray = texts[0].Split(","[0]);
-        Data.screenplayOrder = new int[tempArray.Length];
-        for (int j = 0; j < tempArray.Length; j++)
+        string[] texts = screenplay.Split("\n"[0]);
+        string[] order = texts[0].Split(","[0]);
+        Data.screenplayOrder = new int[order.Length];
+        for (int j = 0; j < order.Length; j++)
         {
-            if (tempArray[j].Trim() != string.Empty)
-                Data.screenplayOrder[j] = int.Parse(tempArray[j].Trim());
+            if (order[j].Trim() != string.Empty)
+                Data.screenplayOrder[j] = int.Parse(order[j].Trim());
             else
                 Data.screenplayOrder[j] = j;
         }
