@@ -95,7 +95,7 @@ namespace StandIn
             {
                 Coroutine c = r.handle;
                 if (c.owner != owner) continue;
-                if (which == null || which == (object)c || which == c.routine || (which is string s && s == c.methodName)) Finish(r);
+                if (which == null || which == c || which == c.routine || (which is string s && s == c.methodName)) Finish(r);
             }
         }
 
