@@ -534,7 +534,7 @@ public class ObjectSelectionScript : MonoBehaviour
                         Data.mouse.SetCursor("Use");
                         return;
                     }
-                case 4:
+                case (int)Data.ObjTypes.Door:
                     if (orientierung == "0")
                     {
                         Data.mouse.SetCursor("Door");
@@ -1205,7 +1205,7 @@ public class ObjectSelectionScript : MonoBehaviour
                     {
                         highlights.Add(obj.name, new HighlightPointer(Instantiate(onMouseHighlight2D, CameraManager.ActiveCamSetting.GetComponent<Camera>().WorldToViewportPoint(displayPos.transform.position), Quaternion.identity), displayPos));
                     }
-                    else if (int.Parse(Data.aObj[index, 0]) == 4)
+                    else if (int.Parse(Data.aObj[index, 0]) == (int)Data.ObjTypes.Door)
                     {
                         highlights.Add(obj.name, new HighlightPointer(Instantiate(doorHighlight2D, CameraManager.ActiveCamSetting.GetComponent<Camera>().WorldToViewportPoint(displayPos.transform.position), Quaternion.identity), displayPos));
                     }
@@ -1221,7 +1221,7 @@ public class ObjectSelectionScript : MonoBehaviour
                     {
                         highlights.Add(obj.name, new HighlightPointer(Instantiate(onMouseHighlight2D, CameraManager.ActiveCamSetting.GetComponent<Camera>().WorldToViewportPoint(obj.transform.position), Quaternion.identity), obj));
                     }
-                    else if (int.Parse(Data.aObj[index, 0]) == 4)
+                    else if (int.Parse(Data.aObj[index, 0]) == (int)Data.ObjTypes.Door)
                     {
                         highlights.Add(obj.name, new HighlightPointer(Instantiate(doorHighlight2D, CameraManager.ActiveCamSetting.GetComponent<Camera>().WorldToViewportPoint(obj.transform.position), Quaternion.identity), obj));
                     }
@@ -1380,7 +1380,7 @@ public class ObjectSelectionScript : MonoBehaviour
                 if (Data.GetNeedToWalk(index, true))
                 {
                     print("WALK!");
-                    if (int.Parse(Data.aObj[index, 0]) == 4 && int.Parse(Data.aObj[index, 10]) == 5) // Ausnahme, falls eine Tür geschlossen ist
+                    if (int.Parse(Data.aObj[index, 0]) == (int)Data.ObjTypes.Door && int.Parse(Data.aObj[index, 10]) == 5) // Ausnahme, falls eine Tür geschlossen ist
                     {
                         ScriptInterpreter.GoTo("player," + Data.aObj[index, 4] + ",dynamic,false,early)");
                     }
