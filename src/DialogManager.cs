@@ -157,7 +157,7 @@ public class DialogManager : MonoBehaviour {
 			int action = int.Parse(Data.aObj[index, 0]);
 			MonoBehaviour.print(index + " - " + Data.aObj[index, 3]);
 			
-			if(action == 6 || action == 7)
+			if(action == (int)Data.ObjTypes.Dialog || action == (int)Data.ObjTypes.DialogEnd)
 			{
 				if(!reload && Data.aObj[index, 3] == "hide")
 					Data.aObj[index, 3] = "true";
@@ -177,7 +177,7 @@ public class DialogManager : MonoBehaviour {
 						dialogText[txtBoxIndex].GetComponent<GUIText>().text = Data.aObj[index, 6];
 					}
 					
-					if(action == 6) {
+					if(action == (int)Data.ObjTypes.Dialog) {
 						dialogOptions[txtBoxIndex].GetComponent<MenuDialogButton>().action = MenuDialogButton.ActionType.DialogButton;
 					}else{
 						dialogOptions[txtBoxIndex].GetComponent<MenuDialogButton>().action = MenuDialogButton.ActionType.DialogEndButton;
@@ -185,7 +185,7 @@ public class DialogManager : MonoBehaviour {
 					
 					txtBoxIndex++;
 					
-					if(int.Parse(Data.aObj[index, 0]) == 7) {
+					if(int.Parse(Data.aObj[index, 0]) == (int)Data.ObjTypes.DialogEnd) {
 						break;
 					}
 					

@@ -95,7 +95,7 @@ public class DialogMenu : MonoBehaviour
         }
         for (int i = startIndex; i < (startIndex + 20); i++)
         {
-            if (int.Parse(Data.aObj[i, 0]) == 6 || int.Parse(Data.aObj[i, 0]) == 7)
+            if (int.Parse(Data.aObj[i, 0]) == (int)Data.ObjTypes.Dialog || int.Parse(Data.aObj[i, 0]) == (int)Data.ObjTypes.DialogEnd)
             {
                 if (Data.aObj[i, 3] == "true")
                 {
@@ -105,7 +105,7 @@ public class DialogMenu : MonoBehaviour
                     menuIndex[effectiveCount] = alphaIndex;
                     effectiveCount++;
 
-                    if (int.Parse(Data.aObj[i, 0]) == 7) //End of Block gefunden
+                    if (int.Parse(Data.aObj[i, 0]) == (int)Data.ObjTypes.DialogEnd) //End of Block gefunden
                     {
                         break;
                     }
