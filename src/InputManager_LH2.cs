@@ -784,7 +784,7 @@ public class InputManager_LH2 : InputManager
                                 Data.Player.GetComponent<CharacterBehavior_v2>().StopWalk();
                             }
 
-                            ScriptInterpreter.SetAction(Data.Inventar.GetComponent<CombinedInventory>().Fokus, (int)Data.ObjColumns.look);
+                            ScriptInterpreter.SetAction(Data.Inventar.GetComponent<CombinedInventory>().Fokus, 11);
                         }
                         else if (Data.Inventar.GetComponent<CombinedInventory>().state == CombinedInventory.State.ActionSelection &&
                                  Data.Inventar.GetComponent<CombinedInventory>().actionSelection == CombinedInventory.ActionSelection.Use)
