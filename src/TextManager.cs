@@ -411,7 +411,7 @@ public class TextManager : MonoBehaviour {
             }
             finalText = finalText + textRow;
 
-            GameObject temp = Instantiate(text) as GameObject;
+            GameObject temp = Instantiate(text);
             temp.transform.parent = transform;
             temp.GetComponent<GUIText>().text = finalText; // the text, which has it`s lines broken correctly
             temp.GetComponent<TextManager_Object>().index = count; 

@@ -61,11 +61,11 @@ public class TooltipManager : MonoBehaviour {
 			tooltip.mainObj.transform.position = Vector3.zero;
 			
 			if(buildBackground){
-				tooltip.left = Instantiate(leftSide) as GameObject;
-				tooltip.right = Instantiate(rightSide) as GameObject;
-				tooltip.middle = Instantiate(middlePart) as GameObject;
+				tooltip.left = Instantiate(leftSide);
+				tooltip.right = Instantiate(rightSide);
+				tooltip.middle = Instantiate(middlePart);
 			}
-			tooltip.text = (Instantiate(textPrefab) as GameObject).GetComponent<GUIText>();
+			tooltip.text = Instantiate(textPrefab).GetComponent<GUIText>();
 			if(defaultSize != -1){
 				tooltip.text.fontSize = _size;
 			}
@@ -96,9 +96,9 @@ public class TooltipManager : MonoBehaviour {
 
 			switch (style){
 				case Style.Outline_x2:
-					tooltip.textOutline01 = (Instantiate(textOutlinePrefab) as GameObject).GetComponent<GUIText>();
+					tooltip.textOutline01 = Instantiate(textOutlinePrefab).GetComponent<GUIText>();
 					tooltip.textOutline01.pixelOffset += new Vector2(1f,1f);
-					tooltip.textOutline02 = (Instantiate(textOutlinePrefab) as GameObject).GetComponent<GUIText>();
+					tooltip.textOutline02 = Instantiate(textOutlinePrefab).GetComponent<GUIText>();
 					tooltip.textOutline02.pixelOffset += new Vector2(-1f,-1f);
 					if(defaultSize != -1){
 						tooltip.textOutline01.fontSize = _size;
@@ -109,13 +109,13 @@ public class TooltipManager : MonoBehaviour {
 					tooltip.textOutline01.transform.parent = tooltip.textOutline02.transform.parent = tooltip.mainObj.transform;
 				break;
 				case Style.Outline_x4:
-					tooltip.textOutline01 = (Instantiate(textOutlinePrefab) as GameObject).GetComponent<GUIText>();
+					tooltip.textOutline01 = Instantiate(textOutlinePrefab).GetComponent<GUIText>();
 					tooltip.textOutline01.pixelOffset += new Vector2(1f,1f);
-					tooltip.textOutline02 = (Instantiate(textOutlinePrefab) as GameObject).GetComponent<GUIText>();
+					tooltip.textOutline02 = Instantiate(textOutlinePrefab).GetComponent<GUIText>();
 					tooltip.textOutline02.pixelOffset += new Vector2(-1f,-1f);
-					tooltip.textOutline03 = (Instantiate(textOutlinePrefab) as GameObject).GetComponent<GUIText>();
+					tooltip.textOutline03 = Instantiate(textOutlinePrefab).GetComponent<GUIText>();
 					tooltip.textOutline03.pixelOffset += new Vector2(-1f,1f);
-					tooltip.textOutline04 = (Instantiate(textOutlinePrefab) as GameObject).GetComponent<GUIText>();
+					tooltip.textOutline04 = Instantiate(textOutlinePrefab).GetComponent<GUIText>();
 					tooltip.textOutline04.pixelOffset += new Vector2(1f,-1f);
 					if(defaultSize != -1){
 						tooltip.textOutline01.fontSize = _size;
@@ -128,7 +128,7 @@ public class TooltipManager : MonoBehaviour {
 					tooltip.textOutline01.transform.parent = tooltip.textOutline02.transform.parent = tooltip.textOutline03.transform.parent = tooltip.textOutline04.transform.parent = tooltip.mainObj.transform;
 				break;
 				case Style.Shadow:
-					tooltip.textOutline01 = (Instantiate(textShadowPrefab) as GameObject).GetComponent<GUIText>();
+					tooltip.textOutline01 = Instantiate(textShadowPrefab).GetComponent<GUIText>();
 					tooltip.textOutline01.pixelOffset += new Vector2(-1f,-1f);
 					if(defaultSize != -1){
 						tooltip.textOutline01.fontSize = _size;
