@@ -26,11 +26,11 @@ public class InputDisplay : MonoBehaviour
 	{
 		if (Options.DirectControl)
 		{
-			base.gameObject.SetActive(true);
+			gameObject.SetActive(true);
 		}
 		else
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 
@@ -50,7 +50,7 @@ public class InterfaceButton : MonoBehaviour
 
 	private void Start()
 	{
-		normalTexture = (Texture2D)base.GetComponent<GUITexture>().texture;
+		normalTexture = (Texture2D)GetComponent<GUITexture>().texture;
 	}
 
 	private void Update()
@@ -61,7 +61,7 @@ public class InterfaceButton : MonoBehaviour
 	{
 		if (highlightTexture != null)
 		{
-			base.GetComponent<GUITexture>().texture = highlightTexture;
+			GetComponent<GUITexture>().texture = highlightTexture;
 		}
 		over = true;
 		Data.UI_MouseOver = true;
@@ -71,7 +71,7 @@ public class InterfaceButton : MonoBehaviour
 	{
 		over = false;
 		Data.UI_MouseOver = false;
-		base.GetComponent<GUITexture>().texture = normalTexture;
+		GetComponent<GUITexture>().texture = normalTexture;
 	}
 
 	private void OnMouseUp()
@@ -210,7 +210,7 @@ public class PlayerSwitchButton : MonoBehaviour
 		Data.UI_MouseOver = true;
 		print("OVER");
 		over = true;
-		Data.interfaceManager.SetPlayerSwitchTooltip(base.transform.position);
+		Data.interfaceManager.SetPlayerSwitchTooltip(transform.position);
 	}
 
 	private void OnMouseExit()
@@ -225,7 +225,7 @@ public class ScriptButton : InterfaceButton
 {
 	public override void Action()
 	{
-		ScriptInterpreter.SetAction(int.Parse(base.gameObject.name));
+		ScriptInterpreter.SetAction(int.Parse(gameObject.name));
 	}
 }
 public class TaskHelpButton : InterfaceButton

@@ -32,7 +32,7 @@ public class TouchButton : MonoBehaviour
 			{
 				touch = Input.GetTouch(i);
 				ray = cam.GetComponent<Camera>().ScreenPointToRay(new Vector3(touch.position.x, touch.position.y, 0f));
-				if (Physics.Raycast(ray, out info, hitdist) && base.gameObject.name == info.transform.name)
+				if (Physics.Raycast(ray, out info, hitdist) && gameObject.name == info.transform.name)
 				{
 					thisClicked = true;
 					if (clicked == InputInterpreter.ButtonAction.down)

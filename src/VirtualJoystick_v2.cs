@@ -37,7 +37,7 @@ public class VirtualJoystick_v2 : MonoBehaviour
 
 	private void Start()
 	{
-		position = cam.GetComponent<Camera>().WorldToScreenPoint(base.gameObject.transform.position);
+		position = cam.GetComponent<Camera>().WorldToScreenPoint(gameObject.transform.position);
 	}
 
 	private void Update()
