@@ -99,13 +99,13 @@ public class SIFunctions_System : SIFunctions
         }
         File.WriteAllText(filePath + "screenplay.txt", screenplay);
         string[] texts = screenplay.Split("\n"[0]);
-        string[] orderEntries = texts[0].Split(","[0]);
-        Data.screenplayOrder = new int[orderEntries.Length];
-        for (int j = 0; j < orderEntries.Length; j++)
+        string[] order = texts[0].Split(","[0]);
+        Data.screenplayOrder = new int[order.Length];
+        for (int j = 0; j < order.Length; j++)
         {
-            if (orderEntries[j].Trim() != string.Empty)
+            if (order[j].Trim() != string.Empty)
             {
-                Data.screenplayOrder[j] = int.Parse(orderEntries[j].Trim());
+                Data.screenplayOrder[j] = int.Parse(order[j].Trim());
             }
             else
             {
